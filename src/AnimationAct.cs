@@ -1,0 +1,776 @@
+using System.Text;
+using UnityEngine;
+
+public class AnimationAct : MonoBehaviour 
+{
+	private const string SpineRoute = "Bip01 Spine1";
+	
+	private const string ChestRoute = "Bip01 Neck";
+	
+	private const string ClavicleLRoute = "Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Spine2/Bip01 Neck/Bip01 L Clavicle";
+	
+	private const string ClavicleRRoute = "Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Spine2/Bip01 Neck/Bip01 R Clavicle";
+
+	private const string SubDummy01 = "Sub_Dummy01";
+	
+	private const int Layer_1 = 1;
+	
+	private const int Layer_2 = 2;
+	
+	private const int Layer_3 = 3;
+
+    private readonly string[] surfixes = new string[] { "_S", "_L", "_G", "_K", "_C4", "_M", "_V", "_A", "_MG", string.Empty, "DLK" };
+
+    private Locomation locamation;
+	
+	protected Animation anim;
+	
+	public bool mixing = true;
+            
+    public bool mix_fire = true;
+	
+	private Warrior player;
+
+    private Transform trans;
+	
+	private Transform spine;
+	
+	private Transform chest;
+	
+	private Transform clavicleL;
+	
+	private Transform clavicleR;
+	
+	private bool isTps;
+
+    public float pitch;
+
+    private Transform dummy01;
+	
+	private bool hasFire02;
+
+    private string AIdle
+    {
+        get
+        {
+            return this.ActionName("Idle");
+        }
+    }
+
+    private string AFire
+    {
+        get
+        {
+            return this.ActionName("Fire");
+        }
+    }
+
+    private string AFire2
+    {
+        get
+        {
+            return this.ActionName("Fire02");
+        }
+    }
+
+    private string ATakeIn
+    {
+        get
+        {
+            return this.ActionName("TakeIn");
+        }
+    }
+
+    private string AReload
+    {
+        get
+        {
+            return this.ActionName("Reload");
+        }
+    }
+
+    private string AWait
+    {
+        get
+        {
+            return this.ActionName("Wait");
+        }
+    }
+
+    private string ASkill
+    {
+        get
+        {
+            return this.ActionName("Skill");
+        }
+    }
+
+    private string AHit
+    {
+        get
+        {
+            return this.ActionName("Hit");
+        }
+    }
+
+    private string AHitBR
+    {
+        get
+        {
+            return this.ActionName("HitBR");
+        }
+    }
+
+    private string AHitFL
+    {
+        get
+        {
+            return this.ActionName("HitFL");
+        }
+    }
+
+    private string Siffux(string actname, string suff)
+    {
+        StringBuilder stringBuilder = new StringBuilder(actname);
+        stringBuilder.Append(suff);
+        return this.ActionName(stringBuilder.ToString());
+    }
+
+    private string ActionName(string name)
+    {
+        // User and zombie players always use the bare clip name. Other players holding a weapon
+        // with actType 4 use the "_C4" variant.
+        if (this.player.isUser || this.player.isZombie)
+        {
+            return name;
+        }
+        if (this.player.weapon != null)
+        {
+            int actType = this.player.weapon.actType;
+            if (actType != 4)
+            {
+            }
+            else
+            {
+                string result = name + "_C4";
+                return result;
+            }
+        }
+        return name;
+    }
+    
+    public string actionName { get; private set; }
+
+	private int ActType
+	{
+		get
+		{
+			// Returns -1 when there is no player or no weapon.
+			return (!(this.player != null) || !(this.player.weapon != null)) ? -1 : this.player.weapon.actType;
+		}
+	}
+
+    public AnimationAct()
+    {
+
+    }
+	
+	public void Awake ()
+	{
+		this.player = base.GetComponent<Warrior>();
+		this.locamation = base.GetComponent<Locomation>();
+		this.trans = base.transform;
+		// Only objects that carry a Warrior are treated as third person. The others wait for
+		// SetPlayer to set up the first-person rig.
+		if (this.player != null)
+		{
+			this.isTps = true;
+			this.InitializeTpsAnimation();
+		}
+	}
+
+    public void Start()
+    {
+        if (this.isTps)
+        {
+            base.animation.Sample();
+        }
+    }
+
+	/// <summary>
+	/// The first call only caches bones and sets up the C4 states. Fire, reload, hit, jump and the
+	/// other states are set up only by a later call, once anim is already cached.
+	/// </summary>
+	internal void InitializeTpsAnimation ()
+	{
+		if (this.anim == null)
+		{
+			this.anim = base.animation;
+			this.spine = Util.FindChildrenRecursive(base.transform, "Bip01 Spine1", false);
+            this.chest = Util.FindChildrenRecursive(base.transform, "Bip01 Neck", false);
+            if (!this.mixing)
+            {
+                // With mixing off, both bones are dropped, so every state below plays on the whole
+                // body instead of only from the spine up.
+                this.spine = (this.chest = null);
+            }
+			this.clavicleL = base.transform.Find(AnimationAct.ClavicleLRoute);
+			this.clavicleR = base.transform.Find(AnimationAct.ClavicleRRoute);
+			this.dummy01 = Util.FindChildrenRecursive(base.transform, AnimationAct.SubDummy01, false);
+			AnimationState animationState = this.anim["Plant_C4"];
+            if (animationState != null)
+            {
+                animationState.layer = AnimationAct.Layer_2;
+                animationState.wrapMode = WrapMode.Loop;
+                if (this.spine != null)
+                {
+                    animationState.AddMixingTransform(this.spine, true);
+                }
+            }
+            AnimationState animationState2 = this.anim["Put_C4"];
+            if (animationState2 != null)
+            {
+                animationState2.layer = AnimationAct.Layer_2;
+                animationState2.wrapMode = WrapMode.Once;
+                if (this.spine != null)
+                {
+                    animationState2.AddMixingTransform(this.spine, true);
+                }
+            }
+		}
+		else
+		{
+			AnimationState animationState3 = this.anim["TakeIn"];
+			if (animationState3 != null)
+			{
+				animationState3.layer = AnimationAct.Layer_2;
+                animationState3.wrapMode = WrapMode.Once;
+                if (this.spine != null)
+                {
+                    animationState3.AddMixingTransform(this.spine, true);
+                }
+			}
+			AnimationState animationState4 = this.anim["Fire"];
+			if (animationState4 != null)
+			{
+				animationState4.layer = AnimationAct.Layer_2;
+                animationState4.wrapMode = WrapMode.Once;
+                // Only with mix_fire are fire clips limited to the spine and blended additively.
+                // Otherwise they replace the pose on layer 2.
+                if (this.mix_fire)
+                {
+                    if (this.spine != null)
+                    {
+                        animationState4.AddMixingTransform(this.spine, true);
+                    }
+                    animationState4.blendMode = AnimationBlendMode.Additive;
+                }
+			}
+			AnimationState animationState5 = this.anim["Reload"];
+			if (animationState5 != null)
+			{
+				animationState5.layer = AnimationAct.Layer_2;
+                animationState5.wrapMode = WrapMode.Loop;
+                if (this.spine != null)
+                {
+                    animationState5.AddMixingTransform(this.spine, true);
+                }
+			}
+			AnimationState animationState6 = this.anim["Hit"];
+			if (animationState6 != null)
+			{
+                if (this.spine != null)
+                {
+                    animationState6.AddMixingTransform(this.spine, true);
+                }
+				// Layer 3 sits above the fire and reload layer, so a hit overrides them for the
+				// bones it drives.
+				animationState6.layer = AnimationAct.Layer_3;
+			}
+			AnimationState animationState7 = this.anim["Fire02"];
+			if (animationState7 != null)
+			{
+				this.hasFire02 = true;
+				animationState7.layer = AnimationAct.Layer_2;
+                animationState7.wrapMode = WrapMode.Once;
+                if (this.mix_fire)
+                {
+                    if (this.spine != null)
+                    {
+                        animationState7.AddMixingTransform(this.spine, true);
+                    }
+                    animationState7.blendMode = AnimationBlendMode.Additive;
+                }
+			}
+            this.Blend("Fire_1_Ready", AnimationAct.Layer_2, WrapMode.Once, AnimationBlendMode.Additive);
+            this.Blend("Fire_1", AnimationAct.Layer_2, WrapMode.Once, AnimationBlendMode.Additive);
+            this.Blend("Fire_2_Ready", AnimationAct.Layer_2, WrapMode.Once, AnimationBlendMode.Additive);
+            this.Blend("Fire_2", AnimationAct.Layer_2, WrapMode.Once, AnimationBlendMode.Additive);
+            AnimationState animationState8 = this.anim["JumpUp"];
+            if (animationState8 != null)
+            {
+                animationState8.layer = AnimationAct.Layer_1;
+                animationState8.wrapMode = WrapMode.ClampForever;
+            }
+            AnimationState animationState9 = this.anim["JumpDown"];
+            if (animationState9 != null)
+            {
+                animationState9.layer = AnimationAct.Layer_1;
+                animationState9.wrapMode = WrapMode.Once;
+            }
+			animationState6 = this.anim["HitBR"];
+			if (animationState6 != null)
+			{
+                if (this.spine != null)
+                {
+                    animationState6.AddMixingTransform(this.spine, true);
+                }
+				animationState6.layer = AnimationAct.Layer_3;
+			}
+			animationState6 = this.anim["HitFL"];
+			if (animationState6 != null)
+			{
+                if (this.spine != null)
+                {
+                    animationState6.AddMixingTransform(this.spine, true);
+                }
+				animationState6.layer = AnimationAct.Layer_3;
+			}
+			if (this.dummy01 != null)
+			{
+				// This clip is started here and loops on its own layer. Nothing else in this class
+				// stops it.
+				AnimationState animationState10 = this.anim["Decade"];
+                if (animationState10 != null)
+                {
+                    animationState10.AddMixingTransform(this.dummy01, true);
+                    // Layer 4 is the highest one used, above the hit layer.
+                    animationState10.layer = AnimationAct.Layer_2 + 2;
+                    animationState10.wrapMode = WrapMode.Loop;
+                    this.anim.Play("Decade");
+                }
+			}
+			AnimationState animationState11 = this.anim["ShieldOff"];
+			if (animationState11 != null)
+			{
+                if (this.spine != null)
+                {
+                    animationState11.AddMixingTransform(this.spine, true);
+                }
+				animationState11.layer = AnimationAct.Layer_2 + 2;
+			}
+		}
+	}
+
+    private void Blend(string actName, int layer, WrapMode wrap = WrapMode.Once, AnimationBlendMode blend = AnimationBlendMode.Additive)
+    {
+        AnimationState animationState = this.anim[actName];
+        if (animationState != null)
+        {
+            animationState.layer = layer;
+            animationState.wrapMode = wrap;
+            if (this.mix_fire)
+            {
+                if (this.spine != null)
+                {
+                    animationState.AddMixingTransform(this.spine, true);
+                }
+                animationState.blendMode = blend;
+            }
+        }
+    }
+	
+	private void InitializeFpsAnimation ()
+	{
+		// The first-person Animation lives on the first child, not on this object. spine is
+		// cleared, so no first-person state is restricted to bones.
+		this.anim = base.transform.GetChild(0).GetComponent<Animation>();
+		this.spine = null;
+		AnimationState animationState = this.anim["TakeIn"];
+		animationState.layer = AnimationAct.Layer_2;
+        animationState.wrapMode = WrapMode.Once;
+		AnimationState animationState2 = this.anim["Fire"];
+		if (animationState2 != null)
+		{
+			animationState2.layer = AnimationAct.Layer_2;
+			animationState2.wrapMode = WrapMode.Once;
+		}
+		AnimationState animationState3 = this.anim["Reload"];
+		if (animationState3 != null)
+		{
+			animationState3.layer = AnimationAct.Layer_2;
+			animationState3.wrapMode = WrapMode.Once;
+		}
+		AnimationState animationState4 = this.anim["Fire02"];
+		if (animationState4 != null)
+		{
+			this.hasFire02 = true;
+			animationState4.layer = AnimationAct.Layer_2;
+			animationState4.wrapMode = WrapMode.Once;
+		}
+		AnimationState animationState5 = this.anim["Wait"];
+		if (animationState5 != null)
+		{
+			animationState5.layer = AnimationAct.Layer_2;
+			animationState5.wrapMode = WrapMode.ClampForever;
+		}
+		AnimationState animationState6 = this.anim["Idle"];
+		if (animationState6 != null)
+		{
+			animationState6.wrapMode = WrapMode.Loop;
+		}
+		AnimationState animationState7 = this.anim["Plant"];
+		if (animationState7 != null)
+		{
+			animationState7.layer = AnimationAct.Layer_2;
+			animationState7.wrapMode = WrapMode.Loop;
+		}
+		AnimationState animationState8 = this.anim["Put"];
+		if (animationState8 != null)
+		{
+			animationState8.layer = AnimationAct.Layer_2;
+			animationState8.wrapMode = WrapMode.Once;
+		}
+		AnimationState animationState9 = this.anim["Reload1"];
+		if (animationState9 != null)
+		{
+			animationState9.layer = AnimationAct.Layer_2;
+			animationState9.wrapMode = WrapMode.ClampForever;
+		}
+		AnimationState animationState10 = this.anim["Reload2"];
+		if (animationState10 != null)
+		{
+			animationState10.layer = AnimationAct.Layer_2;
+			animationState10.wrapMode = WrapMode.ClampForever;
+		}
+		AnimationState animationState11 = this.anim["Reload3"];
+		if (animationState11 != null)
+		{
+			animationState11.layer = AnimationAct.Layer_2;
+			animationState11.wrapMode = WrapMode.Once;
+		}
+		AnimationState animationState12 = this.anim["Fire_B"];
+		if (animationState12 != null)
+		{
+			animationState12.layer = AnimationAct.Layer_2;
+			animationState12.wrapMode = WrapMode.Once;
+		}
+		AnimationState animationState13 = this.anim["Fire_E"];
+		if (animationState13 != null)
+		{
+			animationState13.layer = AnimationAct.Layer_2;
+			animationState13.wrapMode = WrapMode.Once;
+		}
+		AnimationState animationState14 = this.anim["Skill"];
+		if (animationState14 != null)
+		{
+			animationState14.layer = AnimationAct.Layer_2;
+			animationState14.wrapMode = WrapMode.Once;
+		}
+	}
+	
+	public void SetPlayer (Warrior attachedplayer)
+	{
+		this.player = attachedplayer;
+		// Third-person setup already happened in Awake. Only the first-person rig is built here.
+		if (!this.isTps)
+		{
+			this.InitializeFpsAnimation();
+		}
+		this.EnterIdle();
+	}
+	
+	private void SwitchLocmotionState ()
+	{
+		if (this.locamation != null && this.player != null)
+		{
+			// actType is cast directly, so weapon actType values must match the WeaponType order.
+			// Zombies always use BioHand.
+			this.locamation.Weapon = AnimationAct.ActToWeapon(this.ActType, this.player.isZombie);
+			this.locamation.isCrouch = this.player.crouching;
+		}
+	}
+	
+	private static Locomation.WeaponType ActToWeapon (int actType, bool biochem)
+	{
+		if (biochem)
+		{
+			return Locomation.WeaponType.BioHand;
+		}
+		return (Locomation.WeaponType) actType;
+	}
+	
+	public virtual void EnterIdle ()
+	{
+		if (!this.player.alive)
+		{
+			return;
+		}
+		if (this.isTps)
+		{
+			// Idle leaves locomotion alone while the C4 action type is active.
+			if (this.ActType == 4)
+			{
+				return;
+			}
+			this.SwitchLocmotionState();
+		}
+		else if (this.anim != null)
+		{
+			AnimationState animationState = this.anim[this.AIdle];
+			if (animationState != null)
+			{
+				this.anim.Play(this.AIdle);
+			}
+		}
+	}
+	
+	public virtual void EnterWalk ()
+	{
+		if (!this.player.alive || !this.isTps)
+		{
+			return;
+		}
+		this.SwitchLocmotionState();
+	}
+	
+	public virtual void EnterRun ()
+	{
+		if (!this.player.alive || !this.isTps)
+		{
+			return;
+		}
+		this.SwitchLocmotionState();
+	}
+	
+	public virtual void JumpUp (float time = -1f)
+	{
+		this.Play(this.ActionName("JumpUp"), time, false);
+	}
+	
+	public virtual void JumpDown (float time = -1f)
+	{
+		this.Play(this.ActionName("JumpDown"), time, false);
+	}
+
+    public void JumpFinish()
+    {
+        if (this.anim != null)
+        {
+            this.anim.Stop(this.ActionName("JumpUp"));
+            this.anim.Stop(this.ActionName("JumpDown"));
+        }
+    }
+
+	public virtual void Idle ()
+	{
+		if (!this.player.alive)
+		{
+			return;
+		}
+		if (this.isTps)
+		{
+			this.anim.Stop(this.ActionName("Reload"));
+			this.SwitchLocmotionState();
+		}
+		else
+		{
+			// Stops every other state, including fire and reload layers, and records the name.
+			this.anim.Play(this.actionName = this.AIdle, PlayMode.StopAll);
+		}
+	}
+	
+	public virtual void Hit ()
+	{
+		this.Play(this.AHit, -1f, true);
+	}
+	
+	public void HitBR ()
+	{
+		this.Play(this.AHitBR, -1f, true);
+	}
+
+    public void HitFL()
+    {
+        this.Play(this.AHitFL, -1f, true);
+    }
+	
+	public virtual void TakeIn (float time = -1f)
+	{
+		this.Play(this.ATakeIn, time, false);
+	}
+	
+	public virtual void Reload (float time = -1f)
+	{
+		this.Play(this.AReload, time, false);
+	}
+	
+	public virtual void Reload (string suffix, float time = -1f)
+	{
+		this.Play(this.Siffux("Reload", suffix), time, true);
+	}
+	
+	public virtual void Prepare (float time = -1f)
+	{
+		this.Play(this.AWait, time, false);
+	}
+	
+	public virtual void Skill (float time = -1f)
+	{
+		this.Play(this.ASkill, time, false);
+	}
+	
+	public virtual void Fire (int index = 1, float time = -1f)
+	{
+		// Index 2 or more plays "Fire02" only if that clip exists. Otherwise it falls back to
+		// "Fire".
+		this.Fire((index <= 1 || !this.hasFire02) ? string.Empty : "02", time);
+	}
+	
+	public virtual void Fire (string suffix, float time = -1f)
+	{
+		this.Play(this.Siffux("Fire", suffix), time, true);
+	}
+	
+	public virtual void Fire (WrapMode mode, float time = -1f)
+	{
+		string text = this.AFire;
+		AnimationState animationState = this.anim[text];
+		if (animationState == null)
+		{
+			return;
+		}
+		// The wrap mode set here persists on the state for later plays.
+		animationState.wrapMode = mode;
+		this.Play(text, time, true);
+	}
+	
+	public virtual void CrouchDown (float time = -1f)
+	{
+		this.SwitchLocmotionState();
+	}
+	
+	public virtual void CrouchUp (float time = -1f)
+	{
+		this.SwitchLocmotionState();
+	}
+
+    public void PlayCrouchDown()
+    {
+        // The clip's own length is passed, so it plays at normal speed.
+        float time = this.GetDuration("CrouchDown");
+        this.Play(this.ActionName("CrouchDown"), time, false);
+        this.SwitchLocmotionState();
+    }
+
+    public void PlayCrouchUp()
+    {
+        float time = this.GetDuration("CrouchUp");
+        this.Play(this.ActionName("CrouchUp"), time, false);
+        this.SwitchLocmotionState();
+    }
+
+    public virtual void PlayAction(string name, float time = -1f, bool reset = false)
+    {
+        this.Play(this.ActionName(name), time, reset);
+    }
+
+    public float GetDuration(string name)
+    {
+        name = this.ActionName(name);
+        if (this.anim == null)
+        {
+            return 0f;
+        }
+        AnimationState state = this.anim[name];
+        // A missing clip yields 0 rather than an error.
+        return (!(state != null)) ? 0f : state.length;
+    }
+	
+	private void Play (string animationName, float time = -1f, bool reset = false)
+	{
+		if (this.anim == null)
+		{
+			return;
+		}
+		AnimationState animationState = this.anim[animationName];
+		if (animationState == null)
+		{
+			return;
+		}
+		if (reset)
+		{
+			// Stopping first makes a replay start from the beginning instead of continuing.
+			this.anim.Stop(animationName);
+		}
+		if (animationState.wrapMode != WrapMode.Loop)
+		{
+            // Non-looping clips are stretched to last time seconds. Example: a 1.5 s clip with
+            // time 0.5 gets speed 3. Time zero or negative means speed 1.
+            animationState.speed = ((time > 0f) ? (animationState.length / time) : 1f);
+		}
+		else
+		{
+			// Looping clips always play at speed 1, whatever time is given.
+			animationState.speed = 1f;
+		}
+        this.anim.Play(animationName);
+	}
+    
+    public void Stop()
+    {
+        if (this.anim != null)
+        {
+            this.anim.Stop();
+        }
+    }
+
+    private static void Rotate(Transform trans, float angle, Vector3 localToWorldRight)
+    {
+        Vector3 axis = trans.InverseTransformDirection(localToWorldRight);
+        trans.localRotation = trans.localRotation * Quaternion.AngleAxis(angle, axis);
+    }
+
+    public float Pitch
+    {
+        private get
+        {
+            float num = this.pitch;
+            // Maps 0–360 to signed degrees. Example: 350 becomes -10.
+            if (num >= 180f)
+            {
+                num -= 360f;
+            }
+            // While crouching, only the upper limit of 10 applies. Standing, the range is -60 to
+            // 45.
+            if (this.player.crouching && num > 10f)
+            {
+                num = 10f;
+            }
+            else
+            {
+                if (num > 45f)
+                {
+                    num = 45f;
+                }
+                else
+                {
+                    if (num < -60f)
+                    {
+                        num = -60f;
+                    }
+                }
+            }
+            return num;
+        }
+        set
+        {
+            // Changes under 1 degree are ignored.
+            if (Mathf.Abs(this.pitch - value) < 1f)
+            {
+                return;
+            }
+            this.pitch = value;
+        }
+    }
+}

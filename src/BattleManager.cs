@@ -1,0 +1,45 @@
+using System;
+using UnityEngine;
+using com.syvanex.system;
+using com.syvanex.data;
+using com.syvanex.asset;
+using com.syvanex.drama;
+using com.syvanex.gclient;
+using Commons;
+using com.syvanex.util;
+
+public static class BattleManager
+{
+	public static bool ActiveQuit = false;
+
+	public static int QuitMode = -2;
+	
+	public static BattleType Type = BattleType.None;
+	
+	private static bool initialized = false;
+	
+	public static void Initialize()
+	{
+		if (initialized)
+		{
+			return;
+		}
+		initialized = true;
+
+		QuitMode = -2;
+	}
+	
+	public static void Quit(bool active = false)
+	{
+		ActiveQuit = active;
+		GlobalLevel.SyncLevel = "MainUI";
+		LevelLoader.Instance.LoadLevel("GameLoading");
+	}
+
+	private static void onBattleQuit(GameEvent e)
+	{
+		QuitMode = (e.data != null ? (int)e.data : -1);
+		GlobalLevel.SyncLevel = "MainUI";
+		LevelLoader.Instance.LoadLevel("GameLoading");
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// duarable bar display
+/// </summary>
+public class DurableBar : MonoBehaviour
+{
+	/// <summary>
+	/// bar.
+	/// </summary>
+	public UISlider durable;
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Dialog with a single close button that hides it through DialogMgr.
+/// </summary>
+public class HelpDialg : Dialog
+{
+    public GameObject close;
+
+    public override void Awake()
+    {
+        UIEventListener.Get(close).onClick += OnClose;
+    }
+
+
+    void OnClose(GameObject go)
+    {
+        DialogMgr.Hide(this);
+    }
+
+}

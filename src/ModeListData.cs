@@ -1,0 +1,8 @@
+using com.syvanex.games;
+using UnityEngine;
+
+public class ModeListData
+{
+    public int modeid;
+    public int specialid;
+}

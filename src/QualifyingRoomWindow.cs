@@ -1,0 +1,6 @@
+/// <summary>
+/// Window with no behaviour beyond Window.
+/// </summary>
+public class QualifyingRoomWindow : Window
+{
+}

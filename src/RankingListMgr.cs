@@ -1,0 +1,16 @@
+using System.Collections;
+
+public class RankingListMgr : ListComponent<Ranking>
+{
+    public void OnEnable()
+    {
+        showDimmerWhileLoading = true;
+    }
+	
+	public override IEnumerator RenderTask ()
+	{
+		// Clears previous rows before the base render so pages never mix.
+		Reset (true);
+		yield return StartCoroutine (base.RenderTask ());
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// List of items needing repair.
+/// </summary>
+public class RepairListMgr : ListComponent<RepairItemData>
+{
+}

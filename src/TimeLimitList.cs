@@ -1,0 +1,4 @@
+/// <summary>
+/// List of expiring item ids.
+/// </summary>
+public class TimeLimitList : ListComponent<IntWraper> { }
