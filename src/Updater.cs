@@ -3,7 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Xml.Serialization;
 using System.Threading;
-using Pathfinding.Ionic.Zip;
+using Ionic.Zip;
 
 //版本信息类
 [System.Serializable]
