@@ -1,0 +1,10 @@
+/// <summary>
+/// Text ids that the code names.
+/// </summary>
+public enum STR
+{
+	ROULETTE_AWARD_BROADCAST_MSG7_1 = 10101,
+	ROULETTE_AWARD_BROADCAST_MSG8_4 = 10104,
+	ROULETTE_AWARD_BROADCAST_MSG8_5 = 10105,
+	ROULETTE_AWARD_BROADCAST_MSG8_6 = 10106,
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+
+namespace com.syvanex.data
+{
+	[Serializable]
+	public class DailyTask
+	{
+		public int id;
+		public string name;
+		public string description;
+		public string icon;
+		public int times;
+		public int gemReward;
+		public int honorReward;
+		public int goldReward;
+		public int expReward;
+		public int pointReward;
+	}
+
+	[Serializable]
+	public class DailyTaskMgr
+	{
+		public List<DailyTask> DailyTask;
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+
+namespace com.syvanex.data
+{
+	[Serializable]
+	public class Gift
+	{
+		public int id;
+		public int price;
+	}
+
+	[Serializable]
+	public class GiftMgr
+	{
+		public List<Gift> Gift;
+	}
+}

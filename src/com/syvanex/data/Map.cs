@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+
+namespace com.syvanex.data
+{
+	[Serializable]
+	public class Map
+	{
+		public int id;
+		public string name;
+		public string info;
+		public string scene;
+		public int status;
+		public List<float> rangeX;
+		public List<float> rangeY;
+		public List<float> rangeZ;
+	}
+
+	[Serializable]
+	public class MapMgr
+	{
+		public List<Map> Map;
+	}
+}

@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+
+namespace com.syvanex.data
+{
+	[Serializable]
+	public class RechargeGemApp
+	{
+		public int id;
+		public int rmb;
+		public int gem;
+		public int giftGem;
+		public int hot;
+		public int isDouble;
+	}
+
+	[Serializable]
+	public class RechargeGemAppMgr
+	{
+		public List<RechargeGemApp> RechargeGemApp;
+	}
+}

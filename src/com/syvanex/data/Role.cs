@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+
+namespace com.syvanex.data
+{
+	[Serializable]
+	public class Role
+	{
+		public int id;
+		public string name;
+		public string tp;
+		public string fpBio;
+		public int camp;
+		public int gender;
+		public int language;
+		public int bioProperty;
+		public int gem;
+		public int offsetX;
+		public int metal;
+	}
+
+	[Serializable]
+	public class RoleMgr
+	{
+		public List<Role> Role;
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+
+namespace com.syvanex.data
+{
+	[Serializable]
+	public class Subjoin
+	{
+		public int id;
+		public string actorPart;
+		public Dictionary<int, int> subjoins;
+	}
+
+	[Serializable]
+	public class SubjoinMgr
+	{
+		public List<Subjoin> Subjoin;
+	}
+}
