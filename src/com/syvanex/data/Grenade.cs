@@ -7,6 +7,7 @@ namespace com.syvanex.data
 	public class Grenade
 	{
 		public int id;
+		public int launcher;
 		public int bar;
 		public int impactRangeBar;
 		public int bioBar;

@@ -7,6 +7,7 @@ namespace com.syvanex.data
 	public class Launcher
 	{
 		public int id;
+		public int grenader;
 		public int actType;
 		public float shootFreq;
 		public float launchTime;

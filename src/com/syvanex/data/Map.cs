@@ -10,7 +10,9 @@ namespace com.syvanex.data
 		public string name;
 		public string info;
 		public string scene;
+		public string icon;
 		public int status;
+		public int range;
 		public List<float> rangeX;
 		public List<float> rangeY;
 		public List<float> rangeZ;

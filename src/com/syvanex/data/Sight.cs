@@ -7,6 +7,7 @@ namespace com.syvanex.data
 	public class Sight
 	{
 		public int id;
+		public int type;
 		public float zoom;
 		public float openingZoom;
 		public float zoomTime;

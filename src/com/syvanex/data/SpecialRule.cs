@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+
+namespace com.syvanex.data
+{
+	[Serializable]
+	public class SpecialRule
+	{
+		public int id;
+		public string name;
+	}
+
+	[Serializable]
+	public class SpecialRuleMgr
+	{
+		public List<SpecialRule> SpecialRule;
+	}
+}
