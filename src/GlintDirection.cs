@@ -1,0 +1,7 @@
+public enum GlintDirection
+{
+	Up,
+	Down,
+	Left,
+	Right,
+}

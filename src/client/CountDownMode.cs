@@ -1,0 +1,7 @@
+namespace client
+{
+	public enum CountDownMode
+	{
+		Run,
+	}
+}
