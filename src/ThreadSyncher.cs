@@ -4,12 +4,12 @@ using UnityEngine;
 
 /// <summary>
 /// Runs work handed over from other threads (network, unzip) on the frame loop, one queue per
-/// frame. While Pause is set (loading screens, list rendering) the queue waits.
+/// frame. While Pause is set (loading screens, list rendering) the queue waits. It sits on the
+/// start scene's persistent object, beside SdkHandler.
 /// </summary>
 public class ThreadSyncher : MonoBehaviour
 {
 	static readonly Queue<Action> queue = new Queue<Action>();
-	static ThreadSyncher instance;
 
 	public static bool Pause;
 
@@ -18,12 +18,6 @@ public class ThreadSyncher : MonoBehaviour
 		lock (queue)
 		{
 			queue.Enqueue(action);
-			if (instance == null)
-			{
-				GameObject go = new GameObject("ThreadSyncher");
-				instance = go.AddComponent<ThreadSyncher>();
-				DontDestroyOnLoad(go);
-			}
 		}
 	}
 
