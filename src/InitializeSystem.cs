@@ -266,7 +266,7 @@ public class InitializeSystem : MonoBehaviour
 
     private IEnumerator FetchHintServer()
     {
-        WWW www = new WWW("http://ip.taobao.com/service/getIpInfo.php?ip=myip");
+        WWW www = new WWW((Environment.GetEnvironmentVariable("IPINFO_SITE") ?? "http://ip.taobao.com") + "/service/getIpInfo.php?ip=myip");
         yield return www;
         if (www.error != null) {
             yield break;

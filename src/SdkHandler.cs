@@ -94,7 +94,7 @@ public class SdkHandler : MonoBehaviour {
             logForm.AddField("time", timeStr);
             logForm.AddField("content", r.text);
 
-            WWW post = new WWW("http://192.168.1.5/clientcrash", logForm);
+            WWW post = new WWW((System.Environment.GetEnvironmentVariable("REPORT_SITE") ?? "http://192.168.1.5") + "/clientcrash", logForm);
             yield return post;
             // A report is removed from the device only when its upload succeeded. Failed ones stay
             // for the next launch.
@@ -113,7 +113,7 @@ public class SdkHandler : MonoBehaviour {
         String timeStr = String.Format("{0:yyyyMMddHHmmss}", DateTime.Now);
         logForm.AddField("time", timeStr);
         logForm.AddField("content",content);
-        WWW post = new WWW("http://192.168.1.5/clientcrash", logForm);
+        WWW post = new WWW((System.Environment.GetEnvironmentVariable("REPORT_SITE") ?? "http://192.168.1.5") + "/clientcrash", logForm);
 		yield return post;
         post.Dispose();
     }
@@ -144,7 +144,7 @@ public class SdkHandler : MonoBehaviour {
         var content = "condition:" + (string.IsNullOrEmpty(condition) ? string.Empty : condition) + "\r\n\r\n" + (string.IsNullOrEmpty(stacktrace) ? string.Empty : stacktrace);
         logForm.AddField("content", content);
 
-        WWW post = new WWW("http://192.168.1.5/clientexception", logForm);
+        WWW post = new WWW((System.Environment.GetEnvironmentVariable("REPORT_SITE") ?? "http://192.168.1.5") + "/clientexception", logForm);
 		yield return post;
         post.Dispose();
         // The throttle window starts when the upload finishes, not when it was started.

@@ -320,7 +320,7 @@ public class DefaultDelegate : ThirdPartyDelegate
 	
 	public override string ResourceSite {
 		get {
-			return "http://cdn.game.example/ios7";
+			return System.Environment.GetEnvironmentVariable("RESOURCE_SITE") ?? "http://cdn.game.example/ios7";
 		}
 	}
 }

@@ -1,0 +1,121 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// The start screen (the InitUI prefab): shows each step of InitializeSystem, then the server list.
+/// A tap on a server entry selects it, Enter hands it to InitializeSystem.
+/// </summary>
+public class LoginUI : MonoBehaviour
+{
+	public UILabel status;
+	public UILabel serverName;
+	public GameObject serverList;
+	public GameObject serverItem;
+	public UIButton enter;
+
+	private InitializeSystem initSystem;
+	private readonly List<ServerData> entries = new List<ServerData>();
+	private ServerData selected;
+
+	public void Init(InitializeSystem system)
+	{
+		initSystem = system;
+		NGUITools.SetActive(serverList, false);
+		NGUITools.SetActive(enter.gameObject, false);
+		UIEventListener.Get(enter.gameObject).onClick += OnEnter;
+	}
+
+	public void EnterForceUpdate()
+	{
+		status.text = "正在检查版本";
+	}
+
+	public void OnForceUpdateFailed()
+	{
+		status.text = "版本检查失败，请检查网络后重新启动";
+	}
+
+	public void EnterResourceUpdate(Updater updater)
+	{
+		status.text = "正在检查资源更新";
+		updater.downloadProgress = (index, count, progress) => status.text = "正在下载更新 " + (index + 1) + "/" + (count + 1) + " " + (int)(progress * 100) + "%";
+		updater.extractProgress = (done, total) => status.text = "正在解压 " + done + "/" + total;
+	}
+
+	public void OnResourceUpdateFailed(int updateStatus)
+	{
+		status.text = updateStatus == Updater.FAILED_EXTRACT ? "资源解压失败" : "资源更新失败，请检查网络";
+	}
+
+	public void EnterFetchServerList()
+	{
+		status.text = "正在获取服务器列表";
+	}
+
+	public void OnFetchServerListFailed()
+	{
+		status.text = "获取服务器列表失败";
+	}
+
+	public void OnAllServerDown(string content)
+	{
+		status.text = content;
+	}
+
+	public void OnServerList(ServerData[][] servers)
+	{
+		status.text = string.Empty;
+		entries.Clear();
+		string last = PlayerPrefs.GetString("currentServer");
+		foreach (ServerData[] group in servers)
+		{
+			foreach (ServerData server in group)
+			{
+				GameObject item = NGUITools.AddChild(serverList, serverItem);
+				item.name = server.serverName;
+				item.GetComponentInChildren<UILabel>().text = server.serverName + (string.IsNullOrEmpty(server.info) ? string.Empty : " " + server.info);
+				UIEventListener.Get(item).onClick += OnServerTapped;
+				NGUITools.SetActive(item, true);
+				entries.Add(server);
+				// The last server entered comes first, then the first of the hinted region's group.
+				if (selected == null || server.serverIdentifier == last || (selected.serverIdentifier != last && selected.group != initSystem.hintServerGroup && server.group == initSystem.hintServerGroup))
+				{
+					selected = server;
+				}
+			}
+		}
+		NGUITools.SetActive(serverList, true);
+		NGUITools.SetActive(enter.gameObject, selected != null);
+		if (selected != null)
+		{
+			serverName.text = selected.serverName;
+		}
+	}
+
+	private void OnServerTapped(GameObject sender)
+	{
+		selected = entries.Find(s => s.serverName == sender.name);
+		serverName.text = selected.serverName;
+	}
+
+	private void OnEnter(GameObject sender)
+	{
+		// A server under maintenance shows its notice and is not entered.
+		if (selected.status == 0)
+		{
+			status.text = selected.info;
+			return;
+		}
+		PlayerPrefs.SetString("currentServer", selected.serverIdentifier);
+		PlayerPrefs.SetInt("serverGroup", selected.group);
+		PlayerPrefs.Save();
+		NGUITools.SetActive(serverList, false);
+		NGUITools.SetActive(enter.gameObject, false);
+		initSystem.OnServerEntrySelected(selected.group, System.Array.IndexOf(initSystem.servers[selected.group], selected));
+	}
+
+	public void EnterResourceLoad()
+	{
+		status.text = "正在加载资源";
+	}
+}

@@ -1,0 +1,106 @@
+// Stand-in for the game server's database: everything lives in memory, seeded at start from
+// GameServer.json beside the program.
+using System.Collections.Generic;
+using System.IO;
+using LitJson;
+
+namespace GameServer
+{
+	public class Line
+	{
+		public int id;
+		public string name;
+		public int status;
+		public int group;
+	}
+
+	public class Item
+	{
+		public int id;
+		public int count;
+	}
+
+	public class Role
+	{
+		public int id;
+		public string name;
+		public int police;
+		public int terrist;
+		public int icon;
+		public int rank = 1;
+		public int exp;
+		public int gold;
+		public int money;
+		public int diamond;
+		public long createtime;
+		public List<Item> items = new List<Item>();
+		public List<int> friends = new List<int>();
+	}
+
+	public class Account
+	{
+		public string user;
+		public string password;
+		public int roleid;
+	}
+
+	public class Mail
+	{
+		public int id;
+		public int to;
+		public string from;
+		public string title;
+		public string content;
+		public List<Item> attachments = new List<Item>();
+		public bool read;
+	}
+
+	public class State
+	{
+		public int clientVersion;
+		public int resourceVersion;
+		public string region;
+		public int nameMaxLength;
+		public int startGold;
+		public int startMoney;
+		public int startDiamond;
+		public List<Line> lines = new List<Line>();
+		public List<Account> accounts = new List<Account>();
+		public List<Role> roles = new List<Role>();
+		public List<Mail> mails = new List<Mail>();
+
+		// set at start from the command line
+		[System.NonSerialized] public string site;
+		[System.NonSerialized] public int gamePort;
+		[System.NonSerialized] public int roomPort;
+		[System.NonSerialized] public int udpPort;
+
+		public static State Load(string path)
+		{
+			return JsonMapper.ToObject<State>(File.ReadAllText(path));
+		}
+
+		public Account FindAccount(string user)
+		{
+			return accounts.Find(a => a.user == user);
+		}
+
+		public Role FindRole(int id)
+		{
+			return roles.Find(r => r.id == id);
+		}
+
+		public Role FindRole(string name)
+		{
+			return roles.Find(r => r.name == name);
+		}
+
+		public int NextRoleId()
+		{
+			int id = 10000;
+			foreach (var r in roles)
+				if (r.id >= id) id = r.id + 1;
+			return id;
+		}
+	}
+}
