@@ -109,31 +109,39 @@ namespace UnityEngine
 		{
 			Type t;
 			if (s_Types.TryGetValue(name, out t)) return t;
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
-				if (t == null)
-					try { foreach (Type x in a.GetTypes()) if (x.Name == name) { t = x; break; } } catch (ReflectionTypeLoadException) { }
-				if (t != null) break;
-			}
+			Assembly[] all = AppDomain.CurrentDomain.GetAssemblies();
+			foreach (Assembly a in all) if (t == null) t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
+			foreach (Assembly a in all)
+				try { foreach (Type x in a.GetTypes()) if (x.Name == name && (t == null || !typeof(Component).IsAssignableFrom(t) && typeof(Component).IsAssignableFrom(x))) t = x; }
+				catch (ReflectionTypeLoadException) { }
 			return s_Types[name] = t;
 		}
-		static readonly Dictionary<Type, Dictionary<string, MethodInfo>> s_Methods = new Dictionary<Type, Dictionary<string, MethodInfo>>();
-		internal static MethodInfo FindMethod(Type type, string name)
+		static readonly Dictionary<Type, Dictionary<string, List<MethodInfo>>> s_Methods = new Dictionary<Type, Dictionary<string, List<MethodInfo>>>();
+		// The message methods of that name (no or one parameter), the most derived first.
+		static List<MethodInfo> Methods(Type type, string name)
 		{
-			Dictionary<string, MethodInfo> d;
-			if (!s_Methods.TryGetValue(type, out d)) s_Methods[type] = d = new Dictionary<string, MethodInfo>();
-			MethodInfo m;
-			if (d.TryGetValue(name, out m)) return m;
-			for (Type t = type; t != null && m == null && t != typeof(MonoBehaviour); t = t.BaseType)
+			Dictionary<string, List<MethodInfo>> d;
+			if (!s_Methods.TryGetValue(type, out d)) s_Methods[type] = d = new Dictionary<string, List<MethodInfo>>();
+			List<MethodInfo> l;
+			if (d.TryGetValue(name, out l)) return l;
+			l = new List<MethodInfo>();
+			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (MethodInfo x in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (x.Name == name && x.GetParameters().Length <= 1 && !x.IsGenericMethodDefinition) { m = x; break; }
-			return d[name] = m;
+					if (x.Name == name && x.GetParameters().Length <= 1 && !x.IsGenericMethodDefinition && !l.Exists(y => y.GetBaseDefinition() == x.GetBaseDefinition())) l.Add(x);
+			return d[name] = l;
+		}
+		internal static MethodInfo FindMethod(Type type, string name, object arg = null)
+		{
+			List<MethodInfo> l = Methods(type, name);
+			if (arg != null)
+				foreach (MethodInfo m in l) { ParameterInfo[] ps = m.GetParameters(); if (ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(arg)) return m; }
+			foreach (MethodInfo m in l) if (m.GetParameters().Length == 0) return m;
+			return l.Count > 0 ? l[0] : null;
 		}
 		// Calls a message on a behaviour; true when it has the method.
 		internal static bool Call(Component c, string name, object arg, bool hasArg)
 		{
-			MethodInfo m = FindMethod(c.GetType(), name);
+			MethodInfo m = FindMethod(c.GetType(), name, hasArg ? arg : null);
 			if (m == null) return false;
 			try
 			{
@@ -151,11 +159,12 @@ namespace UnityEngine
 		}
 
 		// ---- lifecycle
-		internal static void Enter(GameObject go)
+		internal static void Enter(GameObject go) { EnterAll(new List<GameObject> { go }); }
+		internal static void EnterAll(List<GameObject> roots)
 		{
-			if (go.m_InScene) return;
-			MarkInScene(go);
-			if (go.activeInHierarchy) ActivateTree(go);
+			roots = roots.FindAll(g => !g.m_InScene);
+			foreach (GameObject go in roots) MarkInScene(go);
+			foreach (GameObject go in roots) if (go.activeInHierarchy) ActivateTree(go);
 		}
 		static void MarkInScene(GameObject go)
 		{
@@ -320,7 +329,7 @@ namespace UnityEngine
 				if (!s_Invokes.Contains(i) || Time.time < i.at) continue;
 				if (i.o.m_Destroyed) { s_Invokes.Remove(i); continue; }
 				if (i.rate >= 0) i.at += Math.Max(i.rate, 0.001f); else s_Invokes.Remove(i);
-				if (i.rate < 0 || i.o.isActiveAndEnabled) Call(i.o, i.name, null, false);
+				Call(i.o, i.name, null, false);
 			}
 		}
 
@@ -372,9 +381,9 @@ namespace UnityEngine
 			Each("Update");
 			RunInvokes();
 			RunCoroutines(false);
-			RunStarts();
 			Each("LateUpdate");
 			RunCoroutines(true);
+			Input.EndFrame();
 			foreach (Kill k in s_Destroys.ToArray())
 				if (Time.time >= k.at) { s_Destroys.Remove(k); DestroyNow(k.o); }
 		}

@@ -81,6 +81,12 @@ namespace UnityEngine
 			Touch n = new Touch { m_FingerId = fingerId, m_Position = p, m_Delta = phase == TouchPhase.Began ? Vector2.zero : p - old.m_Position, m_DeltaTime = Time.deltaTime, m_TapCount = 1, m_Phase = phase };
 			if (i >= 0) m_Touches[i] = n; else m_Touches.Add(n);
 		}
+		// After a frame, ended touches go and the others stand still until the host moves them.
+		internal static void EndFrame()
+		{
+			m_Touches.RemoveAll(t => t.m_Phase == TouchPhase.Ended || t.m_Phase == TouchPhase.Canceled);
+			for (int i = 0; i < m_Touches.Count; i++) { Touch t = m_Touches[i]; t.m_Phase = TouchPhase.Stationary; t.m_Delta = Vector2.zero; m_Touches[i] = t; }
+		}
 		public static int touchCount { get { return m_Touches.Count; } }
 		public static Touch[] touches { get { return m_Touches.ToArray(); } }
 		public static Touch GetTouch(int index) { return m_Touches[index]; }

@@ -207,7 +207,7 @@ namespace UnityEngine
 				Vector3 from = dir.y < 0 ? a : dir.y > 0 ? b : (a + b) * 0.5f;
 				RaycastHit hit;
 				float go = len;
-				if (Physics.Sweep(from, r, dir, len + skin, Physics.DefaultRaycastLayers, this, false, out hit))
+				if (Physics.Sweep(from, r, dir, len + skin, Physics.AllLayers, this, false, out hit))
 				{
 					go = Math.Max(0, hit.distance - skin);
 					m_Flags |= dir.y < 0 ? CollisionFlags.Below : dir.y > 0 ? CollisionFlags.Above : CollisionFlags.Sides;
@@ -349,7 +349,6 @@ namespace UnityEngine
 		internal static bool Sweep(Vector3 o, float r, Vector3 d, float max, int mask, Collider skip, bool triggers, out RaycastHit hit)
 		{
 			List<RaycastHit> hits = Cast(o, d, r, max, mask, skip, triggers);
-			if (skip != null) hits.RemoveAll(h => h.m_Collider.transform.IsChildOf(skip.transform.root) && h.m_Collider.attachedRigidbody == skip.attachedRigidbody && skip.attachedRigidbody != null);
 			hit = hits.Count > 0 ? hits[0] : new RaycastHit();
 			return hits.Count > 0;
 		}
