@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Dialog with a single close button that hides it through DialogMgr.
 /// </summary>
-public class HelpDialg : Dialog
+public partial class HelpDialog : Dialog
 {
     public GameObject close;
 

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// A box over the current window, opened by name through DialogMgr, with the UIDimmer behind it.
+/// Buttons whose view sends OnAction call the dialog's method "on" + the button's name. Each
+/// dialog has its own loader, released when it closes.
+/// </summary>
+public class Dialog : MonoBehaviour
+{
+	[HideInInspector]
+	public AssetLoader loader;
+
+	public virtual void Awake()
+	{
+		loader = GetComponent<AssetLoader>();
+		if (loader == null)
+			loader = gameObject.AddComponent<AssetLoader>();
+	}
+
+	public virtual void OnEnable()
+	{
+	}
+
+	public virtual void OnDisable()
+	{
+		if (loader != null)
+			loader.Release();
+	}
+
+	public virtual void OnAction(GameObject sender)
+	{
+		SendMessage("on" + sender.name, SendMessageOptions.DontRequireReceiver);
+	}
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// A window showing one of its child panels at a time, found by name among its descendants.
+/// </summary>
+public class SubPanelWindow : Window
+{
+	protected GameObject currentPanel;
+
+	public void ShowSubPanel(string panelName)
+	{
+		if (currentPanel != null && currentPanel.name == panelName)
+			return;
+		Transform panel = FindDeep(transform, panelName);
+		if (panel == null)
+			return;
+		if (currentPanel != null)
+			currentPanel.SetActive(false);
+		currentPanel = panel.gameObject;
+		currentPanel.SetActive(true);
+		OnCurrentPanelChanged();
+	}
+
+	protected virtual void OnCurrentPanelChanged()
+	{
+	}
+
+	private static Transform FindDeep(Transform parent, string childName)
+	{
+		for (int i = 0; i < parent.childCount; i++)
+		{
+			Transform child = parent.GetChild(i);
+			if (child.name == childName)
+				return child;
+			Transform found = FindDeep(child, childName);
+			if (found != null)
+				return found;
+		}
+		return null;
+	}
+}
