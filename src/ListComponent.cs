@@ -108,7 +108,7 @@ public class ListComponent<T> : MonoBehaviour
 		{
 			if (Equals(dataArray[i], data))
 			{
-				dataArray.RemoveAt(i);
+				dataArray.Remove(dataArray[i]);
 				if (i < renderedItems.size)
 					DestroyItem(i);
 				Reposition();
@@ -125,7 +125,7 @@ public class ListComponent<T> : MonoBehaviour
 		while (renderedItems.size > 0)
 		{
 			BaseListItem<T> item = renderedItems[renderedItems.size - 1];
-			renderedItems.RemoveAt(renderedItems.size - 1);
+			renderedItems.Remove(item);
 			if (immediate)
 				DestroyImmediate(item.gameObject);
 			else
@@ -148,17 +148,20 @@ public class ListComponent<T> : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Scrolls so that row index is in view.
+	/// Moves the scrolling panel so that row index is at its origin.
 	/// </summary>
 	public void ScrollTo(int index)
 	{
-		if (draggablePanel == null || renderedItems.size < 2)
+		if (draggablePanel == null || index < 0 || index >= renderedItems.size)
 			return;
-		float amount = Mathf.Clamp01(index / (float)(renderedItems.size - 1));
+		Transform panel = draggablePanel.transform;
+		Vector3 row = panel.InverseTransformPoint(renderedItems[index].transform.position);
+		Vector3 position = panel.localPosition;
 		if (grid != null && grid.arrangement == UIGrid.Arrangement.Horizontal)
-			draggablePanel.SetDragAmount(amount, 0f, false);
+			position.x -= row.x;
 		else
-			draggablePanel.SetDragAmount(0f, amount, false);
+			position.y -= row.y;
+		panel.localPosition = position;
 	}
 
 	public void ScrollToLast()
@@ -195,7 +198,7 @@ public class ListComponent<T> : MonoBehaviour
 	private void DestroyItem(int index)
 	{
 		BaseListItem<T> item = renderedItems[index];
-		renderedItems.RemoveAt(index);
+		renderedItems.Remove(item);
 		if (item == selectedItem)
 		{
 			selectedItem = null;
