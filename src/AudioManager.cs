@@ -76,7 +76,11 @@ public static class AudioManager
 		float v = volume * GlobalConfigs.Audio;
 		if (d3)
 		{
-			AudioSource.PlayClipAtPoint(clip, position, v);
+			// A source of its own at the point, gone when the clip ends.
+			GameObject go = new GameObject("OneShotAudio");
+			go.transform.position = position;
+			go.AddComponent<AudioSource>().PlayOneShot(clip, v);
+			Object.Destroy(go, clip.length);
 			return;
 		}
 		AudioSource source = Shared;
