@@ -7,6 +7,9 @@ namespace com.syvanex.data
 	public class Gift
 	{
 		public int id;
+		public string name;
+		public string desc;
+		public string icon;
 		public int price;
 	}
 

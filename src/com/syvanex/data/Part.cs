@@ -7,6 +7,7 @@ namespace com.syvanex.data
 	public class Part
 	{
 		public int id;
+		public int chip;
 		public string name;
 		public int modelType;
 		public int parts;
