@@ -15,6 +15,8 @@ namespace com.syvanex.data
 		public int language;
 		public int bioProperty;
 		public int gem;
+		public int bloodGem;
+		public int gold;
 		public int offsetX;
 		public int metal;
 	}

@@ -8,6 +8,7 @@ namespace com.syvanex.data
 	{
 		public int id;
 		public string pic;
+		public int gem;
 	}
 
 	[Serializable]
