@@ -1,0 +1,12 @@
+namespace com.syvanex.gclient
+{
+	public class CsTaunt : gnet.Protocol
+	{
+		public int roleid;
+
+		public CsTaunt(int roleid)
+		{
+			this.roleid = roleid;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace com.syvanex.gclient
+{
+	public class CsTick : gnet.Protocol
+	{
+		public int bornidx;
+
+		public CsTick(int bornidx)
+		{
+			this.bornidx = bornidx;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+using com.syvanex.protocol;
+
+namespace com.syvanex.gclient
+{
+	public class SRoleSync
+	{
+		public RoleSyncStatus state;
+		public long timestamp;
+	}
+}

@@ -1,0 +1,14 @@
+namespace com.syvanex.gclient
+{
+	public class ScGunChecksum : gnet.Protocol
+	{
+		public int weaponid;
+		public string tex;
+		public string resource;
+
+		public override void Process()
+		{
+			ClientManager.Response(this);
+		}
+	}
+}

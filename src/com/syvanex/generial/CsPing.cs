@@ -1,0 +1,6 @@
+namespace com.syvanex.generial
+{
+	public class CsPing : gnet.Protocol
+	{
+	}
+}

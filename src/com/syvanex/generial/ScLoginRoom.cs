@@ -1,0 +1,16 @@
+using com.syvanex.io;
+
+namespace com.syvanex.generial
+{
+	public class ScLoginRoom : gnet.Protocol
+	{
+		public Octets token;
+		public string ip;
+		public int port;
+
+		public override void Process()
+		{
+			RoomServer.Instance.SetLoginInfo(this);
+		}
+	}
+}

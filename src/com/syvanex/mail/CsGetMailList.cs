@@ -1,0 +1,6 @@
+namespace com.syvanex.mail
+{
+	public class CsGetMailList : gnet.Protocol
+	{
+	}
+}

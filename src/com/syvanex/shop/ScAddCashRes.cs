@@ -1,0 +1,14 @@
+namespace com.syvanex.shop
+{
+	public class ScAddCashRes : gnet.Protocol
+	{
+		public int cashitemid;
+		public int orderid;
+		public int result;
+
+		public override void Process()
+		{
+			RechargeManager.Response(this);
+		}
+	}
+}

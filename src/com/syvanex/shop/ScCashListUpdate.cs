@@ -1,0 +1,12 @@
+namespace com.syvanex.shop
+{
+	public class ScCashListUpdate : gnet.Protocol
+	{
+		public CashItem cashitem;
+
+		public override void Process()
+		{
+			RechargeManager.Response(this);
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace com.syvanex.shop
+{
+	public class ScFirstAddCashSync : gnet.Protocol
+	{
+		public int status;
+		public int used;
+
+		public override void Process()
+		{
+			RechargeManager.Response(this);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace com.syvanex.shop
+{
+	public class ShopDiscountInfo
+	{
+		public int shopitemid;
+		public int discount;
+		public int needvip;
+	}
+}

@@ -1,0 +1,6 @@
+namespace com.syvanex.society
+{
+	public class CsLeagueCheckIn : gnet.Protocol
+	{
+	}
+}

@@ -1,0 +1,11 @@
+namespace com.syvanex.society
+{
+	public class LeagueMatchPairInfo
+	{
+		public int teamaid;
+		public string teama;
+		public int teambid;
+		public string teamb;
+		public long starttime;
+	}
+}

@@ -1,0 +1,8 @@
+namespace com.syvanex.society
+{
+	public class LeagueRecordInfo
+	{
+		public int id;
+		public string name;
+	}
+}

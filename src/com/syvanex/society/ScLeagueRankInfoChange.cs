@@ -1,0 +1,13 @@
+namespace com.syvanex.society
+{
+	public class ScLeagueRankInfoChange : gnet.Protocol
+	{
+		public int leftfightnum;
+		public int point;
+
+		public override void Process()
+		{
+			MatchManager.Response(this);
+		}
+	}
+}

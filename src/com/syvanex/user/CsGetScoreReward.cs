@@ -1,0 +1,6 @@
+namespace com.syvanex.user
+{
+	public class CsGetScoreReward : gnet.Protocol
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace com.syvanex.user
+{
+	public class DORSALIOInviteRoleInfo
+	{
+		public int roleid;
+		public string name;
+	}
+}

@@ -1,0 +1,6 @@
+namespace syvanex
+{
+	public class CsSNSShared : gnet.Protocol
+	{
+	}
+}
