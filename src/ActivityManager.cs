@@ -1,0 +1,378 @@
+using System;
+using System.Collections.Generic;
+using com.syvanex.data;
+using com.syvanex.shop;
+
+/// <summary>
+/// The lobby's activities as the server keeps them: the draws (gacha) with their free draws, the
+/// gem roulette and its advanced plate, the week and month cards, the VIP gifts and the daily
+/// tasks. Requests go to the game server; each reply updates the state here and raises the event
+/// its screens listen to. Also formats the times left that these screens show.
+/// </summary>
+public static class ActivityManager
+{
+	#region gacha
+
+	public static event Action<IList<int>> GachaPrize;
+	public static event Action GachaFreeCommonChanged;
+	public static event Action GachaFreeSuperChanged;
+
+	public static GachaType GachaTypeing;
+	/// <summary>Set from a draw's request until its prizes have been shown.</summary>
+	public static bool GachaRequesting;
+	/// <summary>The draw was asked again from the prize dialog.</summary>
+	public static bool GachaAgaining;
+
+	public static int GachaCommonFrees;
+	public static int GachaCommonTotal;
+	static long commonNextFree, superNextFree;
+
+	/// <summary>Seconds until the next free common draw.</summary>
+	public static int GachaCommonRemain
+	{
+		get { return Math.Max(0, GetLeftTime(commonNextFree)); }
+	}
+
+	/// <summary>Seconds until the next free super draw.</summary>
+	public static int GachaSuperRemain
+	{
+		get { return Math.Max(0, GetLeftTime(superNextFree)); }
+	}
+
+	public static bool HasFreeGacha
+	{
+		get { return (GachaCommonFrees > 0 && GachaCommonRemain < 1) || GachaSuperRemain < 1; }
+	}
+
+	public static void HonorGacha(int times, bool again)
+	{
+		Gacha(GachaType.Low, times, again);
+	}
+
+	public static void GemGacha(int times, bool again)
+	{
+		Gacha(GachaType.Mid, times, again);
+	}
+
+	public static void BigGacha(int times, bool again)
+	{
+		Gacha(GachaType.High, times, again);
+	}
+
+	static void Gacha(GachaType type, int times, bool again)
+	{
+		GachaTypeing = type;
+		GachaRequesting = true;
+		GachaAgaining = again;
+		GsServer.Instance.Send(new CsGacha((int)type, times));
+	}
+
+	/// <summary>Asks for the big draw's prizes and the free draws.</summary>
+	public static void RequestBigGach()
+	{
+		GsServer.Instance.Send(new CsGachaInfo());
+	}
+
+	/// <summary>The draw's prizes have been shown: a level-up held back meanwhile shows now.</summary>
+	public static void CompleteGacha()
+	{
+		GachaRequesting = false;
+		GachaAgaining = false;
+		if (UserManager.LevelUpInGacha)
+		{
+			UserManager.CheckLevelUp();
+		}
+	}
+
+	public static void Response(ScGachaResult result)
+	{
+		if (GachaPrize != null) GachaPrize(result.gachas);
+	}
+
+	public static void Response(ScGachaFreeInfo info)
+	{
+		bool common = GachaCommonFrees != info.commonfrees || commonNextFree != info.commonnext || GachaCommonTotal != info.commontotal;
+		bool super = superNextFree != info.supernext;
+		GachaCommonFrees = info.commonfrees;
+		GachaCommonTotal = info.commontotal;
+		commonNextFree = info.commonnext;
+		superNextFree = info.supernext;
+		if (common && GachaFreeCommonChanged != null) GachaFreeCommonChanged();
+		if (super && GachaFreeSuperChanged != null) GachaFreeSuperChanged();
+	}
+
+	#endregion
+
+	#region roulette
+
+	public static event Action LotteryDone;
+	public static event Action LotteryInfo;
+	public static event Action<int> LuckTicket;
+	public static event Action<int> ExchangeTicket;
+	public static event Action AdvancedGifts;
+	public static event Action FinishedGift;
+
+	public static bool Rolling;
+	public static bool AdvanceRolling;
+
+	/// <summary>The last big prize and who won it.</summary>
+	public static LotteryHistoryInfo gemlottery;
+	public static readonly List<LotteryHistoryInfo> historys = new List<LotteryHistoryInfo>();
+	/// <summary>The player's results still to be shown by the plate, in order.</summary>
+	public static readonly List<LotteryHistoryInfo> mylotterys = new List<LotteryHistoryInfo>();
+	public static long cashpool;
+	public static int luckyTickets;
+	public static int exchangeTickets;
+	/// <summary>The advanced plate's gifts, and those already won from it.</summary>
+	public static readonly List<int> advancedGifts = new List<int>();
+	public static readonly List<int> finishedGifts = new List<int>();
+	/// <summary>Where on the advanced plate the last gift was.</summary>
+	public static int GiftPos;
+	/// <summary>A won gift still lies on the plate (the refresh is free).</summary>
+	public static bool ContainsGift;
+
+	public static void GoGemLotteryInfo(RoulettePlate.Type type)
+	{
+		GsServer.Instance.Send(new CsGemLotteryInfo((int)type));
+	}
+
+	public static void GoGemLottery(int times, int type)
+	{
+		Rolling = true;
+		GsServer.Instance.Send(new CsGemLottery(times, type));
+	}
+
+	public static void NextAdvance()
+	{
+		GsServer.Instance.Send(new CsGemLotteryAdvance());
+	}
+
+	/// <summary>Deals the advanced plate anew; pay is the player's own refresh.</summary>
+	public static void RefreshPlate(bool pay)
+	{
+		GsServer.Instance.Send(new CsGemLotteryRefresh(pay ? 1 : 0));
+	}
+
+	public static void Response(ScGemLotteryInfo info)
+	{
+		cashpool = info.cashpool;
+		gemlottery = info.gemlottery;
+		historys.Clear();
+		historys.AddRange(info.historys);
+		SetTickets(info.luckytickets, info.exchangetickets);
+		SetPlate(info.advancedgifts, info.finishedgifts, info.containsgift);
+		if (LotteryInfo != null) LotteryInfo();
+		if (AdvancedGifts != null) AdvancedGifts();
+	}
+
+	public static void Response(ScGemLottery lottery)
+	{
+		Rolling = false;
+		cashpool = lottery.cashpool;
+		mylotterys.Clear();
+		mylotterys.AddRange(lottery.results);
+		SetTickets(lottery.luckytickets, lottery.exchangetickets);
+		if (LotteryDone != null) LotteryDone();
+	}
+
+	public static void Response(ScGemLotteryAdvance advance)
+	{
+		AdvanceRolling = false;
+		mylotterys.Clear();
+		mylotterys.Add(advance.result);
+		GiftPos = advance.pos;
+		SetPlate(advance.advancedgifts, advance.finishedgifts, advance.containsgift);
+		if (FinishedGift != null) FinishedGift();
+	}
+
+	public static void Response(ScGemLotteryPlate plate)
+	{
+		SetPlate(plate.advancedgifts, plate.finishedgifts, plate.containsgift);
+		if (AdvancedGifts != null) AdvancedGifts();
+	}
+
+	static void SetTickets(int lucky, int exchange)
+	{
+		luckyTickets = lucky;
+		exchangeTickets = exchange;
+		if (LuckTicket != null) LuckTicket(lucky);
+		if (ExchangeTicket != null) ExchangeTicket(exchange);
+	}
+
+	static void SetPlate(List<int> advanced, List<int> finished, int containsgift)
+	{
+		advancedGifts.Clear();
+		advancedGifts.AddRange(advanced);
+		finishedGifts.Clear();
+		finishedGifts.AddRange(finished);
+		ContainsGift = containsgift != 0;
+	}
+
+	#endregion
+
+	#region cards
+
+	public static event Action<int> CardObtain;
+
+	/// <summary>When each card the player bought runs out (server seconds), by card id.</summary>
+	static readonly Dictionary<int, long> cards = new Dictionary<int, long>();
+
+	static int LeftCardTime(CardType type)
+	{
+		long desttime;
+		return cards.TryGetValue((int)type, out desttime) ? Math.Max(0, GetLeftTime(desttime)) : 0;
+	}
+
+	public static int leftMonthCardTime()
+	{
+		return LeftCardTime(CardType.CARD_TYPE_1);
+	}
+
+	public static int leftWeekCardATime()
+	{
+		return LeftCardTime(CardType.CARD_TYPE_2);
+	}
+
+	public static int leftWeekCardBTime()
+	{
+		return LeftCardTime(CardType.CARD_TYPE_3);
+	}
+
+	public static string GetCardIcon(int cardId)
+	{
+		return cardId < 0 ? "Icon_Card_None" : "Icon_Card" + cardId;
+	}
+
+	public static void GoBuyCard(Card card)
+	{
+		GsServer.Instance.Send(new CsBuyCard(card.id));
+	}
+
+	public static void Response(ScCardInfo info)
+	{
+		cards.Clear();
+		foreach (KeyValuePair<int, long> pair in info.cards) cards[pair.Key] = pair.Value;
+	}
+
+	public static void Response(ScBuyCard buy)
+	{
+		if (buy.result != 0) return;
+		cards[buy.cardid] = buy.desttime;
+		if (CardObtain != null) CardObtain(buy.cardid);
+	}
+
+	#endregion
+
+	#region VIP gifts
+
+	public static event Action<int> VipGiftObtain;
+
+	static readonly HashSet<int> vipGifts = new HashSet<int>();
+
+	public static bool HasVipGift(VIPGift gift)
+	{
+		return vipGifts.Contains(gift.id);
+	}
+
+	/// <summary>A gift of the player's VIP level or below, not bought yet.</summary>
+	public static bool CanBuyVipGift(VIPGift gift)
+	{
+		return RechargeData.vipLevelCurrent >= gift.vipLevel && !HasVipGift(gift);
+	}
+
+	public static void BuyVipGift(int giftid)
+	{
+		GsServer.Instance.Send(new CsBuyVipGift(giftid));
+	}
+
+	public static void Response(ScVipGiftInfo info)
+	{
+		vipGifts.Clear();
+		vipGifts.UnionWith(info.bought);
+	}
+
+	public static void Response(ScBuyVipGift buy)
+	{
+		if (buy.result != 0) return;
+		vipGifts.Add(buy.giftid);
+		if (VipGiftObtain != null) VipGiftObtain(buy.giftid);
+	}
+
+	#endregion
+
+	#region daily tasks
+
+	public static event Action<int> DailyTaskAdvance;
+
+	/// <summary>Progress by task: below 0 claimed, from the task's times on ready to claim.</summary>
+	static readonly Dictionary<int, int> dailyTasks = new Dictionary<int, int>();
+
+	public static int GetDailyTaskProgress(int taskid)
+	{
+		int progress;
+		return dailyTasks.TryGetValue(taskid, out progress) ? progress : 0;
+	}
+
+	public static bool IsDailyTaskAvail
+	{
+		get
+		{
+			foreach (DailyTask task in GameData.instance.DailyTasks)
+			{
+				if (GetDailyTaskProgress(task.id) >= task.times) return true;
+			}
+			return false;
+		}
+	}
+
+	public static void RequestDailyTaskReward(int taskid)
+	{
+		GsServer.Instance.Send(new CsDailyTaskReward(taskid));
+	}
+
+	public static void Response(ScDailyTaskInfo info)
+	{
+		dailyTasks.Clear();
+		foreach (KeyValuePair<int, int> pair in info.progress) dailyTasks[pair.Key] = pair.Value;
+	}
+
+	public static void Response(ScDailyTaskAdvance advance)
+	{
+		dailyTasks[advance.taskid] = advance.progress;
+		if (DailyTaskAdvance != null) DailyTaskAdvance(advance.taskid);
+	}
+
+	#endregion
+
+	#region times
+
+	/// <summary>Seconds from now to a server time (negative once past).</summary>
+	public static int GetLeftTime(long desttime)
+	{
+		return (int)(CalendarUtil.timeToServer(desttime) - DateTime.Now).TotalSeconds;
+	}
+
+	/// <summary>Seconds as "mm:ss" or "h:mm:ss".</summary>
+	public static string FormatShortTime(int seconds)
+	{
+		return CalendarUtil.timeToString(seconds);
+	}
+
+	/// <summary>Seconds as days and hours, hours and minutes, or minutes and seconds.</summary>
+	public static string FormatRemaineTime(int seconds)
+	{
+		if (seconds < 0) seconds = 0;
+		int d = seconds / 86400, h = seconds / 3600 % 24, m = seconds / 60 % 60, s = seconds % 60;
+		if (d > 0) return string.Format("{0}天{1}小时", d, h);
+		if (h > 0) return string.Format("{0}小时{1}分", h, m);
+		return string.Format("{0}分{1}秒", m, s);
+	}
+
+	/// <summary>The time left until a server time.</summary>
+	public static string FormatLeftTime(long desttime)
+	{
+		return FormatRemaineTime(GetLeftTime(desttime));
+	}
+
+	#endregion
+}
