@@ -1,0 +1,69 @@
+using UnityEngine;
+using client;
+
+/// <summary>
+/// The scoreboard: each side's kill list and, in its info part, the round's timer and team
+/// scores. Shown while waiting to be reborn and on demand.
+/// </summary>
+public class StatePanel : MonoBehaviour
+{
+	public static StatePanel Instance { get; private set; }
+
+	public SideRecord[] sides;
+	public GameObject info;
+
+	private AssetLoader loader;
+
+	public void Awake()
+	{
+		Instance = this;
+		loader = GetComponent<AssetLoader>() ?? gameObject.AddComponent<AssetLoader>();
+		gameObject.SetActive(false);
+	}
+
+	public void OnDestroy()
+	{
+		if (Instance == this) Instance = null;
+	}
+
+	public void OnEnable()
+	{
+		EventManager.AddListener(BattleEvent.Player_Dead, OnChanged);
+		EventManager.AddListener(BattleEvent.Player_Born, OnChanged);
+	}
+
+	public void OnDisable()
+	{
+		EventManager.RemoveListener(BattleEvent.Player_Dead, OnChanged);
+		EventManager.RemoveListener(BattleEvent.Player_Born, OnChanged);
+	}
+
+	public void Show()
+	{
+		gameObject.SetActive(true);
+		Render();
+	}
+
+	public void Hide()
+	{
+		gameObject.SetActive(false);
+	}
+
+	public void ShowInfo(bool visible)
+	{
+		NGUITools.SetActive(info, visible);
+	}
+
+	void OnChanged(GameEvent e)
+	{
+		Render();
+	}
+
+	private void Render()
+	{
+		foreach (SideRecord side in sides)
+		{
+			side.Render(loader);
+		}
+	}
+}
