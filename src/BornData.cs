@@ -12,9 +12,6 @@ public class BornData
 	public string name = string.Empty;
 	public int side;
 	public int actorid;
-	public int rank;
-	public int icon;
-	public int level;
 	public int monsterid = -1;
 	public int propid = -1;
 	public int targetid = -1;
@@ -23,12 +20,9 @@ public class BornData
 	public float hpmax;
 	public int ac;
 	public int acmax;
-	public bool invincible;
 	public int weaponpos = -1;
 	/// <summary>equip position -> item id</summary>
 	public Dictionary<int, int> equips = new Dictionary<int, int>();
-	/// <summary>item id -> ammo in reserve (clip included)</summary>
-	public Dictionary<int, int> ammos = new Dictionary<int, int>();
 	public Vector3 pos;
 	public Quaternion quat = Quaternion.identity;
 

@@ -44,11 +44,6 @@ public class Operations : MonoBehaviour
 		crouch.isPressed = crouched;
 	}
 
-	public void ShowPick(int gunid)
-	{
-		NGUITools.SetActive(pick, true);
-	}
-
 	public void HidePick()
 	{
 		NGUITools.SetActive(pick, false);
