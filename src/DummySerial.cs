@@ -1,0 +1,6 @@
+/// <summary>
+/// A field type of InitializeSystem that holds nothing.
+/// </summary>
+public class DummySerial
+{
+}
