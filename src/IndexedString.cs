@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// An event key made from a name: each name gets one index, so two keys of the same name are
 /// equal. Default is the key of the empty name.
 /// </summary>
-public class IndexedString : GameEvent
+public class IndexedString
 {
 	static readonly Dictionary<string, int> indices = new Dictionary<string, int>();
 
