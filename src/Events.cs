@@ -1,5 +1,3 @@
-using client;
-
 /// <summary>
 /// Event keys of the scene and the sights.
 /// </summary>
