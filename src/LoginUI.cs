@@ -27,34 +27,34 @@ public class LoginUI : MonoBehaviour
 
 	public void EnterForceUpdate()
 	{
-		status.text = "正在检查版本";
+		status.text = "Checking the version";
 	}
 
 	public void OnForceUpdateFailed()
 	{
-		status.text = "版本检查失败，请检查网络后重新启动";
+		status.text = "Version check failed: check the network and restart";
 	}
 
 	public void EnterResourceUpdate(Updater updater)
 	{
-		status.text = "正在检查资源更新";
-		updater.downloadProgress = (index, count, progress) => status.text = "正在下载更新 " + (index + 1) + "/" + (count + 1) + " " + (int)(progress * 100) + "%";
-		updater.extractProgress = (done, total) => status.text = "正在解压 " + done + "/" + total;
+		status.text = "Checking for resource updates";
+		updater.downloadProgress = (index, count, progress) => status.text = "Downloading update " + (index + 1) + "/" + (count + 1) + " " + (int)(progress * 100) + "%";
+		updater.extractProgress = (done, total) => status.text = "Extracting " + done + "/" + total;
 	}
 
 	public void OnResourceUpdateFailed(int updateStatus)
 	{
-		status.text = updateStatus == Updater.FAILED_EXTRACT ? "资源解压失败" : "资源更新失败，请检查网络";
+		status.text = updateStatus == Updater.FAILED_EXTRACT ? "Resource extraction failed" : "Resource update failed: check the network";
 	}
 
 	public void EnterFetchServerList()
 	{
-		status.text = "正在获取服务器列表";
+		status.text = "Fetching the server list";
 	}
 
 	public void OnFetchServerListFailed()
 	{
-		status.text = "获取服务器列表失败";
+		status.text = "Could not fetch the server list";
 	}
 
 	public void OnAllServerDown(string content)
@@ -116,6 +116,6 @@ public class LoginUI : MonoBehaviour
 
 	public void EnterResourceLoad()
 	{
-		status.text = "正在加载资源";
+		status.text = "Loading resources";
 	}
 }

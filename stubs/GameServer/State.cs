@@ -58,6 +58,7 @@ namespace GameServer
 	public class State
 	{
 		public int clientVersion;
+		public bool challenge;
 		public int resourceVersion;
 		public string region;
 		public int nameMaxLength;
