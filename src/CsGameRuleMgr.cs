@@ -83,6 +83,19 @@ public class CsGameRuleMgr
 		return rules.TryGetValue(id, out rule) ? rule : null;
 	}
 
+	/// <summary>
+	/// The rule that plays the mode on the map.
+	/// </summary>
+	public GameRule FindRule(int mapid, int mode)
+	{
+		foreach (GameRule rule in rules.Values) {
+			if (rule.mapId == mapid && rule.gameMode == mode) {
+				return rule;
+			}
+		}
+		return null;
+	}
+
 	public SpecialRule GetSpecialRule(int id)
 	{
 		SpecialRule rule;
@@ -125,12 +138,7 @@ public class CsGameRuleMgr
 	/// </summary>
 	public bool isGameRuleSurpported(int mapid, int mode)
 	{
-		foreach (GameRule rule in rules.Values) {
-			if (rule.mapId == mapid && rule.gameMode == mode) {
-				return true;
-			}
-		}
-		return false;
+		return FindRule(mapid, mode) != null;
 	}
 
 	/// <summary>

@@ -234,9 +234,12 @@ public partial class GameData
 		get { return seekWeaponGroups.Count; }
 	}
 
-	public SeekWeaponGroup SeekFirstWeaponGroup
+	/// <summary>
+	/// The id of the first weapon group.
+	/// </summary>
+	public int SeekFirstWeaponGroup
 	{
-		get { return seekWeaponGroups.Count > 0 ? seekWeaponGroups[0] : null; }
+		get { return seekWeaponGroups[0].id; }
 	}
 
 	public SeekWeaponGroup GetSeekWeaponByIndex(int index)

@@ -18,18 +18,18 @@ public class GuideConfigs
 		}
 	}
 
-	private Dictionary<int, Guide> guides = new Dictionary<int, Guide>();
+	private Dictionary<int, GameGuide> guides = new Dictionary<int, GameGuide>();
 
 	private GuideConfigs()
 	{
-		foreach (Guide guide in Config.getCfgData<GuideMgr>().Guide) {
+		foreach (GameGuide guide in Config.getCfgData<GameGuideMgr>().GameGuide) {
 			guides[guide.id] = guide;
 		}
 	}
 
-	public Guide GetGuide(int id)
+	public GameGuide GetGuide(int id)
 	{
-		Guide guide;
+		GameGuide guide;
 		return guides.TryGetValue(id, out guide) ? guide : null;
 	}
 }

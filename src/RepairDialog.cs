@@ -12,7 +12,7 @@ public class RepairDialog : Dialog {
     public UILabel goldVal;
     public UITexture itemIcon;
     public UISprite levelTag;
-    [HideInInspector] public Item item;
+    [HideInInspector] public com.syvanex.data.Item item;
 	[HideInInspector] public int price;
 
 	public override void Awake()

@@ -31,6 +31,12 @@ public static class TextPool
 		return textMgr.concepts.TryGetValue(id, out text) ? text : string.Empty;
 	}
 
+	public static string GetConcept(int id, params object[] args)
+	{
+		string text = GetConcept(id);
+		return args == null || args.Length == 0 ? text : string.Format(text, args);
+	}
+
 	/// <summary>
 	/// Appends a text to the characters to be rendered into the font ahead of use.
 	/// </summary>

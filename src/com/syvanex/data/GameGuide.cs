@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace com.syvanex.data
 {
 	[Serializable]
-	public class Guide
+	public class GameGuide
 	{
 		public int id;
 		public string content;
@@ -17,8 +17,8 @@ namespace com.syvanex.data
 	}
 
 	[Serializable]
-	public class GuideMgr
+	public class GameGuideMgr
 	{
-		public List<Guide> Guide;
+		public List<GameGuide> GameGuide;
 	}
 }
