@@ -1,0 +1,64 @@
+using UnityEngine;
+
+/// <summary>
+/// The "MainUI" scene's root: the lobby's toolbars and the role's name and money bar. The
+/// navigation toolbar opens MainWindow on start.
+/// </summary>
+public class MainUI : MonoBehaviour
+{
+	public static MainUI mainUI;
+
+	public GameObject toolbar;
+	public GameObject subToolbar;
+	public UILabel roleName;
+	public UILabel money;
+	public UILabel gem;
+	public UILabel honor;
+
+	public void Awake()
+	{
+		mainUI = this;
+		UserManager.onAccountChange += OnAccountChange;
+		UserManager.onSynAccount += Refresh;
+		UserManager.onUserInfoLoaded += Refresh;
+		UserManager.UserNameChanged += Refresh;
+	}
+
+	public void Start()
+	{
+		ThirdPartyDelegate.Instance.OnStartMainUI();
+		Refresh();
+	}
+
+	public void OnDestroy()
+	{
+		UserManager.onAccountChange -= OnAccountChange;
+		UserManager.onSynAccount -= Refresh;
+		UserManager.onUserInfoLoaded -= Refresh;
+		UserManager.UserNameChanged -= Refresh;
+		if (mainUI == this)
+			mainUI = null;
+	}
+
+	/// <summary>
+	/// Shows or hides the navigation toolbar and the secondary toolbar of full-screen windows.
+	/// </summary>
+	public void SetToolbarEnableStates(bool toolbarEnabled, bool subToolbarEnabled)
+	{
+		NGUITools.SetActive(toolbar, toolbarEnabled);
+		NGUITools.SetActive(subToolbar, subToolbarEnabled);
+	}
+
+	private void OnAccountChange(int money, int gold, int diamond)
+	{
+		Refresh();
+	}
+
+	private void Refresh()
+	{
+		roleName.text = UserManager.UserName;
+		money.text = UserManager.GetMoney().ToString();
+		gem.text = UserManager.GetGem().ToString();
+		honor.text = UserManager.GetHornor().ToString();
+	}
+}
