@@ -4,13 +4,18 @@ namespace com.syvanex.chat
 	{
 		public int roomid;
 		public int roleid;
-		public string message;
+		public string content;
 
-		public ChatMessageInTeam(int roomid, int roleid, string message)
+		public ChatMessageInTeam(int roomid, int roleid, string content)
 		{
 			this.roomid = roomid;
 			this.roleid = roleid;
-			this.message = message;
+			this.content = content;
+		}
+
+		public override void Process()
+		{
+			FightManager.Response(this);
 		}
 	}
 }

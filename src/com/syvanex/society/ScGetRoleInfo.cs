@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using com.syvanex.equip;
 
 namespace com.syvanex.society
 {
@@ -17,6 +18,11 @@ namespace com.syvanex.society
 		public int killnum;
 		public int headshots;
 		public float killrate;
+		public int defaultpolice;
+		public SubjoinMap policesubjoin;
+		public int defaultterrist;
+		public SubjoinMap terristsubjoin;
+		public List<Equip> equip;
 
 		public override void Process()
 		{

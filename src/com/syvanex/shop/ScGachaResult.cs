@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace com.syvanex.user
+namespace com.syvanex.shop
 {
 	public class ScGachaResult : gnet.Protocol
 	{

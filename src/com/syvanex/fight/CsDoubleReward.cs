@@ -1,0 +1,6 @@
+namespace com.syvanex.fight
+{
+	public class CsDoubleReward : gnet.Protocol
+	{
+	}
+}

@@ -1,0 +1,12 @@
+namespace com.syvanex.fight
+{
+	public class CsLeagueWatch : gnet.Protocol
+	{
+		public int teamid;
+
+		public CsLeagueWatch(int teamid)
+		{
+			this.teamid = teamid;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace com.syvanex.friend
+{
+	public class CsFriendPraise : gnet.Protocol
+	{
+		public int roleid;
+
+		public CsFriendPraise(int roleid)
+		{
+			this.roleid = roleid;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace com.syvanex.gclient
+{
+	public class ScRoleQuit : gnet.Protocol
+	{
+		public int roleid;
+
+		public override void Process()
+		{
+			ClientManager.RoleQuit(roleid);
+		}
+	}
+}

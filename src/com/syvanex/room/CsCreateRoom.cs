@@ -1,0 +1,12 @@
+namespace com.syvanex.room
+{
+	public class CsCreateRoom : gnet.Protocol
+	{
+		public int lineid;
+
+		public CsCreateRoom(int lineid)
+		{
+			this.lineid = lineid;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace com.syvanex.room
+{
+	public class CsGetLineInfo : gnet.Protocol
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace com.syvanex.shop
+{
+	public class CsGemLotteryAdvance : gnet.Protocol
+	{
+	}
+}

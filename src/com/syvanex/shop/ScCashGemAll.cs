@@ -1,0 +1,12 @@
+namespace com.syvanex.shop
+{
+	public class ScCashGemAll : gnet.Protocol
+	{
+		public int cashgemall;
+
+		public override void Process()
+		{
+			RechargeData.Response(this);
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace com.syvanex.society
+{
+	public class ScSocietyRequestSync : gnet.Protocol
+	{
+		public int count;
+
+		public override void Process()
+		{
+			SocietyManager.Response(this);
+		}
+	}
+}
