@@ -9,8 +9,8 @@ public static class Status
 {
 	public static event Action RoundingChanged;
 
-	/// <summary>The event that started the offline mode (OfflineEvents.*), null online.</summary>
-	public static GameEvent mode;
+	/// <summary>The event that started the offline mode (OfflineEvents.*).</summary>
+	public static IndexedString mode;
 	public static bool online;
 	public static bool InBattle;
 	public static bool Joined;
