@@ -41,7 +41,7 @@ public static class Status
 	/// <summary>The hero is planting or defusing the bomb, which holds him in place.</summary>
 	public static bool BombOperating
 	{
-		get { return BombOpering && BombOperator == DataPool.HeroID; }
+		get { return BombOpering && UserManager.isOwner(BombOperator); }
 	}
 
 	public static bool HasActive
