@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using com.syvanex.data;
 using com.syvanex.shop;
+using com.syvanex.user;
 
 /// <summary>
 /// The lobby's activities as the server keeps them: the draws (gacha) with their free draws, the

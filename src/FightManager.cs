@@ -275,7 +275,7 @@ public static class FightManager
 	{
 		if (TalkManager.AddRoomMsg(msg) && onTeamMessage != null)
 		{
-			onTeamMessage(msg.roleid, msg.content);
+			onTeamMessage(msg.roleid, msg.message);
 		}
 	}
 
