@@ -54,18 +54,16 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		internal static float m_Time, m_Delta, m_Unscaled, m_FixedTime;
+		internal static float m_Time, m_Delta, m_Unscaled;
 		internal static int m_Frame;
 		static readonly System.Diagnostics.Stopwatch s_Clock = System.Diagnostics.Stopwatch.StartNew();
 		public static float time { get { return m_Time; } }
 		public static float deltaTime { get { return m_Delta; } }
 		public static float unscaledDeltaTime { get { return m_Unscaled; } }
-		public static float fixedTime { get { return m_FixedTime; } }
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
-		public static float maximumDeltaTime = 0.3333333f;
+		internal const float maximumDeltaTime = 0.3333333f;
 		public static int frameCount { get { return m_Frame; } }
-		public static float timeSinceLevelLoad { get { return m_Time - Engine.s_LevelTime; } }
 		public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
 	}
 
@@ -98,7 +96,6 @@ namespace UnityEngine
 		static readonly List<Kill> s_Destroys = new List<Kill>();
 		internal static string s_PendingLevel;
 		internal static AsyncOperation s_PendingOp;
-		internal static float s_LevelTime;
 		static float s_FixedAcc;
 
 		internal static List<GameObject> Objects() { s_Objects.RemoveAll(g => g.m_Destroyed); return new List<GameObject>(s_Objects); }
@@ -368,7 +365,6 @@ namespace UnityEngine
 			for (int n = 0; s_FixedAcc >= Time.fixedDeltaTime && n < 10; n++)
 			{
 				s_FixedAcc -= Time.fixedDeltaTime;
-				Time.m_FixedTime += Time.fixedDeltaTime;
 				Time.m_Delta = Time.fixedDeltaTime;
 				Each("FixedUpdate");
 				Physics.Step(Time.fixedDeltaTime);
@@ -401,7 +397,6 @@ namespace UnityEngine
 			if (Directory.Exists(dir)) foreach (string f in Directory.GetFiles(dir, "*.json")) all.Add(Path.GetFileNameWithoutExtension(f));
 			all.Sort(StringComparer.Ordinal);
 			Application.m_Level = all.IndexOf(name);
-			s_LevelTime = Time.time;
 			if (File.Exists(file)) Views.LoadScene(File.ReadAllText(file));
 			else Debug.LogError("Level '" + name + "' couldn't be loaded: no " + file);
 			if (op != null) { op.m_Progress = 1f; op.m_Done = true; }

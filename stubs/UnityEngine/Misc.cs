@@ -9,7 +9,6 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		static void Write(string kind, object message, string trace, LogType type)
 		{
 			string text = message == null ? "Null" : message.ToString();
@@ -20,42 +19,32 @@ namespace UnityEngine
 		}
 		public static void Log(object message) { Write("", message, null, LogType.Log); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Write("Warning: ", message, null, LogType.Warning); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Write("Error: ", message, null, LogType.Error); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Write("Exception: ", exception.GetType().Name + ": " + exception.Message, exception.StackTrace, LogType.Exception); Console.Error.WriteLine(exception.StackTrace); }
 		public static void LogException(Exception exception, Object context) { LogException(exception); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public sealed class Screen
 	{
 		internal static int m_Width = 1280, m_Height = 720;
 		public static int width { get { return m_Width; } }
 		public static int height { get { return m_Height; } }
-		public static float dpi { get { return 160f; } }
-		public static int sleepTimeout = SleepTimeout.SystemSetting;
+		public static int sleepTimeout = -2;
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		internal int m_FingerId, m_TapCount;
+		internal int m_FingerId;
 		internal Vector2 m_Position, m_Delta;
-		internal float m_DeltaTime;
 		internal TouchPhase m_Phase;
 		public int fingerId { get { return m_FingerId; } }
 		public Vector2 position { get { return m_Position; } }
 		public Vector2 deltaPosition { get { return m_Delta; } }
-		public float deltaTime { get { return m_DeltaTime; } }
-		public int tapCount { get { return m_TapCount; } }
 		public TouchPhase phase { get { return m_Phase; } }
 	}
 
@@ -78,7 +67,7 @@ namespace UnityEngine
 		{
 			int i = m_Touches.FindIndex(t => t.m_FingerId == fingerId);
 			Touch old = i >= 0 ? m_Touches[i] : new Touch { m_FingerId = fingerId, m_Position = p };
-			Touch n = new Touch { m_FingerId = fingerId, m_Position = p, m_Delta = phase == TouchPhase.Began ? Vector2.zero : p - old.m_Position, m_DeltaTime = Time.deltaTime, m_TapCount = 1, m_Phase = phase };
+			Touch n = new Touch { m_FingerId = fingerId, m_Position = p, m_Delta = phase == TouchPhase.Began ? Vector2.zero : p - old.m_Position, m_Phase = phase };
 			if (i >= 0) m_Touches[i] = n; else m_Touches.Add(n);
 		}
 		// After a frame, ended touches go and the others stand still until the host moves them.
@@ -90,7 +79,6 @@ namespace UnityEngine
 		public static int touchCount { get { return m_Touches.Count; } }
 		public static Touch[] touches { get { return m_Touches.ToArray(); } }
 		public static Touch GetTouch(int index) { return m_Touches[index]; }
-		public static bool multiTouchEnabled = true;
 		public static Vector3 mousePosition { get { return s_Mouse; } }
 		public static bool GetMouseButton(int button) { return button == 0 && s_MouseDown; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_DownFrame == Time.frameCount; }
@@ -98,15 +86,11 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static float GetAxis(string axisName) { return 0f; }
 	}
 
 	public sealed class SystemInfo
 	{
 		public static string deviceUniqueIdentifier { get { return "0123456789abcdef0123456789abcdef"; } }
-		public static string deviceModel { get { return "Program Device"; } }
-		public static string operatingSystem { get { return "Android OS 4.4.2 / API-19"; } }
-		public static int systemMemorySize { get { return 2048; } }
 	}
 
 	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
@@ -142,19 +126,16 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		internal Type m_Type0, m_Type1;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
 	}
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Method)] public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 
 	public sealed class GUIStyle { public int fontSize; }
 	public sealed class GUISkin : Object { public GUIStyle label = new GUIStyle(); }
-	public sealed class GUILayoutOption { }
 	public class GUI
 	{
 		public static Color contentColor = Color.white;
@@ -164,7 +145,7 @@ namespace UnityEngine
 	}
 	public class GUILayout
 	{
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
+		public static bool Button(string text) { return false; }
 	}
 
 	public sealed class Profiler

@@ -165,7 +165,6 @@ namespace UnityEngine
 	public class MeshCollider : Collider
 	{
 		public Mesh sharedMesh;
-		public bool convex;
 		internal override Bounds LocalBounds() { return sharedMesh != null ? sharedMesh.bounds : base.LocalBounds(); }
 	}
 
@@ -218,74 +217,38 @@ namespace UnityEngine
 			float dt = Time.deltaTime;
 			m_Velocity = dt > 0 ? (transform.position - start) / dt : Vector3.zero;
 			foreach (RaycastHit h in hits)
-				gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { m_Controller = this, m_Collider = h.collider, m_Point = h.point, m_Normal = h.normal, m_MoveDirection = motion.normalized, m_MoveLength = motion.magnitude }, SendMessageOptions.DontRequireReceiver);
+				gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { m_Collider = h.collider, m_Normal = h.normal, m_MoveDirection = motion.normalized }, SendMessageOptions.DontRequireReceiver);
 			return m_Flags;
 		}
-		public bool SimpleMove(Vector3 speed) { Move((speed + Physics.gravity) * Time.deltaTime); return isGrounded; }
 	}
 
 	public class ControllerColliderHit
 	{
-		internal CharacterController m_Controller;
 		internal Collider m_Collider;
-		internal Vector3 m_Point, m_Normal, m_MoveDirection;
-		internal float m_MoveLength;
-		public CharacterController controller { get { return m_Controller; } }
+		internal Vector3 m_Normal, m_MoveDirection;
 		public Collider collider { get { return m_Collider; } }
-		public GameObject gameObject { get { return m_Collider.gameObject; } }
-		public Transform transform { get { return m_Collider.transform; } }
-		public Rigidbody rigidbody { get { return m_Collider.attachedRigidbody; } }
-		public Vector3 point { get { return m_Point; } }
 		public Vector3 normal { get { return m_Normal; } }
 		public Vector3 moveDirection { get { return m_MoveDirection; } }
-		public float moveLength { get { return m_MoveLength; } }
 	}
 
 	public class Collision
 	{
 		internal Collider m_Collider;
-		internal Vector3 m_RelativeVelocity;
-		public Collider collider { get { return m_Collider; } }
 		public GameObject gameObject { get { return m_Collider.gameObject; } }
-		public Transform transform { get { return m_Collider.transform; } }
-		public Rigidbody rigidbody { get { return m_Collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
 	}
 
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
 	[Flags]
 	public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126 }
 
 	public class Rigidbody : Component
 	{
-		public Vector3 velocity, angularVelocity;
-		public float mass = 1f, drag, angularDrag = 0.05f;
-		public bool useGravity = true, isKinematic, freezeRotation, detectCollisions = true;
+		public Vector3 velocity;
+		public bool useGravity = true, isKinematic;
 		public RigidbodyConstraints constraints;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			if (isKinematic) return;
-			switch (mode)
-			{
-				case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-				case ForceMode.Impulse: velocity += force / mass; break;
-				default: velocity += force; break;
-			}
-		}
-		public void AddTorque(Vector3 torque) { if (!isKinematic) angularVelocity += torque / mass * Time.fixedDeltaTime; }
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
-		public void Sleep() { velocity = angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
 		internal void Step(float dt)
 		{
 			if (isKinematic || !gameObject.activeInHierarchy) return;
 			if (useGravity) velocity += Physics.gravity * dt;
-			if (drag > 0) velocity *= Math.Max(0, 1f - drag * dt);
 			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0;
@@ -300,20 +263,16 @@ namespace UnityEngine
 			if (Physics.Sweep(from, r, move / len, len, Physics.DefaultRaycastLayers, own, false, out hit))
 			{
 				transform.position += move / len * Math.Max(0, hit.distance - 0.01f);
-				Vector3 rel = velocity;
 				velocity = Vector3.zero;
-				gameObject.SendMessage("OnCollisionEnter", new Collision { m_Collider = hit.collider, m_RelativeVelocity = rel }, SendMessageOptions.DontRequireReceiver);
-				if (own != null) hit.collider.gameObject.SendMessage("OnCollisionEnter", new Collision { m_Collider = own, m_RelativeVelocity = -rel }, SendMessageOptions.DontRequireReceiver);
+				gameObject.SendMessage("OnCollisionEnter", new Collision { m_Collider = hit.collider }, SendMessageOptions.DontRequireReceiver);
+				if (own != null) hit.collider.gameObject.SendMessage("OnCollisionEnter", new Collision { m_Collider = own }, SendMessageOptions.DontRequireReceiver);
 			}
 			else transform.position += move;
-			if (!freezeRotation && (constraints & RigidbodyConstraints.FreezeRotation) == 0 && angularVelocity.sqrMagnitude > 0)
-				transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
 		}
 	}
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
@@ -438,8 +397,6 @@ namespace UnityEngine
 	public sealed class NavMeshPath
 	{
 		internal Vector3[] m_Corners = new Vector3[0];
-		public Vector3[] corners { get { return m_Corners; } }
-		public void ClearCorners() { m_Corners = new Vector3[0]; }
 	}
 	public static class NavMesh
 	{
@@ -459,22 +416,16 @@ namespace UnityEngine
 	{
 		public float speed = 3.5f, acceleration = 8f, angularSpeed = 120f, stoppingDistance, radius = 0.5f, height = 2f, baseOffset;
 		public bool updatePosition = true, updateRotation = true, autoBraking = true;
-		public int walkableMask = -1;
 		Vector3 m_Destination;
 		bool m_HasPath, m_Stopped;
 		Vector3 m_Velocity;
 		public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
 		public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; m_Stopped = false; return true; }
 		public bool hasPath { get { return m_HasPath; } }
-		public bool pathPending { get { return false; } }
 		public Vector3 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-		public float remainingDistance { get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; } }
-		public Vector3 nextPosition { get { return transform.position; } }
 		public void Stop() { m_Stopped = true; m_Velocity = Vector3.zero; }
-		public void Stop(bool stopUpdates) { Stop(); }
 		public void Resume() { m_Stopped = false; }
 		public void ResetPath() { m_HasPath = false; m_Velocity = Vector3.zero; }
-		public bool Warp(Vector3 newPosition) { transform.position = newPosition; m_HasPath = false; return true; }
 		public void Move(Vector3 offset) { transform.position += offset; }
 		static readonly List<NavMeshAgent> s_All = new List<NavMeshAgent>();
 		public NavMeshAgent() { s_All.Add(this); }
@@ -499,7 +450,6 @@ namespace UnityEngine
 	public class NavMeshObstacle : Behaviour
 	{
 		public float radius = 0.5f, height = 2f;
-		public bool carving;
 		public Vector3 velocity;
 	}
 }

@@ -18,12 +18,9 @@ namespace UnityEngine
 		public bool orthographic, useOcclusionCulling = true;
 		public int cullingMask = -1, eventMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public bool isOrthoGraphic { get { return orthographic; } set { orthographic = value; } }
 		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
-		public float pixelWidth { get { return pixelRect.width; } }
-		public float pixelHeight { get { return pixelRect.height; } }
 		public float aspect { get { Rect r = pixelRect; return r.height > 0 ? r.width / r.height : 1f; } }
 
 		public static Camera main
@@ -37,15 +34,6 @@ namespace UnityEngine
 						if (c != null && c.enabled) return c;
 					}
 				return null;
-			}
-		}
-		public static Camera[] allCameras
-		{
-			get
-			{
-				List<Camera> r = new List<Camera>();
-				foreach (Camera c in Object.FindObjectsOfType<Camera>()) if (c.enabled) r.Add(c);
-				return r.ToArray();
 			}
 		}
 
@@ -86,7 +74,6 @@ namespace UnityEngine
 	{
 		readonly Dictionary<int, object> m_Props = new Dictionary<int, object>();
 		public Shader shader;
-		public int renderQueue = -1;
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
 		public Material(Material source) { shader = source.shader; name = source.name; foreach (KeyValuePair<int, object> p in source.m_Props) m_Props[p.Key] = p.Value; }
 		internal Material() { }
@@ -94,7 +81,6 @@ namespace UnityEngine
 		T Get<T>(int id, T def) { object v; return m_Props.TryGetValue(id, out v) && v is T ? (T)v : def; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public bool HasProperty(string propertyName) { return m_Props.ContainsKey(Shader.PropertyToID(propertyName)); }
 		public void SetFloat(string propertyName, float value) { SetFloat(Shader.PropertyToID(propertyName), value); }
 		public void SetFloat(int nameID, float value) { m_Props[nameID] = value; }
 		public float GetFloat(string propertyName) { return GetFloat(Shader.PropertyToID(propertyName)); }
@@ -120,7 +106,6 @@ namespace UnityEngine
 		internal Texture2D() { }
 		public Texture2D(int width, int height) { m_Width = width; m_Height = height; m_Pixels = new Color[Math.Max(0, width * height)]; }
 		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) m_Pixels[y * m_Width + x] = color; }
-		public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < m_Width && y < m_Height ? m_Pixels[y * m_Width + x] : Color.clear; }
 		public void Apply() { }
 	}
 
@@ -164,19 +149,17 @@ namespace UnityEngine
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
+	public class SkinnedMeshRenderer : Renderer { }
 	public sealed class LineRenderer : Renderer
 	{
 		Vector3[] m_Points = new Vector3[0];
-		public bool useWorldSpace = true;
 		internal float m_StartWidth = 1f, m_EndWidth = 1f;
-		public void SetVertexCount(int count) { Array.Resize(ref m_Points, count); }
 		public void SetPosition(int index, Vector3 position) { if (index >= m_Points.Length) Array.Resize(ref m_Points, index + 1); m_Points[index] = position; }
 		public void SetWidth(float start, float end) { m_StartWidth = start; m_EndWidth = end; }
 	}
 	public sealed class TrailRenderer : Renderer
 	{
-		public float time = 5f, startWidth = 1f, endWidth = 1f;
+		public float time = 5f;
 		public bool autodestruct;
 	}
 
@@ -185,7 +168,7 @@ namespace UnityEngine
 	{
 		public LightType type = LightType.Point;
 		public Color color = Color.white;
-		public float intensity = 1f, range = 10f, spotAngle = 30f;
+		public float intensity = 1f, range = 10f;
 	}
 
 	public sealed class GUITexture : Behaviour
@@ -199,17 +182,13 @@ namespace UnityEngine
 
 	public sealed class ParticleSystem : Component
 	{
-		public bool loop = true, playOnAwake = true, enableEmission = true;
-		public float duration = 5f, startLifetime = 5f, startSpeed = 5f, startSize = 1f, emissionRate = 10f, playbackSpeed = 1f;
-		public Color startColor = Color.white;
+		public bool loop = true;
+		public float duration = 5f, startSize = 1f;
 		[NonSerialized] bool m_Playing, m_Paused;
 		[NonSerialized] float m_Time;
 		[NonSerialized] int m_Count;
 		public float time { get { return m_Time; } set { m_Time = value; } }
 		public bool isPlaying { get { return m_Playing && !m_Paused; } }
-		public bool isStopped { get { return !m_Playing; } }
-		public bool isPaused { get { return m_Paused; } }
-		public int particleCount { get { return m_Playing ? Math.Max(m_Count, 1) : m_Count; } }
 		ParticleSystem[] Tree(bool withChildren) { return withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }; }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) { if (!p.m_Playing) p.m_Time = 0; p.m_Playing = true; p.m_Paused = false; Timed.Add(p.Tick); } }
@@ -220,22 +199,19 @@ namespace UnityEngine
 		public void Clear() { Clear(true); }
 		public void Clear(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p.m_Count = 0; }
 		public void Emit(int count) { m_Count += count; }
-		public void Simulate(float t) { m_Time += t; }
 		bool Tick(float dt)
 		{
 			if (m_Destroyed || !m_Playing) return false;
 			if (m_Paused) return true;
-			m_Time += dt * playbackSpeed;
-			if (!loop && m_Time >= duration + startLifetime) { m_Playing = false; m_Count = 0; return false; }
+			m_Time += dt;
+			if (!loop && m_Time >= duration) { m_Playing = false; m_Count = 0; return false; }
 			return true;
 		}
 	}
 	public sealed class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		public float minSize = 0.1f, maxSize = 0.1f, minEnergy = 3f, maxEnergy = 3f;
 		[NonSerialized] int m_Count;
-		public int particleCount { get { return m_Count; } }
 		public void Emit() { m_Count++; }
 		public void Emit(int count) { m_Count += count; }
 		public void ClearParticles() { m_Count = 0; }
@@ -263,15 +239,12 @@ namespace UnityEngine
 	}
 	public sealed class AudioListener : Behaviour
 	{
-		public static float volume = 1f;
-		public static bool pause;
 	}
 	public sealed class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f, panLevel = 1f, pan;
-		public bool loop, mute, playOnAwake = true;
-		public int priority = 128;
+		public float volume = 1f, pitch = 1f, minDistance = 1f, maxDistance = 500f, panLevel = 1f;
+		public bool loop;
 		public AudioRolloffMode rolloffMode;
 		[NonSerialized] bool m_Playing, m_Paused;
 		[NonSerialized] float m_Time;
@@ -300,14 +273,12 @@ namespace UnityEngine
 
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
 
 	public sealed class AnimationClip : Object
 	{
 		internal float m_Length = 1f;
 		public float length { get { return m_Length; } }
-		public float frameRate = 30f;
 		public WrapMode wrapMode;
 	}
 
@@ -325,8 +296,6 @@ namespace UnityEngine
 		public AnimationClip clip { get { return m_Clip; } }
 		public float length { get { return m_Clip.length; } }
 		public float time { get { return m_Time; } set { m_Time = value; } }
-		public float normalizedTime { get { return length > 0 ? m_Time / length : 0; } set { m_Time = value * length; } }
-		public float normalizedSpeed { get { return length > 0 ? speed / length : 0; } set { speed = value * length; } }
 		public void AddMixingTransform(Transform mix) { }
 		public void AddMixingTransform(Transform mix, bool recursive) { }
 		internal void Tick(float dt)
@@ -346,7 +315,6 @@ namespace UnityEngine
 	{
 		public AnimationClip clip;
 		public AnimationClip[] clips = new AnimationClip[0];
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		[NonSerialized] readonly List<AnimationState> m_States = new List<AnimationState>();
 		AnimationState State(string name, bool create)
@@ -367,7 +335,6 @@ namespace UnityEngine
 		}
 		public AnimationState this[string name] { get { return State(name, true); } }
 		public bool isPlaying { get { return m_States.Exists(s => s.enabled); } }
-		public bool IsPlaying(string name) { AnimationState s = State(name, false); return s != null && s.enabled; }
 		public bool Play() { return clip != null && Play(clip.name); }
 		public bool Play(PlayMode mode) { return clip != null && Play(clip.name, mode); }
 		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
@@ -384,21 +351,16 @@ namespace UnityEngine
 		public void CrossFade(string animation) { CrossFade(animation, 0.3f, PlayMode.StopSameLayer); }
 		public void CrossFade(string animation, float fadeLength) { CrossFade(animation, fadeLength, PlayMode.StopSameLayer); }
 		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
-		public AnimationState CrossFadeQueued(string animation) { Play(animation); return State(animation, true); }
-		public AnimationState PlayQueued(string animation) { Play(animation); return State(animation, true); }
 		public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
 		public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
 		public void Blend(string animation, float targetWeight, float fadeLength) { AnimationState s = State(animation, true); s.enabled = true; s.weight = targetWeight; Timed.Add(Tick); }
 		public void Stop() { foreach (AnimationState s in m_States) { s.enabled = false; s.m_Time = 0; } }
 		public void Stop(string name) { AnimationState s = State(name, false); if (s != null) { s.enabled = false; s.m_Time = 0; } }
-		public void Rewind() { foreach (AnimationState s in m_States) s.m_Time = 0; }
-		public void Rewind(string name) { AnimationState s = State(name, false); if (s != null) s.m_Time = 0; }
 		public void Sample() { }
 		public void AddClip(AnimationClip clip, string newName) { RemoveClip(newName); AddState(clip, newName); }
 		public void RemoveClip(string clipName) { m_States.RemoveAll(s => s.name == clipName); }
 		public void RemoveClip(AnimationClip clip) { m_States.RemoveAll(s => s.m_Clip == clip); }
 		public AnimationClip GetClip(string name) { AnimationState s = State(name, false); return s != null ? s.clip : null; }
-		public int GetClipCount() { return m_States.Count; }
 		public IEnumerator GetEnumerator()
 		{
 			foreach (AnimationClip c in clips) if (c != null) State(c.name, true);
