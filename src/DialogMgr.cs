@@ -156,13 +156,19 @@ public static class DialogMgr
 	/// </summary>
 	public static void Release()
 	{
-		queue.Clear();
 		shown.Clear();
+		// Closed first, under hiding, so what closing dialogs queue again is dropped below.
+		hiding = true;
 		foreach (Dialog dialog in dialogs.Values)
 		{
 			if (dialog != null)
+			{
+				dialog.gameObject.SetActive(false);
 				Object.Destroy(dialog.gameObject);
+			}
 		}
+		hiding = false;
+		queue.Clear();
 		dialogs.Clear();
 		if (UIDimmer.instance != null && UIDimmer.instance.isShowed)
 			UIDimmer.instance.Hide();
