@@ -400,7 +400,11 @@ public partial class GameData
 
 	public string GetSeekPropPath(int id)
 	{
-		SeekProp prop = GetSeekProp(id);
+		return GetSeekPropPath(GetSeekProp(id));
+	}
+
+	public string GetSeekPropPath(SeekProp prop)
+	{
 		return string.Format(IconPath, prop == null ? string.Empty : prop.icon);
 	}
 

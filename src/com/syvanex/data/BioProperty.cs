@@ -22,6 +22,7 @@ namespace com.syvanex.data
 		public float jumpHeight;
 		public float healSpeed;
 		public float healWait;
+		public float hpPlus;
 	}
 
 	[Serializable]

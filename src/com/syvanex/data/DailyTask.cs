@@ -16,6 +16,9 @@ namespace com.syvanex.data
 		public int goldReward;
 		public int expReward;
 		public int pointReward;
+		public string window;
+		public string form;
+		public string dialog;
 	}
 
 	[Serializable]

@@ -11,6 +11,7 @@ namespace com.syvanex.data
 		public List<int> mode_offline;
 		public List<int> special;
 		public List<int> special_offline;
+		public string name;
 	}
 
 	[Serializable]

@@ -10,6 +10,10 @@ namespace com.syvanex.data
 		public string name;
 		public int gameMode;
 		public int mapId;
+		public int round;
+		public int roundTime;
+		public float boomBlastTime;
+		public int blastId;
 	}
 
 	[Serializable]

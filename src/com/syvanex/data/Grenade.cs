@@ -15,6 +15,7 @@ namespace com.syvanex.data
 		public int blastEffect;
 		public float blindTime;
 		public float impactRange;
+		public float damage;
 	}
 
 	[Serializable]

@@ -14,6 +14,8 @@ namespace com.syvanex.data
 		public int gem;
 		public int bloodGem;
 		public int gold;
+		public int reloadAcc;
+		public float speedAcc;
 	}
 
 	[Serializable]

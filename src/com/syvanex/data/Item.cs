@@ -24,6 +24,8 @@ namespace com.syvanex.data
 		public string sketchSprite;
 		public string sketchType;
 		public int equipPos;
+		public int group;
+		public int version;
 	}
 
 	[Serializable]

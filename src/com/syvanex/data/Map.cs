@@ -16,6 +16,9 @@ namespace com.syvanex.data
 		public List<float> rangeX;
 		public List<float> rangeY;
 		public List<float> rangeZ;
+		public float miniScale;
+		public int bgAudio;
+		public int stepAudio;
 	}
 
 	[Serializable]

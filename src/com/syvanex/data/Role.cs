@@ -19,6 +19,9 @@ namespace com.syvanex.data
 		public int gold;
 		public int offsetX;
 		public int metal;
+		public int bioSkill;
+		public int getType;
+		public string info;
 	}
 
 	[Serializable]

@@ -8,6 +8,7 @@ namespace com.syvanex.data
 	{
 		public int id;
 		public string name;
+		public int itemid;
 	}
 
 	[Serializable]

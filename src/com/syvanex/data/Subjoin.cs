@@ -9,6 +9,9 @@ namespace com.syvanex.data
 		public int id;
 		public string actorPart;
 		public Dictionary<int, int> subjoins;
+		public int takeinAcc;
+		public int reloadAcc;
+		public float speedAcc;
 	}
 
 	[Serializable]

@@ -9,6 +9,9 @@ namespace com.syvanex.data
 		public int id;
 		public string pic;
 		public int gem;
+		public int vipLevel;
+		public string title;
+		public string info;
 	}
 
 	[Serializable]
