@@ -1,5 +1,6 @@
 using UnityEngine;
 using com.syvanex.gclient;
+using com.syvinex.math;
 
 /// <summary>
 /// Vectors and rotations to and from the protocol's beans (Vec3, Vec4). Directions travel as unit
