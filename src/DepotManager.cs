@@ -143,7 +143,7 @@ public static class DepotManager
 		subjoins.Clear();
 		foreach (SubjoinInfo subjoin in list.subjoins)
 		{
-			subjoins[subjoin.actorid] = subjoin.subjoinmap;
+			subjoins[subjoin.actorid] = subjoin.subjoinmap.subjoins;
 		}
 	}
 
@@ -154,11 +154,11 @@ public static class DepotManager
 			if (item.subcount > 0) packageItems[item.id] = item;
 			else packageItems.Remove(item.id);
 		}
-		if (onPackageChanged != null) onPackageChanged(change.items, change.code);
+		if (onPackageChanged != null) onPackageChanged(new LinkedList<Item>(change.items), change.code);
 	}
 
 	public static void Response(ScSubjoinChange change)
 	{
-		subjoins[change.info.actorid] = change.info.subjoinmap;
+		subjoins[change.info.actorid] = change.info.subjoinmap.subjoins;
 	}
 }

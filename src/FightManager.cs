@@ -275,7 +275,7 @@ public static class FightManager
 	{
 		if (TalkManager.AddRoomMsg(msg) && onTeamMessage != null)
 		{
-			onTeamMessage(msg.roleid, msg.message);
+			onTeamMessage(msg.roleid, msg.content);
 		}
 	}
 
@@ -418,7 +418,7 @@ public static class FightManager
 	public static void Response(ScMatchWinners winners)
 	{
 		WinPrize = winners.prize;
-		PrizeTime = winners.prizetime;
+		PrizeTime = (int)winners.prizetime;
 		Winners.Clear();
 		foreach (KeyValuePair<int, Property> pair in winners.winners) Winners[pair.Key] = pair.Value;
 		DialogMgr.queueDialog("MatchResult", false);

@@ -13,7 +13,7 @@ public static class SocietyManager
 	public static event Action onRequestChanged;
 	public static event Action MemberPageChanged;
 
-	public static SocietyInfo SocietyInfo;
+	public static ScThirdpartySocietyInfo SocietyInfo;
 	public static bool HasRequest;
 	public static readonly Dictionary<int, OnlineChatRoleInfo> OnlineRoles = new Dictionary<int, OnlineChatRoleInfo>();
 	public static readonly List<SocietyRoleInfo> MemberPage = new List<SocietyRoleInfo>();

@@ -37,7 +37,7 @@ public static class TalkManager
 	public static bool AddRoomMsg(ChatMessageInTeam msg)
 	{
 		if (IsBlack(msg.roleid)) return false;
-		roomChat.messageHistory.AddLast(new NativeMessage { roleid_from = msg.roleid, content = msg.message });
+		roomChat.messageHistory.AddLast(new NativeMessage { roleid_from = msg.roleid, content = msg.content });
 		return true;
 	}
 }

@@ -2,13 +2,13 @@ using com.syvanex.society;
 using com.syvanex.user;
 
 /// <summary>
-/// Another player's profile (and a clan's) opened for viewing: View asks the server for the
-/// role, and its answer opens the view modal.
+/// Another player's profile or clan opened for viewing: the server's answer (to View, for a role)
+/// is kept and opens its view.
 /// </summary>
 public static class ViewManager
 {
 	public static ScGetRoleInfo RoleInfo;
-	public static SocietyInfo ClanInfo;
+	public static ScThirdpartySocietyInfo ClanInfo;
 
 	public static void Initialize()
 	{
@@ -28,5 +28,11 @@ public static class ViewManager
 		{
 			ViewModal.Instance.Show();
 		}
+	}
+
+	public static void Response(ScThirdpartySocietyInfo info)
+	{
+		ClanInfo = info;
+		DialogMgr.Load("ViewClan");
 	}
 }
