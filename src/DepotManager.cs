@@ -48,28 +48,35 @@ public static class DepotManager
 		return durability <= 0 ? 1f : UnityEngine.Mathf.Clamp01((float)duration / durability);
 	}
 
-	/// <summary>The table rows of the items held in the depot's tab (item group).</summary>
+	/// <summary>The table rows of the items held in the depot's tab (item type).</summary>
 	public static BetterList<com.syvanex.data.Item> GetGroupItems(int tab)
 	{
 		BetterList<com.syvanex.data.Item> list = new BetterList<com.syvanex.data.Item>();
 		foreach (Item item in packageItems.Values)
 		{
 			com.syvanex.data.Item row = GameData.instance.getItem(item.id);
-			if (row != null && row.group == tab) list.Add(row);
+			if (row != null && row.type == tab) list.Add(row);
 		}
 		return list;
 	}
 
-	/// <summary>The highest version held of a model, or null.</summary>
+	/// <summary>
+	/// The highest version held of a weapon model, or null. A version is the stars an item has
+	/// over the model's prototype.
+	/// </summary>
 	public static ItemIdVersion GetVersion(int modelType)
 	{
+		com.syvanex.data.Item prototype = GameData.instance.getItem(ResearchData.GetPrototype(modelType));
+		if (prototype == null) return null;
 		ItemIdVersion best = null;
 		foreach (Item item in packageItems.Values)
 		{
 			com.syvanex.data.Item row = GameData.instance.getItem(item.id);
-			if (row != null && row.modelType == modelType && (best == null || row.version > best.version))
+			if (row == null || row.modelType != modelType) continue;
+			int version = row.star - prototype.star;
+			if (best == null || version > best.version)
 			{
-				best = new ItemIdVersion { id = item.id, version = row.version };
+				best = new ItemIdVersion { id = item.id, version = version };
 			}
 		}
 		return best;
