@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Runs work handed over from other threads (network, unzip) on the frame loop, one queue per
-/// frame. While Pause is set (loading screens, list rendering) the queue waits. It sits on the
-/// start scene's persistent object, beside SdkHandler.
+/// frame. While Pause is set (loading screens, list rendering) the queue waits. It sits in the
+/// start scene, beside SdkHandler, and lives through every scene.
 /// </summary>
 public class ThreadSyncher : MonoBehaviour
 {
@@ -27,6 +27,11 @@ public class ThreadSyncher : MonoBehaviour
 		{
 			queue.Clear();
 		}
+	}
+
+	void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
 	}
 
 	void Update()
