@@ -12,6 +12,27 @@ using com.syvanex.user;
 /// </summary>
 public static class ActivityManager
 {
+	public static void Initialize()
+	{
+		GachaRequesting = false;
+		GachaAgaining = false;
+		GachaCommonFrees = GachaCommonTotal = 0;
+		commonNextFree = superNextFree = 0;
+		Rolling = AdvanceRolling = false;
+		gemlottery = null;
+		historys.Clear();
+		mylotterys.Clear();
+		cashpool = 0;
+		luckyTickets = exchangeTickets = 0;
+		advancedGifts.Clear();
+		finishedGifts.Clear();
+		GiftPos = 0;
+		ContainsGift = false;
+		cards.Clear();
+		vipGifts.Clear();
+		dailyTasks.Clear();
+	}
+
 	#region gacha
 
 	public static event Action<IList<int>> GachaPrize;
