@@ -19,8 +19,13 @@ public class CurrentRoom
 	public static CurrentRoom instance = new CurrentRoom();
 
 	public static int lineid;
-	public static bool isInOnlineGame;
 	public static int PVE_LevelId = -1;
+
+	/// <summary>An online battle is being played.</summary>
+	public static bool isInOnlineGame
+	{
+		get { return Status.online && Status.InBattle; }
+	}
 
 	public static ScFightResult fightResult;
 	public static ScSelfFightDetail selfFightDetail;
@@ -57,7 +62,6 @@ public class CurrentRoom
 	{
 		Reset();
 		lineid = 0;
-		isInOnlineGame = false;
 		PVE_LevelId = -1;
 		fightResult = null;
 		selfFightDetail = null;
