@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using client;
 using com.syvanex.chat;
 using com.syvanex.data;
 using com.syvanex.fight;
@@ -369,9 +370,11 @@ public static class FightManager
 		EventManager.Dispatch(BattleEvent.Battle_Close, result);
 	}
 
+	/// <summary>A PvE fight's result, shown with the level just played.</summary>
 	public static void Response(ScPVEFightResult result)
 	{
 		CurrentRoom.PVEFightResult = result;
+		CurrentRoom.PVE_LevelId = DataPool.LevelID;
 		EventManager.Dispatch(BattleEvent.Battle_Close, result);
 	}
 
