@@ -67,7 +67,7 @@ namespace GameServer
 			lock (state) {
 				if (path.EndsWith("/serverlist")) {
 					var sb = new StringBuilder();
-					foreach (var line in state.lines) {
+					foreach (var line in state.servers) {
 						// port+address+name+id+status+group
 						sb.Append(state.gamePort).Append('+').Append("127.0.0.1").Append('+').Append(line.name).Append('+')
 							.Append(line.id).Append('+').Append(line.status).Append('+').Append(line.group).Append('\n');

@@ -6,12 +6,20 @@ using LitJson;
 
 namespace GameServer
 {
-	public class Line
+	// a line of the server list
+	public class ServerLine
 	{
 		public int id;
 		public string name;
 		public int status;
 		public int group;
+	}
+
+	// a line of the game's lobby
+	public class Line
+	{
+		public int id;
+		public int maxnum;
 	}
 
 	public class Item
@@ -44,6 +52,14 @@ namespace GameServer
 		public int roleid;
 	}
 
+	public class Attachment
+	{
+		// 1 item, 2 money, 3 exp, 4 gold, 5 research points, 6 diamond (the client's icons)
+		public int type;
+		public int id;
+		public int num;
+	}
+
 	public class Mail
 	{
 		public int id;
@@ -51,7 +67,7 @@ namespace GameServer
 		public string from;
 		public string title;
 		public string content;
-		public List<Item> attachments = new List<Item>();
+		public List<Attachment> attachments = new List<Attachment>();
 		public bool read;
 	}
 
@@ -65,16 +81,20 @@ namespace GameServer
 		public int startGold;
 		public int startMoney;
 		public int startDiamond;
+		public List<ServerLine> servers = new List<ServerLine>();
 		public List<Line> lines = new List<Line>();
+		public int roomMode;
+		public int roomMap;
+		public int roomPlayers;
 		public List<Account> accounts = new List<Account>();
 		public List<Role> roles = new List<Role>();
 		public List<Mail> mails = new List<Mail>();
+		public long nextOrder = 1;
 
 		// set at start from the command line
 		[System.NonSerialized] public string site;
 		[System.NonSerialized] public int gamePort;
 		[System.NonSerialized] public int roomPort;
-		[System.NonSerialized] public int udpPort;
 
 		public static State Load(string path)
 		{
