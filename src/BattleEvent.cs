@@ -1,3 +1,4 @@
+using client;
 using System;
 
 /// <summary>

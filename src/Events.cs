@@ -1,3 +1,4 @@
+using client;
 /// <summary>
 /// Event keys of the scene and the sights.
 /// </summary>
