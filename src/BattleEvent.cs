@@ -1,4 +1,5 @@
 using System;
+using client;
 
 /// <summary>
 /// Event keys of the battle, and the direct battle notifications that the HUD hooks.

@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
+using client;
 
 /// <summary>
 /// Listeners by event key. Dispatch calls the listeners of its key at once, in the order they were
-/// added, with a GameEvent holding the data.
+/// added, with a GameEvent holding the key and the data.
 /// </summary>
 public static class EventManager
 {
@@ -34,7 +35,7 @@ public static class EventManager
 		Action<GameEvent> current;
 		if (listeners.TryGetValue(key, out current))
 		{
-			current(new GameEvent { data = data });
+			current(new GameEvent(key, data));
 		}
 	}
 }

@@ -1,3 +1,5 @@
+using client;
+
 /// <summary>
 /// Event keys of the scene and the sights.
 /// </summary>
