@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using client;
 using com.syvanex.chat;
 using com.syvanex.data;
 using com.syvanex.fight;
@@ -275,7 +276,7 @@ public static class FightManager
 	{
 		if (TalkManager.AddRoomMsg(msg) && onTeamMessage != null)
 		{
-			onTeamMessage(msg.roleid, msg.message);
+			onTeamMessage(msg.roleid, msg.content);
 		}
 	}
 
@@ -369,9 +370,11 @@ public static class FightManager
 		EventManager.Dispatch(BattleEvent.Battle_Close, result);
 	}
 
+	/// <summary>A PvE fight's result, shown with the level just played.</summary>
 	public static void Response(ScPVEFightResult result)
 	{
 		CurrentRoom.PVEFightResult = result;
+		CurrentRoom.PVE_LevelId = DataPool.LevelID;
 		EventManager.Dispatch(BattleEvent.Battle_Close, result);
 	}
 
@@ -418,7 +421,7 @@ public static class FightManager
 	public static void Response(ScMatchWinners winners)
 	{
 		WinPrize = winners.prize;
-		PrizeTime = winners.prizetime;
+		PrizeTime = (int)winners.prizetime;
 		Winners.Clear();
 		foreach (KeyValuePair<int, Property> pair in winners.winners) Winners[pair.Key] = pair.Value;
 		DialogMgr.queueDialog("MatchResult", false);
