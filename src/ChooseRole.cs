@@ -76,6 +76,11 @@ public class ChooseRole : Window
         GsServer.Instance.ConnectionLost += this.onConnectionLost;
     }
 
+    public void Start()
+    {
+        StartCoroutine(Render());
+    }
+
     public void OnEnable()
     {
         // Each showing starts with the common creator and hides the inviter version.

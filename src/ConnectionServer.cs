@@ -42,7 +42,7 @@ public abstract class ConnectionServer
 		{
 			try
 			{
-				client.Connect(server.ip, server.port);
+				client.Connect(server.ip, (ushort)server.port);
 				stream = client.GetStream();
 				ThreadSyncher.Enqueue(delegate { if (!closed) server.OnConnected(); });
 				for (Protocol read; (read = Protocol.Read(stream)) != null; )
