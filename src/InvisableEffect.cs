@@ -32,7 +32,7 @@ public class InvisableEffect : MonoBehaviour
 		alphaLerp = Mathf.MoveTowards(alphaLerp, target, Time.deltaTime * 2f);
 		foreach (Renderer r in warrior.renders)
 		{
-			if (r != null && r.material != null && r.material.HasProperty("_Color"))
+			if (r != null && r.material != null)
 			{
 				Color c = r.material.color;
 				c.a = alphaLerp;

@@ -67,7 +67,9 @@ public class PVE_Building : MonoBehaviour
 		if (monster == null) return center;
 		if (instance.wall != null)
 		{
-			return instance.wall.ClosestPointOnBounds(monster.trans.position);
+			Bounds b = instance.wall.bounds;
+			Vector3 p = monster.trans.position;
+			return new Vector3(Mathf.Clamp(p.x, b.min.x, b.max.x), Mathf.Clamp(p.y, b.min.y, b.max.y), Mathf.Clamp(p.z, b.min.z, b.max.z));
 		}
 		return center;
 	}
