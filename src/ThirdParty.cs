@@ -81,7 +81,7 @@ public class AndroidDelegate : ThirdPartyDelegate
 		SdkHandler.Instance.SdkLoginSuccess();
 	}
 	
-	public void onRoleCreated() {
+	public override void onRoleCreated() {
 		if (platformSurfix.Equals("$ppst")) {
 			agent.CallStatic("onRoleCreated", GsServer.Instance.serverId);
 		}
@@ -244,7 +244,7 @@ public class AndroidDelegate : ThirdPartyDelegate
 		return GWPlugin.isShareEnabled();
 	}
 	
-	public void BindRole(int roleId, int serverId) {
+	public override void BindRole(int roleId, int serverId) {
 		agent.CallStatic("BindRoleId", UserManager.GetUserId(), GsServer.Instance.serverId);
 	}
 	#endif

@@ -155,6 +155,14 @@ public abstract class ThirdPartyDelegate : MonoBehaviour {
     {
     }
 
+    public virtual void onRoleCreated()
+    {
+    }
+
+    public virtual void BindRole(int roleId, int serverId)
+    {
+    }
+
     public virtual void ConfirmLastPurchase(string orderId)
     {
     }
