@@ -32,6 +32,7 @@ namespace UnityEngine
 		internal static int m_Width = 1280, m_Height = 720;
 		public static int width { get { return m_Width; } }
 		public static int height { get { return m_Height; } }
+		public static float dpi { get { return 160f; } }
 		public static int sleepTimeout = -2;
 	}
 

@@ -94,6 +94,7 @@ namespace UnityEngine
 		internal bool m_Active = true, m_InScene, m_Keep;
 		string m_Tag = "Untagged";
 		public int layer;
+		public bool isStatic;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }

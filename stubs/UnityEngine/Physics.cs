@@ -43,6 +43,7 @@ namespace UnityEngine
 				return b;
 			}
 		}
+		public Vector3 ClosestPointOnBounds(Vector3 position) { Bounds b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, position)); }
 		internal virtual Bounds LocalBounds() { return new Bounds(Vector3.zero, Vector3.one); }
 		internal bool Live { get { return m_Enabled && !m_Destroyed && gameObject.activeInHierarchy; } }
 		// Distance along the (unit) world ray to the shape grown by radius; false when missed or starting inside.
@@ -397,6 +398,7 @@ namespace UnityEngine
 	public sealed class NavMeshPath
 	{
 		internal Vector3[] m_Corners = new Vector3[0];
+		public Vector3[] corners { get { return m_Corners; } }
 	}
 	public static class NavMesh
 	{

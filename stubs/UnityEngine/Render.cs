@@ -169,6 +169,7 @@ namespace UnityEngine
 		public LightType type = LightType.Point;
 		public Color color = Color.white;
 		public float intensity = 1f, range = 10f;
+		public int cullingMask = -1;
 	}
 
 	public sealed class GUITexture : Behaviour
@@ -199,6 +200,7 @@ namespace UnityEngine
 		public void Clear() { Clear(true); }
 		public void Clear(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) p.m_Count = 0; }
 		public void Emit(int count) { m_Count += count; }
+		public bool IsAlive(bool withChildren) { foreach (ParticleSystem p in Tree(withChildren)) if (p.m_Playing) return true; return false; }
 		bool Tick(float dt)
 		{
 			if (m_Destroyed || !m_Playing) return false;
