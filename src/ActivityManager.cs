@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using com.syvanex.data;
 using com.syvanex.shop;
+using com.syvanex.user;
 
 /// <summary>
 /// The lobby's activities as the server keeps them: the draws (gacha) with their free draws, the
@@ -11,6 +12,27 @@ using com.syvanex.shop;
 /// </summary>
 public static class ActivityManager
 {
+	public static void Initialize()
+	{
+		GachaRequesting = false;
+		GachaAgaining = false;
+		GachaCommonFrees = GachaCommonTotal = 0;
+		commonNextFree = superNextFree = 0;
+		Rolling = AdvanceRolling = false;
+		gemlottery = null;
+		historys.Clear();
+		mylotterys.Clear();
+		cashpool = 0;
+		luckyTickets = exchangeTickets = 0;
+		advancedGifts.Clear();
+		finishedGifts.Clear();
+		GiftPos = 0;
+		ContainsGift = false;
+		cards.Clear();
+		vipGifts.Clear();
+		dailyTasks.Clear();
+	}
+
 	#region gacha
 
 	public static event Action<IList<int>> GachaPrize;
