@@ -46,7 +46,7 @@ public class InputModal : BaseModal
 	{
 		apply = text =>
 		{
-			CurrentRoom.instance.roomInfo.name = text;
+			CurrentRoom.instance.roomInfo.title = text;
 			FightManager.ChangeRoom();
 		};
 	}
