@@ -96,6 +96,7 @@ public static class ClientManager
         EventManager.AddListener(OfflineEvents.GreenMode, OnGreenMode);
 
 		EventManager.AddListener(BattleEvent.Battle_Close, OnBattleClose);
+		RoomServer.Instance.LoginFailed += OnLoginFailed;
 
 		OperationAgent.Initialize();
 		DataPool.Reset();

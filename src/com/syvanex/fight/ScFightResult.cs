@@ -4,10 +4,9 @@ namespace com.syvanex.fight
 {
 	public class ScFightResult : gnet.Protocol
 	{
-		public int win;
 		public int winrole;
 		public int winside;
-		public List<int> resulttable;
+		public Dictionary<int, FightResultInfo> resulttable;
 
 		public override void Process()
 		{

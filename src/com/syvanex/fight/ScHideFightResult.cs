@@ -4,9 +4,8 @@ namespace com.syvanex.fight
 {
 	public class ScHideFightResult : gnet.Protocol
 	{
-		public int winrole;
 		public int winside;
-		public List<int> resulttable;
+		public Dictionary<int, HideFightResultInfo> resulttable;
 
 		public override void Process()
 		{

@@ -4,12 +4,9 @@ namespace com.syvanex.fight
 {
 	public class ScPVEFightResult : gnet.Protocol
 	{
-		public int round;
-		public List<int> scores;
 		public int win;
-		public int winrole;
-		public int winside;
-		public List<int> resulttable;
+		public int round;
+		public Dictionary<int, int> scores;
 
 		public override void Process()
 		{

@@ -4,6 +4,11 @@ namespace com.syvanex.gclient
 	{
 		public BornData born;
 
+		public BornData toBornData()
+		{
+			return born;
+		}
+
 		public override void Process()
 		{
 			ClientManager.Response(this);
