@@ -7,10 +7,10 @@ using com.syvanex.user;
 /// <summary>
 /// The lobby's activities as the server keeps them: the draws (gacha) with their free draws, the
 /// gem roulette and its advanced plate, the week and month cards, the VIP gifts and the daily
-/// tasks. Requests go to the game server; each reply updates the state here and raises the event
-/// its screens listen to. Also formats the times left that these screens show.
+/// tasks (requests and replies in ActivityManager.2.cs: each reply updates the state here and raises
+/// the event its screens listen to). Also formats the times left that these screens show.
 /// </summary>
-public static class ActivityManager
+public static partial class ActivityManager
 {
 	public static void Initialize()
 	{
@@ -19,9 +19,6 @@ public static class ActivityManager
 		GachaCommonFrees = GachaCommonTotal = 0;
 		commonNextFree = superNextFree = 0;
 		Rolling = AdvanceRolling = false;
-		gemlottery = null;
-		historys.Clear();
-		mylotterys.Clear();
 		cashpool = 0;
 		luckyTickets = exchangeTickets = 0;
 		advancedGifts.Clear();
@@ -66,35 +63,6 @@ public static class ActivityManager
 		get { return (GachaCommonFrees > 0 && GachaCommonRemain < 1) || GachaSuperRemain < 1; }
 	}
 
-	public static void HonorGacha(int times, bool again)
-	{
-		Gacha(GachaType.Low, times, again);
-	}
-
-	public static void GemGacha(int times, bool again)
-	{
-		Gacha(GachaType.Mid, times, again);
-	}
-
-	public static void BigGacha(int times, bool again)
-	{
-		Gacha(GachaType.High, times, again);
-	}
-
-	static void Gacha(GachaType type, int times, bool again)
-	{
-		GachaTypeing = type;
-		GachaRequesting = true;
-		GachaAgaining = again;
-		GsServer.Instance.Send(new CsGacha((int)type, times));
-	}
-
-	/// <summary>Asks for the big draw's prizes and the free draws.</summary>
-	public static void RequestBigGach()
-	{
-		GsServer.Instance.Send(new CsGachaInfo());
-	}
-
 	/// <summary>The draw's prizes have been shown: a level-up held back meanwhile shows now.</summary>
 	public static void CompleteGacha()
 	{
@@ -111,18 +79,6 @@ public static class ActivityManager
 		if (GachaPrize != null) GachaPrize(result.gachas);
 	}
 
-	public static void Response(ScGachaFreeInfo info)
-	{
-		bool common = GachaCommonFrees != info.commonfrees || commonNextFree != info.commonnext || GachaCommonTotal != info.commontotal;
-		bool super = superNextFree != info.supernext;
-		GachaCommonFrees = info.commonfrees;
-		GachaCommonTotal = info.commontotal;
-		commonNextFree = info.commonnext;
-		superNextFree = info.supernext;
-		if (common && GachaFreeCommonChanged != null) GachaFreeCommonChanged();
-		if (super && GachaFreeSuperChanged != null) GachaFreeSuperChanged();
-	}
-
 	#endregion
 
 	#region roulette
@@ -137,11 +93,6 @@ public static class ActivityManager
 	public static bool Rolling;
 	public static bool AdvanceRolling;
 
-	/// <summary>The last big prize and who won it.</summary>
-	public static LotteryHistoryInfo gemlottery;
-	public static readonly List<LotteryHistoryInfo> historys = new List<LotteryHistoryInfo>();
-	/// <summary>The player's results still to be shown by the plate, in order.</summary>
-	public static readonly List<LotteryHistoryInfo> mylotterys = new List<LotteryHistoryInfo>();
 	public static long cashpool;
 	public static int luckyTickets;
 	public static int exchangeTickets;
@@ -152,66 +103,6 @@ public static class ActivityManager
 	public static int GiftPos;
 	/// <summary>A won gift still lies on the plate (the refresh is free).</summary>
 	public static bool ContainsGift;
-
-	public static void GoGemLotteryInfo(RoulettePlate.Type type)
-	{
-		GsServer.Instance.Send(new CsGemLotteryInfo((int)type));
-	}
-
-	public static void GoGemLottery(int times, int type)
-	{
-		Rolling = true;
-		GsServer.Instance.Send(new CsGemLottery(times, type));
-	}
-
-	public static void NextAdvance()
-	{
-		GsServer.Instance.Send(new CsGemLotteryAdvance());
-	}
-
-	/// <summary>Deals the advanced plate anew; pay is the player's own refresh.</summary>
-	public static void RefreshPlate(bool pay)
-	{
-		GsServer.Instance.Send(new CsGemLotteryRefresh(pay ? 1 : 0));
-	}
-
-	public static void Response(ScGemLotteryInfo info)
-	{
-		cashpool = info.cashpool;
-		gemlottery = info.gemlottery;
-		historys.Clear();
-		historys.AddRange(info.historys);
-		SetTickets(info.luckytickets, info.exchangetickets);
-		SetPlate(info.advancedgifts, info.finishedgifts, info.containsgift);
-		if (LotteryInfo != null) LotteryInfo();
-		if (AdvancedGifts != null) AdvancedGifts();
-	}
-
-	public static void Response(ScGemLottery lottery)
-	{
-		Rolling = false;
-		cashpool = lottery.cashpool;
-		mylotterys.Clear();
-		mylotterys.AddRange(lottery.results);
-		SetTickets(lottery.luckytickets, lottery.exchangetickets);
-		if (LotteryDone != null) LotteryDone();
-	}
-
-	public static void Response(ScGemLotteryAdvance advance)
-	{
-		AdvanceRolling = false;
-		mylotterys.Clear();
-		mylotterys.Add(advance.result);
-		GiftPos = advance.pos;
-		SetPlate(advance.advancedgifts, advance.finishedgifts, advance.containsgift);
-		if (FinishedGift != null) FinishedGift();
-	}
-
-	public static void Response(ScGemLotteryPlate plate)
-	{
-		SetPlate(plate.advancedgifts, plate.finishedgifts, plate.containsgift);
-		if (AdvancedGifts != null) AdvancedGifts();
-	}
 
 	static void SetTickets(int lucky, int exchange)
 	{
@@ -265,24 +156,6 @@ public static class ActivityManager
 		return cardId < 0 ? "Icon_Card_None" : "Icon_Card" + cardId;
 	}
 
-	public static void GoBuyCard(Card card)
-	{
-		GsServer.Instance.Send(new CsBuyCard(card.id));
-	}
-
-	public static void Response(ScCardInfo info)
-	{
-		cards.Clear();
-		foreach (KeyValuePair<int, long> pair in info.cards) cards[pair.Key] = pair.Value;
-	}
-
-	public static void Response(ScBuyCard buy)
-	{
-		if (buy.result != 0) return;
-		cards[buy.cardid] = buy.desttime;
-		if (CardObtain != null) CardObtain(buy.cardid);
-	}
-
 	#endregion
 
 	#region VIP gifts
@@ -300,24 +173,6 @@ public static class ActivityManager
 	public static bool CanBuyVipGift(VIPGift gift)
 	{
 		return RechargeData.vipLevelCurrent >= gift.vipLevel && !HasVipGift(gift);
-	}
-
-	public static void BuyVipGift(int giftid)
-	{
-		GsServer.Instance.Send(new CsBuyVipGift(giftid));
-	}
-
-	public static void Response(ScVipGiftInfo info)
-	{
-		vipGifts.Clear();
-		vipGifts.UnionWith(info.bought);
-	}
-
-	public static void Response(ScBuyVipGift buy)
-	{
-		if (buy.result != 0) return;
-		vipGifts.Add(buy.giftid);
-		if (VipGiftObtain != null) VipGiftObtain(buy.giftid);
 	}
 
 	#endregion
@@ -345,23 +200,6 @@ public static class ActivityManager
 			}
 			return false;
 		}
-	}
-
-	public static void RequestDailyTaskReward(int taskid)
-	{
-		GsServer.Instance.Send(new CsDailyTaskReward(taskid));
-	}
-
-	public static void Response(ScDailyTaskInfo info)
-	{
-		dailyTasks.Clear();
-		foreach (KeyValuePair<int, int> pair in info.progress) dailyTasks[pair.Key] = pair.Value;
-	}
-
-	public static void Response(ScDailyTaskAdvance advance)
-	{
-		dailyTasks[advance.taskid] = advance.progress;
-		if (DailyTaskAdvance != null) DailyTaskAdvance(advance.taskid);
 	}
 
 	#endregion
