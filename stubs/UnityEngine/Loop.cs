@@ -11,6 +11,8 @@
 //                              Time advances by dt * Time.timeScale.
 //   EngineHost.SetScreen(w,h), SetMouse(x,y,down), SetTouch(...), ClearTouches()  feed Screen and Input.
 //   EngineHost.Pause(bool)     OnApplicationPause to every behaviour.  EngineHost.QuitRequested: Application.Quit.
+// View and message component types are looked up by name in the loaded assemblies, after loading every assembly
+// beside UnityEngine.dll (as the player loads its Managed folder).
 // Awake and OnEnable run as soon as a behaviour is active in the scene (AddComponent, Instantiate, SetActive,
 // scene load); exceptions from messages and coroutines go to Debug.LogException and the loop goes on.
 using System;
@@ -106,12 +108,19 @@ namespace UnityEngine
 		{
 			Type t;
 			if (s_Types.TryGetValue(name, out t)) return t;
+			if (s_Types.Count == 0) LoadManaged();
 			Assembly[] all = AppDomain.CurrentDomain.GetAssemblies();
 			foreach (Assembly a in all) if (t == null) t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
 			foreach (Assembly a in all)
 				try { foreach (Type x in a.GetTypes()) if (x.Name == name && (t == null || !typeof(Component).IsAssignableFrom(t) && typeof(Component).IsAssignableFrom(x))) t = x; }
 				catch (ReflectionTypeLoadException) { }
 			return s_Types[name] = t;
+		}
+		// As the player loads its Managed folder: every assembly beside UnityEngine.dll (the game's Assembly-CSharp...).
+		static void LoadManaged()
+		{
+			foreach (string f in Directory.GetFiles(Path.GetDirectoryName(typeof(Engine).Assembly.Location), "*.dll"))
+				try { Assembly.LoadFrom(f); } catch (Exception) { }
 		}
 		static readonly Dictionary<Type, Dictionary<string, List<MethodInfo>>> s_Methods = new Dictionary<Type, Dictionary<string, List<MethodInfo>>>();
 		// The message methods of that name (no or one parameter), the most derived first.

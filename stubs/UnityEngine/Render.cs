@@ -81,6 +81,8 @@ namespace UnityEngine
 		T Get<T>(int id, T def) { object v; return m_Props.TryGetValue(id, out v) && v is T ? (T)v : def; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		// No shader sources here: a material has the properties set on it and the main colour and texture.
+		public bool HasProperty(string propertyName) { return propertyName == "_Color" || propertyName == "_MainTex" || m_Props.ContainsKey(Shader.PropertyToID(propertyName)); }
 		public void SetFloat(string propertyName, float value) { SetFloat(Shader.PropertyToID(propertyName), value); }
 		public void SetFloat(int nameID, float value) { m_Props[nameID] = value; }
 		public float GetFloat(string propertyName) { return GetFloat(Shader.PropertyToID(propertyName)); }
@@ -179,7 +181,8 @@ namespace UnityEngine
 		public Rect pixelInset;
 	}
 	public sealed class Skybox : Behaviour { public Material material; }
-	public sealed class Font : Object { }
+	public struct CharacterInfo { }
+	public sealed class Font : Object { public CharacterInfo[] characterInfo = new CharacterInfo[0]; }
 
 	public sealed class ParticleSystem : Component
 	{
