@@ -22,7 +22,7 @@ public class UdpChannel
 
 	public void SetServerAddr(string ip, short port)
 	{
-		server = new IPEndPoint(IPAddress.Parse(ip), port);
+		server = new IPEndPoint(IPAddress.Parse(ip), (ushort)port);
 	}
 
 	public void Send(Protocol p)
