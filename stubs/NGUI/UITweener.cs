@@ -307,28 +307,33 @@ public class TweenColor : UITweener
 	}
 }
 
-// Moves, turns and scales the object from one transform to another.
+// Moves, turns and scales the object from one transform (or where it was when it started) to another.
 public class TweenTransform : UITweener
 {
 	public Transform from;
 	public Transform to;
 
+	Transform mTrans;
+	Vector3 mPos;
+	Quaternion mRot;
+	Vector3 mScale;
+
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
 		if (to == null) return;
-		Transform t = transform;
-		if (from != null)
+		if (mTrans == null)
 		{
-			t.position = from.position * (1f - factor) + to.position * factor;
-			t.localScale = from.localScale * (1f - factor) + to.localScale * factor;
-			t.rotation = Quaternion.Slerp(from.rotation, to.rotation, factor);
+			mTrans = transform;
+			mPos = mTrans.position;
+			mRot = mTrans.rotation;
+			mScale = mTrans.localScale;
 		}
-		else
-		{
-			t.position = to.position;
-			t.localScale = to.localScale;
-			t.rotation = to.rotation;
-		}
+		Vector3 pos = from != null ? from.position : mPos;
+		Quaternion rot = from != null ? from.rotation : mRot;
+		Vector3 scale = from != null ? from.localScale : mScale;
+		mTrans.position = pos * (1f - factor) + to.position * factor;
+		mTrans.localScale = scale * (1f - factor) + to.localScale * factor;
+		mTrans.rotation = Quaternion.Slerp(rot, to.rotation, factor);
 	}
 }
 
