@@ -10,6 +10,7 @@ namespace com.syvanex.data
 		public string name;
 		public string info;
 		public int type;
+		public int subType;
 		public int family;
 		public int star;
 		public int rarity;
