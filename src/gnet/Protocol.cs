@@ -32,17 +32,12 @@ namespace gnet
 	/// </summary>
 	public abstract class Protocol
 	{
-		public int type
-		{
-			get { return CodecManager.codecs.IndexOf(GetType()); }
-		}
-
 		/// <summary>Called on the frame loop's thread when the message arrives.</summary>
 		public virtual void Process() { }
 
 		public byte[] Encode()
 		{
-			byte[] body = new OctetsStream(64).marshal(type).marshal(this, GetType()).getBytes();
+			byte[] body = new OctetsStream(64).marshal(CodecManager.codecs.IndexOf(GetType())).marshal(this, GetType()).getBytes();
 			return new OctetsStream(body.Length + 4).marshal(body).getBytes();
 		}
 

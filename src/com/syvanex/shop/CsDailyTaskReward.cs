@@ -1,0 +1,12 @@
+namespace com.syvanex.shop
+{
+	public class CsDailyTaskReward : gnet.Protocol
+	{
+		public int taskid;
+
+		public CsDailyTaskReward(int taskid)
+		{
+			this.taskid = taskid;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace com.syvanex.shop
+{
+	public class LotteryHistoryInfo
+	{
+		public string rolename;
+		public int id;
+		public int value;
+	}
+}
