@@ -1,0 +1,6 @@
+namespace com.syvanex.friend
+{
+	public class PraiseInfo
+	{
+	}
+}

@@ -1,0 +1,8 @@
+namespace com.syvanex.login
+{
+	/// <summary>ScCreateRole.result values.</summary>
+	public enum CreateRoleResult
+	{
+		OK,
+	}
+}
