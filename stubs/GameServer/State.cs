@@ -60,6 +60,15 @@ namespace GameServer
 		public int num;
 	}
 
+	public class OnlineReward
+	{
+		public int id;
+		public int seconds;
+		public int gold;
+		public int bloodgem;
+		public int exp;
+	}
+
 	public class Mail
 	{
 		public int id;
@@ -89,6 +98,7 @@ namespace GameServer
 		public List<Account> accounts = new List<Account>();
 		public List<Role> roles = new List<Role>();
 		public List<Mail> mails = new List<Mail>();
+		public List<OnlineReward> onlineRewards = new List<OnlineReward>();
 		public long nextOrder = 1;
 
 		// set at start from the command line
