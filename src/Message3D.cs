@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Message3D : MonoBehaviour
 {
-	public TextMesh text;
+	public UILabel text;
 
 	public string Content
 	{
