@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using com.syvanex.data;
 using client.data;
-using client.task;
 
 /// <summary>
 /// Billboard marker that faces the camera and grows with distance.

@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
 using client.data;
-using client.utility;
 using com.syvanex.data;
-using com.syvanex.enums;
 using com.syvanex.gclient;
-using com.syvanex.role;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using PushMessageManage;
 using UnityEngine;
 /// <summary>
 /// On disable, in-flight appear and disappear tweens are jumped to their end and removed, so the

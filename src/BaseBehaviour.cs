@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using client;
 using client.data;
-using client.net;
 using com.syvanex.gclient;
 using System.Collections.Generic;
 

@@ -6,7 +6,6 @@ using com.syvanex.data;
 
 using UnityEngine;
 
-using GearSystem;
 
 public class BattleDeath : Window
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using client;
 using client.data;
-using GearSystem;
 using System.Globalization;
 
 public class BattleDeathToolbar : IToolbar

@@ -1,4 +1,3 @@
-using GearSystem;
 using UnityEngine;
 
 using com.syvanex.equip;

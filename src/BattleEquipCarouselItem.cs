@@ -1,6 +1,5 @@
 using System.Collections;
 
-using GearSystem;
 using UnityEngine;
 
 using com.syvanex.equip;

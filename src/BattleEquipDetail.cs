@@ -1,6 +1,5 @@
 using System.Globalization;
 
-using GearSystem;
 using UnityEngine;
 
 using com.syvanex.equip;

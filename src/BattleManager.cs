@@ -1,12 +1,8 @@
 using System;
 using UnityEngine;
-using com.syvanex.system;
 using com.syvanex.data;
-using com.syvanex.asset;
-using com.syvanex.drama;
 using com.syvanex.gclient;
 using Commons;
-using com.syvanex.util;
 
 public static class BattleManager
 {

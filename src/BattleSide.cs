@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.syvanex.fight;
 using com.syvanex.room;
-using com.syvanex.games;
 
 public class BattleSidePlayer
 {

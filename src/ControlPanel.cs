@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.syvanex.util;
 
 public class ControlPanel : MonoBehaviour {
 	public WeaponControl weaponControl;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.syvanex.data;
-using com.syvanex.util;
 
 /// <summary>
 /// 当前装备状态

@@ -1,7 +1,6 @@
 using UnityEngine;
 using client;
 using client.data;
-using client.net;
 using com.syvanex.gclient;
 
 /// <summary>

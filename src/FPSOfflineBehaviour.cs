@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using client;
 using client.data;
-using client.net;
 using com.syvanex.gclient;
 
 /// <summary>

@@ -3,7 +3,6 @@ using UnityEngine;
 using client;
 using com.syvanex.gclient;
 using client.data;
-using client.net;
 
 /// <summary>
 /// Sends each player action to the room server as a message tagged with the warrior's roleid.

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using com.syvanex.system;
 using com.syvanex.data;
 
 public static class Formatter

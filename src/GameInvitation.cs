@@ -1,4 +1,3 @@
-using com.syvanex.games;
 using com.syvanex.fight;
 using com.syvanex.user;
 using System.Collections;

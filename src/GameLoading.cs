@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Commons;
-using com.syvanex.asset;
 using com.syvanex.data;
 
 public class GameLoading : MonoBehaviour

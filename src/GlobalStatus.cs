@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.syvanex.system;
 
 public sealed class GlobalStatus
 {

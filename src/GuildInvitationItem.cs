@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using com.syvanex.level;
 using com.syvanex.data;
 using com.syvanex.chart;
 

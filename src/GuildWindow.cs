@@ -1,6 +1,5 @@
 using com.syvanex.chat;
 using com.syvanex.society;
-using com.syvanex.util;
 
 public class GuildWindow : Window {
     /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using com.syvanex.msg;
 
 /// <summary>
 /// Drives locomotion animation from how far the transform actually moved each physics step, so it

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using com.syvanex.battle;
 using com.syvanex.data;
 using com.syvanex.user;
 

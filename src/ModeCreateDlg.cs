@@ -1,5 +1,4 @@
 using com.syvanex.data;
-using com.syvanex.games;
 using UnityEngine;
 
 public class ModeCreateDlg : Dialog

@@ -1,4 +1,3 @@
-using com.syvanex.games;
 using UnityEngine;
 
 public class ModeListData

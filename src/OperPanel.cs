@@ -1,5 +1,4 @@
 using com.syvanex.room;
-using com.syvanex.util;
 using System;
 using System.Collections;
 using System.Collections.Generic;

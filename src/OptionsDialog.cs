@@ -1,6 +1,4 @@
-using com.syvanex.channel;
 using UnityEngine;
-using com.syvanex.util;
 
 /// <summary>
 /// Options panel: closing, quitting the game, opening the custom layout editor, and resetting

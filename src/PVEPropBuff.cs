@@ -1,8 +1,6 @@
-using Mono.Core;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using com.syvanex.util;
 using com.syvanex.data;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using com.syvanex.util;
 using System.Collections;
 using UnityEngine;
 

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Mono.Core;
 using com.syvanex.data;
-using com.syvanex.util;
 using UnityEngine;
 
 public class PVEPropCarouselItem : MonoBehaviour

@@ -1,5 +1,4 @@
 using com.syvanex.data;
-using com.syvanex.util;
 using System.Collections;
 using UnityEngine;
 

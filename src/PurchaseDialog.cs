@@ -1,5 +1,4 @@
 using UnityEngine;
-using com.syvanex.channel;
 using com.syvanex.data;
 
 

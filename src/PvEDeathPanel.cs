@@ -2,7 +2,6 @@ using System.Collections;
 using System.Globalization;
 
 using client;
-using client.data.eve;
 using client.data;
 
 using com.syvanex.data;

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using com.syvanex.channel;
 using com.syvanex.data;
-using com.syvanex.role;
 
 /// <summary>
 /// Sends a name change, either bought or paid with a present. The dialog closes when the server

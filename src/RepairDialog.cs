@@ -1,5 +1,4 @@
 using System.Collections;
-using com.syvanex.channel;
 using com.syvanex.data;
 using com.syvanex.item;
 using System.Collections.Generic;

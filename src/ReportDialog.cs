@@ -1,6 +1,4 @@
 using UnityEngine;
-using com.syvanex.channel;
-using com.syvanex.role;
 
 /// <summary>
 /// View.

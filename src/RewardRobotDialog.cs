@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using com.syvanex.channel;
 using com.syvanex.fight;
 using UnityEngine;
 using com.syvanex.data;

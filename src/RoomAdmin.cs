@@ -1,21 +1,13 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using valtavioNetMessages;
-using alleren.config;
-using alleren.fight;
-using alleren.client;
-using alleren.lobby;
-using com.jalberen;
 using com.syvanex;
-using com.syvanex.client;
 using com.syvanex.chat;
 using com.syvanex.data;
 using com.syvanex.fight;
 using com.syvanex.login;
 using com.syvanex.room;
 using com.syvanex.user;
-using com.jalberen.util;
 
 /// <summary>
 /// Owner-side room settings panel that slides in and out; each change writes into

@@ -7,12 +7,9 @@ using com.syvanex;
 using com.syvanex.chat;
 using com.syvanex.data;
 using com.syvanex.fight;
-using com.syvanex.client;
 using com.syvanex.login;
 using com.syvanex.room;
 using com.syvanex.user;
-using com.jalberen.util;
-using valtavioNetMessages;
 
 /// <summary>
 /// Room lobby window that shows both teams, the map preview, the mode and limit controls, and a

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using client;
 using client.data;
-using client.net;
 using com.syvanex.gclient;
 
 /// <summary>

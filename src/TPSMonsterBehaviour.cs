@@ -3,8 +3,6 @@ using UnityEngine;
 using client;
 using com.syvanex.gclient;
 using client.data;
-using client.net;
-using client.data.seektruth;
 
 /// <summary>
 /// Monster behaviour: reports attacks and skills to the server and chases targets it is set to

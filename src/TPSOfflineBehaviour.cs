@@ -1,6 +1,5 @@
 using client;
 using com.syvanex.gclient;
-using com.syvanex.system;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using client;
 using com.syvanex.gclient;
-using com.syvanex.system;
 using com.syvanex.data;
 
 public class TPSOnlineBehaviour : TPSBehaviour

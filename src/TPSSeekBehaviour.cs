@@ -1,6 +1,5 @@
 using UnityEngine;
 using com.syvanex.gclient;
-using com.syvanex.system;
 using com.syvanex.data;
 
 public class TPSSeekBehaviour : TPSBehaviour

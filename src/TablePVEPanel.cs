@@ -1,9 +1,6 @@
 using UnityEngine;
 using com.syvanex.data;
-using com.syvanex.client;
 using com.syvanex.fight;
-using alleren.client;
-using valtavioNetMessages;
 
 /// <summary>
 /// Score panel for co-op rounds: one team list plus a reward carousel, and the offer to buy more

@@ -1,4 +1,3 @@
-using LibClient;
 
 /// <summary>
 /// Trail that loops around the parent's collider rectangle, pushed out by margin.

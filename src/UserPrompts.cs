@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Text;
 using openau;
-using com.syvanex.app;
 
 public class UserPrompts
 {

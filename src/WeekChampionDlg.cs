@@ -1,8 +1,4 @@
 using UnityEngine;
-using com.syvanex.battle;
-using com.syvanex.message;
-using com.syvanex.net;
-using com.syvanex.packet;
 
 /// <summary>
 /// Paged dialog for weekly champions; pageIndex is zero-based.

@@ -1,6 +1,4 @@
 using System.Collections;
-using com.syvanex.net;
-using com.syvanex.packet;
 using UnityEngine;
 
 public class WeekChampionListItem : BaseListItem<WeekChampionData>

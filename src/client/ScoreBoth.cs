@@ -1,4 +1,3 @@
-using com.ralvimex.pve;
 
 namespace client
 {
