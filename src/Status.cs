@@ -9,8 +9,8 @@ public static class Status
 {
 	public static event Action RoundingChanged;
 
-	/// <summary>The event that started the offline mode (OfflineEvents.*), null online.</summary>
-	public static GameEvent mode;
+	/// <summary>The event that started the offline mode (OfflineEvents.*).</summary>
+	public static IndexedString mode;
 	public static bool online;
 	public static bool InBattle;
 	public static bool Joined;
@@ -41,7 +41,7 @@ public static class Status
 	/// <summary>The hero is planting or defusing the bomb, which holds him in place.</summary>
 	public static bool BombOperating
 	{
-		get { return BombOpering && BombOperator == DataPool.HeroID; }
+		get { return BombOpering && UserManager.isOwner(BombOperator); }
 	}
 
 	public static bool HasActive
