@@ -1,6 +1,4 @@
 using UnityEngine;
-using com.syvanex.system;
-using com.syvanex.asset;
 
 namespace Commons
 {

@@ -1,5 +1,3 @@
-using com.ralvimex.@const;
-
 namespace client
 {
 	/// <summary>

@@ -1,5 +1,3 @@
-using com.ralvimex.pve;
-
 namespace client
 {
 	/// <summary>
