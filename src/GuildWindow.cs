@@ -1,5 +1,6 @@
 using com.syvanex.chat;
 using com.syvanex.society;
+using UnityEngine;
 
 public class GuildWindow : Window {
     /// <summary>
