@@ -159,6 +159,12 @@ namespace UnityEngine
 		public void SetPosition(int index, Vector3 position) { if (index >= m_Points.Length) Array.Resize(ref m_Points, index + 1); m_Points[index] = position; }
 		public void SetWidth(float start, float end) { m_StartWidth = start; m_EndWidth = end; }
 	}
+	public sealed class TextMesh : Component
+	{
+		public string text;
+		public Color color = Color.white;
+	}
+
 	public sealed class TrailRenderer : Renderer
 	{
 		public float time = 5f;
