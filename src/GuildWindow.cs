@@ -1,3 +1,4 @@
+using UnityEngine;
 using com.syvanex.chat;
 using com.syvanex.society;
 using com.syvanex.util;
