@@ -4,7 +4,8 @@
 // enabled colliders of the scene whose layer is in the mask (a ray starting inside a shape does not hit it).
 // CharacterController.Move sweeps its capsule and stops at colliders (sides, then up/down), reporting
 // collisionFlags, isGrounded and OnControllerColliderHit. Rigidbodies that are not kinematic fall with gravity
-// and their velocity each fixed step, stopping at the first collider (OnCollisionEnter to both). Triggers send
+// and their velocity each fixed step, stopping at the first collider (OnCollisionEnter to both, then
+// OnCollisionStay while they rest on it). Triggers send
 // OnTriggerEnter/Stay/Exit when their bounds overlap another collider's bounds (one side with a Rigidbody or
 // CharacterController). NavMesh answers straight paths and the position itself (no navigation mesh here).
 using System;
@@ -245,6 +246,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 		public bool useGravity = true, isKinematic;
+		[NonSerialized] Collider m_Touching;
 		public RigidbodyConstraints constraints;
 		internal void Step(float dt)
 		{
@@ -265,10 +267,12 @@ namespace UnityEngine
 			{
 				transform.position += move / len * Math.Max(0, hit.distance - 0.01f);
 				velocity = Vector3.zero;
-				gameObject.SendMessage("OnCollisionEnter", new Collision { m_Collider = hit.collider }, SendMessageOptions.DontRequireReceiver);
-				if (own != null) hit.collider.gameObject.SendMessage("OnCollisionEnter", new Collision { m_Collider = own }, SendMessageOptions.DontRequireReceiver);
+				string msg = hit.collider == m_Touching ? "OnCollisionStay" : "OnCollisionEnter";
+				m_Touching = hit.collider;
+				gameObject.SendMessage(msg, new Collision { m_Collider = hit.collider }, SendMessageOptions.DontRequireReceiver);
+				if (own != null) hit.collider.gameObject.SendMessage(msg, new Collision { m_Collider = own }, SendMessageOptions.DontRequireReceiver);
 			}
-			else transform.position += move;
+			else { transform.position += move; m_Touching = null; }
 		}
 	}
 
