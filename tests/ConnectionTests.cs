@@ -6,6 +6,9 @@ using com.syvanex.user;
 using UnityEngine;
 using Xunit;
 
+// The engine stand-in's frame loop is one for the process: tests that run frames go one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class ConnectionTests
 {
 	class Server : ConnectionServer
