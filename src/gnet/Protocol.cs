@@ -18,17 +18,20 @@ namespace gnet
 	///             and call CodecManager.Init() once before the first message, so ids agree)
 	///   field   = bool/byte/short/int/long/float/double little-endian, enums as their underlying
 	///             type; string = int32 byte count + UTF-8 bytes; byte[] and Octets = int32 count +
-	///             bytes; List, LinkedList, HashSet, array = int32 count + elements; Dictionary = int32 count + key, value
-	///             pairs; any other class or struct = its own public instance fields, recursively
-	///             (a null is written as a default instance).
+	///             bytes; List, LinkedList, HashSet, array = int32 count + elements; Dictionary =
+	///             int32 count + key, value pairs; any other class or struct = its own public
+	///             instance fields, recursively (a null is written as a default instance).
 	///
-	/// A server (stubs/GameServer) uses the same classes: read a client's message with
-	/// `Protocol p = Protocol.Read(stream)` (null at end of stream) and switch on its class
-	/// (`p is CsLogin`...); answer with `new ScLoginRet { retcode = 0 }.Write(stream)`.
-	/// `Encode()`/`Decode(bytes)` give and take one frame as bytes (e.g. for UDP).
+	/// A server (stubs/GameServer) uses the same classes: call CodecManager.Init(), read a client's
+	/// message with `Protocol p = Protocol.Read(stream)` (null at end of stream) and switch on its
+	/// class (`p is CsAuanyLogin`...); answer with e.g. `new ScLoginRet { retcode = 0 }.Write(stream)`.
+	/// `Encode()`/`Decode(bytes)` give and take one frame as bytes (UDP: PlayerAnnounce and
+	/// CsRoleStatusReport come in, ScRoleStatusSync may go out). OctetsStream builds the byte
+	/// strings some messages carry, e.g. the login reply's reserved info:
+	/// `reserved = new Octets(new OctetsStream(0).marshal("name").getBytes())`.
 	///
-	/// On the client each received message is handed to the frame loop's thread, which calls its
-	/// Process(): the message passes itself to the handler the game has for it.
+	/// On the client each received message is handed to the frame loop's thread (ThreadSyncher),
+	/// which calls its Process(): the message passes itself to the handler the game has for it.
 	/// </summary>
 	public abstract class Protocol
 	{
