@@ -1,6 +1,6 @@
 using com.syvanex.chat;
 using com.syvanex.society;
-using com.syvanex.util;
+using UnityEngine;
 
 public class GuildWindow : Window {
     /// <summary>
