@@ -96,11 +96,18 @@ namespace client
 			return data;
 		}
 
+		/// <summary>Everyone, in scoreboard order.</summary>
 		public static List<PlayerData> AllPlayers
 		{
-			get { return new List<PlayerData>(players.Values); }
+			get
+			{
+				List<PlayerData> list = new List<PlayerData>(players.Values);
+				list.Sort(ByScore);
+				return list;
+			}
 		}
 
+		/// <summary>A side's fighters, in scoreboard order.</summary>
 		public static List<PlayerData> GetPlayerDatas(int side)
 		{
 			List<PlayerData> list = new List<PlayerData>();
@@ -108,7 +115,16 @@ namespace client
 			{
 				if (data.side == side) list.Add(data);
 			}
+			list.Sort(ByScore);
 			return list;
+		}
+
+		/// <summary>Higher score first, then more kills, then fewer deaths.</summary>
+		static int ByScore(PlayerData a, PlayerData b)
+		{
+			if (a.score != b.score) return b.score - a.score;
+			if (a.killnum != b.killnum) return b.killnum - a.killnum;
+			return a.deathtimes - b.deathtimes;
 		}
 
 		/// <summary>
