@@ -9,7 +9,8 @@ public class AText3D : MonoBehaviour
 	public const float Life = 1f;
 	public const float Rise = 1f;
 
-	public TextMesh text;
+	public int value { get; private set; }
+	public bool headshot { get; private set; }
 
 	public static void Show(int value, Vector3 pos, bool headshot)
 	{
@@ -22,11 +23,8 @@ public class AText3D : MonoBehaviour
 
 	public void Play(int value, bool headshot)
 	{
-		if (text != null)
-		{
-			text.text = value.ToString();
-			text.color = headshot ? Color.red : Color.white;
-		}
+		this.value = value;
+		this.headshot = headshot;
 		StartCoroutine(Float());
 	}
 
