@@ -27,6 +27,11 @@ public class Dialog : MonoBehaviour
 			loader.Release();
 	}
 
+	public void onClose()
+	{
+		DialogMgr.Hide(this);
+	}
+
 	public virtual void OnAction(GameObject sender)
 	{
 		SendMessage("on" + sender.name, SendMessageOptions.DontRequireReceiver);
