@@ -1,0 +1,154 @@
+// The host's part (DESIGN §4): what Unity's player and the device do around the game's scripts.
+// It loads the first scene, runs the engine stand-in's frame loop, and stands in for the screen
+// and the touch panel: one command a line (tap, type, touch, wait, screen, quit).
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+
+namespace Example
+{
+	public class Host
+	{
+		public const float FrameTime = 1f / 30f;
+		public const int FramesPerLine = 5;
+		public const int ScreenWidth = 960, ScreenHeight = 640;
+
+		readonly TextWriter output;
+		readonly Stopwatch clock = Stopwatch.StartNew();
+		double nextFrame;
+
+		public Host(TextWriter output)
+		{
+			this.output = output;
+		}
+
+		// The first scene holds SdkHandler and the platform delegate; the platform's launcher then
+		// sends GoInitializer to SdkHandler, which loads "Initialize".
+		public void Start(string firstScene)
+		{
+			// The player loads the game's scripts, where the views' component types are found.
+			System.Reflection.Assembly.Load("Assembly-CSharp");
+			EngineHost.SetScreen(ScreenWidth, ScreenHeight);
+			Application.LoadLevel(firstScene);
+			Frames(2);
+			GameObject.Find("SdkHandler").SendMessage("GoInitializer");
+			Frames(2);
+		}
+
+		public void Frames(int count)
+		{
+			for (int i = 0; i < count; ++i)
+			{
+				double wait = nextFrame - clock.Elapsed.TotalSeconds;
+				if (wait > 0)
+					Thread.Sleep((int)(wait * 1000));
+				nextFrame = Math.Max(nextFrame, clock.Elapsed.TotalSeconds - FrameTime) + FrameTime;
+				EngineHost.Frame(FrameTime);
+			}
+		}
+
+		public void Wait(float seconds)
+		{
+			Frames(Mathf.CeilToInt(seconds / FrameTime));
+		}
+
+		/// <summary>Runs one command line; false for quit.</summary>
+		public bool Execute(string line)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+				return true;
+			string[] words = line.Split(new[] { ' ' }, 2);
+			string rest = words.Length > 1 ? words[1].Trim() : string.Empty;
+			switch (words[0])
+			{
+			case "tap":
+				{
+					GameObject go = Find(rest);
+					if (go != null && !UICamera.Tap(go))
+						output.WriteLine("not tappable: " + rest);
+					break;
+				}
+			case "type":
+				{
+					string[] args = rest.Split(new[] { ' ' }, 2);
+					GameObject go = Find(args[0]);
+					UIInput input = go == null ? null : go.GetComponent<UIInput>();
+					if (go != null && input == null)
+						output.WriteLine("no UIInput at " + args[0]);
+					if (input != null)
+						input.Submit(args.Length > 1 ? args[1] : string.Empty);
+					break;
+				}
+			case "touch":
+				{
+					string[] args = rest.Split(' ');
+					EngineHost.SetTouch(0, float.Parse(args[0]), float.Parse(args[1]), (TouchPhase)Enum.Parse(typeof(TouchPhase), args[2], true));
+					break;
+				}
+			case "wait":
+				Wait(float.Parse(rest));
+				break;
+			case "screen":
+				PrintScreen();
+				break;
+			case "quit":
+				return false;
+			default:
+				output.WriteLine("unknown command: " + words[0]);
+				break;
+			}
+			Frames(FramesPerLine);
+			return true;
+		}
+
+		GameObject Find(string path)
+		{
+			GameObject go = GameObject.Find(path);
+			if (go == null)
+				output.WriteLine("not found: " + path);
+			return go;
+		}
+
+		public static string PathOf(Transform t)
+		{
+			return t.parent == null ? "/" + t.name : PathOf(t.parent) + "/" + t.name;
+		}
+
+		/// <summary>Every active widget's path and its text, sprite or value, and each input's text.</summary>
+		public void PrintScreen()
+		{
+			foreach (string line in ScreenLines())
+				output.WriteLine(line);
+		}
+
+		public List<string> ScreenLines()
+		{
+			var lines = new List<string>();
+			foreach (UIWidget w in UnityEngine.Object.FindObjectsOfType<UIWidget>())
+			{
+				if (!w.enabled || !w.gameObject.activeInHierarchy)
+					continue;
+				string value = null;
+				if (w is UILabel)
+					value = ((UILabel)w).text;
+				else if (w is UISprite)
+					value = "sprite " + ((UISprite)w).spriteName;
+				else if (w is UITexture)
+					value = "texture " + (((UITexture)w).mainTexture == null ? "" : ((UITexture)w).mainTexture.name);
+				lines.Add(PathOf(w.transform) + ": " + value);
+			}
+			foreach (UISlider s in UnityEngine.Object.FindObjectsOfType<UISlider>())
+			{
+				if (s.gameObject.activeInHierarchy)
+					lines.Add(PathOf(s.transform) + ": value " + s.sliderValue);
+			}
+			lines.Sort(StringComparer.Ordinal);
+			return lines;
+		}
+	}
+}
