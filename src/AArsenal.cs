@@ -313,7 +313,7 @@ public class AArsenal : MonoBehaviour {
             Drop();
         }
     }
-    public void Pick(int weaponid, int ammoid, int ammoReserve, int ammoInClip)
+    public void Pick(int weaponid, int ammoid = 0, int ammoReserve = 0, int ammoInClip = 0)
     {
         var item = GameData.instance.getItem(weaponid);
         if (item != null)

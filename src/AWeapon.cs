@@ -7,6 +7,8 @@ public enum MuzzleFlashType
 {
     InnerUse,
     OuterUse,
+    Type_1,
+    Type_2,
 }
 /// <summary>
 /// Base weapon: tracks take-in, fire and reload states, ammo counts, muzzle effects, sound and hit
@@ -480,7 +482,7 @@ public abstract class AWeapon : AObject
             shotsmoke.emit = false;
         }
     }
-    protected virtual void PlayAudio(AudioArg arg, bool shared, float acc = 1)
+    protected virtual void PlayAudio(AudioArg arg, bool shared = false, float acc = 1)
     {
         if (arg == null || arg.clip == null)
         {
@@ -610,7 +612,7 @@ public abstract class AWeapon : AObject
     /// Returns null for a wrong layer, the local player's own controller, the weapon itself, or a
     /// dead or friendly target.
     /// </summary>
-    protected TargetHit Hit(RaycastHit hit, float extra, bool forceLayer = true)
+    protected TargetHit Hit(RaycastHit hit, float extra = 0, bool forceLayer = true)
     {
         if (forceLayer && !Config.IsHitLayer(hit.collider.gameObject.layer))
         {

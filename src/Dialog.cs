@@ -12,6 +12,11 @@ public class Dialog : MonoBehaviour
 
 	public virtual void Awake()
 	{
+		InitLoader();
+	}
+
+	protected void InitLoader()
+	{
 		loader = GetComponent<AssetLoader>();
 		if (loader == null)
 			loader = gameObject.AddComponent<AssetLoader>();

@@ -1,3 +1,4 @@
+using UnityEngine;
 /// <summary>
 /// What the exhibition's lists show: an item (weapon or decoration) by id.
 /// </summary>
@@ -17,4 +18,5 @@ public class ExhibitData
 /// </summary>
 public class ExhibitList : ListComponent<ExhibitData>
 {
+	public GameObject highlightPrefab;
 }

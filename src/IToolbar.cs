@@ -36,6 +36,18 @@ public class IToolbar : MonoBehaviour
 		SendMessage("on" + sender.name, SendMessageOptions.DontRequireReceiver);
 	}
 
+	/// <summary>
+	/// Selects the named button and runs its action, as a press on it would.
+	/// </summary>
+	public void SetDefault(string buttonName)
+	{
+		UIImageButton button = GetButton(buttonName);
+		SetSelectedState(lastSelected, false);
+		SetSelectedState(button, true);
+		lastSelected = button;
+		OnAction(button.gameObject);
+	}
+
 	protected UIImageButton GetButton(string buttonName)
 	{
 		UIImageButton button;

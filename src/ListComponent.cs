@@ -178,6 +178,9 @@ public class ListComponent<T> : MonoBehaviour
 
 	private void Select(BaseListItem<T> item)
 	{
+		if (selectedItem != null)
+			selectedItem.selected = false;
+		item.selected = true;
 		selectedItem = item;
 		selectedData = item.data;
 		if (onItemSelected != null)

@@ -13,6 +13,21 @@ public class Message3D : MonoBehaviour
 		set { text.text = value; }
 	}
 
+	/// <summary>
+	/// Places the message at position, in its parent's space when local, else in the world.
+	/// </summary>
+	public void Set(bool local, Vector3 position)
+	{
+		if (local)
+		{
+			transform.localPosition = position;
+		}
+		else
+		{
+			transform.position = position;
+		}
+	}
+
 	public Color Color
 	{
 		get { return text.color; }

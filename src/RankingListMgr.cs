@@ -2,6 +2,8 @@ using System.Collections;
 
 public class RankingListMgr : ListComponent<Ranking>
 {
+    public bool refreshing { get; private set; }
+
     public void OnEnable()
     {
         showDimmerWhileLoading = true;
@@ -11,6 +13,8 @@ public class RankingListMgr : ListComponent<Ranking>
 	{
 		// Clears previous rows before the base render so pages never mix.
 		Reset (true);
+		refreshing = true;
 		yield return StartCoroutine (base.RenderTask ());
+		refreshing = false;
 	}
 }

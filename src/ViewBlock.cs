@@ -20,6 +20,7 @@ public class ViewBlock : MonoBehaviour
 
 	public static void Show(bool visible)
 	{
+		CameraBlock.blocked = visible;
 		if (instance != null) instance.gameObject.SetActive(visible);
 	}
 }

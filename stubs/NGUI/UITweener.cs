@@ -143,6 +143,16 @@ public abstract class UITweener : MonoBehaviour
 		Sample(mFactor, false);
 	}
 
+	/// <summary>
+	/// The game's addition: snaps to the beginning, or to the end when toBeginning is false.
+	/// </summary>
+	public void Reset(bool toBeginning)
+	{
+		mStarted = false;
+		mFactor = toBeginning ? 0f : 1f;
+		Sample(mFactor, false);
+	}
+
 	protected abstract void OnUpdate(float factor, bool isFinished);
 
 	public static T Begin<T>(GameObject go, float duration) where T : UITweener

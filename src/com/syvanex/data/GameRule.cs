@@ -12,7 +12,7 @@ namespace com.syvanex.data
 		public int mapId;
 		public int round;
 		public int roundTime;
-		public float boomBlastTime;
+		public int boomBlastTime;
 		public int blastId;
 	}
 

@@ -3,7 +3,7 @@ namespace com.syvanex.gclient
 	public class ScGunChecksum : gnet.Protocol
 	{
 		public int weaponid;
-		public string tex;
+		public int tex;
 		public string resource;
 
 		public override void Process()

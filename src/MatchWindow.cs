@@ -1,0 +1,6 @@
+/// <summary>
+/// The league window.
+/// </summary>
+public class MatchWindow : Window
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Price ids of the currencies.
+/// </summary>
+public static class Money
+{
+	public const int Dimond = 1;
+}
