@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Text;
 using client.data;
-using client.utility;
 using com.syvanex.data;
-using com.syvanex.enums;
 using com.syvanex.gclient;
-using com.syvanex.role;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
@@ -1161,7 +1158,7 @@ public class AGun : AWeapon
     {
         if (warrior.isUser)
         {
-            warrior.Action(EAction.WeaponError);
+            warrior.Action((int)EAction.WeaponError);
         }
         PlayAudio(gunAudio.EmptyAudio);
     }

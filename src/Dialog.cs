@@ -12,6 +12,11 @@ public class Dialog : MonoBehaviour
 
 	public virtual void Awake()
 	{
+		InitLoader();
+	}
+
+	protected void InitLoader()
+	{
 		loader = GetComponent<AssetLoader>();
 		if (loader == null)
 			loader = gameObject.AddComponent<AssetLoader>();
@@ -25,6 +30,11 @@ public class Dialog : MonoBehaviour
 	{
 		if (loader != null)
 			loader.Release();
+	}
+
+	public void onClose()
+	{
+		DialogMgr.Hide(this);
 	}
 
 	public virtual void OnAction(GameObject sender)

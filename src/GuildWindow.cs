@@ -1,7 +1,7 @@
 using UnityEngine;
 using com.syvanex.chat;
 using com.syvanex.society;
-using com.syvanex.util;
+using UnityEngine;
 
 public class GuildWindow : Window {
     /// <summary>
