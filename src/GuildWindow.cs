@@ -1,5 +1,7 @@
+using UnityEngine;
 using com.syvanex.chat;
 using com.syvanex.society;
+using UnityEngine;
 
 public class GuildWindow : Window {
     /// <summary>
