@@ -1,5 +1,6 @@
-// Stand-in for NGUI's helpers: NGUITools (the object helpers the game calls, with the game's GetInChild, and the
-// UI sound volume kept in PlayerPrefs as NGUI keeps it) and BetterList<T> (NGUI's list with an open buffer).
+// Stand-in for NGUI's helpers: NGUITools (the object helpers the game calls, with the game's GetInChild and its
+// Transform forms of AddChild and GetRoot, and the UI sound volume kept in PlayerPrefs as NGUI keeps it) and
+// BetterList<T> (NGUI's list with an open buffer).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -74,6 +75,11 @@ public static class NGUITools
 		return go;
 	}
 
+	public static GameObject AddChild(Transform parent, GameObject prefab)
+	{
+		return AddChild(parent != null ? parent.gameObject : null, prefab);
+	}
+
 	public static T AddChild<T>(GameObject parent) where T : Component
 	{
 		GameObject go = AddChild(parent);
@@ -120,6 +126,11 @@ public static class NGUITools
 		while (t.parent != null)
 			t = t.parent;
 		return t.gameObject;
+	}
+
+	public static GameObject GetRoot(Transform t)
+	{
+		return GetRoot(t.gameObject);
 	}
 
 	public static bool IsChild(Transform parent, Transform child)
