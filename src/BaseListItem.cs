@@ -8,6 +8,8 @@ public class BaseListItem<T> : MonoBehaviour
 {
 	[HideInInspector]
 	public T data;
+	[HideInInspector]
+	public bool selected;
 
 	public virtual void Awake()
 	{

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// A box over the current window, opened by name through DialogMgr, with the UIDimmer behind it.
-/// Buttons whose view sends OnAction call the dialog's method "on" + the button's name. Each
-/// dialog has its own loader, released when it closes.
+/// Buttons whose view sends OnAction call the dialog's method "on" + the button's name; onClose
+/// closes it. A dialog that loads icons makes its own loader with InitLoader; it is released when
+/// the dialog closes.
 /// </summary>
 public class Dialog : MonoBehaviour
 {
@@ -12,9 +13,6 @@ public class Dialog : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		loader = GetComponent<AssetLoader>();
-		if (loader == null)
-			loader = gameObject.AddComponent<AssetLoader>();
 	}
 
 	public virtual void OnEnable()
@@ -27,8 +25,20 @@ public class Dialog : MonoBehaviour
 			loader.Release();
 	}
 
+	protected void InitLoader()
+	{
+		loader = GetComponent<AssetLoader>();
+		if (loader == null)
+			loader = gameObject.AddComponent<AssetLoader>();
+	}
+
 	public virtual void OnAction(GameObject sender)
 	{
 		SendMessage("on" + sender.name, SendMessageOptions.DontRequireReceiver);
+	}
+
+	public void onClose()
+	{
+		DialogMgr.Hide(this);
 	}
 }

@@ -36,6 +36,21 @@ public class IToolbar : MonoBehaviour
 		SendMessage("on" + sender.name, SendMessageOptions.DontRequireReceiver);
 	}
 
+	/// <summary>
+	/// Selects the button of that name alone and does its action.
+	/// </summary>
+	public void SetDefault(string buttonName)
+	{
+		UIImageButton button = GetButton(buttonName);
+		if (button == null)
+			return;
+		if (lastSelected != null && lastSelected != button)
+			SetSelectedState(lastSelected, false);
+		lastSelected = button;
+		SetSelectedState(button, true);
+		OnAction(button.gameObject);
+	}
+
 	protected UIImageButton GetButton(string buttonName)
 	{
 		UIImageButton button;

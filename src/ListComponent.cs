@@ -28,6 +28,9 @@ public class ListComponent<T> : MonoBehaviour
 	public event Action onFinishedRendered;
 
 	public BaseListItem<T> selectedItem { get; protected set; }
+	/// <summary>A render is running.</summary>
+	public bool refreshing { get; private set; }
+	private bool dimmed;
 	public T selectedData { get; protected set; }
 
 	public virtual void Awake()
@@ -53,8 +56,9 @@ public class ListComponent<T> : MonoBehaviour
 
 	public virtual IEnumerator RenderTask()
 	{
-		bool dim = showDimmerWhileLoading && UIDimmer.instance != null;
-		if (dim)
+		refreshing = true;
+		dimmed = showDimmerWhileLoading && UIDimmer.instance != null;
+		if (dimmed)
 			UIDimmer.instance.Show(false, true);
 		int count = dataArray == null ? 0 : dataArray.size;
 		while (renderedItems.size > count)
@@ -75,10 +79,26 @@ public class ListComponent<T> : MonoBehaviour
 			selectedData = selectedItem.data;
 		if (selectedItem == null && autoSelectFirst && renderedItems.size > 0)
 			Select(renderedItems[0]);
-		if (dim)
-			UIDimmer.instance.Hide();
+		EndRefresh();
 		if (onFinishedRendered != null)
 			onFinishedRendered();
+	}
+
+	/// <summary>
+	/// Stops a render running on the list.
+	/// </summary>
+	public void StopCoroutines()
+	{
+		StopAllCoroutines();
+		EndRefresh();
+	}
+
+	private void EndRefresh()
+	{
+		if (dimmed && UIDimmer.instance != null)
+			UIDimmer.instance.Hide();
+		dimmed = false;
+		refreshing = false;
 	}
 
 	/// <summary>
@@ -178,6 +198,9 @@ public class ListComponent<T> : MonoBehaviour
 
 	private void Select(BaseListItem<T> item)
 	{
+		if (selectedItem != null)
+			selectedItem.selected = false;
+		item.selected = true;
 		selectedItem = item;
 		selectedData = item.data;
 		if (onItemSelected != null)

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// A full screen of the game, opened by name through WindowMgr; one is current at a time. Each
-/// window has its own loader for the icons it shows, released when it closes. Render runs
+/// window has its own loader for the icons it shows, released when it closes (Release). Render runs
 /// RenderTask each time the window is shown, with IsRendering set meanwhile.
 /// </summary>
 public class Window : MonoBehaviour
@@ -24,6 +24,14 @@ public class Window : MonoBehaviour
 	}
 
 	public virtual void OnDisable()
+	{
+		Release();
+	}
+
+	/// <summary>
+	/// Ends the rendering and drops the icons the window loaded.
+	/// </summary>
+	public void Release()
 	{
 		IsRendering = false;
 		if (loader != null)

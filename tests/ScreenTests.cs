@@ -14,8 +14,9 @@ public class ScreenTests
 		Assert.False(window.gameObject.activeSelf);
 		Assert.Null(WindowMgr.current);
 
-		HelpDialog help = Assert.IsType<HelpDialog>(DialogMgr.Load("RouletteHelp"));
-		Assert.Same(help, DialogMgr.currentDialog);
+		HelpDialog.Help(HelpDialog.Type.Match);
+		HelpDialog help = Assert.IsType<HelpDialog>(DialogMgr.currentDialog);
+		Assert.Equal("MatchHelp", help.name);
 		help.close.SendMessage("OnClick");
 		Assert.False(help.gameObject.activeSelf);
 		Assert.True(DialogMgr.IsEmpty);
