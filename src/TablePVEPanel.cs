@@ -1,6 +1,7 @@
 using UnityEngine;
 using com.syvanex.data;
 using com.syvanex.fight;
+using client;
 
 /// <summary>
 /// Score panel for co-op rounds: one team list plus a reward carousel, and the offer to buy more
