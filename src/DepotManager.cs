@@ -36,6 +36,14 @@ public static class DepotManager
 		return packageItems.ContainsKey(itemid);
 	}
 
+	/// <summary>
+	/// True when any of the items is held.
+	/// </summary>
+	public static bool Contains(List<int> itemids)
+	{
+		return itemids.Exists(Contains);
+	}
+
 	public static int GetItemCount(int itemid)
 	{
 		Item item = GetDynamic(itemid);

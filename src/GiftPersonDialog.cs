@@ -42,6 +42,8 @@ public class GiftPersonDialog : Dialog
         Invite_Match_Team,
         Invite_Match_Room,
         Invite_Match_Candidate,
+        Qualifying = Invite_Rank,
+        Friendship = Invite_Rank,
     }
 
     /// <summary>

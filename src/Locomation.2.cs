@@ -37,6 +37,7 @@ public class Locomation : MonoBehaviour
 	{
 		Four,
 		Two,
+		FreeDirection = Four,
 	}
 	
 	public MoveType moveType = MoveType.WalkAndRun;

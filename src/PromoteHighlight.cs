@@ -33,7 +33,7 @@ public class PromoteHighlight : MonoBehaviour
 
 	private TweenColor tween;
 
-    public static void Twincle(GameObject go, Color from, Color to, float interval)
+    public static void Twincle(GameObject go, Color from, Color to, float interval = 1f)
 	{
 		PromoteHighlight ph = go.GetComponent<PromoteHighlight>() ?? go.AddComponent<PromoteHighlight>();
 	    // Coroutines cannot start on an inactive object, so the component is added but left idle.
@@ -44,6 +44,11 @@ public class PromoteHighlight : MonoBehaviour
 		ph.enabled = true;
         ph.StartCoroutine(ph.AnimatedColor());
 	}
+
+    public static void Stop(GameObject go)
+    {
+        Stop(go, Color.white);
+    }
 
     public static void Stop(GameObject go, Color color)
     {

@@ -62,8 +62,9 @@ public static class Spawner
 	/// Puts count inactive copies in the prototype's pool, if it holds fewer. A limit above 0 caps
 	/// how many copies the pool keeps.
 	/// </summary>
-	public static void Reserve(GameObject prototype, int count, bool persistent, int limit = 0)
+	public static void Reserve(Object prefab, int count, bool persistent, int limit = 0)
 	{
+		GameObject prototype = (GameObject)prefab;
 		Pool pool = GetPool(prototype, persistent);
 		if (limit > 0)
 			pool.limit = limit;

@@ -1,3 +1,4 @@
+using client;
 using UnityEngine;
 using com.syvanex.data;
 using com.syvanex.fight;

@@ -25,6 +25,14 @@ public class Window : MonoBehaviour
 
 	public virtual void OnDisable()
 	{
+		Release();
+	}
+
+	/// <summary>
+	/// Stops rendering and releases what the window's loader holds.
+	/// </summary>
+	public void Release()
+	{
 		IsRendering = false;
 		if (loader != null)
 			loader.Release();

@@ -131,16 +131,16 @@ namespace client
 		/// The living fighters a dead hero or an observer may watch: his own side's, or everyone's
 		/// when watching or in a free-for-all.
 		/// </summary>
-		public static List<PlayerData> NavigablePlayers()
+		public static List<int> NavigablePlayers()
 		{
 			bool all = IsObserver || Judger.IsAlone(GameMode);
 			int side = HeroSide;
-			List<PlayerData> list = new List<PlayerData>();
+			List<int> list = new List<int>();
 			foreach (PlayerData data in players.Values)
 			{
 				if (data.Alive && !IsHero(data.roleid) && !IsPvEMonster(data.roleid) && (all || data.side == side))
 				{
-					list.Add(data);
+					list.Add(data.roleid);
 				}
 			}
 			return list;

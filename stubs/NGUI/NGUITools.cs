@@ -114,6 +114,11 @@ public static class NGUITools
 		return comp;
 	}
 
+	public static GameObject GetRoot(Transform t)
+	{
+		return GetRoot(t.gameObject);
+	}
+
 	public static GameObject GetRoot(GameObject go)
 	{
 		Transform t = go.transform;

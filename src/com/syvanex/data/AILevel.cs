@@ -9,7 +9,7 @@ namespace com.syvanex.data
 		public int id;
 		public string name;
 		public string info;
-		public string levelHead;
+		public int levelHead;
 		public int camp;
 		public int levelId;
 		public List<int> teamates;

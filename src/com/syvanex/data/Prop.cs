@@ -8,7 +8,7 @@ namespace com.syvanex.data
 	{
 		public int id;
 		public int type;
-		public float time;
+		public int time;
 		public float val;
 		public string boxResource;
 	}

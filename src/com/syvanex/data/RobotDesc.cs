@@ -9,7 +9,7 @@ namespace com.syvanex.data
 		public int id;
 		public string name;
 		public int rank;
-		public string head;
+		public int head;
 		public int camp;
 		public int level;
 		public int actorid;

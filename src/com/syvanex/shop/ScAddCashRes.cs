@@ -3,7 +3,7 @@ namespace com.syvanex.shop
 	public class ScAddCashRes : gnet.Protocol
 	{
 		public int cashitemid;
-		public int orderid;
+		public string orderid;
 		public int result;
 
 		public override void Process()

@@ -1,9 +1,11 @@
+using System.Collections.Generic;
+
 namespace com.syvanex.shop
 {
 	public class ScFirstAddCashSync : gnet.Protocol
 	{
 		public int status;
-		public int used;
+		public List<int> used;
 
 		public override void Process()
 		{

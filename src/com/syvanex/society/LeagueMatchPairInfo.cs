@@ -6,6 +6,6 @@ namespace com.syvanex.society
 		public string teama;
 		public int teambid;
 		public string teamb;
-		public long starttime;
+		public int starttime;
 	}
 }

@@ -5,7 +5,7 @@ namespace com.syvanex.society
 	public class ScLeagueFamer : gnet.Protocol
 	{
 		public int seasonnum;
-		public long finalfighttime;
+		public int finalfighttime;
 		public int firstwin;
 		public int secondwin;
 		public LinkedList<LeagueRecordInfo> teamrecords;

@@ -8,12 +8,12 @@ namespace com.syvanex.society
 		public LeagueTeamDetail detail;
 		public int leftfightnum;
 		public int point;
-		public long createtime;
+		public int createtime;
 		public int issign;
 		public List<int> checkinroles;
 		public int canback;
 		public int capacity;
-		public List<LeagueMemberInfo> members;
+		public LinkedList<LeagueMemberInfo> members;
 
 		public override void Process()
 		{
