@@ -59,6 +59,11 @@ public static class NGUITools
 		return go;
 	}
 
+	public static GameObject AddChild(Transform parent, GameObject prefab)
+	{
+		return AddChild(parent.gameObject, prefab);
+	}
+
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = Object.Instantiate(prefab) as GameObject;
