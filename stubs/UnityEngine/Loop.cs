@@ -228,7 +228,7 @@ namespace UnityEngine
 			if (o.m_Destroyed) return;
 			GameObject go = o as GameObject;
 			Component c = o as Component;
-			if (c is Transform) go = c.gameObject;
+			if (c is Transform) { Debug.LogError("Can't destroy Transform component of '" + c.name + "'."); return; }
 			if (go != null)
 			{
 				if (go.activeInHierarchy) DeactivateTree(go);
