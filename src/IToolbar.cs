@@ -37,14 +37,17 @@ public class IToolbar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Selects the named button and runs its action, as a press on it would.
+	/// Selects the button of that name alone and does its action.
 	/// </summary>
 	public void SetDefault(string buttonName)
 	{
 		UIImageButton button = GetButton(buttonName);
-		SetSelectedState(lastSelected, false);
-		SetSelectedState(button, true);
+		if (button == null)
+			return;
+		if (lastSelected != null && lastSelected != button)
+			SetSelectedState(lastSelected, false);
 		lastSelected = button;
+		SetSelectedState(button, true);
 		OnAction(button.gameObject);
 	}
 
