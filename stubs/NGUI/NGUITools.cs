@@ -60,11 +60,6 @@ public static class NGUITools
 		return go;
 	}
 
-	public static GameObject AddChild(Transform parent, GameObject prefab)
-	{
-		return AddChild(parent.gameObject, prefab);
-	}
-
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = Object.Instantiate(prefab) as GameObject;
@@ -123,11 +118,6 @@ public static class NGUITools
 		for (int i = 0; comp == null && i < t.childCount; ++i)
 			comp = GetInChild<T>(t.GetChild(i).gameObject);
 		return comp;
-	}
-
-	public static GameObject GetRoot(Transform t)
-	{
-		return GetRoot(t.gameObject);
 	}
 
 	public static GameObject GetRoot(GameObject go)
