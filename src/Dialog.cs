@@ -2,9 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A box over the current window, opened by name through DialogMgr, with the UIDimmer behind it.
-/// Buttons whose view sends OnAction call the dialog's method "on" + the button's name; onClose
-/// closes it. A dialog that loads icons makes its own loader with InitLoader; it is released when
-/// the dialog closes.
+/// Buttons whose view sends OnAction call the dialog's method "on" + the button's name. Each
+/// dialog has its own loader, released when it closes.
 /// </summary>
 public class Dialog : MonoBehaviour
 {
@@ -13,6 +12,14 @@ public class Dialog : MonoBehaviour
 
 	public virtual void Awake()
 	{
+		InitLoader();
+	}
+
+	protected void InitLoader()
+	{
+		loader = GetComponent<AssetLoader>();
+		if (loader == null)
+			loader = gameObject.AddComponent<AssetLoader>();
 	}
 
 	public virtual void OnEnable()
@@ -25,20 +32,13 @@ public class Dialog : MonoBehaviour
 			loader.Release();
 	}
 
-	protected void InitLoader()
+	public void onClose()
 	{
-		loader = GetComponent<AssetLoader>();
-		if (loader == null)
-			loader = gameObject.AddComponent<AssetLoader>();
+		DialogMgr.Hide(this);
 	}
 
 	public virtual void OnAction(GameObject sender)
 	{
 		SendMessage("on" + sender.name, SendMessageOptions.DontRequireReceiver);
-	}
-
-	public void onClose()
-	{
-		DialogMgr.Hide(this);
 	}
 }

@@ -37,17 +37,14 @@ public class IToolbar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Selects the button of that name alone and does its action.
+	/// Selects the named button and runs its action, as a press on it would.
 	/// </summary>
 	public void SetDefault(string buttonName)
 	{
 		UIImageButton button = GetButton(buttonName);
-		if (button == null)
-			return;
-		if (lastSelected != null && lastSelected != button)
-			SetSelectedState(lastSelected, false);
-		lastSelected = button;
+		SetSelectedState(lastSelected, false);
 		SetSelectedState(button, true);
+		lastSelected = button;
 		OnAction(button.gameObject);
 	}
 
