@@ -5,7 +5,7 @@ using client;
 /// The match's state on this client: which mode it runs (online or one of the offline modes),
 /// the round, the bomb and what the hero may do right now.
 /// </summary>
-public static class Status
+public static partial class Status
 {
 	public static event Action RoundingChanged;
 
@@ -38,12 +38,6 @@ public static class Status
 		get { return rounding; }
 	}
 
-	/// <summary>The hero is planting or defusing the bomb, which holds him in place.</summary>
-	public static bool BombOperating
-	{
-		get { return BombOpering && UserManager.isOwner(BombOperator); }
-	}
-
 	public static bool HasActive
 	{
 		get { return rounding; }
@@ -56,7 +50,7 @@ public static class Status
 
 	public static bool HasFire
 	{
-		get { return rounding && !BombOperating; }
+		get { return rounding; }
 	}
 
 	public static void SetRoundState(bool state)
