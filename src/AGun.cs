@@ -1158,7 +1158,7 @@ public class AGun : AWeapon
     {
         if (warrior.isUser)
         {
-            warrior.Action(EAction.WeaponError);
+            warrior.Action((int)EAction.WeaponError);
         }
         PlayAudio(gunAudio.EmptyAudio);
     }

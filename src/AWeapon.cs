@@ -480,7 +480,7 @@ public abstract class AWeapon : AObject
             shotsmoke.emit = false;
         }
     }
-    protected virtual void PlayAudio(AudioArg arg, bool shared, float acc = 1)
+    protected virtual void PlayAudio(AudioArg arg, bool shared = false, float acc = 1)
     {
         if (arg == null || arg.clip == null)
         {
@@ -610,7 +610,7 @@ public abstract class AWeapon : AObject
     /// Returns null for a wrong layer, the local player's own controller, the weapon itself, or a
     /// dead or friendly target.
     /// </summary>
-    protected TargetHit Hit(RaycastHit hit, float extra, bool forceLayer = true)
+    protected TargetHit Hit(RaycastHit hit, float extra = 0, bool forceLayer = true)
     {
         if (forceLayer && !Config.IsHitLayer(hit.collider.gameObject.layer))
         {

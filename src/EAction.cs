@@ -6,5 +6,5 @@ public enum EAction
 	Idle,
 	Walk,
 	Run,
-	WeaponError,
+	WeaponError = 4,
 }

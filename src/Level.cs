@@ -6,6 +6,7 @@ using client;
 using client.data;
 using com.syvanex.data;
 using com.syvanex.gclient;
+using com.syvanex.fight;
 
 public class Level : MonoBehaviour {
 	private static Level instance;

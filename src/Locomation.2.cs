@@ -35,7 +35,7 @@ public class Locomation : MonoBehaviour
 
 	public enum Direction
 	{
-		Four,
+		FreeDirection,
 		Two,
 	}
 	
