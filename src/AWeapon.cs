@@ -7,6 +7,8 @@ public enum MuzzleFlashType
 {
     InnerUse,
     OuterUse,
+    Type_1,
+    Type_2,
 }
 /// <summary>
 /// Base weapon: tracks take-in, fire and reload states, ammo counts, muzzle effects, sound and hit

@@ -1,5 +1,6 @@
-// Stand-in for NGUI's helpers: NGUITools (the object helpers the game calls, with the game's GetInChild, and the
-// UI sound volume kept in PlayerPrefs as NGUI keeps it) and BetterList<T> (NGUI's list with an open buffer).
+// Stand-in for NGUI's helpers: NGUITools (the object helpers the game calls, with the game's GetInChild and its
+// Transform forms of AddChild and GetRoot, and the UI sound volume kept in PlayerPrefs as NGUI keeps it) and
+// BetterList<T> (NGUI's list with an open buffer).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -59,6 +60,11 @@ public static class NGUITools
 		return go;
 	}
 
+	public static GameObject AddChild(Transform parent, GameObject prefab)
+	{
+		return AddChild(parent.gameObject, prefab);
+	}
+
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
 		GameObject go = Object.Instantiate(prefab) as GameObject;
@@ -72,6 +78,11 @@ public static class NGUITools
 			go.layer = parent.layer;
 		}
 		return go;
+	}
+
+	public static GameObject AddChild(Transform parent, GameObject prefab)
+	{
+		return AddChild(parent != null ? parent.gameObject : null, prefab);
 	}
 
 	public static T AddChild<T>(GameObject parent) where T : Component
@@ -114,12 +125,22 @@ public static class NGUITools
 		return comp;
 	}
 
+	public static GameObject GetRoot(Transform t)
+	{
+		return GetRoot(t.gameObject);
+	}
+
 	public static GameObject GetRoot(GameObject go)
 	{
 		Transform t = go.transform;
 		while (t.parent != null)
 			t = t.parent;
 		return t.gameObject;
+	}
+
+	public static GameObject GetRoot(Transform t)
+	{
+		return GetRoot(t.gameObject);
 	}
 
 	public static bool IsChild(Transform parent, Transform child)
