@@ -386,7 +386,7 @@ public class InitializeSystem : MonoBehaviour
         updater.infoServer = updateServer;
         loginUI.EnterResourceUpdate(updater);
         yield return StartCoroutine(updater.StartUpdate());
-        if (updater.updateStatus != Updater.Status.OK)
+        if (updater.updateStatus != Updater.SUCCESS)
         {
             TalkingDataGA.OnEvent("ResourceUpdateFail", "true");
             loginUI.OnResourceUpdateFailed(updater.updateStatus);

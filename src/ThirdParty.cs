@@ -291,7 +291,7 @@ public class DefaultDelegate : ThirdPartyDelegate
 	{
 		get
 		{
-			return AccountType.TYPE1;
+			return AccountType.REGISTERED;
 		}
 	}
 
