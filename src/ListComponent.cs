@@ -140,14 +140,6 @@ public class ListComponent<T> : MonoBehaviour
 	/// <summary>
 	/// Removes every row and the selection; the data stay for the next render.
 	/// </summary>
-	/// <summary>
-	/// Stops a render still in progress.
-	/// </summary>
-	public void StopCoroutines()
-	{
-		StopAllCoroutines();
-	}
-
 	public void Reset(bool immediate)
 	{
 		while (renderedItems.size > 0)

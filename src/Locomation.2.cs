@@ -37,7 +37,6 @@ public class Locomation : MonoBehaviour
 	{
 		FreeDirection,
 		Two,
-		FreeDirection = Four,
 	}
 	
 	public MoveType moveType = MoveType.WalkAndRun;
