@@ -22,7 +22,7 @@ namespace GameServer
 		}
 	}
 
-	public class Server
+	public partial class Server
 	{
 		public State state;
 		public ResourceSite site;
@@ -36,12 +36,18 @@ namespace GameServer
 			state.roomPort = roomPort;
 			server.site = new ResourceSite(state, httpPort);
 			server.site.Start();
+			server.StartServices(gamePort, roomPort);
 			return server;
 		}
 
 		public void Stop()
 		{
 			site.Stop();
+			StopServices();
 		}
+
+		// the game and room servers (Services.cs)
+		partial void StartServices(int gamePort, int roomPort);
+		partial void StopServices();
 	}
 }

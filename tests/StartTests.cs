@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A new user's start, as the example runs it, against the server stand-in in this process: the
+/// server list, the login, role creation (an empty name first) and the lobby.
+/// </summary>
+public class StartTests
+{
+	static int FreePort(int from)
+	{
+		for (int port = from; ; ++port)
+		{
+			try
+			{
+				var l = new TcpListener(IPAddress.Loopback, port);
+				l.Start();
+				l.Stop();
+				return port;
+			}
+			catch (SocketException) { }
+		}
+	}
+
+	static void RunUntil(Example.Host host, Func<bool> done, float seconds = 30)
+	{
+		for (float t = 0; !done(); t += Example.Host.FrameTime)
+		{
+			Assert.True(t < seconds, "timed out in scene " + Application.loadedLevelName);
+			host.Frames(1);
+		}
+	}
+
+	[Fact]
+	public void NewUserCreatesRoleAndReachesLobby()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "program-start-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("PROGRAM_DATA", data);
+		int basePort = 20000 + new System.Random().Next(10000);
+		int http = FreePort(basePort), game = FreePort(http + 1), room = FreePort(game + 1);
+		var server = GameServer.Server.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "GameServer.json"), http, game, room);
+		Environment.SetEnvironmentVariable("RESOURCE_SITE", "http://127.0.0.1:" + http + "/ios7");
+		Environment.SetEnvironmentVariable("REPORT_SITE", "http://127.0.0.1:" + http);
+		Environment.SetEnvironmentVariable("IPINFO_SITE", "http://127.0.0.1:" + http);
+		try
+		{
+			var output = new StringWriter();
+			var host = new Example.Host(output);
+			host.Start("Start");
+			const string initUI = "/Initialize/UIAnchor/InitUI(Clone)";
+			RunUntil(host, () => GameObject.Find(initUI + "/Servers/Local") != null);
+			host.Execute("tap " + initUI + "/Servers/Local");
+			host.Execute("tap " + initUI + "/Enter");
+			RunUntil(host, () => GameObject.Find("/Login/Login") != null);
+			host.Execute("type /Login/Account newcomer");
+			host.Execute("type /Login/Password secret");
+			host.Execute("tap /Login/Login");
+			RunUntil(host, () => GameObject.Find("/CreateCharacter/Creater/Confirm") != null);
+
+			host.Execute("type /CreateCharacter/Creater/Name");
+			host.Execute("tap /CreateCharacter/Creater/Confirm");
+			Assert.Contains("/CreateCharacter/Callboard/Label: " + TextPool.Get(395), host.ScreenLines());
+			host.Wait(1);
+			Assert.Equal("CreateCharacter", Application.loadedLevelName);
+
+			host.Execute("type /CreateCharacter/Creater/Name Rookie");
+			host.Execute("tap /CreateCharacter/Creater/Confirm");
+			RunUntil(host, () => GameObject.Find("MainWindow") != null && UserManager.GetMoney() > 0);
+			host.Wait(1);
+			var screen = host.ScreenLines();
+			Assert.Contains("/MainUI/UIAnchor/UserBar/Name: Rookie", screen);
+			Assert.Contains("/MainUI/UIAnchor/UserBar/Money: " + server.state.startMoney, screen);
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+}
