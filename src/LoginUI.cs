@@ -67,15 +67,20 @@ public class LoginUI : MonoBehaviour
 		status.text = string.Empty;
 		entries.Clear();
 		string last = PlayerPrefs.GetString("currentServer");
+		NGUITools.SetActive(serverList, true);
 		foreach (ServerData[] group in servers)
 		{
+			if (group == null)
+			{
+				continue;
+			}
 			foreach (ServerData server in group)
 			{
 				GameObject item = NGUITools.AddChild(serverList, serverItem);
 				item.name = server.serverName;
+				NGUITools.SetActive(item, true);
 				item.GetComponentInChildren<UILabel>().text = server.serverName + (string.IsNullOrEmpty(server.info) ? string.Empty : " " + server.info);
 				UIEventListener.Get(item).onClick += OnServerTapped;
-				NGUITools.SetActive(item, true);
 				entries.Add(server);
 				// The last server entered comes first, then the first of the hinted region's group.
 				if (selected == null || server.serverIdentifier == last || (selected.serverIdentifier != last && selected.group != initSystem.hintServerGroup && server.group == initSystem.hintServerGroup))
@@ -84,7 +89,6 @@ public class LoginUI : MonoBehaviour
 				}
 			}
 		}
-		NGUITools.SetActive(serverList, true);
 		NGUITools.SetActive(enter.gameObject, selected != null);
 		if (selected != null)
 		{
