@@ -94,7 +94,7 @@ namespace GameServer
 						Handle(session, p);
 				}
 			} catch (Exception e) {
-				Console.WriteLine(GetType().Name + ": " + e.Message);
+				Console.WriteLine(GetType().Name + ": " + e);
 			}
 			lock (state) {
 				sessions.Remove(session);

@@ -8,6 +8,7 @@ namespace GameServer
 
 		partial void StartServices(int gamePort, int roomPort)
 		{
+			com.syvanex.gclient.CodecManager.Init();
 			room = new RoomService(state, roomPort);
 			room.Start();
 			game = new GameService(state, gamePort, room);
