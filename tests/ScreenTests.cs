@@ -6,6 +6,7 @@ public class ScreenTests
 	[Fact]
 	public void OpensAndClosesScreensByName()
 	{
+		WindowMgr.Release();
 		Window window = WindowMgr.LoadWindow("OfflineWindow");
 		Assert.IsType<StandAloneWindow>(window);
 		Assert.Same(window, WindowMgr.current);
