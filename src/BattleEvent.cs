@@ -1,4 +1,3 @@
-using client;
 using System;
 using client;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using com.syvanex.chat;
 using com.syvanex.society;
-using UnityEngine;
 
 public class GuildWindow : Window {
     /// <summary>

@@ -1,4 +1,3 @@
-using client;
 using UnityEngine;
 using com.syvanex.data;
 using com.syvanex.fight;
