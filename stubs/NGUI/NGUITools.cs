@@ -47,22 +47,17 @@ public static class NGUITools
 
 	public static GameObject AddChild(GameObject parent)
 	{
-		GameObject go = new GameObject();
-		if (parent != null)
-		{
-			Transform t = go.transform;
-			t.parent = parent.transform;
-			t.localPosition = Vector3.zero;
-			t.localRotation = Quaternion.identity;
-			t.localScale = Vector3.one;
-			go.layer = parent.layer;
-		}
-		return go;
+		return Attach(parent, new GameObject());
 	}
 
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = Object.Instantiate(prefab) as GameObject;
+		return Attach(parent, Object.Instantiate(prefab) as GameObject);
+	}
+
+	// Puts go under parent at the parent's origin, unscaled, on the parent's layer.
+	static GameObject Attach(GameObject parent, GameObject go)
+	{
 		if (go != null && parent != null)
 		{
 			Transform t = go.transform;
