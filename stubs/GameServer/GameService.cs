@@ -1,6 +1,7 @@
 // Stand-in for the game server (TCP): the login, role creation and the role's state, and an answer
 // for each request the client sends, computed from the server's state and the request.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -131,7 +132,9 @@ namespace GameServer
 			var role = new Role {
 				id = state.NextRoleId(), name = name, police = m.police, terrist = m.terrist, icon = m.sex,
 				gold = state.startGold, money = state.startMoney, diamond = state.startDiamond,
-				createtime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
+				createtime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+				items = state.startItems.Select(i => new Item { id = i.id, count = i.count }).ToList(),
+				equip = state.startEquip.Select(e => new Slot { pos = e.pos, id = e.id }).ToList()
 			};
 			state.roles.Add(role);
 			s.account.roleid = role.id;
@@ -161,6 +164,20 @@ namespace GameServer
 			var r = s.role;
 			s.Send(new ScUserInfo { roleid = r.id, property = PropertyOf(r) });
 			SendAccount(s);
+			SendDepot(s);
+		}
+
+		// the role's items, and its equipment with the actors of its two sides (owned for good)
+		void SendDepot(Session s)
+		{
+			var r = s.role;
+			s.Send(new com.syvanex.item.ScItemList {
+				items = r.items.Select(i => new com.syvanex.item.Item { id = i.id, subcount = i.count }).ToList(),
+				subjoins = new List<com.syvanex.item.SubjoinInfo>() });
+			s.Send(new com.syvanex.equip.ScEquipInfo {
+				equips = new List<com.syvanex.equip.Equip> { new com.syvanex.equip.Equip { equipmap = r.equip.ToDictionary(e => e.pos, e => e.id) } },
+				actors = new[] { r.police, r.terrist }.Where(a => a != 0).Distinct().ToDictionary(a => a, a => 0L),
+				sideactors = new Dictionary<int, int> { { client.data.Sides.ALLIANCE, r.police }, { client.data.Sides.REBEL, r.terrist } } });
 		}
 
 		static Property PropertyOf(Role r)

@@ -28,6 +28,13 @@ namespace GameServer
 		public int count;
 	}
 
+	// an equipped item: its equip position and id
+	public class Slot
+	{
+		public int pos;
+		public int id;
+	}
+
 	public class Role
 	{
 		public int id;
@@ -42,6 +49,7 @@ namespace GameServer
 		public int diamond;
 		public long createtime;
 		public List<Item> items = new List<Item>();
+		public List<Slot> equip = new List<Slot>();
 		public List<int> friends = new List<int>();
 	}
 
@@ -90,6 +98,9 @@ namespace GameServer
 		public int startGold;
 		public int startMoney;
 		public int startDiamond;
+		// what a new role owns and has equipped
+		public List<Item> startItems = new List<Item>();
+		public List<Slot> startEquip = new List<Slot>();
 		public List<ServerLine> servers = new List<ServerLine>();
 		public List<Line> lines = new List<Line>();
 		public int roomMode;

@@ -43,7 +43,7 @@ namespace client.data
 		/// <summary>Equipment id by slot (11 main, 12 vice, 41 grenade, 42 flash, 50 dagger...).</summary>
 		public readonly Dictionary<int, int> equips = new Dictionary<int, int>();
 		public int weaponpos;
-		public int AmmoID;
+		public int AmmoID = -1;
 
 		readonly Dictionary<int, int> clips = new Dictionary<int, int>();
 		readonly Dictionary<int, int> reserves = new Dictionary<int, int>();
