@@ -83,7 +83,7 @@ namespace GameServer
 			case com.syvanex.common.KeepAlive m:
 				break;
 			default:
-				if (s.role == null || !(HandleRole(s, p) || HandleRoom(s, p)))
+				if (s.role == null || !(HandleRole(s, p) || HandleRoom(s, p) || HandleShop(s, p)))
 					Console.WriteLine("GameServer: no answer for " + p.GetType().FullName);
 				break;
 			}
@@ -154,6 +154,7 @@ namespace GameServer
 			s.Send(new ScLoginRet { retcode = ERROR_CODE.ERR_SUCCESS, reserved = new Octets() });
 			SendRole(s);
 			SendOnlineReward(s);
+			SendShop(s);
 		}
 
 		void SendRole(Session s)

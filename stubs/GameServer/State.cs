@@ -22,13 +22,13 @@ namespace GameServer
 		public int maxnum;
 	}
 
-	public class Item
+	public partial class Item
 	{
 		public int id;
 		public int count;
 	}
 
-	public class Role
+	public partial class Role
 	{
 		public int id;
 		public string name;
@@ -80,7 +80,7 @@ namespace GameServer
 		public bool read;
 	}
 
-	public class State
+	public partial class State
 	{
 		public int clientVersion;
 		public bool challenge;
