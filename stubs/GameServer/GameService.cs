@@ -84,7 +84,7 @@ namespace GameServer
 			case com.syvanex.common.KeepAlive m:
 				break;
 			default:
-				if (s.role == null || !(HandleRole(s, p) || HandleRoom(s, p)))
+				if (s.role == null || !(HandleRole(s, p) || HandleRoom(s, p) || HandleShop(s, p)))
 					Console.WriteLine("GameServer: no answer for " + p.GetType().FullName);
 				break;
 			}
@@ -157,6 +157,7 @@ namespace GameServer
 			s.Send(new ScLoginRet { retcode = ERROR_CODE.ERR_SUCCESS, reserved = new Octets() });
 			SendRole(s);
 			SendOnlineReward(s);
+			SendShop(s);
 		}
 
 		void SendRole(Session s)
@@ -171,12 +172,16 @@ namespace GameServer
 		void SendDepot(Session s)
 		{
 			var r = s.role;
+			var actors = r.actors.ToDictionary(a => a.id, a => a.desttime);
+			foreach (int a in new[] { r.police, r.terrist })
+				if (a != 0)
+					actors[a] = 0;
 			s.Send(new com.syvanex.item.ScItemList {
-				items = r.items.Select(i => new com.syvanex.item.Item { id = i.id, subcount = i.count }).ToList(),
+				items = r.items.Select(i => new com.syvanex.item.Item { id = i.id, subcount = i.count, duration = i.duration, desttime = i.desttime }).ToList(),
 				subjoins = new List<com.syvanex.item.SubjoinInfo>() });
 			s.Send(new com.syvanex.equip.ScEquipInfo {
 				equips = new List<com.syvanex.equip.Equip> { new com.syvanex.equip.Equip { equipmap = r.equip.ToDictionary(e => e.pos, e => e.id) } },
-				actors = new[] { r.police, r.terrist }.Where(a => a != 0).Distinct().ToDictionary(a => a, a => 0L),
+				actors = actors,
 				sideactors = new Dictionary<int, int> { { client.data.Sides.ALLIANCE, r.police }, { client.data.Sides.REBEL, r.terrist } } });
 		}
 

@@ -22,7 +22,7 @@ namespace GameServer
 		public int maxnum;
 	}
 
-	public class Item
+	public partial class Item
 	{
 		public int id;
 		public int count;
@@ -35,7 +35,7 @@ namespace GameServer
 		public int id;
 	}
 
-	public class Role
+	public partial class Role
 	{
 		public int id;
 		public string name;
@@ -88,7 +88,7 @@ namespace GameServer
 		public bool read;
 	}
 
-	public class State
+	public partial class State
 	{
 		public int clientVersion;
 		public bool challenge;
