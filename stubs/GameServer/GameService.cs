@@ -83,7 +83,7 @@ namespace GameServer
 			case com.syvanex.common.KeepAlive m:
 				break;
 			default:
-				if (s.role == null || !(HandleRole(s, p) || HandleRoom(s, p)))
+				if (s.role == null || !(HandleRole(s, p) || HandleRoom(s, p) || HandleSocial(s, p) || HandleLeague(s, p)))
 					Console.WriteLine("GameServer: no answer for " + p.GetType().FullName);
 				break;
 			}

@@ -15,7 +15,7 @@ using gnet;
 
 namespace GameServer
 {
-	public class RoomService : Service
+	public partial class RoomService : Service
 	{
 		public const int ERR_REFUSED = -1;
 		readonly UdpClient udp;
@@ -53,6 +53,7 @@ namespace GameServer
 
 		protected override void Handle(Session s, Protocol p)
 		{
+			if (HandlePlayers(s, p)) return;
 			switch (p) {
 			case CsPing m:
 				s.Send(new ScPingRet { servertime = Now });
