@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The "MainUI" scene's root: the lobby's toolbars and the role's name and money bar. The
-/// navigation toolbar opens MainWindow on start.
+/// navigation toolbar opens MainWindow on start; back from a robot battle, its results show.
 /// </summary>
 public class MainUI : MonoBehaviour
 {
@@ -24,10 +24,17 @@ public class MainUI : MonoBehaviour
 		UserManager.UserNameChanged += Refresh;
 	}
 
-	public void Start()
+	public System.Collections.IEnumerator Start()
 	{
 		ThirdPartyDelegate.Instance.OnStartMainUI();
 		Refresh();
+		// after a frame, when the toolbar has opened its window
+		yield return 0;
+		if (BattleManager.Type == BattleType.Robot)
+		{
+			BattleManager.Type = BattleType.None;
+			DialogMgr.queueDialog("RewardRobot");
+		}
 	}
 
 	public void OnDestroy()
