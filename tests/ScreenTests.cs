@@ -7,6 +7,8 @@ public class ScreenTests
 	public void OpensAndClosesScreensByName()
 	{
 		WindowMgr.Release();
+		DialogMgr.Release();
+		ModalMgr.Release();
 		Window window = WindowMgr.LoadWindow("OfflineWindow");
 		Assert.IsType<StandAloneWindow>(window);
 		Assert.Same(window, WindowMgr.current);

@@ -12,7 +12,7 @@ using Xunit;
 /// </summary>
 public class StartTests
 {
-	static int FreePort(int from)
+	internal static int FreePort(int from)
 	{
 		for (int port = from; ; ++port)
 		{
@@ -27,7 +27,7 @@ public class StartTests
 		}
 	}
 
-	static void RunUntil(Example.Host host, Func<bool> done, float seconds = 30)
+	internal static void RunUntil(Example.Host host, Func<bool> done, float seconds = 30)
 	{
 		for (float t = 0; !done(); t += Example.Host.FrameTime)
 		{
@@ -36,8 +36,10 @@ public class StartTests
 		}
 	}
 
-	[Fact]
-	public void NewUserCreatesRoleAndReachesLobby()
+	/// <summary>
+	/// The server stand-in on free ports, the settings pointing the client at it, and a fresh device.
+	/// </summary>
+	internal static GameServer.Server StartServer()
 	{
 		string data = Path.Combine(Path.GetTempPath(), "program-start-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("PROGRAM_DATA", data);
@@ -47,6 +49,13 @@ public class StartTests
 		Environment.SetEnvironmentVariable("RESOURCE_SITE", "http://127.0.0.1:" + http + "/ios7");
 		Environment.SetEnvironmentVariable("REPORT_SITE", "http://127.0.0.1:" + http);
 		Environment.SetEnvironmentVariable("IPINFO_SITE", "http://127.0.0.1:" + http);
+		return server;
+	}
+
+	[Fact]
+	public void NewUserCreatesRoleAndReachesLobby()
+	{
+		var server = StartServer();
 		try
 		{
 			var output = new StringWriter();

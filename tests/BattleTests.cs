@@ -1,0 +1,63 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Robot mode as the example plays it: from the lobby's offline menu into the first robot level,
+/// the hero shoots the robot down each round, and the lobby shows the battle's results.
+/// </summary>
+public class BattleTests
+{
+	[Fact]
+	public void HeroShootsRobotDownAndWinsRobotBattle()
+	{
+		var server = StartTests.StartServer();
+		try
+		{
+			var host = new Example.Host(new StringWriter());
+			host.Start("Start");
+			const string initUI = "/Initialize/UIAnchor/InitUI(Clone)";
+			StartTests.RunUntil(host, () => GameObject.Find(initUI + "/Enter") != null);
+			host.Execute("tap " + initUI + "/Enter");
+			StartTests.RunUntil(host, () => GameObject.Find("/Login/Login") != null);
+			host.Execute("type /Login/Account veteran");
+			host.Execute("type /Login/Password secret");
+			host.Execute("tap /Login/Login");
+			StartTests.RunUntil(host, () => GameObject.Find("MainWindow") != null);
+
+			host.Execute("tap /MainUI/UIAnchor/Toolbar/Battle");
+			host.Wait(1);
+			host.Execute("tap /MainUI/UIAnchor/BattleWindow/Toolbar/Offline");
+			host.Wait(1);
+			host.Execute("tap /MainUI/UIAnchor/OfflineWindow/Robot");
+			StartTests.RunUntil(host, () => GameObject.Find("/MainUI/UIAnchor/BotLevelWindow/List/Item(Clone)") != null);
+			host.Execute("tap /MainUI/UIAnchor/BotLevelWindow/List/Item(Clone)");
+			StartTests.RunUntil(host, () => GameObject.Find("/MainUI/UIAnchor/BotRoomWindow/Start") != null);
+			host.Execute("tap /MainUI/UIAnchor/BotRoomWindow/Start");
+			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null);
+			host.Execute("tap /EquipWindow/Enter");
+
+			// The fire button's touch, held a few seconds at a time, until the battle is over.
+			var fire = LLayout.TriggerRect.center;
+			for (int i = 0; i < 40 && Application.loadedLevelName != "MainUI"; ++i)
+			{
+				host.Execute("touch " + fire.x + " " + fire.y + " Began");
+				host.Wait(3);
+				host.Execute("touch " + fire.x + " " + fire.y + " Ended");
+			}
+			StartTests.RunUntil(host, () => GameObject.Find("/MainUI/UIAnchor/RewardRobot") != null);
+
+			var hero = RobotLevelData.Results.Single(r => r.name == "Veteran");
+			var robot = RobotLevelData.Results.Single(r => r.name == "Robot");
+			Assert.True(RobotLevelData.IsMyWin);
+			Assert.Equal(2, hero.kills);
+			Assert.Equal(2, robot.deads);
+			Assert.Contains("/MainUI/UIAnchor/RewardRobot/Result: sprite Icon_Victory", host.ScreenLines());
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+}
