@@ -71,7 +71,7 @@ namespace GameServer
 					Join(s, room);
 				return true;
 			}
-			case CsQuitRoom m:
+			case CsQuitRoom _: case com.syvanex.generial.CsQuit _:
 				Leave(r.id);
 				return true;
 			case CsChangeRoom m: {
@@ -90,6 +90,7 @@ namespace GameServer
 				SendDetail(room);
 				return true;
 			}
+			case CsPveBuff m: this.room.PveBuff(RoomOf(r.id), r.id, m.propid, m.add != 0, SessionOf); return true;
 			case CsRoomReady m: {
 				var room = RoomOf(r.id);
 				if (room == null)
@@ -99,6 +100,7 @@ namespace GameServer
 				// the owner's ready starts the fight once everyone else is ready
 				if (room.owner == r.id && m.state != 0 && room.flags.All(f => f.Key == r.id || (f.Value & 1) != 0)) {
 					room.started = true;
+					this.room.StartFight(room, SessionOf, () => SendDetail(room));
 					foreach (var member in room.sides.Keys)
 						SessionOf(member)?.Send(this.room.Admit(member, room.roomid));
 				}

@@ -15,7 +15,7 @@ using gnet;
 
 namespace GameServer
 {
-	public class RoomService : Service
+	public partial class RoomService : Service
 	{
 		public const int ERR_REFUSED = -1;
 		readonly UdpClient udp;
@@ -63,6 +63,7 @@ namespace GameServer
 				if (tokens.TryGetValue(key, out roleid) && roleid == m.roleid) {
 					s.role = state.FindRole(roleid);
 					s.Send(new ScLoginRet { retcode = ERROR_CODE.ERR_SUCCESS });
+					JoinFight(s);
 				} else {
 					s.Send(new ScLoginRet { retcode = ERR_REFUSED });
 				}
@@ -72,6 +73,8 @@ namespace GameServer
 				if (s.role != null)
 					Leave(s.role.id);
 				s.client.Close();
+				break;
+			case Protocol _ when HandleBattle(s, p):
 				break;
 			default:
 				Console.WriteLine("RoomServer: no answer for " + p.GetType().FullName);
@@ -87,6 +90,7 @@ namespace GameServer
 
 		void Leave(int roleid)
 		{
+			QuitFight(roleid);
 			roomOf.Remove(roleid);
 			addresses.Remove(roleid);
 			statuses.Remove(roleid);

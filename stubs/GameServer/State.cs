@@ -80,7 +80,7 @@ namespace GameServer
 		public bool read;
 	}
 
-	public class State
+	public partial class State
 	{
 		public int clientVersion;
 		public bool challenge;

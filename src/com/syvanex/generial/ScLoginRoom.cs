@@ -11,6 +11,9 @@ namespace com.syvanex.generial
 		public override void Process()
 		{
 			RoomServer.Instance.SetLoginInfo(this);
+			// the room's fight starts: the client loads the room's map (online), then logs into the room
+			Status.online = true;
+			ClientManager.LoadLevelAsync();
 		}
 	}
 }

@@ -1,0 +1,40 @@
+// Stand-in for the game server's database: the room battle's settings, seeded from GameServer.json ("battle").
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public class BattleSettings
+	{
+		// seconds: the wait for the members to load the map, the prepare before each round, the
+		// wait of the dead before rebirth, the round when its rule has none, the pause between rounds,
+		// and the room connection's keep-alive (the client drops a room silent for 10 seconds)
+		public int loadTime;
+		public int prepareTime;
+		public int reliveTime;
+		public int roundTime;
+		public int roundPause;
+		public int keepAlive;
+		// a fighter's health at birth, and his height (a blast is measured to the middle of his body)
+		public double hp;
+		public double bodyHeight;
+		// the score of a kill, and what a head shot adds to it
+		public int killScore;
+		public int headshotScore;
+		// a landing faster than the safe speed hurts (fallDamage per unit of speed beyond it)
+		public double fallSafeSpeed;
+		public double fallDamage;
+		// the items every fighter is born with, each in its item's equip position
+		public List<int> equips = new List<int>();
+		// the fight's reward: exp (the score plus the win's or the loss's), money (per kill plus the win's or the loss's)
+		public int winExp;
+		public int loseExp;
+		public int killMoney;
+		public int winMoney;
+		public int loseMoney;
+	}
+
+	public partial class State
+	{
+		public BattleSettings battle = new BattleSettings();
+	}
+}
