@@ -1,6 +1,7 @@
 // Stand-in for the game server (TCP): the login, role creation and the role's state, and an answer
 // for each request the client sends, computed from the server's state and the request.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading;
@@ -83,7 +84,7 @@ namespace GameServer
 			case com.syvanex.common.KeepAlive m:
 				break;
 			default:
-				if (s.role == null || !(HandleRole(s, p) || HandleRoom(s, p)))
+				if (s.role == null || !(HandleRole(s, p) || HandleRoom(s, p) || HandleShop(s, p) || HandleSocial(s, p) || HandleLeague(s, p)))
 					Console.WriteLine("GameServer: no answer for " + p.GetType().FullName);
 				break;
 			}
@@ -131,7 +132,9 @@ namespace GameServer
 			var role = new Role {
 				id = state.NextRoleId(), name = name, police = m.police, terrist = m.terrist, icon = m.sex,
 				gold = state.startGold, money = state.startMoney, diamond = state.startDiamond,
-				createtime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
+				createtime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+				items = state.startItems.Select(i => new Item { id = i.id, count = i.count }).ToList(),
+				equip = state.startEquip.Select(e => new Slot { pos = e.pos, id = e.id }).ToList()
 			};
 			state.roles.Add(role);
 			s.account.roleid = role.id;
@@ -154,6 +157,7 @@ namespace GameServer
 			s.Send(new ScLoginRet { retcode = ERROR_CODE.ERR_SUCCESS, reserved = new Octets() });
 			SendRole(s);
 			SendOnlineReward(s);
+			SendShop(s);
 		}
 
 		void SendRole(Session s)
@@ -161,6 +165,24 @@ namespace GameServer
 			var r = s.role;
 			s.Send(new ScUserInfo { roleid = r.id, property = PropertyOf(r) });
 			SendAccount(s);
+			SendDepot(s);
+		}
+
+		// the role's items, and its equipment with the actors of its two sides (owned for good)
+		void SendDepot(Session s)
+		{
+			var r = s.role;
+			var actors = r.actors.ToDictionary(a => a.id, a => a.desttime);
+			foreach (int a in new[] { r.police, r.terrist })
+				if (a != 0)
+					actors[a] = 0;
+			s.Send(new com.syvanex.item.ScItemList {
+				items = r.items.Select(i => new com.syvanex.item.Item { id = i.id, subcount = i.count, duration = i.duration, desttime = i.desttime }).ToList(),
+				subjoins = new List<com.syvanex.item.SubjoinInfo>() });
+			s.Send(new com.syvanex.equip.ScEquipInfo {
+				equips = new List<com.syvanex.equip.Equip> { new com.syvanex.equip.Equip { equipmap = r.equip.ToDictionary(e => e.pos, e => e.id) } },
+				actors = actors,
+				sideactors = new Dictionary<int, int> { { client.data.Sides.ALLIANCE, r.police }, { client.data.Sides.REBEL, r.terrist } } });
 		}
 
 		static Property PropertyOf(Role r)

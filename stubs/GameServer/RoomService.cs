@@ -53,6 +53,7 @@ namespace GameServer
 
 		protected override void Handle(Session s, Protocol p)
 		{
+			if (HandlePlayers(s, p)) return;
 			switch (p) {
 			case CsPing m:
 				s.Send(new ScPingRet { servertime = Now });
