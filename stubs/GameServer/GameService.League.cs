@@ -648,6 +648,7 @@ namespace GameServer
 			}
 			rooms.Add(room);
 			SendDetail(room);
+			this.room.StartFight(room, SessionOf, () => SendDetail(room));
 			foreach (var member in room.sides.Keys)
 				SessionOf(member)?.Send(this.room.Admit(member, room.roomid));
 		}

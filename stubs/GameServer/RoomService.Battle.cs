@@ -280,8 +280,10 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The fight's result to everyone still in it, and each one's reward: exp (his score and
-		/// the win's or the loss's) and money (his kills and the win's or the loss's), given to his role.
+		/// The fight's result to everyone still in it, and each one's reward: exp (his score and the
+		/// win's or the loss's) and money (his kills and the win's or the loss's), given to his role; the
+		/// items he wore lose the fight's wear (their repair: the points worn, in gold), and the fight is
+		/// his last one (for its repair and double reward); a won fight opens the first fight's reward.
 		/// </summary>
 		void Finish(Fight fight, int winside)
 		{
@@ -293,16 +295,35 @@ namespace GameServer
 			var b = state.battle;
 			foreach (var f in present) {
 				bool win = f.side == winside;
-				int exp = f.score + (win ? b.winExp : b.loseExp), money = f.kills * b.killMoney + (win ? b.winMoney : b.loseMoney);
+				var detail = new ScSelfFightDetail { score = f.score, exp = f.score + (win ? b.winExp : b.loseExp), money = f.kills * b.killMoney + (win ? b.winMoney : b.loseMoney),
+					durableloss = new Dictionary<int, int>(), repaircost = new Dictionary<int, int>() };
+				var worn = new List<Item>();
 				if (f.role != null) {
-					f.role.exp += exp;
-					f.role.money += money;
+					var r = f.role;
+					r.exp += detail.exp;
+					r.money += detail.money;
+					foreach (var item in r.items.Where(x => f.equips.ContainsValue(x.id))) {
+						var row = state.shop.items.Find(x => x.id == item.id);
+						if (row == null)
+							continue;
+						int loss = Math.Min(item.duration, b.wear);
+						item.duration -= loss;
+						detail.durableloss[item.id] = loss;
+						detail.repaircost[item.id] = Math.Max(0, row.durability - item.duration);
+						worn.Add(item);
+					}
+					detail.reparecost = detail.repaircost.Values.Sum();
+					r.lastFight = new LastFight { items = f.equips.Values.Distinct().ToList(), exp = detail.exp, money = detail.money };
+					if (win && r.roomTask == 0)
+						r.roomTask = 1;
 				}
 				Session game = fight.game(f.roleid);
-				if (game != null) {
-					game.Send(new ScSelfFightDetail { score = f.score, exp = exp, money = money, durableloss = new Dictionary<int, int>(), repaircost = new Dictionary<int, int>() });
-					if (f.role != null)
-						game.Send(new ScAcountSync { gold = f.role.gold, money = f.role.money, diamond = f.role.diamond });
+				if (game != null && f.role != null) {
+					game.Send(detail);
+					game.Send(new ScAcountSync { gold = f.role.gold, money = f.role.money, diamond = f.role.diamond });
+					if (worn.Count > 0)
+						game.Send(new com.syvanex.item.ScItemChange { code = 0, items = worn.Select(x => new com.syvanex.item.Item { id = x.id, subcount = x.count, duration = x.duration, desttime = x.desttime }).ToList() });
+					game.Send(new ScFightRewardInfo { roomtask = f.role.roomTask, robottask = f.role.robotTask, rangetask = f.role.rangeTask });
 				}
 				f.session.Send(result);
 			}
@@ -320,7 +341,7 @@ namespace GameServer
 			fight.ended();
 		}
 
-		/// <summary>A (re)birth on a spawn point of his side, with the fight's health and equipment, the guns loaded.</summary>
+		/// <summary>A (re)birth on a spawn point of his side, with the fight's health and his role's equipment, the guns loaded.</summary>
 		void Born(Fight fight, Fighter f)
 		{
 			f.hp = (float)state.battle.hp;
@@ -329,9 +350,9 @@ namespace GameServer
 			f.crouched = false;
 			f.bornAt = Now;
 			f.equips.Clear();
-			foreach (int id in state.battle.equips)
-				if (Tables.items.TryGetValue(id, out com.syvanex.data.Item item))
-					f.equips[item.equipPos] = id;
+			if (f.role != null)
+				foreach (var slot in f.role.equip)
+					f.equips[slot.pos] = slot.id;
 			foreach (var pos in f.equips.Keys) {
 				Tables.guns.TryGetValue(f.equips[pos], out Gun gun);
 				int clip = gun != null ? gun.clip : 1;

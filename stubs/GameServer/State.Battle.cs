@@ -1,6 +1,4 @@
 // Stand-in for the game server's database: the room battle's settings, seeded from GameServer.json ("battle").
-using System.Collections.Generic;
-
 namespace GameServer
 {
 	public class BattleSettings
@@ -23,8 +21,8 @@ namespace GameServer
 		// a landing faster than the safe speed hurts (fallDamage per unit of speed beyond it)
 		public double fallSafeSpeed;
 		public double fallDamage;
-		// the items every fighter is born with, each in its item's equip position
-		public List<int> equips = new List<int>();
+		// the durability points a fight wears off each item a fighter wore
+		public int wear;
 		// the fight's reward: exp (the score plus the win's or the loss's), money (per kill plus the win's or the loss's)
 		public int winExp;
 		public int loseExp;
