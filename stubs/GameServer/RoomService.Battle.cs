@@ -116,8 +116,11 @@ namespace GameServer
 			}, null, 100, 100);
 		}
 
+		// his room's fight; once the room server let him go (a lost connection), the fight he was in
 		Fight FightOf(int roleid)
 		{
+			if (roomOf.TryGetValue(roleid, out int roomid))
+				return fights.TryGetValue(roomid, out Fight fight) && fight.fighters.ContainsKey(roleid) ? fight : null;
 			return fights.Values.FirstOrDefault(x => x.fighters.ContainsKey(roleid));
 		}
 
