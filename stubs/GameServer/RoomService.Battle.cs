@@ -1,8 +1,4 @@
-// Stand-in for the room server's battle: a room's fight from the start to its result. The members
-// load the map and log into the room; after the prepare time each round starts and every fighter is
-// born on a spawn point of his side (the map's scene view); shots are judged from the weapon rows of
-// the game tables (Assets/Data, the rows the client reads), then kills, scores, rebirths, the round's
-// end (time up, or without rebirth a side wiped out) and the fight's result with its reward.
+// Stand-in for the room server's battle: a room's fight from its start to its result.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,7 +11,6 @@ using com.syvanex.user;
 using gnet;
 using LitJson;
 using UnityEngine;
-using Ammo = com.syvanex.data.Ammo;
 using GameRule = com.syvanex.data.GameRule;
 using Grenade = com.syvanex.data.Grenade;
 using Gun = com.syvanex.data.Gun;
@@ -76,6 +71,14 @@ namespace GameServer
 		public IEnumerable<Fighter> Present { get { return fighters.Values.Where(f => f.session != null); } }
 	}
 
+	/// <summary>
+	/// The fights: the members load the map and log into the room; after the prepare time each round
+	/// starts and every fighter is born on a spawn point of his side (the map's scene view); shots are
+	/// judged from the weapon rows of the game tables (Assets/Data, the rows the client reads), then
+	/// kills, scores, rebirths, the round's end (time up, or without rebirth a side wiped out) and the
+	/// fight's result with its reward. Each request the client sends in the fight gets the reply its
+	/// handlers expect, to everyone in the fight where they all play it.
+	/// </summary>
 	public partial class RoomService
 	{
 		public const int KILL_NORMAL = 1, KILL_HEADSHOT = 2;
@@ -362,9 +365,7 @@ namespace GameServer
 				f.clips[pos] = clip;
 				f.reserves[pos] = Math.Max(0, (gun != null ? gun.ammo : clip) - clip);
 			}
-			f.weaponpos = FirstWeapons.FirstOrDefault(p => f.equips.ContainsKey(p));
-			if (f.weaponpos == 0)
-				f.weaponpos = -1;
+			f.weaponpos = FirstWeapons.Where(f.equips.ContainsKey).DefaultIfEmpty(-1).First();
 			var points = Tables.SpawnPoints(fight.map, f.side);
 			var point = points.Count > 0 ? points[random.Next(points.Count)] : new KeyValuePair<Vector3, Quaternion>(Vector3.zero, Quaternion.identity);
 			int actor = f.role == null ? 0 : f.side == Sides.REBEL ? f.role.terrist : f.role.police;
@@ -382,22 +383,16 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The damage of a hit: the weapon's basic damage within its effective range, falling to its
+		/// The damage of a hit: the gun's basic damage within its effective range, falling to its
 		/// minimum at its maximum range, times the part's rate (head 4, chest 1, belly 1.25, legs 0.75).
 		/// </summary>
-		static float Damage(int gunid, int ammoid, float distance, int hitpart)
+		static float Damage(int gunid, float distance, int hitpart)
 		{
-			Tables.guns.TryGetValue(gunid, out Gun gun);
-			Tables.ammos.TryGetValue(ammoid, out Ammo ammo);
-			if (gun == null)
+			if (!Tables.guns.TryGetValue(gunid, out Gun gun))
 				return 0f;
-			float basic = gun.basicDamage + (ammo != null ? ammo.basicDamagePlus : 0f);
-			float min = gun.minDamage + (ammo != null ? ammo.minDamagePlus : 0f);
-			float effective = gun.effectiveRange + (ammo != null ? ammo.effectiveRangePlus : 0f);
-			float max = gun.maximumRange + (ammo != null ? ammo.maxRangePlus : 0f);
-			float damage = basic;
-			if (distance > effective)
-				damage = max > effective ? Mathf.Lerp(basic, min, (distance - effective) / (max - effective)) : min;
+			float damage = gun.basicDamage;
+			if (distance > gun.effectiveRange)
+				damage = gun.maximumRange > gun.effectiveRange ? Mathf.Lerp(gun.basicDamage, gun.minDamage, (distance - gun.effectiveRange) / (gun.maximumRange - gun.effectiveRange)) : gun.minDamage;
 			switch (hitpart) {
 			case 1: return damage * 4f;
 			case 3: return damage * 1.25f;
@@ -413,7 +408,7 @@ namespace GameServer
 			foreach (var t in hit.targets ?? new List<TargetHit>()) {
 				if (!fight.fighters.TryGetValue(t.targetid, out Fighter target) || target.session == null || !target.Alive || Util.IsSimilar(shooter.side, target.side))
 					continue;
-				float damage = Damage(shooter.Weapon, -1, t.sd, t.hitpart);
+				float damage = Damage(shooter.Weapon, t.sd, t.hitpart);
 				if (damage <= 0f)
 					continue;
 				target.hp -= damage;
@@ -679,7 +674,6 @@ namespace GameServer
 		static class Tables
 		{
 			public static readonly Dictionary<int, Gun> guns;
-			public static readonly Dictionary<int, Ammo> ammos;
 			public static readonly Dictionary<int, Grenade> grenades;
 			public static readonly Dictionary<int, com.syvanex.data.Item> items;
 			public static readonly List<GameRule> rules;
@@ -694,7 +688,6 @@ namespace GameServer
 					if (Directory.Exists(Path.Combine(d.FullName, "Assets", "Data")))
 						assets = Path.Combine(d.FullName, "Assets");
 				guns = Read<Gun>("Gun").ToDictionary(x => x.id);
-				ammos = Read<Ammo>("Ammo").ToDictionary(x => x.id);
 				grenades = Read<Grenade>("Grenade").ToDictionary(x => x.id);
 				items = Read<com.syvanex.data.Item>("Item").ToDictionary(x => x.id);
 				rules = Read<GameRule>("GameRule");
