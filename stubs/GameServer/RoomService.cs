@@ -64,6 +64,7 @@ namespace GameServer
 				if (tokens.TryGetValue(key, out roleid) && roleid == m.roleid) {
 					s.role = state.FindRole(roleid);
 					s.Send(new ScLoginRet { retcode = ERROR_CODE.ERR_SUCCESS });
+					JoinFight(s);
 				} else {
 					s.Send(new ScLoginRet { retcode = ERR_REFUSED });
 				}
@@ -73,6 +74,8 @@ namespace GameServer
 				if (s.role != null)
 					Leave(s.role.id);
 				s.client.Close();
+				break;
+			case Protocol _ when HandleBattle(s, p):
 				break;
 			default:
 				Console.WriteLine("RoomServer: no answer for " + p.GetType().FullName);
@@ -88,6 +91,7 @@ namespace GameServer
 
 		void Leave(int roleid)
 		{
+			QuitFight(roleid);
 			roomOf.Remove(roleid);
 			addresses.Remove(roleid);
 			statuses.Remove(roleid);
