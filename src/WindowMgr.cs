@@ -5,10 +5,11 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// Opens windows by name and keeps the one shown (current) with the way back to the ones before.
-/// A window's view is the bundle "UI/Windows/name" (see AssetLoader); it is made once, under the
-/// active object named "UIAnchor" when there is one, named after the window, and kept until
-/// Release. onWindowChanged fires with the new window before the old one closes, so the old
-/// one hears of it. After a Release (a battle), the first window made again fires onSceneReload.
+/// A window's view is the asset preloaded under its name, else the bundle "UI/Windows/name" (see
+/// AssetLoader); it is made once, under the active object named "UIAnchor" when there is one,
+/// named after the window, and kept until Release. onWindowChanged fires with the new window
+/// before the old one closes, so the old one hears of it. After a Release (a battle), the first
+/// window made again fires onSceneReload.
 /// </summary>
 public static class WindowMgr
 {
@@ -43,8 +44,13 @@ public static class WindowMgr
 			screenLoader = holder.AddComponent<AssetLoader>();
 		}
 		string bundle = path + name;
-		screenLoader.CreateFromFile(bundle);
-		GameObject prefab = AssetLoader.getResource<GameObject>(bundle);
+		// A screen preloaded under its name (the battle's, in "fightPreload") is the one made.
+		GameObject prefab = AssetLoader.getResource<GameObject>(name);
+		if (prefab == null)
+		{
+			screenLoader.CreateFromFile(bundle);
+			prefab = AssetLoader.getResource<GameObject>(bundle);
+		}
 		if (prefab == null)
 		{
 			Debug.LogError("no view " + bundle);
