@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using com.syvanex.fight;
+using com.syvanex.login;
+using com.syvanex.room;
+using com.syvanex.user;
+using gnet;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The online room battle as the example plays it: from the lobby's Battle -> Line the hero creates
+/// a room, another player joins it and readies, the hero starts, shoots him down each round, the
+/// fight's result shows and the lobby comes back.
+/// </summary>
+public class RoomBattleTests
+{
+	/// <summary>
+	/// The other player: a plain protocol client (the client's own message classes over TCP) that
+	/// makes a role, joins the room, readies, logs into the room server and stands still.
+	/// </summary>
+	class Rival : IDisposable
+	{
+		readonly List<TcpClient> links = new List<TcpClient>();
+		readonly BlockingCollection<Protocol> inbox = new BlockingCollection<Protocol>();
+
+		public Stream Connect(string ip, int port)
+		{
+			var tcp = new TcpClient(ip, port);
+			links.Add(tcp);
+			var stream = tcp.GetStream();
+			new Thread(() => {
+				try { for (Protocol p; (p = Protocol.Read(stream)) != null; ) inbox.Add(p); }
+				catch (Exception) { }
+			}) { IsBackground = true }.Start();
+			return stream;
+		}
+
+		/// <summary>The next message of type T (the others are passed over).</summary>
+		public T Await<T>() where T : Protocol
+		{
+			for (Protocol p; inbox.TryTake(out p, TimeSpan.FromSeconds(30)); )
+				if (p is T t)
+					return t;
+			throw new TimeoutException(typeof(T).Name);
+		}
+
+		public void Dispose()
+		{
+			links.ForEach(x => x.Close());
+		}
+	}
+
+	[Fact]
+	public void HeroShootsRivalDownAndWinsRoomBattle()
+	{
+		var server = StartTests.StartServer();
+		var rival = new Rival();
+		try
+		{
+			var host = new Example.Host(new StringWriter());
+			host.Start("Start");
+			const string initUI = "/Initialize/UIAnchor/InitUI(Clone)";
+			StartTests.RunUntil(host, () => GameObject.Find(initUI + "/Enter") != null);
+			host.Execute("tap " + initUI + "/Enter");
+			StartTests.RunUntil(host, () => GameObject.Find("/Login/Login") != null);
+			host.Execute("type /Login/Account veteran");
+			host.Execute("type /Login/Password secret");
+			host.Execute("tap /Login/Login");
+			StartTests.RunUntil(host, () => GameObject.Find("MainWindow") != null);
+
+			// Battle -> Line -> the lobby; a PvP room is created and its window opens; auto-aim on.
+			const string ui = "/MainUI/UIAnchor/";
+			host.Execute("tap " + ui + "Toolbar/Battle");
+			host.Wait(1);
+			host.Execute("tap " + ui + "BattleWindow/Toolbar/Line");
+			StartTests.RunUntil(host, () => GameObject.Find(ui + "LobbyWindow/Create") != null);
+			host.Execute("tap " + ui + "LobbyWindow/Create");
+			StartTests.RunUntil(host, () => GameObject.Find(ui + "ModeCreate/PvP") != null);
+			host.Execute("tap " + ui + "ModeCreate/PvP");
+			StartTests.RunUntil(host, () => GameObject.Find(ui + "RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+			host.Execute("tap " + ui + "RoomWindow/AutoAim");
+			StartTests.RunUntil(host, () => CurrentRoom.instance.isAutioAim);
+
+			// The rival makes his role, joins the room and readies.
+			var game = rival.Connect("127.0.0.1", server.state.gamePort);
+			new CsLogin("secret", "rival", 0).Write(game);
+			Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
+			new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
+			int rivalId = rival.Await<ScUserInfo>().roleid;
+			new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
+			new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
+			StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(2).Count == 1);
+
+			// The hero starts: both go to the room server; the rival stands still at his born point.
+			host.Execute("tap " + ui + "RoomWindow/Ready");
+			var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
+			new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(rival.Connect(admit.ip, admit.port));
+			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
+			host.Execute("tap /EquipWindow/Enter");
+
+			// The fire button's touch, a few seconds at a time, until the fight's result.
+			var fire = LLayout.TriggerRect.center;
+			for (int i = 0; i < 40 && CurrentRoom.fightResult == null; ++i)
+			{
+				host.Execute("touch " + fire.x + " " + fire.y + " Began");
+				for (int f = 0; f < 90 && CurrentRoom.fightResult == null; ++f)
+					host.Frames(1);
+				host.Execute("touch " + fire.x + " " + fire.y + " Ended");
+			}
+			var hero = CurrentRoom.fightResult.resulttable[UserManager.GetUserId()];
+			Assert.Equal(2, hero.killcount);
+			Assert.Equal(2, CurrentRoom.fightResult.resulttable[rivalId].diecount);
+			Assert.True(CurrentRoom.instance.isMyWin);
+			Assert.Contains("/GameUI(Clone)/BattlePanel/Banner: sprite Banner_GameWin", host.ScreenLines());
+			StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && GameObject.Find("MainWindow") != null);
+		}
+		finally
+		{
+			rival.Dispose();
+			server.Stop();
+		}
+	}
+}
