@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Sockets;
 using System.Threading;
-using com.syvanex.fight;
 using com.syvanex.login;
 using com.syvanex.room;
 using com.syvanex.user;
