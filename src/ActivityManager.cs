@@ -41,6 +41,8 @@ public static partial class ActivityManager
 	public static bool GachaRequesting;
 	/// <summary>The draw was asked again from the prize dialog.</summary>
 	public static bool GachaAgaining;
+	/// <summary>The last draw's prizes (gacha ids), for the prize dialog.</summary>
+	public static IList<int> GachaPrizes;
 
 	public static int GachaCommonFrees;
 	public static int GachaCommonTotal;
@@ -76,6 +78,7 @@ public static partial class ActivityManager
 
 	public static void Response(ScGachaResult result)
 	{
+		GachaPrizes = result.gachas;
 		if (GachaPrize != null) GachaPrize(result.gachas);
 	}
 

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A window showing one of its child panels at a time, found by name among its descendants.
+/// A window showing one of its child panels at a time, found by name among its descendants; a
+/// panel shown is told OnShow.
 /// </summary>
 public class SubPanelWindow : Window
 {
@@ -19,6 +20,7 @@ public class SubPanelWindow : Window
 		currentPanel = panel.gameObject;
 		currentPanel.SetActive(true);
 		OnCurrentPanelChanged();
+		currentPanel.SendMessage("OnShow", SendMessageOptions.DontRequireReceiver);
 	}
 
 	protected virtual void OnCurrentPanelChanged()

@@ -14,7 +14,7 @@ namespace GameServer
 			var r = s.role;
 			switch (p) {
 			case CsGetMailList m:
-				s.Send(new ScGetMailList { maillist = state.mails.Where(x => x.to == r.id).Select(x => new MailSummuryInfo { mailid = x.id, title = x.title, sender = x.from }).ToList() });
+				s.Send(new ScGetMailList { maillist = state.mails.Where(x => x.to == r.id).Select(x => new MailSummuryInfo { mailid = x.id, mailtype = x.attachments.Count > 0 ? 2 : 1, title = x.title, sender = x.from, attachnum = x.attachments.Count }).ToList() });
 				return true;
 			case CsGetMailDetail m: {
 				var mail = state.mails.Find(x => x.id == m.mailid && x.to == r.id);

@@ -158,6 +158,7 @@ namespace GameServer
 			SendRole(s);
 			SendOnlineReward(s);
 			SendShop(s);
+			SendFriends(s);
 		}
 
 		void SendRole(Session s)
