@@ -117,6 +117,17 @@ public class RoomBattleTests
 			Assert.True(CurrentRoom.instance.isMyWin);
 			Assert.Contains("/GameUI(Clone)/BattlePanel/Banner: sprite Banner_GameWin", host.ScreenLines());
 			StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && GameObject.Find("MainWindow") != null);
+
+			// The lobby shows the fight's results (the win, the hero's score and his record line); back closes them.
+			const string reward = ui + "Reward/";
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(reward + "Score: " + hero.starscore));
+			var lines = host.ScreenLines();
+			Assert.Contains(reward + "Result: sprite Icon_Victory", lines);
+			Assert.Contains(reward + "RecordPanel/List/Item(Clone)/Name: Veteran", lines);
+			Assert.Contains(reward + "RecordPanel/List/Item(Clone)/Kills: 2", lines);
+			host.Execute("tap " + reward + "Back");
+			Assert.Null(DialogMgr.currentDialog);
+			Assert.DoesNotContain(host.ScreenLines(), x => x.StartsWith(reward));
 		}
 		finally
 		{
