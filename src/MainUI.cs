@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The "MainUI" scene's root: the lobby's toolbars and the role's name and money bar. The
-/// navigation toolbar opens MainWindow on start; back from a robot battle, its results show.
+/// navigation toolbar opens MainWindow on start; back from a robot battle, its results show, and
+/// back from the firing range, its score.
 /// </summary>
 public class MainUI : MonoBehaviour
 {
@@ -34,6 +35,11 @@ public class MainUI : MonoBehaviour
 		{
 			BattleManager.Type = BattleType.None;
 			DialogMgr.queueDialog("RewardRobot");
+		}
+		else if (BattleManager.Type == BattleType.Range)
+		{
+			BattleManager.Type = BattleType.None;
+			DialogMgr.queueDialog("ScoreDialog");
 		}
 	}
 

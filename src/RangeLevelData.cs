@@ -1,7 +1,7 @@
 /// <summary>
 /// The range's reward tiers for the run just played: the tiers from levelfrom to levelto were
 /// reached for the first time (their goal score lies above the stored best score and within this
-/// run's score), nextgoal is the first tier not reached yet; score is the stored best score.
+/// run's score), nextgoal is the first tier not reached yet; score is this run's score.
 /// Tiers are the TargetReward rows by id, 1, 2, 3...
 /// </summary>
 public class RangeLevelData
@@ -15,7 +15,7 @@ public class RangeLevelData
 	{
 		get
 		{
-			RangeLevelData data = new RangeLevelData { score = FireRange.Score };
+			RangeLevelData data = new RangeLevelData { score = FireRange.score };
 			int best = System.Math.Max(FireRange.score, FireRange.Score);
 			for (int i = 1; ; i++)
 			{

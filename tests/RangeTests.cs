@@ -1,0 +1,59 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The firing range as the example plays it: from the lobby's offline menu into the range, the hero
+/// shoots the targets standing ahead until his ammo runs out, and the lobby shows the range's score.
+/// </summary>
+public class RangeTests
+{
+	[Fact]
+	public void HeroBreaksTargetsAndLobbyShowsRangeScore()
+	{
+		var server = StartTests.StartServer();
+		try
+		{
+			var host = new Example.Host(new StringWriter());
+			host.Start("Start");
+			const string initUI = "/Initialize/UIAnchor/InitUI(Clone)";
+			StartTests.RunUntil(host, () => GameObject.Find(initUI + "/Enter") != null);
+			host.Execute("tap " + initUI + "/Enter");
+			StartTests.RunUntil(host, () => GameObject.Find("/Login/Login") != null);
+			host.Execute("type /Login/Account veteran");
+			host.Execute("type /Login/Password secret");
+			host.Execute("tap /Login/Login");
+			StartTests.RunUntil(host, () => GameObject.Find("MainWindow") != null);
+
+			host.Execute("tap /MainUI/UIAnchor/Toolbar/Battle");
+			host.Wait(1);
+			host.Execute("tap /MainUI/UIAnchor/BattleWindow/Toolbar/Offline");
+			host.Wait(1);
+			host.Execute("tap /MainUI/UIAnchor/OfflineWindow/Range");
+			StartTests.RunUntil(host, () => GameObject.Find("Target(Clone)") != null);
+
+			// The fire button's touch, held a few seconds at a time, until the ammo is out and the
+			// range is over.
+			var fire = LLayout.TriggerRect.center;
+			for (int i = 0; i < 20 && Application.loadedLevelName != "MainUI"; ++i)
+			{
+				host.Execute("touch " + fire.x + " " + fire.y + " Began");
+				host.Wait(3);
+				host.Execute("touch " + fire.x + " " + fire.y + " Ended");
+			}
+			const string dialog = "/MainUI/UIAnchor/ScoreDialog";
+			StartTests.RunUntil(host, () => GameObject.Find(dialog) != null);
+
+			Assert.True(FireRange.Score > 0);
+			Assert.Contains(dialog + "/Title: " + TextPool.Get(294, FireRange.Score), host.ScreenLines());
+			host.Wait(2);
+			host.Execute("tap " + dialog + "/Bg1");
+			Assert.Null(GameObject.Find(dialog));
+			Assert.NotNull(GameObject.Find("/MainUI/UIAnchor/MainWindow"));
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+}
