@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The "MainUI" scene's root: the lobby's toolbars and the role's name and money bar. The
-/// navigation toolbar opens MainWindow on start; back from a robot, online or rank battle, its
-/// results show.
+/// navigation toolbar opens MainWindow on start; back from a robot, online or rank battle or the
+/// firing range, its results show.
 /// </summary>
 public class MainUI : MonoBehaviour
 {
@@ -31,15 +31,18 @@ public class MainUI : MonoBehaviour
 		Refresh();
 		// after a frame, when the toolbar has opened its window
 		yield return 0;
-		if (BattleManager.Type == BattleType.Robot)
+		string results = null;
+		switch (BattleManager.Type)
 		{
-			BattleManager.Type = BattleType.None;
-			DialogMgr.queueDialog("RewardRobot");
+			case BattleType.Robot: results = "RewardRobot"; break;
+			case BattleType.Online:
+			case BattleType.Rank: results = "Reward"; break;
+			case BattleType.Range: results = "ScoreDialog"; break;
 		}
-		else if (BattleManager.Type == BattleType.Online || BattleManager.Type == BattleType.Rank)
+		if (results != null)
 		{
 			BattleManager.Type = BattleType.None;
-			DialogMgr.queueDialog("Reward");
+			DialogMgr.queueDialog(results);
 		}
 	}
 
