@@ -186,12 +186,20 @@ public abstract class FightServer : VirtualServer
 		record.reliveTime = float.MaxValue;
 		if (record.isRobot)
 		{
-			ClientManager.BornRobot(record.robot);
+			ClientManager.BornRobot(record.robot, BornPoint(record));
 		}
 		else
 		{
-			ClientManager.BornHero();
+			ClientManager.BornHero(BornPoint(record));
 		}
+	}
+
+	/// <summary>
+	/// The index of the fighter's spawn point, -1 a free one of his side at random.
+	/// </summary>
+	protected virtual int BornPoint(PlayerRecord record)
+	{
+		return -1;
 	}
 
 	/// <summary>

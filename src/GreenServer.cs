@@ -1,15 +1,27 @@
+using UnityEngine;
 using client;
 using client.data;
 
 /// <summary>
-/// The tutorial battle's server: the hero on the alliance side against one robot, with the
-/// tutorial's long round.
+/// The tutorial battle's server: the hero on the alliance side against one robot, born on the
+/// tutorial's spawn points, in one long round. The tutorial's guides start as the battle does;
+/// a won fight finishes the tutorial.
 /// </summary>
 public class GreenServer : FightServer
 {
 	public const int GreenRoundTime = 900;
 
 	protected override int RoundTime { get { return GreenRoundTime; } }
+
+	protected override int Rounds { get { return 1; } }
+
+	public override void Awake()
+	{
+		base.Awake();
+		// The tutorial's spawn points: the map's first of each side, the hero's then the robot's.
+		gameObject.AddComponent<AGreenArgs>().points = new Transform[] {
+			Level.Instance.GetSpawnPoint(Sides.ALLIANCE, 0), Level.Instance.GetSpawnPoint(Sides.REBEL, 0) };
+	}
 
 	protected override void Join()
 	{
@@ -22,5 +34,20 @@ public class GreenServer : FightServer
 		{
 			AddRecord(robot.roleid, robot.name, robot.side, robot);
 		}
+		AGreenGuider.TaskComplete();
+	}
+
+	protected override int BornPoint(PlayerRecord record)
+	{
+		return record.isRobot ? 1 : 0;
+	}
+
+	protected override void Finish(int winside)
+	{
+		if (winside == OfflineData.UserSide)
+		{
+			UserManager.isGreenFightFinished = true;
+		}
+		EventManager.Dispatch(BattleEvent.Battle_Close, null);
 	}
 }

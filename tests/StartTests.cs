@@ -84,6 +84,10 @@ public class StartTests
 			var screen = host.ScreenLines();
 			Assert.Contains("/MainUI/UIAnchor/UserBar/Name: Rookie", screen);
 			Assert.Contains("/MainUI/UIAnchor/UserBar/Money: " + server.state.startMoney, screen);
+			// The new role's tutorial is not done: its guide board shows over the lobby, and the player closes it.
+			Assert.Contains(screen, line => line.StartsWith("/MainUI/UIAnchor/GuideBoardReward/"));
+			host.Execute("tap /MainUI/UIAnchor/GuideBoardReward/Close");
+			Assert.Null(GameObject.Find("/MainUI/UIAnchor/GuideBoardReward"));
 		}
 		finally
 		{
