@@ -1,11 +1,10 @@
-using UnityEngine;
 using client;
 using client.data;
 
 /// <summary>
 /// The tutorial battle's server: the hero on the alliance side against one robot, born on the
-/// tutorial's spawn points, in one long round. The tutorial's guides start as the battle does;
-/// a won fight finishes the tutorial.
+/// tutorial's spawn points (the map's AGreenArgs), in one long round. The tutorial's guides start
+/// as the battle does; a won fight finishes the tutorial.
 /// </summary>
 public class GreenServer : FightServer
 {
@@ -14,14 +13,6 @@ public class GreenServer : FightServer
 	protected override int RoundTime { get { return GreenRoundTime; } }
 
 	protected override int Rounds { get { return 1; } }
-
-	public override void Awake()
-	{
-		base.Awake();
-		// The tutorial's spawn points: the map's first of each side, the hero's then the robot's.
-		gameObject.AddComponent<AGreenArgs>().points = new Transform[] {
-			Level.Instance.GetSpawnPoint(Sides.ALLIANCE, 0), Level.Instance.GetSpawnPoint(Sides.REBEL, 0) };
-	}
 
 	protected override void Join()
 	{
