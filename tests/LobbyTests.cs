@@ -1,4 +1,4 @@
-// Tests: the lobby's jobs by taps as the seed's veteran (mail, the week kill chart, a gacha draw, the friend list).
+// Tests: the lobby's jobs by taps as the seed's veteran (mail, the week kill chart, a gacha draw, the friend list, a week card, a daily task, the quick game).
 using System;
 using System.IO;
 using System.Linq;
@@ -7,7 +7,8 @@ using Xunit;
 
 /// <summary>
 /// The lobby's jobs by taps, as the seed's veteran: the mailbox's attachment, the week kill chart,
-/// a gacha draw (free, then paid) and the friend list.
+/// a gacha draw (free, then paid), the friend list, a week card bought, a daily task's reward taken and
+/// the quick game's mode chosen and started.
 /// </summary>
 public class LobbyTests
 {
@@ -123,6 +124,87 @@ public class LobbyTests
 			Assert.Contains(UI + "/FriendWindow/Online: 0/1", screen);
 			Assert.Contains(UI + "/FriendWindow/List/Item(Clone)/Name: " + buddy.name, screen);
 			Assert.Contains(UI + "/FriendWindow/List/Item(Clone)/Level: LV." + buddy.rank, screen);
+		});
+	}
+
+	[Fact]
+	public void BuysWeekCard()
+	{
+		Test((server, host) => {
+			const string win = UI + "/WeekCardWindow";
+			var card = server.state.shop.cards.Single(c => c.id == (int)CardType.CARD_TYPE_2);
+			int gems = UserManager.GetGem();
+			host.Execute("tap " + UI + "/MainWindow/WeekCard");
+			StartTests.RunUntil(host, () => GameObject.Find(win + "/WeekA") != null);
+			Assert.Contains(win + "/WeekA/Price: " + card.priceGem, host.ScreenLines());
+
+			host.Execute("tap " + win + "/WeekA");
+			Assert.Contains(win + "/PanelA/Prize/Name: " + GameData.instance.getItem(GameData.instance.GetCard(card.id).item[0]).name, host.ScreenLines());
+			host.Execute("tap " + win + "/Buy");
+			StartTests.RunUntil(host, () => ActivityManager.leftWeekCardATime() > 0 && UserManager.GetGem() == gems - card.priceGem);
+			var screen = host.ScreenLines();
+			Assert.Contains(win + "/WeekA/Left/Time: " + DepotManager.GetLeftTimeStr(ActivityManager.leftWeekCardATime()), screen);
+			Assert.Contains(win + "/WeekA/Price: " + card.renewGem, screen);
+			Assert.Contains(win + "/WeekA/Renew: Renew", screen);
+			Assert.Contains(UI + "/UserBar/Gem: " + (gems - card.priceGem), screen);
+		});
+	}
+
+	[Fact]
+	public void TakesDailyTaskReward()
+	{
+		Test((server, host) => {
+			const string row = UI + "/BarrackWindow/Tasks/List/Item(Clone)";
+			var task = GameData.instance.DailyTasks.Single(t => t.id == 1);
+			int done = server.state.FindRole("Veteran").dailyTasks.Single(t => t.id == task.id).value;
+			int money = UserManager.GetMoney();
+			host.Execute("tap " + UI + "/MainWindow/DailyTask");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(row + "/Title: " + task.name));
+			var screen = host.ScreenLines();
+			Assert.Contains(row + "/Progress: [ffc040](" + done + "/" + task.times + ")[-]", screen);
+			Assert.Contains(row + "/Reward1/Amount: " + task.goldReward, screen);
+			Assert.DoesNotContain(row + "/Complete: Done", screen);
+
+			// the ready task sorts first: its Obtain is the first row's
+			host.Execute("tap " + row + "/Obtain");
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "/GetPrize") != null && UserManager.GetMoney() == money + task.goldReward);
+			screen = host.ScreenLines();
+			Assert.True(ActivityManager.GetDailyTaskProgress(task.id) < 0);
+			Assert.Contains(row + "/Complete: Done", screen);
+			Assert.Contains(UI + "/GetPrize/Gold: x" + task.goldReward, screen);
+			Assert.Contains(UI + "/UserBar/Money: " + (money + task.goldReward), screen);
+			host.Execute("tap " + UI + "/GetPrize/Confirm");
+			Assert.Null(DialogMgr.currentDialog);
+		});
+	}
+
+	[Fact]
+	public void ChoosesQuickModeAndStartsIt()
+	{
+		Test((server, host) => {
+			var main = GameObject.Find(UI + "/MainWindow").GetComponent<MainWindow>();
+			var mode = GameData.instance.GetQuickGame(LobbyWindow.Quick_Room);
+			const string rows = UI + "/QuickMode/List/Item(Clone)";
+			Assert.NotEqual(mode.id, UserManager.QuickMode.id);
+			host.Execute("tap " + UI + "/MainWindow/QuickOption");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(rows + "/Name: " + mode.name));
+			Assert.Contains(rows + "/Name: " + UserManager.QuickMode.name, host.ScreenLines());
+			Assert.Equal(mode.name, GameObject.Find(rows + "/Name").GetComponent<UILabel>().text);
+
+			// the choice relabels MainWindow and starts the mode at once: a room mode opens the lobby of rooms
+			host.Execute("tap " + rows);
+			Assert.Equal(mode.id, UserManager.QuickMode.id);
+			Assert.Equal(mode.name, main.quickMode.text);
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "/LobbyWindow/Create") != null);
+			Assert.Null(GameObject.Find(UI + "/QuickMode"));
+			Assert.Contains(UI + "/LobbyWindow/HeadLine/Line: " + TextPool.GetConcept(95), host.ScreenLines());
+
+			// back (what the game's back buttons call; the scene's toolbar has none to MainWindow): QuickGame starts it again
+			WindowMgr.GoBack(null);
+			Assert.Contains(UI + "/MainWindow/QuickGame/Mode: " + mode.name, host.ScreenLines());
+			host.Execute("tap " + UI + "/MainWindow/QuickGame");
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "/LobbyWindow/Create") != null);
+			Assert.DoesNotContain(host.ScreenLines(), line => line.StartsWith(UI + "/MainWindow/"));
 		});
 	}
 }
