@@ -1,6 +1,5 @@
 // Tests: the lobby's jobs by taps as the seed's veteran (mail, the week kill chart, a gacha draw, the friend list, a week card, a daily task, the quick game).
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,27 +13,12 @@ public class LobbyTests
 {
 	const string UI = "/MainUI/UIAnchor";
 
-	static Example.Host Login()
-	{
-		var host = new Example.Host(new StringWriter());
-		host.Start("Start");
-		const string initUI = "/Initialize/UIAnchor/InitUI(Clone)";
-		StartTests.RunUntil(host, () => GameObject.Find(initUI + "/Enter") != null);
-		host.Execute("tap " + initUI + "/Enter");
-		StartTests.RunUntil(host, () => GameObject.Find("/Login/Login") != null);
-		host.Execute("type /Login/Account veteran");
-		host.Execute("type /Login/Password secret");
-		host.Execute("tap /Login/Login");
-		StartTests.RunUntil(host, () => GameObject.Find("MainWindow") != null && UserManager.GetMoney() > 0);
-		return host;
-	}
-
 	static void Test(Action<GameServer.Server, Example.Host> job)
 	{
 		var server = StartTests.StartServer();
 		try
 		{
-			job(server, Login());
+			job(server, StartTests.LogInAsVeteran());
 		}
 		finally
 		{

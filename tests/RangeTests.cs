@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -14,16 +13,7 @@ public class RangeTests
 		var server = StartTests.StartServer();
 		try
 		{
-			var host = new Example.Host(new StringWriter());
-			host.Start("Start");
-			const string initUI = "/Initialize/UIAnchor/InitUI(Clone)";
-			StartTests.RunUntil(host, () => GameObject.Find(initUI + "/Enter") != null);
-			host.Execute("tap " + initUI + "/Enter");
-			StartTests.RunUntil(host, () => GameObject.Find("/Login/Login") != null);
-			host.Execute("type /Login/Account veteran");
-			host.Execute("type /Login/Password secret");
-			host.Execute("tap /Login/Login");
-			StartTests.RunUntil(host, () => GameObject.Find("MainWindow") != null);
+			var host = StartTests.LogInAsVeteran();
 
 			host.Execute("tap /MainUI/UIAnchor/Toolbar/Battle");
 			host.Wait(1);

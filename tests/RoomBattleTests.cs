@@ -61,16 +61,7 @@ public class RoomBattleTests
 		var rival = new Rival();
 		try
 		{
-			var host = new Example.Host(new StringWriter());
-			host.Start("Start");
-			const string initUI = "/Initialize/UIAnchor/InitUI(Clone)";
-			StartTests.RunUntil(host, () => GameObject.Find(initUI + "/Enter") != null);
-			host.Execute("tap " + initUI + "/Enter");
-			StartTests.RunUntil(host, () => GameObject.Find("/Login/Login") != null);
-			host.Execute("type /Login/Account veteran");
-			host.Execute("type /Login/Password secret");
-			host.Execute("tap /Login/Login");
-			StartTests.RunUntil(host, () => GameObject.Find("MainWindow") != null);
+			var host = StartTests.LogInAsVeteran();
 
 			// Battle -> Line -> the lobby; a PvP room is created and its window opens; auto-aim on.
 			const string ui = "/MainUI/UIAnchor/";

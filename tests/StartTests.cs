@@ -52,6 +52,26 @@ public class StartTests
 		return server;
 	}
 
+	/// <summary>
+	/// The start and the login as the seed's veteran, to the lobby, where the notice shown after the
+	/// login is closed.
+	/// </summary>
+	internal static Example.Host LogInAsVeteran()
+	{
+		var host = new Example.Host(new StringWriter());
+		host.Start("Start");
+		const string initUI = "/Initialize/UIAnchor/InitUI(Clone)";
+		RunUntil(host, () => GameObject.Find(initUI + "/Enter") != null);
+		host.Execute("tap " + initUI + "/Enter");
+		RunUntil(host, () => GameObject.Find("/Login/Login") != null);
+		host.Execute("type /Login/Account veteran");
+		host.Execute("type /Login/Password secret");
+		host.Execute("tap /Login/Login");
+		RunUntil(host, () => GameObject.Find("MainWindow") != null && GameObject.Find("/MainUI/UIAnchor/Annoncement") != null);
+		host.Execute("tap /MainUI/UIAnchor/Annoncement/Close");
+		return host;
+	}
+
 	[Fact]
 	public void NewUserCreatesRoleAndReachesLobby()
 	{
