@@ -226,9 +226,9 @@ public static partial class ActivityManager
 	{
 		if (seconds < 0) seconds = 0;
 		int d = seconds / 86400, h = seconds / 3600 % 24, m = seconds / 60 % 60, s = seconds % 60;
-		if (d > 0) return string.Format("{0}天{1}小时", d, h);
-		if (h > 0) return string.Format("{0}小时{1}分", h, m);
-		return string.Format("{0}分{1}秒", m, s);
+		if (d > 0) return string.Format("{0}d {1}h", d, h);
+		if (h > 0) return string.Format("{0}h {1}m", h, m);
+		return string.Format("{0}m {1}s", m, s);
 	}
 
 	/// <summary>The time left until a server time.</summary>
