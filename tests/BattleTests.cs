@@ -8,6 +8,31 @@ using Xunit;
 /// </summary>
 public class BattleTests
 {
+	/// <summary>The battle menu's offline entry, from the lobby.</summary>
+	internal static void OpenOfflineMenu(Example.Host host)
+	{
+		host.Execute("tap /MainUI/UIAnchor/Toolbar/Battle");
+		host.Wait(1);
+		host.Execute("tap /MainUI/UIAnchor/BattleWindow/Toolbar/Offline");
+		host.Wait(1);
+	}
+
+	/// <summary>
+	/// The fire button's touch, held three seconds at a time (less once done), at most bursts times
+	/// until done.
+	/// </summary>
+	internal static void Fire(Example.Host host, int bursts, System.Func<bool> done)
+	{
+		var fire = LLayout.TriggerRect.center;
+		for (int i = 0; i < bursts && !done(); ++i)
+		{
+			host.Execute("touch " + fire.x + " " + fire.y + " Began");
+			for (int f = 0; f < 90 && !done(); ++f)
+				host.Frames(1);
+			host.Execute("touch " + fire.x + " " + fire.y + " Ended");
+		}
+	}
+
 	[Fact]
 	public void HeroShootsRobotDownAndWinsRobotBattle()
 	{
@@ -16,10 +41,7 @@ public class BattleTests
 		{
 			var host = StartTests.LogInAsVeteran();
 
-			host.Execute("tap /MainUI/UIAnchor/Toolbar/Battle");
-			host.Wait(1);
-			host.Execute("tap /MainUI/UIAnchor/BattleWindow/Toolbar/Offline");
-			host.Wait(1);
+			OpenOfflineMenu(host);
 			host.Execute("tap /MainUI/UIAnchor/OfflineWindow/Robot");
 			StartTests.RunUntil(host, () => GameObject.Find("/MainUI/UIAnchor/BotLevelWindow/List/Item(Clone)") != null);
 			host.Execute("tap /MainUI/UIAnchor/BotLevelWindow/List/Item(Clone)");
@@ -28,14 +50,7 @@ public class BattleTests
 			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null);
 			host.Execute("tap /EquipWindow/Enter");
 
-			// The fire button's touch, held a few seconds at a time, until the battle is over.
-			var fire = LLayout.TriggerRect.center;
-			for (int i = 0; i < 40 && Application.loadedLevelName != "MainUI"; ++i)
-			{
-				host.Execute("touch " + fire.x + " " + fire.y + " Began");
-				host.Wait(3);
-				host.Execute("touch " + fire.x + " " + fire.y + " Ended");
-			}
+			Fire(host, 40, () => Application.loadedLevelName == "MainUI");
 			StartTests.RunUntil(host, () => GameObject.Find("/MainUI/UIAnchor/RewardRobot") != null);
 
 			var hero = RobotLevelData.Results.Single(r => r.name == "Veteran");

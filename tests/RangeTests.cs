@@ -15,22 +15,12 @@ public class RangeTests
 		{
 			var host = StartTests.LogInAsVeteran();
 
-			host.Execute("tap /MainUI/UIAnchor/Toolbar/Battle");
-			host.Wait(1);
-			host.Execute("tap /MainUI/UIAnchor/BattleWindow/Toolbar/Offline");
-			host.Wait(1);
+			BattleTests.OpenOfflineMenu(host);
 			host.Execute("tap /MainUI/UIAnchor/OfflineWindow/Range");
 			StartTests.RunUntil(host, () => GameObject.Find("Target(Clone)") != null);
 
-			// The fire button's touch, held a few seconds at a time, until the ammo is out and the
-			// range is over.
-			var fire = LLayout.TriggerRect.center;
-			for (int i = 0; i < 20 && Application.loadedLevelName != "MainUI"; ++i)
-			{
-				host.Execute("touch " + fire.x + " " + fire.y + " Began");
-				host.Wait(3);
-				host.Execute("touch " + fire.x + " " + fire.y + " Ended");
-			}
+			// Until the ammo is out and the range is over.
+			BattleTests.Fire(host, 20, () => Application.loadedLevelName == "MainUI");
 			const string dialog = "/MainUI/UIAnchor/ScoreDialog";
 			StartTests.RunUntil(host, () => GameObject.Find(dialog) != null);
 

@@ -93,15 +93,7 @@ public class RoomBattleTests
 			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
 			host.Execute("tap /EquipWindow/Enter");
 
-			// The fire button's touch, a few seconds at a time, until the fight's result.
-			var fire = LLayout.TriggerRect.center;
-			for (int i = 0; i < 40 && CurrentRoom.fightResult == null; ++i)
-			{
-				host.Execute("touch " + fire.x + " " + fire.y + " Began");
-				for (int f = 0; f < 90 && CurrentRoom.fightResult == null; ++f)
-					host.Frames(1);
-				host.Execute("touch " + fire.x + " " + fire.y + " Ended");
-			}
+			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
 			var hero = CurrentRoom.fightResult.resulttable[UserManager.GetUserId()];
 			Assert.Equal(2, hero.killcount);
 			Assert.Equal(2, CurrentRoom.fightResult.resulttable[rivalId].diecount);

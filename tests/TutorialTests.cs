@@ -50,13 +50,7 @@ public class TutorialTests
 			Assert.Equal(2, AGreenGuider.CurrentID);
 			host.Execute("tap /EquipWindow/Enter");
 
-			var fire = LLayout.TriggerRect.center;
-			for (int i = 0; i < 20 && Application.loadedLevelName != "MainUI"; ++i)
-			{
-				host.Execute("touch " + fire.x + " " + fire.y + " Began");
-				host.Wait(3);
-				host.Execute("touch " + fire.x + " " + fire.y + " Ended");
-			}
+			BattleTests.Fire(host, 20, () => Application.loadedLevelName == "MainUI");
 			StartTests.RunUntil(host, () => GameObject.Find("MainWindow") != null);
 
 			Assert.True(UserManager.isGreenFightFinished);
