@@ -51,7 +51,7 @@ namespace GameServer
 				if (reward == null || (System.DateTime.UtcNow - s.loginTime).TotalSeconds < reward.seconds) {
 					s.Send(new ScGetOnlineReward { result = 1 });
 				} else {
-					r.gold += reward.gold;
+					r.money += reward.gold;
 					r.diamond += reward.bloodgem;
 					r.exp += reward.exp;
 					s.Send(new ScGetOnlineReward { result = 0, gold = reward.gold, bloodgem = reward.bloodgem, exp = reward.exp });
