@@ -22,7 +22,7 @@ public class RoomBattleTests
 	/// The other player: a plain protocol client (the client's own message classes over TCP) that
 	/// makes a role, joins the room, readies, logs into the room server and stands still.
 	/// </summary>
-	class Rival : IDisposable
+	internal class Rival : IDisposable
 	{
 		readonly List<TcpClient> links = new List<TcpClient>();
 		readonly BlockingCollection<Protocol> inbox = new BlockingCollection<Protocol>();
