@@ -96,22 +96,8 @@ public class QualifyingTests
 					TurnTo(host, Body(foe));
 				BattleTests.Fire(host, 1, () => CurrentRoom.fightResult != null);
 			}
-			Assert.NotNull(CurrentRoom.fightResult);
-			var hero = CurrentRoom.fightResult.resulttable[UserManager.GetUserId()];
-			Assert.Equal(2, hero.killcount);
-			Assert.Equal(2, CurrentRoom.fightResult.resulttable[rivalId].diecount);
-			Assert.True(CurrentRoom.instance.isMyWin);
-			StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && GameObject.Find("MainWindow") != null);
-
-			// The lobby shows the rank fight's results; back closes them.
-			const string reward = ui + "Reward/";
-			StartTests.RunUntil(host, () => host.ScreenLines().Contains(reward + "Score: " + hero.starscore));
-			var lines = host.ScreenLines();
-			Assert.Contains(reward + "Result: sprite Icon_Victory", lines);
-			Assert.Contains(reward + "RecordPanel/List/Item(Clone)/Kills: 2", lines);
-			host.Execute("tap " + reward + "Back");
-			Assert.Null(DialogMgr.currentDialog);
-			Assert.DoesNotContain(host.ScreenLines(), x => x.StartsWith(reward));
+			// The lobby shows the rank fight's results.
+			RoomBattleTests.AssertWonAndResultsShown(host, rivalId);
 		}
 		finally
 		{

@@ -54,6 +54,30 @@ public class RoomBattleTests
 		}
 	}
 
+	/// <summary>
+	/// The fight's result: the hero shot the rival down twice and won; back in the lobby the fight's
+	/// results show (the win, the hero's score and his record line), and back closes them.
+	/// </summary>
+	internal static void AssertWonAndResultsShown(Example.Host host, int rivalId)
+	{
+		Assert.NotNull(CurrentRoom.fightResult);
+		var hero = CurrentRoom.fightResult.resulttable[UserManager.GetUserId()];
+		Assert.Equal(2, hero.killcount);
+		Assert.Equal(2, CurrentRoom.fightResult.resulttable[rivalId].diecount);
+		Assert.True(CurrentRoom.instance.isMyWin);
+		StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && GameObject.Find("MainWindow") != null);
+
+		const string reward = "/MainUI/UIAnchor/Reward/";
+		StartTests.RunUntil(host, () => host.ScreenLines().Contains(reward + "Score: " + hero.starscore));
+		var lines = host.ScreenLines();
+		Assert.Contains(reward + "Result: sprite Icon_Victory", lines);
+		Assert.Contains(reward + "RecordPanel/List/Item(Clone)/Name: Veteran", lines);
+		Assert.Contains(reward + "RecordPanel/List/Item(Clone)/Kills: 2", lines);
+		host.Execute("tap " + reward + "Back");
+		Assert.Null(DialogMgr.currentDialog);
+		Assert.DoesNotContain(host.ScreenLines(), x => x.StartsWith(reward));
+	}
+
 	[Fact]
 	public void HeroShootsRivalDownAndWinsRoomBattle()
 	{
@@ -94,23 +118,8 @@ public class RoomBattleTests
 			host.Execute("tap /EquipWindow/Enter");
 
 			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
-			var hero = CurrentRoom.fightResult.resulttable[UserManager.GetUserId()];
-			Assert.Equal(2, hero.killcount);
-			Assert.Equal(2, CurrentRoom.fightResult.resulttable[rivalId].diecount);
-			Assert.True(CurrentRoom.instance.isMyWin);
 			Assert.Contains("/GameUI(Clone)/BattlePanel/Banner: sprite Banner_GameWin", host.ScreenLines());
-			StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && GameObject.Find("MainWindow") != null);
-
-			// The lobby shows the fight's results (the win, the hero's score and his record line); back closes them.
-			const string reward = ui + "Reward/";
-			StartTests.RunUntil(host, () => host.ScreenLines().Contains(reward + "Score: " + hero.starscore));
-			var lines = host.ScreenLines();
-			Assert.Contains(reward + "Result: sprite Icon_Victory", lines);
-			Assert.Contains(reward + "RecordPanel/List/Item(Clone)/Name: Veteran", lines);
-			Assert.Contains(reward + "RecordPanel/List/Item(Clone)/Kills: 2", lines);
-			host.Execute("tap " + reward + "Back");
-			Assert.Null(DialogMgr.currentDialog);
-			Assert.DoesNotContain(host.ScreenLines(), x => x.StartsWith(reward));
+			AssertWonAndResultsShown(host, rivalId);
 		}
 		finally
 		{
