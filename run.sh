@@ -7,6 +7,7 @@ cd "$(dirname "$0")"
 HTTP_PORT=${HTTP_PORT:-18080}; GAME_PORT=${GAME_PORT:-19101}; ROOM_PORT=${ROOM_PORT:-19102}
 if [ ! -f example/bin/Debug/net48/Example.exe ] || [ -n "$(find src stubs example Assets -newer example/bin/Debug/net48/Example.exe -type f -not -path '*/bin/*' -not -path '*/obj/*' | head -1)" ]; then
 	dotnet build Program.sln -nologo -v:q -clp:NoSummary >&2
+	touch example/bin/Debug/net48/Example.exe # newer than the game data assets that the build writes
 fi
 mono stubs/GameServer/bin/Debug/net48/GameServer.exe $HTTP_PORT $GAME_PORT $ROOM_PORT >&2 &
 SERVER=$!
