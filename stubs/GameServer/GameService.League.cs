@@ -191,9 +191,9 @@ namespace GameServer
 				return true;
 			}
 			case CsLeagueSign m: {
-				// the captain signs the team up for the qualifier: 1 not a captain or signed already, 2 too few checked in
+				// the captain signs the team up for the qualifier: 1 not a captain or signed already, 2 too few members
 				var team = CaptainOf(r.id);
-				int res = team == null || team.issign == 0 ? 1 : team.checkin.Count(team.members.Contains) < LEAGUE_MIN_MEMBERS ? 2 : 0;
+				int res = team == null || team.issign == 0 ? 1 : team.members.Count < LEAGUE_MIN_MEMBERS ? 2 : 0;
 				if (res == 0) {
 					team.issign = 0;
 					team.leftfightnum = state.leagueFights;
@@ -372,6 +372,32 @@ namespace GameServer
 			}
 			}
 			return false;
+		}
+
+		// at the login: the season's status, and a team's member his team
+		void SendLeague(Session s)
+		{
+			s.Send(new ScLeagueStatus { curstatus = state.leagueStatus, curseason = state.leagueSeason, historyseasonnum = state.leagueSeasons.Count,
+				stagetime = (int)(State.Now + state.leagueStageSeconds) });
+			var team = state.LeagueTeamOf(s.role.id);
+			if (team != null)
+				s.Send(TeamDetail(team));
+		}
+
+		// a league fight is over: its winners get the day's prize, and everyone who fought is told the winners
+		void SendMatchWinners(Room room)
+		{
+			var winners = room.sides.Where(x => x.Value == room.winside).Select(x => state.FindRole(x.Key)).Where(x => x != null).ToList();
+			var prize = state.leaguePrize ?? new Prize();
+			foreach (var r in winners) {
+				Grant(r, prize, new Gains());
+				var game = SessionOf(r.id);
+				if (game != null)
+					SendDepot(game);
+			}
+			var message = new ScMatchWinners { prize = prize.item, prizetime = prize.days, winners = winners.ToDictionary(x => x.id, PropertyOf) };
+			foreach (var id in room.sides.Keys)
+				SessionOf(id)?.Send(message);
 		}
 
 		static LeagueTeamDetail DetailOf(LeagueTeam team)
@@ -648,7 +674,7 @@ namespace GameServer
 			}
 			rooms.Add(room);
 			SendDetail(room);
-			this.room.StartFight(room, SessionOf, () => SendDetail(room));
+			this.room.StartFight(room, SessionOf, () => { SendDetail(room); if (a.type == 2) SendMatchWinners(room); });
 			foreach (var member in room.sides.Keys)
 				SessionOf(member)?.Send(this.room.Admit(member, room.roomid));
 		}

@@ -19,6 +19,8 @@ namespace GameServer
 		// role id -> side (1 or 2) and flags (bit 1: ready)
 		public Dictionary<int, int> sides = new Dictionary<int, int>();
 		public Dictionary<int, int> flags = new Dictionary<int, int>();
+		// the side that won its last fight
+		public int winside;
 	}
 
 	public partial class GameService

@@ -333,6 +333,7 @@ namespace GameServer
 				}
 				f.session.Send(result);
 			}
+			fight.room.winside = winside;
 			Close(fight);
 		}
 

@@ -124,6 +124,11 @@ namespace GameServer
 		public List<Society> societies = new List<Society>();
 		public int leagueCapacity;
 		public int leagueFights;
+		// the season now, its stage (the client's curstatus) and the seconds to the stage's time; the day's prize of a league fight's winners
+		public int leagueSeason;
+		public int leagueStatus;
+		public int leagueStageSeconds;
+		public Prize leaguePrize;
 		public List<LeagueTeam> leagueTeams = new List<LeagueTeam>();
 		public List<LeagueSeason> leagueSeasons = new List<LeagueSeason>();
 		public List<LeaguePair> leaguePairs = new List<LeaguePair>();
