@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using com.syvanex.user;
 using UnityEngine;
@@ -12,6 +13,13 @@ public class NewMemberLeagueDialog : QueuedDialogImp<KeyValuePair<int, Property>
 	public override void OnEnable()
 	{
 		base.OnEnable();
+		StartCoroutine(Render());
+	}
+
+	public override IEnumerator Render()
+	{
+		// A frame passes first: MatchManager gives the request right after the dialog opened.
+		yield return 0;
 		playerName.text = curData.Value.name;
 	}
 

@@ -87,6 +87,9 @@ public static class RankManager
 		ownerid = info.ownerid;
 		rankplayers.Clear();
 		rankplayers.AddRange(info.players);
+		// The league's team, formed by MatchState_Qualify's play, readies in the qualifying window.
+		if (RankType == 2 && ownerid >= 0 && !(WindowMgr.current is QualifyingWindow))
+			WindowMgr.LoadWindow("QualifyingWindow");
 		if (onSynRankTeamInfo != null) onSynRankTeamInfo();
 	}
 

@@ -231,7 +231,7 @@ namespace GameServer
 				if (season == null || m.rank < 0 || m.rank >= season.records.Count)
 					return true;
 				var record = season.records[m.rank];
-				s.Send(new ScLeagueRecordDetail { ranknum = m.rank, member = record.members.ToList(),
+				s.Send(new ScLeagueRecordDetail { ranknum = m.rank + 1, member = record.members.ToList(),
 					detail = new LeagueTeamDetail { name = record.name, icon = record.icon, qq = record.qq ?? string.Empty, phone = record.phone ?? string.Empty, wechat = record.wechat ?? string.Empty } });
 				return true;
 			}
