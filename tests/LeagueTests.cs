@@ -1,6 +1,7 @@
 // Tests: the league by taps (the lobby's League button): its home, chart and hall of fame, a team's sign-up, founding a team, a league fight's winners.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using com.syvanex.login;
 using com.syvanex.society;
@@ -15,9 +16,9 @@ public class LeagueTests
 	const string Window = UI + "MatchWindow/";
 
 	/// <summary>A plain protocol client that makes a role of that name and returns its id.</summary>
-	internal static int MakeRole(RoomBattleTests.Rival client, GameServer.Server server, string name)
+	internal static int MakeRole(RoomBattleTests.Rival client, GameServer.Server server, string name, out Stream game)
 	{
-		var game = client.Connect("127.0.0.1", server.state.gamePort);
+		game = client.Connect("127.0.0.1", server.state.gamePort);
 		new CsLogin("secret", name.ToLower(), 0).Write(game);
 		Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, client.Await<ScLoginRet>().retcode);
 		new CsCreateRole(name, 1, 101, 201, 0).Write(game);
@@ -72,6 +73,52 @@ public class LeagueTests
 		}
 		finally
 		{
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void CaptainTakesApplicantAndSignsTeamUp()
+	{
+		var server = StartTests.StartServer();
+		var applicant = new RoomBattleTests.Rival();
+		try
+		{
+			// The veteran captains a team of three (two of its members offline).
+			var state = server.state;
+			foreach (var name in new[] { "Owl", "Crow" })
+				state.roles.Add(new GameServer.Role { id = state.roles.Max(x => x.id) + 1, name = name });
+			state.leagueTeams.Add(new GameServer.LeagueTeam { id = 9, name = "Eagles", members = { 10001, state.FindRole("Owl").id, state.FindRole("Crow").id } });
+			var host = StartTests.LogInAsVeteran();
+			OpenLeague(host);
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(Window + "HomePanel/OwnTeam/Members/Member3/Name: Crow"));
+			Assert.Contains(Window + "HomePanel/OwnTeam/TeamName: " + TextPool.GetConcept(135) + ": Eagles", host.ScreenLines());
+
+			// Three members are too few to sign up: the server refuses.
+			host.Execute("tap " + Window + "HomePanel/Qualify/Apply");
+			host.Execute("tap " + UI + "ConfirmBox/Yes");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "Callboard/Label: " + TextPool.Get(779)));
+			Assert.NotNull(GameObject.Find(Window + "HomePanel/Qualify/Apply"));
+
+			// A player asks to join; the captain accepts him in the dialog that shows it.
+			int id = MakeRole(applicant, server, "Lynx", out var game);
+			new CsLeagueJoin(9).Write(game);
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "NewMemberLeague/Name: Lynx"));
+			host.Execute("tap " + UI + "NewMemberLeague/Accept");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(Window + "HomePanel/OwnTeam/Members/Member4/Name: Lynx"));
+			Assert.Contains(id, state.LeagueTeamOf(10001).members);
+
+			// Four members: the team is signed up, and the qualifier's play button takes the apply's place.
+			host.Execute("tap " + Window + "HomePanel/Qualify/Apply");
+			host.Execute("tap " + UI + "ConfirmBox/Yes");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "Callboard/Label: " + TextPool.Get(780)));
+			Assert.NotNull(GameObject.Find(Window + "HomePanel/Qualify/Play"));
+			Assert.Null(GameObject.Find(Window + "HomePanel/Qualify/Apply"));
+			Assert.Equal(0, state.LeagueTeamOf(10001).issign);
+		}
+		finally
+		{
+			applicant.Dispose();
 			server.Stop();
 		}
 	}
