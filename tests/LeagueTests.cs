@@ -122,4 +122,60 @@ public class LeagueTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void LeagueFightEndsWithDayWinners()
+	{
+		var server = StartTests.StartServer();
+		var players = Enumerable.Range(0, 4).Select(_ => new RoomBattleTests.Rival()).ToList();
+		try
+		{
+			// The veteran's signed team and its three members online; a rival's signed team of one.
+			var games = new Stream[4];
+			var ids = new[] { "Owl", "Crow", "Lynx", "Rival" }.Select((name, i) => MakeRole(players[i], server, name, out games[i])).ToArray();
+			var state = server.state;
+			state.leagueTeams.Add(new GameServer.LeagueTeam { id = 9, name = "Eagles", issign = 0, leftfightnum = 3, members = { 10001, ids[0], ids[1], ids[2] } });
+			state.leagueTeams.Add(new GameServer.LeagueTeam { id = 10, name = "Wolves", issign = 0, leftfightnum = 3, members = { ids[3] } });
+			var host = StartTests.LogInAsVeteran();
+			OpenLeague(host);
+
+			// Play forms the league's team of the online members, which readies in its window; the rival's team is matched to it.
+			StartTests.RunUntil(host, () => GameObject.Find(Window + "HomePanel/Qualify/Play") != null);
+			host.Execute("tap " + Window + "HomePanel/Qualify/Play");
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "QualifyingWindow/Ready") != null && RankManager.rankplayers.Count == 4);
+			host.Execute("tap " + UI + "QualifyingWindow/Ready");
+			new CsLeagueRank().Write(games[3]);
+			new com.syvanex.fight.CsRankReady(0, 2).Write(games[3]);
+			for (int i = 0; i < 4; ++i)
+			{
+				var admit = players[i].Await<com.syvanex.generial.ScLoginRoom>();
+				new com.syvanex.generial.CsLogin(admit.token, string.Empty, ids[i]).Write(players[i].Connect(admit.ip, admit.port));
+			}
+
+			// The hero shoots the rival down; the fight's results, then the day's winners: the hero's team.
+			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
+			host.Execute("tap /EquipWindow/Enter");
+			for (int i = 0; i < 40 && CurrentRoom.fightResult == null; ++i)
+			{
+				var me = ClientManager.GetPlayer(UserManager.GetUserId());
+				var foe = ClientManager.GetPlayer(ids[3]);
+				if (me != null && me.alive && foe != null && foe.alive)
+					QualifyingTests.TurnTo(host, QualifyingTests.Body(foe));
+				BattleTests.Fire(host, 1, () => CurrentRoom.fightResult != null);
+			}
+			const string winner = UI + "MatchResult/Champions/Item(Clone)/Name: ";
+			StartTests.RunUntil(host, () => host.ScreenLines().Count(x => x.StartsWith(winner)) == 4, 60);
+			var screen = host.ScreenLines();
+			foreach (var name in new[] { "Veteran", "Owl", "Crow", "Lynx" })
+				Assert.Contains(winner + name, screen);
+			Assert.Contains(UI + "MatchResult/Prize/Name: " + GameData.instance.getItem(1001).name, screen);
+			host.Execute("tap " + UI + "MatchResult/Confirm");
+			RoomBattleTests.AssertWonAndResultsShown(host, ids[3]);
+		}
+		finally
+		{
+			players.ForEach(x => x.Dispose());
+			server.Stop();
+		}
+	}
 }
