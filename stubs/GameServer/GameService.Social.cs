@@ -97,6 +97,23 @@ namespace GameServer
 			return false;
 		}
 
+		// the clan a member sees: sent to its online members when one comes online or goes
+		void SyncSociety(int roleid)
+		{
+			var society = state.SocietyOf(roleid);
+			if (society == null)
+				return;
+			var owner = state.FindRole(society.owner);
+			var online = society.members.Where(id => SessionOf(id) != null).Select(state.FindRole).Where(x => x != null).ToList();
+			var info = new ScSocietyInfo { hasjoin = 1, onlineroles = online.Select(x => new OnlineChatRoleInfo { roleid = x.id, name = x.name, rank = x.rank, icon = x.icon }).ToList(),
+				info = new ScThirdpartySocietyInfo { id = society.id, name = society.name, notice = society.notice, ownername = owner != null ? owner.name : string.Empty,
+					level = society.level, membercount = society.members.Count, capacity = society.capacity, createtime = society.createtime, icon = society.icon, flag = society.flag,
+					assistant = new Dictionary<int, string>(), secretary = new Dictionary<int, string>(), commander = new Dictionary<int, string>(),
+					monitor = new Dictionary<int, string>(), diplomacy = new Dictionary<int, string>() } };
+			foreach (var x in online)
+				SessionOf(x.id).Send(info);
+		}
+
 		FriendStatus StatusOf(Role role)
 		{
 			return new FriendStatus { roleid = role.id, property = PropertyOf(role), online = SessionOf(role.id) != null };

@@ -37,8 +37,11 @@ namespace GameServer
 
 		protected override void OnClosed(Session session)
 		{
-			if (session.role != null)
+			if (session.role != null) {
 				Leave(session.role.id);
+				SyncFriendStatus(session.role);
+				SyncSociety(session.role.id);
+			}
 		}
 
 		protected override void OnConnected(Session session)
@@ -160,6 +163,8 @@ namespace GameServer
 			SendOnlineReward(s);
 			SendShop(s);
 			SendFriends(s);
+			SyncFriendStatus(role);
+			SyncSociety(role.id);
 		}
 
 		void SendRole(Session s)

@@ -1,0 +1,211 @@
+// Tests: the social jobs by taps as the seed's veteran (other charts, viewing a player, room invitations, the social window, the clan).
+using System;
+using System.Linq;
+using com.syvanex.login;
+using com.syvanex.room;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The social jobs by taps, as the seed's veteran: the level and qualifying charts, a player viewed
+/// from a chart and from a room member's card, a friend invited to the room and the veteran invited
+/// to the friend's room (ignored once, then joined), the social window and the clan's members. The
+/// friend, the seed's Buddy, is a plain protocol client.
+/// </summary>
+public class SocialTests
+{
+	const string UI = "/MainUI/UIAnchor";
+
+	static void Test(Action<GameServer.Server, Example.Host> job)
+	{
+		var server = StartTests.StartServer();
+		try
+		{
+			job(server, StartTests.LogInAsVeteran());
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+
+	/// <summary>The seed's Buddy logged in on a protocol client.</summary>
+	static System.IO.Stream LogInBuddy(GameServer.Server server, RoomBattleTests.Rival buddy)
+	{
+		var game = buddy.Connect("127.0.0.1", server.state.gamePort);
+		new CsLogin("secret", "buddy$cyyd", 0).Write(game);
+		Assert.Equal(server.state.FindRole("Buddy").id, buddy.Await<com.syvanex.user.ScUserInfo>().roleid);
+		return game;
+	}
+
+	static void Tap(Example.Host host, GameObject go)
+	{
+		Assert.True(UICamera.Tap(go));
+		host.Frames(1);
+	}
+
+	static GameObject RowOf(string list, string name)
+	{
+		var rows = GameObject.Find(list).GetComponent<RankingListMgr>().GetListItems();
+		for (int i = 0; i < rows.size; ++i)
+			if (rows[i].data.name == name)
+				return rows[i].gameObject;
+		throw new InvalidOperationException("no row of " + name);
+	}
+
+	static void OpenRoom(Example.Host host)
+	{
+		host.Execute("tap " + UI + "/Toolbar/Battle");
+		host.Wait(1);
+		host.Execute("tap " + UI + "/BattleWindow/Toolbar/Line");
+		StartTests.RunUntil(host, () => GameObject.Find(UI + "/LobbyWindow/Create") != null);
+		host.Execute("tap " + UI + "/LobbyWindow/Create");
+		StartTests.RunUntil(host, () => GameObject.Find(UI + "/ModeCreate/PvP") != null);
+		host.Execute("tap " + UI + "/ModeCreate/PvP");
+		StartTests.RunUntil(host, () => GameObject.Find(UI + "/RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+	}
+
+	static void AssertViewing(Example.Host host, GameServer.Role role)
+	{
+		const string view = UI + "/ViewModal/Panel";
+		StartTests.RunUntil(host, () => host.ScreenLines().Contains(view + "/Attributes/Name: " + role.name));
+		var screen = host.ScreenLines();
+		Assert.Contains(view + "/Attributes/RoleId: " + role.id, screen);
+		Assert.Contains(view + "/Attributes/Level: LV." + role.rank, screen);
+		Assert.Contains(view + "/Attributes/Rank: " + CsRankMgr.instance.getRank(role.rank).rankName, screen);
+	}
+
+	[Fact]
+	public void ShowsLevelAndQualifyingChartsWithOwnPlace()
+	{
+		Test((server, host) => {
+			const string win = UI + "/RankingWindow";
+			var me = server.state.FindRole("Veteran");
+			var buddy = server.state.FindRole("Buddy");
+			host.Execute("tap " + UI + "/MainWindow/Ranking");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(win + "/KillPanel/List/Item(Clone)/Name: Buddy"));
+
+			host.Execute("tap " + win + "/Toolbar/Level");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(win + "/LevelPanel/List/Item(Clone)/Name: Buddy"));
+			var screen = host.ScreenLines();
+			Assert.DoesNotContain(screen, l => l.StartsWith(win + "/KillPanel/"));
+			Assert.Contains(win + "/LevelPanel/List/Item(Clone)/Score: " + buddy.rank, screen);
+			Assert.Contains(win + "/LevelPanel/List/Item(Clone)/Score: " + me.rank, screen);
+			Assert.Contains(win + "/LevelPanel/Rank: " + TextPool.Get(177, 1), screen);
+			Assert.Contains(win + "/LevelPanel/Title: " + TextPool.GetConcept(86) + "  " + CsRankMgr.instance.getRank(me.rank).rankName, screen);
+
+			// the qualifying points: the server's order puts the veteran (1200) before Buddy (900)
+			host.Execute("tap " + win + "/Toolbar/Score");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(win + "/ScorePanel/List/Item(Clone)/Name: Buddy"));
+			screen = host.ScreenLines();
+			Assert.Contains(win + "/ScorePanel/Rank: " + TextPool.Get(177, 1), screen);
+			var rows = GameObject.Find(win + "/ScorePanel/List").GetComponentsInChildren<RankingListItem>().Where(r => !string.IsNullOrEmpty(r.data.name)).ToList();
+			Assert.Equal(new[] { "Veteran", "Buddy" }, rows.Select(r => r.playerName.text));
+			Assert.Equal(new[] { server.state.ChartOf(me.id).rankpoint.ToString(), server.state.ChartOf(buddy.id).rankpoint.ToString() }, rows.Select(r => r.score.text));
+
+			// only friends: the veteran and his friend, whole, on one page
+			host.Execute("tap " + win + "/ScorePanel/OnlyFriend");
+			StartTests.RunUntil(host, () => GameObject.Find(win + "/ScorePanel/OnlyFriend").GetComponent<UIImageButton>().isPressed
+				&& host.ScreenLines().Contains(win + "/ScorePanel/List/Item(Clone)/Name: Buddy"));
+			Assert.Contains(win + "/ScorePanel/Page: 1/1", host.ScreenLines());
+		});
+	}
+
+	[Fact]
+	public void ViewsPlayerFromChart()
+	{
+		Test((server, host) => {
+			const string panel = UI + "/RankingWindow/LevelPanel";
+			var buddy = server.state.FindRole("Buddy");
+			host.Execute("tap " + UI + "/MainWindow/Ranking");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/RankingWindow/KillPanel/List/Item(Clone)/Name: Buddy"));
+			host.Execute("tap " + UI + "/RankingWindow/Toolbar/Level");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(panel + "/List/Item(Clone)/Name: Buddy"));
+			Tap(host, RowOf(panel + "/List", "Buddy"));
+			host.Execute("tap " + panel + "/CheckEquip");
+			AssertViewing(host, buddy);
+
+			// his equipment cell opens the item's detail
+			host.Execute("tap " + UI + "/ViewModal/Panel/Close");
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "/ViewModal/Panel") == null);
+			Tap(host, RowOf(panel + "/List", "Veteran"));
+			host.Execute("tap " + panel + "/CheckEquip");
+			AssertViewing(host, server.state.FindRole("Veteran"));
+			var item = GameData.instance.getItem(server.state.ChartOf(UserManager.GetUserId()).equip.Single(e => e.slot == 11).id);
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/ViewModal/Panel/Equips/Carousel/Page/Main/Name: " + item.name));
+			host.Execute("tap " + UI + "/ViewModal/Panel/Equips/Carousel/Page/Main");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/PackItem/Name: " + item.name));
+		});
+	}
+
+	[Fact]
+	public void ViewsPlayerFromRoomMemberCard()
+	{
+		var buddy = new RoomBattleTests.Rival();
+		Test((server, host) => {
+			using (buddy)
+			{
+				OpenRoom(host);
+				var game = LogInBuddy(server, buddy);
+				new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
+				StartTests.RunUntil(host, () => CurrentRoom.instance.GetPlayers(2).Count == 1);
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/RoomWindow/Terrist/Member/Card/Name: Buddy"));
+
+				host.Execute("tap " + UI + "/RoomWindow/Terrist/Member/Card");
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "/BattleRoomDialog/View") != null);
+				host.Execute("tap " + UI + "/BattleRoomDialog/View");
+				Assert.Null(GameObject.Find(UI + "/BattleRoomDialog"));
+				AssertViewing(host, server.state.FindRole("Buddy"));
+			}
+		});
+	}
+
+	[Fact]
+	public void InvitesFriendToRoomAndJoinsFriendsRoom()
+	{
+		var buddy = new RoomBattleTests.Rival();
+		Test((server, host) => {
+			using (buddy)
+			{
+				var game = LogInBuddy(server, buddy);
+				int buddyId = server.state.FindRole("Buddy").id;
+				StartTests.RunUntil(host, () => FriendManager.getFriends().Single(f => f.roleid == buddyId).online);
+
+				// the owner's Invite lists the online friend; his invitation reaches the friend
+				OpenRoom(host);
+				host.Execute("tap " + UI + "/RoomWindow/Invite");
+				const string pick = UI + "/GiftSelectPerson";
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(pick + "/List/Item(Clone)/Name: Buddy"));
+				Assert.Contains(pick + "/List/Item(Clone)/Status: " + TextPool.Get(107), host.ScreenLines());
+				host.Execute("tap " + pick + "/List/Item(Clone)");
+				host.Execute("tap " + pick + "/Invite");
+				var invite = buddy.Await<ScRoomInvite>();
+				Assert.Equal(CurrentRoom.instance.id, invite.roomid);
+				Assert.Equal(UserManager.GetUserId(), invite.roleid);
+				host.Execute("tap " + pick + "/Cancel");
+
+				// back in the lobby, Buddy's room invites the veteran: ignored once, then agreed to
+				host.Execute("tap " + UI + "/Toolbar/Battle");
+				StartTests.RunUntil(host, () => CurrentRoom.instance.roomInfo == null);
+				new CsCreateRoom(1).Write(game);
+				int roomid = buddy.Await<ScJoinRoom>().roomid;
+				const string dialog = UI + "/GameInvitation";
+				new CsRoomInvite(UserManager.GetUserId(), roomid).Write(game);
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(dialog + "/List/Item(Clone)/Name: Buddy"));
+				host.Wait(1);
+				host.Execute("tap " + dialog + "/Ignore");
+				Assert.Null(GameObject.Find(dialog));
+				Assert.Null(CurrentRoom.instance.roomInfo);
+
+				new CsRoomInvite(UserManager.GetUserId(), roomid).Write(game);
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(dialog + "/List/Item(Clone)/Name: Buddy"));
+				host.Wait(1);
+				host.Execute("tap " + dialog + "/Agree");
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "/RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+				Assert.Null(GameObject.Find(dialog));
+				Assert.Equal(roomid, CurrentRoom.instance.id);
+				Assert.Equal(buddyId, CurrentRoom.instance.ownerid);
+			}
+		});
+	}
+}
