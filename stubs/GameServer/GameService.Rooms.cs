@@ -122,6 +122,7 @@ namespace GameServer
 			room.flags[s.role.id] = 0;
 			s.Send(new ScJoinRoom { result = 0, lineid = room.line, roomid = room.roomid, observer = 0 });
 			SendDetail(room);
+			SyncFriendStatus(s.role);
 		}
 
 		void Leave(int roleid)
@@ -133,6 +134,7 @@ namespace GameServer
 				SessionOf(member)?.Send(new ScQuitRoom { roleid = roleid, kickout = 0 });
 			room.sides.Remove(roleid);
 			room.flags.Remove(roleid);
+			SyncFriendStatus(state.FindRole(roleid));
 			if (room.sides.Count == 0) {
 				rooms.Remove(room);
 				return;

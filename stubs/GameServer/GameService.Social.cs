@@ -116,7 +116,8 @@ namespace GameServer
 
 		FriendStatus StatusOf(Role role)
 		{
-			return new FriendStatus { roleid = role.id, property = PropertyOf(role), online = SessionOf(role.id) != null };
+			// fight type 1: in a room of friends
+			return new FriendStatus { roleid = role.id, property = PropertyOf(role), online = SessionOf(role.id) != null, fightType = RoomOf(role.id) != null ? 1 : 0 };
 		}
 
 		static long Score(int type, ChartEntry e)
