@@ -208,4 +208,64 @@ public class SocialTests
 			}
 		});
 	}
+
+	[Fact]
+	public void OpensSocialWindowAndItsEntries()
+	{
+		Test((server, host) => {
+			const string social = UI + "/SocialWindow/Toolbar";
+			host.Execute("tap " + UI + "/Toolbar/Social");
+			StartTests.RunUntil(host, () => GameObject.Find(social + "/Friend") != null);
+			Assert.Same(GameObject.Find(UI + "/SocialWindow").GetComponent<Window>(), WindowMgr.current);
+			host.Execute("tap " + social + "/Friend");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/FriendWindow/List/Item(Clone)/Name: Buddy"));
+			Assert.Null(GameObject.Find(UI + "/SocialWindow"));
+
+			host.Execute("tap " + UI + "/Toolbar/Social");
+			StartTests.RunUntil(host, () => GameObject.Find(social + "/Ranking") != null);
+			host.Execute("tap " + social + "/Ranking");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/RankingWindow/KillPanel/List/Item(Clone)/Name: Buddy"));
+		});
+	}
+
+	[Fact]
+	public void ClanMemberSeesClanAndJoinsMembersRoom()
+	{
+		var buddy = new RoomBattleTests.Rival();
+		Test((server, host) => {
+			using (buddy)
+			{
+				var clan = server.state.SocietyOf(UserManager.GetUserId());
+				const string info = UI + "/NewClanWindow/Panels/Info";
+				var game = LogInBuddy(server, buddy);
+				new CsCreateRoom(1).Write(game);
+				int roomid = buddy.Await<ScJoinRoom>().roomid;
+				int buddyId = server.state.FindRole("Buddy").id;
+				StartTests.RunUntil(host, () => FriendManager.getFriends().Single(f => f.roleid == buddyId).fightType == (int)FightType.FRIEND);
+				StartTests.RunUntil(host, () => SocietyManager.OnlineRoles.Count == 2);
+
+				host.Execute("tap " + UI + "/Toolbar/Social");
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "/SocialWindow/Toolbar/Clan") != null);
+				host.Execute("tap " + UI + "/SocialWindow/Toolbar/Clan");
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(info + "/List/Item(Clone)/Name: Buddy"));
+				var screen = host.ScreenLines();
+				Assert.Contains(info + "/Name: " + clan.name, screen);
+				Assert.Contains(info + "/Members: " + clan.members.Count + "/" + clan.capacity, screen);
+				Assert.Contains(info + "/Notice: " + clan.notice, screen);
+				Assert.Contains(info + "/Online: 2", screen);
+				Assert.Contains(info + "/List/Item(Clone)/Name: Veteran", screen);
+
+				// the member in a room: Join takes the veteran there
+				var rows = GameObject.Find(info + "/List").GetComponent<FriendListMgr>().GetListItems();
+				GameObject row = null;
+				for (int i = 0; i < rows.size; ++i)
+					if (rows[i].data.roleid == buddyId)
+						row = rows[i].gameObject;
+				Tap(host, row);
+				host.Execute("tap " + info + "/Toolbar/Join");
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "/RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+				Assert.Equal(roomid, CurrentRoom.instance.id);
+			}
+		});
+	}
 }
