@@ -37,8 +37,11 @@ namespace GameServer
 
 		protected override void OnClosed(Session session)
 		{
-			if (session.role != null)
+			if (session.role != null) {
 				Leave(session.role.id);
+				SyncFriendStatus(session.role);
+				SyncSociety(session.role.id);
+			}
 		}
 
 		protected override void OnConnected(Session session)
@@ -161,6 +164,8 @@ namespace GameServer
 			SendShop(s);
 			SendFriends(s);
 			SendLeague(s);
+			SyncFriendStatus(role);
+			SyncSociety(role.id);
 		}
 
 		void SendRole(Session s)
