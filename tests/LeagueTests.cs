@@ -178,4 +178,91 @@ public class LeagueTests
 			server.Stop();
 		}
 	}
+
+	/// <summary>The row of the list that shows that name: the path a finger taps, "Item(Clone)#n".</summary>
+	static string Row(string list, string name)
+	{
+		int n = 0;
+		foreach (Transform row in GameObject.Find(list).transform)
+			if (row.name == "Item(Clone)" && row.gameObject.activeInHierarchy)
+			{
+				++n;
+				if (row.Find("Name").GetComponent<UILabel>().text == name)
+					return list + "/Item(Clone)#" + n;
+			}
+		return null;
+	}
+
+	[Fact]
+	public void InvitationsFoundTeam()
+	{
+		var server = StartTests.StartServer();
+		var friends = Enumerable.Range(0, 4).Select(_ => new RoomBattleTests.Rival()).ToList();
+		try
+		{
+			// Four online friends of the veteran.
+			var names = new[] { "Owl", "Crow", "Lynx", "Bear" };
+			var games = new Stream[4];
+			var ids = names.Select((name, i) => MakeRole(friends[i], server, name, out games[i])).ToArray();
+			var veteran = server.state.FindRole(10001);
+			foreach (int id in ids)
+			{
+				veteran.friends.Add(id);
+				server.state.FindRole(id).friends.Add(10001);
+			}
+			var host = StartTests.LogInAsVeteran();
+			OpenLeague(host);
+
+			// Bear founds a team and invites the veteran: the invitation shows, the veteran agrees and sees Bear's team; leaving it takes him back to the lobby.
+			new CsLeagueInvite(2, 10001).Write(games[3]);
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "LeagueInvite/Name: Bear"));
+			Assert.Contains(UI + "LeagueInvite/Content: " + TextPool.Get(785), host.ScreenLines());
+			host.Execute("tap " + UI + "LeagueInvite/Confirm");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "MatchCreateView/Member1/Info/Name: Veteran"));
+			Assert.Contains(UI + "MatchCreateView/Captain/Info/Name: Bear", host.ScreenLines());
+			Assert.Null(GameObject.Find(UI + "LeagueInvite"));
+			host.Execute("tap " + UI + "MatchCreateView/Close");
+			friends[3].Await<ScLeagueLeave>();
+			StartTests.RunUntil(host, () => GameObject.Find("MainWindow") != null);
+			OpenLeague(host);
+
+			// The veteran founds his own: the form's name, QQ and phone; the captain alone is too few.
+			const string form = UI + "CreateMatchTeam/";
+			host.Execute("tap " + Window + "HomePanel/NonTeam/Create");
+			StartTests.RunUntil(host, () => GameObject.Find(form + "Confirm") != null);
+			host.Execute("type " + form + "Name Eagles");
+			host.Execute("type " + form + "QQ 12345");
+			host.Execute("type " + form + "Phone 5550100");
+			host.Execute("tap " + form + "Confirm");
+			Assert.Contains(UI + "Callboard/Label: " + TextPool.Get(30040), host.ScreenLines());
+
+			// An empty slot picks an online friend to invite: Bear declines, the others agree and fill the slots.
+			const string pick = UI + "GiftSelectPerson/List";
+			for (int i = 0; i < 4; ++i)
+			{
+				host.Execute("tap " + form + "Member4");
+				StartTests.RunUntil(host, () => Row(pick, names[i]) != null);
+				host.Execute("tap " + Row(pick, names[i]));
+				host.Execute("tap " + UI + "GiftSelectPerson/Invite");
+				host.Execute("tap " + UI + "GiftSelectPerson/Cancel");
+				var invite = friends[i].Await<ScLeagueInvite>();
+				Assert.Equal(10001, invite.inviteroleinfo.id);
+				new CsLeagueAcceptInvite(2, names[i] == "Bear" ? -2 : -1, 10001).Write(games[i]);
+				string shown = names[i] == "Bear" ? UI + "Callboard/Label: " + TextPool.Get(774, "Bear") : form + "Member" + (i + 1) + "/Info/Name: " + names[i];
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(shown));
+			}
+			Assert.DoesNotContain(host.ScreenLines(), x => x.StartsWith(form) && x.EndsWith(": Bear"));
+
+			// Founded: the league window shows the team and its members.
+			host.Execute("tap " + form + "Confirm");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(Window + "HomePanel/OwnTeam/Members/Member4/Name: Lynx"));
+			Assert.Contains(Window + "HomePanel/OwnTeam/TeamName: " + TextPool.GetConcept(135) + ": Eagles", host.ScreenLines());
+			Assert.Equal(new[] { 10001, ids[0], ids[1], ids[2] }, server.state.leagueTeams.Single(x => x.name == "Eagles").members);
+		}
+		finally
+		{
+			friends.ForEach(x => x.Dispose());
+			server.Stop();
+		}
+	}
 }
