@@ -4,8 +4,8 @@ using com.syvanex.data;
 using UnityEngine;
 
 /// <summary>
-/// The prizes of the last draw (ActivityManager.GachaPrizes): each gacha entry's item, or its
-/// role. Closing it ends the draw (ActivityManager.CompleteGacha).
+/// The prizes of the last draw (ActivityManager.GachaPrizes): each gacha entry's gold, item, or
+/// its role. Closing it ends the draw (ActivityManager.CompleteGacha).
 /// </summary>
 public class GachaPrizeDialog : Dialog
 {
@@ -38,6 +38,8 @@ public class GachaPrizeDialog : Dialog
 	{
 		if (gacha == null)
 			return null;
+		if (gacha.gold > 0)
+			return TextPool.GetConcept((int)ConceptID.CONCEPT_MONEY) + " x" + gacha.gold;
 		if (gacha.itemId != 0)
 		{
 			Item item = GameData.instance.getItem(gacha.itemId);

@@ -75,7 +75,7 @@ public class LobbyTests
 			const string gacha = UI + "/GachaWindow/Common";
 			string prize = UI + "/GachaPrize";
 			Func<string> prizes = () => string.Join("\n", ActivityManager.GachaPrizes
-				.Select(id => GameData.instance.GetGacha(id)).Where(g => g != null).Select(g => GameData.instance.getItem(g.itemId).name));
+				.Select(id => GameData.instance.GetGacha(id)).Where(g => g != null).Select(GachaTests.PrizeName));
 			host.Execute("tap " + UI + "/MainWindow/Gacha");
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(gacha + "/Draw/Price: " + TextPool.GetConcept(107)));
 			int honor = UserManager.GetHornor();

@@ -9,6 +9,7 @@ namespace com.syvanex.data
 		public int id;
 		public int itemId;
 		public int roleId;
+		public int gold;
 	}
 
 	[Serializable]
