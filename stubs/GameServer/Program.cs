@@ -34,6 +34,7 @@ namespace GameServer
 			state.site = "http://127.0.0.1:" + httpPort;
 			state.gamePort = gamePort;
 			state.roomPort = roomPort;
+			state.updates = Environment.GetEnvironmentVariable("UPDATE_DIR");
 			server.site = new ResourceSite(state, httpPort);
 			server.site.Start();
 			server.StartServices(gamePort, roomPort);

@@ -1,5 +1,6 @@
 // Stand-in for the game's resource site (HTTP on 127.0.0.1): the server list, the force-update
-// file and the updater's version info, all read from the server's state.
+// file and the updater's version info, all read from the server's state; the updater's version list
+// and update zips from the folder that the setting UPDATE_DIR names, when there is one.
 using System;
 using System.IO;
 using System.Net;
@@ -41,7 +42,11 @@ namespace GameServer
 				}
 				string path = context.Request.Url.AbsolutePath;
 				string body;
-				if (path.EndsWith("/clientcrash") || path.EndsWith("/clientexception")) {
+				byte[] bytes = Update(path);
+				if (bytes != null) {
+					// an update's file, sent as it is
+					body = string.Empty;
+				} else if (path.EndsWith("/clientcrash") || path.EndsWith("/clientexception")) {
 					// the client's crash and exception reports: shown on the console
 					using (var reader = new StreamReader(context.Request.InputStream))
 						Console.WriteLine("report " + path + ": " + Uri.UnescapeDataString(reader.ReadToEnd().Replace('+', ' ')));
@@ -54,11 +59,23 @@ namespace GameServer
 					response.StatusCode = 404;
 					body = "";
 				}
-				byte[] bytes = Encoding.UTF8.GetBytes(body);
+				if (bytes == null)
+					bytes = Encoding.UTF8.GetBytes(body);
 				response.ContentLength64 = bytes.Length;
 				response.OutputStream.Write(bytes, 0, bytes.Length);
 				response.Close();
 			}
+		}
+
+		// /<prefix>/versionInfo and /<prefix>/<md5>.zip from the updates folder, as they are there
+		byte[] Update(string path)
+		{
+			string dir = state.updates;
+			string name = path.Substring(path.LastIndexOf('/') + 1);
+			if (string.IsNullOrEmpty(dir) || name != "versionInfo" && !name.EndsWith(".zip"))
+				return null;
+			string file = Path.Combine(dir, name);
+			return File.Exists(file) ? File.ReadAllBytes(file) : null;
 		}
 
 		// path without the site's prefix: /<any prefix>/serverlist, /<prefix>/forceup/<platform>, /<prefix>/versionInfo

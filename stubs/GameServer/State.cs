@@ -116,6 +116,8 @@ namespace GameServer
 		[System.NonSerialized] public string site;
 		[System.NonSerialized] public int gamePort;
 		[System.NonSerialized] public int roomPort;
+		// the folder of the resource updates (versionInfo and <md5>.zip): the setting UPDATE_DIR; none, no update
+		[System.NonSerialized] public string updates;
 
 		public static State Load(string path)
 		{

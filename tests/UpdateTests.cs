@@ -1,0 +1,66 @@
+// Tests: the resource update at the start (Updater against the resource site's updates folder).
+using System;
+using System.IO;
+using Ionic.Zip;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A newer resource version on the resource site: the start downloads its zip, unpacks it into the
+/// device's storage, keeps the new local version and goes on to the server list and the login; a
+/// broken zip stops the start at the code's failure notice.
+/// </summary>
+public class UpdateTests
+{
+	const string InitUI = "/Initialize/UIAnchor/InitUI(Clone)";
+
+	static void Test(Action<string> writeZip, Action<Example.Host, string> job)
+	{
+		var server = StartTests.StartServer();
+		string updates = Path.Combine(Path.GetTempPath(), "program-updates-" + Guid.NewGuid().ToString("N"));
+		try
+		{
+			Directory.CreateDirectory(updates);
+			File.WriteAllText(Path.Combine(updates, "versionInfo"), "base:1\nupd3:3\n");
+			writeZip(Path.Combine(updates, "upd3.zip"));
+			server.state.updates = updates;
+			var host = new Example.Host(new StringWriter());
+			host.Start("Start");
+			job(host, Application.persistentDataPath);
+		}
+		finally
+		{
+			server.Stop();
+			Directory.Delete(updates, true);
+		}
+	}
+
+	[Fact]
+	public void UpdatesThenLogsIn()
+	{
+		Test(zip => {
+			using (var z = new ZipFile())
+			{
+				z.AddEntry("patch/notes.txt", "version 3");
+				z.Save(zip);
+			}
+		}, (host, data) => {
+			StartTests.RunUntil(host, () => GameObject.Find(InitUI + "/Servers/Local") != null);
+			Assert.Equal("3", File.ReadAllText(Path.Combine(data, "localVersion")));
+			Assert.Equal("version 3", File.ReadAllText(Path.Combine(data, "patch/notes.txt")));
+			host.Execute("tap " + InitUI + "/Enter");
+			StartTests.RunUntil(host, () => GameObject.Find("/Login/Login") != null);
+		});
+	}
+
+	[Fact]
+	public void BrokenZipStopsTheStart()
+	{
+		Test(zip => File.WriteAllText(zip, "not a zip"), (host, data) => {
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(InitUI + "/Status: Resource extraction failed"));
+			host.Wait(1);
+			Assert.Equal("1", File.ReadAllText(Path.Combine(data, "localVersion")));
+			Assert.Null(GameObject.Find(InitUI + "/Servers/Local"));
+		});
+	}
+}
