@@ -1,6 +1,8 @@
 // The host's part (DESIGN §4): what Unity's player and the device do around the game's scripts.
 // It loads the first scene, runs the engine stand-in's frame loop, and stands in for the screen
-// and the touch panel: one command a line (tap, type, touch, wait, screen, quit).
+// and the touch panel: one command a line (tap, type, touch, wait, screen, quit), and for the phone
+// leaving and coming back to the app (pause, resume: no frames run between them, and a wait only moves
+// the device's clock on); it keeps the local notifications (alarms) that the app schedules.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -20,6 +22,10 @@ namespace Example
 		readonly TextWriter output;
 		readonly Stopwatch clock = Stopwatch.StartNew();
 		double nextFrame;
+		bool paused;
+
+		/// <summary>The alarms the app has set on the device (com.welrador.AlarmReceiver): "in N s: text".</summary>
+		public readonly List<string> alarms = new List<string>();
 
 		public Host(TextWriter output)
 		{
@@ -33,6 +39,7 @@ namespace Example
 			// The player loads the game's scripts, where the views' component types are found.
 			System.Reflection.Assembly.Load("Assembly-CSharp");
 			EngineHost.SetScreen(ScreenWidth, ScreenHeight);
+			EngineHost.JavaCalled = OnJavaCall;
 			Application.LoadLevel(firstScene);
 			Frames(2);
 			GameObject.Find("SdkHandler").SendMessage("GoInitializer");
@@ -41,6 +48,12 @@ namespace Example
 
 		public void Frames(int count)
 		{
+			if (paused)
+			{
+				// the app is in the background: no frames
+				Thread.Sleep((int)(count * FrameTime * 1000));
+				return;
+			}
 			for (int i = 0; i < count; ++i)
 			{
 				double wait = nextFrame - clock.Elapsed.TotalSeconds;
@@ -91,7 +104,20 @@ namespace Example
 					break;
 				}
 			case "wait":
-				Wait(float.Parse(rest));
+				if (paused)
+					EngineHost.Away(float.Parse(rest));
+				else
+					Wait(float.Parse(rest));
+				break;
+			case "pause":
+				EngineHost.Pause(true);
+				paused = true;
+				foreach (string alarm in alarms)
+					output.WriteLine("alarm " + alarm);
+				break;
+			case "resume":
+				paused = false;
+				EngineHost.Pause(false);
 				break;
 			case "screen":
 				PrintScreen();
@@ -104,6 +130,16 @@ namespace Example
 			}
 			Frames(FramesPerLine);
 			return true;
+		}
+
+		void OnJavaCall(string className, string method, object[] args)
+		{
+			if (className != "com.welrador.AlarmReceiver")
+				return;
+			if (method == "startAlarm")
+				alarms.Add("in " + args[2] + " s: " + args[1]);
+			else if (method == "cancelAll")
+				alarms.Clear();
 		}
 
 		GameObject Find(string path)

@@ -11,6 +11,8 @@
 //                              Time advances by dt * Time.timeScale.
 //   EngineHost.SetScreen(w,h), SetMouse(x,y,down), SetTouch(...), ClearTouches()  feed Screen and Input.
 //   EngineHost.Pause(bool)     OnApplicationPause to every behaviour.  EngineHost.QuitRequested: Application.Quit.
+//   EngineHost.Away(seconds)   while paused, the device's clock (Time.realtimeSinceStartup) moves on without frames.
+//   EngineHost.JavaCalled      the device's side of AndroidJavaObject's static calls (class, method, args).
 // View and message component types are looked up by name in the loaded assemblies, after loading every assembly
 // beside UnityEngine.dll (as the player loads its Managed folder).
 // Awake and OnEnable run as soon as a behaviour is active in the scene (AddComponent, Instantiate, SetActive,
@@ -52,6 +54,8 @@ namespace UnityEngine
 		public static void SetTouch(int fingerId, float x, float y, TouchPhase phase) { Input.SetTouch(fingerId, new Vector2(x, y), phase); }
 		public static void ClearTouches() { Input.m_Touches.Clear(); }
 		public static void Pause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
+		public static void Away(float seconds) { Time.m_Away += seconds; }
+		public static Action<string, string, object[]> JavaCalled;
 	}
 
 	public static class Time
@@ -66,7 +70,8 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		internal const float maximumDeltaTime = 0.3333333f;
 		public static int frameCount { get { return m_Frame; } }
-		public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
+		internal static double m_Away;
+		public static float realtimeSinceStartup { get { return (float)(s_Clock.Elapsed.TotalSeconds + m_Away); } }
 	}
 
 	public class YieldInstruction { }

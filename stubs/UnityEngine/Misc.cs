@@ -1,6 +1,6 @@
 // Stand-in for Unity's engine (UnityEngine): logging, Screen and Input (fed by the host through EngineHost),
-// devices (SystemInfo, Handheld: fixed answers; AndroidJavaClass/AndroidJavaObject: calls do nothing and return
-// the default of their type), the inspector attributes, the immediate-mode GUI (draws nothing, buttons are never
+// devices (SystemInfo, Handheld: fixed answers; AndroidJavaClass/AndroidJavaObject: calls return
+// the default of their type, static calls go to the host's EngineHost.JavaCalled), the inspector attributes, the immediate-mode GUI (draws nothing, buttons are never
 // pressed) and Profiler.
 using System;
 using System.Collections.Generic;
@@ -108,10 +108,11 @@ namespace UnityEngine
 
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
+		readonly string m_Class;
+		public AndroidJavaObject(string className, params object[] args) { m_Class = className; }
 		public void Call(string methodName, params object[] args) { }
 		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
-		public void CallStatic(string methodName, params object[] args) { }
+		public void CallStatic(string methodName, params object[] args) { if (EngineHost.JavaCalled != null) EngineHost.JavaCalled(m_Class, methodName, args); }
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
 		public FieldType Get<FieldType>(string fieldName) { return default(FieldType); }
 		public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
