@@ -36,6 +36,7 @@ public class LobbyTests
 			host.Execute("tap " + UI + "/MainWindow/Mailbox");
 			StartTests.RunUntil(host, () => GameObject.Find(box + "/List/Item(Clone)") != null);
 			Assert.Contains(box + "/List/Item(Clone)/Title: Welcome", host.ScreenLines());
+			Assert.Contains(host.ScreenLines(), line => line.StartsWith(box + "/List/Item(Clone)/Date: Expires in "));
 
 			host.Execute("tap " + box + "/List/Item(Clone)");
 			StartTests.RunUntil(host, () => GameObject.Find(UI + "/MailDetail/With") != null);
