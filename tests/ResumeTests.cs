@@ -6,7 +6,8 @@ using Xunit;
 /// <summary>
 /// As the seed's veteran in the lobby: leaving the app schedules the local notifications (each
 /// LocLocalNotifi row), coming back cancels them; after a short absence the session goes on (the lobby's
-/// requests are answered), after a long one the app goes back to the login.
+/// requests are answered), also when the connection was lost meanwhile (the client rejoins), after a long
+/// one the app goes back to the login.
 /// </summary>
 public class ResumeTests
 {
@@ -40,6 +41,34 @@ public class ResumeTests
 			StartTests.RunUntil(host, () => GameObject.Find("/Login/Login") != null);
 			Assert.False(GsServer.Instance.IsConnected);
 			Assert.Null(GameObject.Find("/MainUI"));
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void RejoinsWhenConnectionWasLostWhileAway()
+	{
+		var server = StartTests.StartServer();
+		try
+		{
+			var host = StartTests.LogInAsVeteran();
+			var lobby = GameObject.Find("/MainUI");
+			host.Execute("pause");
+			// the game server restarts while the phone is away: the connection is lost
+			int http = new System.Uri(server.state.site).Port, game = server.state.gamePort, room = server.state.roomPort;
+			server.Stop();
+			server = GameServer.Server.Start(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "GameServer.json"), http, game, room);
+			host.Execute("wait 5");
+			host.Execute("resume");
+
+			// the client rejoins (CsReconnectLogin) and stays in the lobby
+			host.Execute("tap " + UI + "/MainWindow/Ranking");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/RankingWindow/KillPanel/List/Item(Clone)/Name: Buddy"));
+			Assert.True(GsServer.Instance.IsConnected);
+			Assert.Same(lobby, GameObject.Find("/MainUI"));
 		}
 		finally
 		{
