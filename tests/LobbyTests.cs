@@ -36,6 +36,7 @@ public class LobbyTests
 			host.Execute("tap " + UI + "/MainWindow/Mailbox");
 			StartTests.RunUntil(host, () => GameObject.Find(box + "/List/Item(Clone)") != null);
 			Assert.Contains(box + "/List/Item(Clone)/Title: Welcome", host.ScreenLines());
+			Assert.Contains(host.ScreenLines(), line => line.StartsWith(box + "/List/Item(Clone)/Date: Expires in "));
 
 			host.Execute("tap " + box + "/List/Item(Clone)");
 			StartTests.RunUntil(host, () => GameObject.Find(UI + "/MailDetail/With") != null);
@@ -75,7 +76,7 @@ public class LobbyTests
 			const string gacha = UI + "/GachaWindow/Common";
 			string prize = UI + "/GachaPrize";
 			Func<string> prizes = () => string.Join("\n", ActivityManager.GachaPrizes
-				.Select(id => GameData.instance.GetGacha(id)).Where(g => g != null).Select(g => GameData.instance.getItem(g.itemId).name));
+				.Select(id => GameData.instance.GetGacha(id)).Where(g => g != null).Select(GachaTests.PrizeName));
 			host.Execute("tap " + UI + "/MainWindow/Gacha");
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(gacha + "/Draw/Price: " + TextPool.GetConcept(107)));
 			int honor = UserManager.GetHornor();
