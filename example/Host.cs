@@ -106,9 +106,22 @@ namespace Example
 			return true;
 		}
 
+		// A path's last part may end in "#n": the n-th (from 1) active child of that name, as rows of a list are.
 		GameObject Find(string path)
 		{
 			GameObject go = GameObject.Find(path);
+			int mark = path.LastIndexOf('#'), slash = path.LastIndexOf('/'), n;
+			if (go == null && mark > slash && slash > 0 && int.TryParse(path.Substring(mark + 1), out n))
+			{
+				GameObject parent = GameObject.Find(path.Substring(0, slash));
+				string name = path.Substring(slash + 1, mark - slash - 1);
+				for (int i = 0; parent != null && i < parent.transform.childCount && go == null; i++)
+				{
+					Transform child = parent.transform.GetChild(i);
+					if (child.name == name && child.gameObject.activeInHierarchy && --n == 0)
+						go = child.gameObject;
+				}
+			}
 			if (go == null)
 				output.WriteLine("not found: " + path);
 			return go;

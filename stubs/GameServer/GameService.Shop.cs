@@ -44,6 +44,17 @@ namespace GameServer
 				s.Send(new ScBuyActor { result = result, actorid = m.actorid, desttime = desttime });
 				return true;
 			}
+			case CsBuy m: {
+				// the store's goods (the client's Shop rows by id): num of them paid at once, their items into the depot
+				var offer = shop.goods.Find(x => x.id == m.itemid);
+				var gains = new Gains();
+				if (offer != null && m.num > 0 && Pay(r, new Cost { gem = offer.cost.gem * m.num, bloodGem = offer.cost.bloodGem * m.num, gold = offer.cost.gold * m.num }))
+					for (int i = 0; i < m.num; ++i)
+						foreach (var prize in offer.prizes)
+							Grant(r, prize, gains);
+				Flush(s, gains);
+				return true;
+			}
 			case CsBuyParts m: {
 				// the part goes to the depot (the client counts it there); no reply of its own
 				var offer = shop.parts.Find(x => x.id == m.partid);

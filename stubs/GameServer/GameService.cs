@@ -160,6 +160,7 @@ namespace GameServer
 			SendOnlineReward(s);
 			SendShop(s);
 			SendFriends(s);
+			s.Send(new openau.ServerIDResponse());
 		}
 
 		void SendRole(Session s)
@@ -195,6 +196,14 @@ namespace GameServer
 		void SendAccount(Session s)
 		{
 			s.Send(new ScAcountSync { gold = s.role.gold, money = s.role.money, diamond = s.role.diamond });
+			// the exp gained raises the rank: each rank's need is paid out of the exp
+			var r = s.role;
+			var needs = state.shop.rankExp;
+			int rank = r.rank;
+			while (needs.Count > 0 && r.rank > 0 && r.exp >= needs[Math.Min(r.rank, needs.Count) - 1])
+				r.exp -= needs[Math.Min(r.rank++, needs.Count) - 1];
+			if (r.rank != rank)
+				s.Send(new ScUserInfo { roleid = r.id, property = PropertyOf(r) });
 		}
 	}
 }

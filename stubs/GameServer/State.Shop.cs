@@ -96,6 +96,8 @@ namespace GameServer
 	{
 		public List<ItemRow> items = new List<ItemRow>();
 		public List<Offer> actors = new List<Offer>();
+		// the store's goods: the client's Shop row id, its price and the items it gives
+		public List<Offer> goods = new List<Offer>();
 		public List<Offer> parts = new List<Offer>();
 		public List<Offer> vipGifts = new List<Offer>();
 		public List<CardRow> cards = new List<CardRow>();
@@ -125,6 +127,8 @@ namespace GameServer
 		public int pveLotteryTimes;
 		public Cost pveLottery = new Cost();
 		public List<Prize> pveLotteries = new List<Prize>();
+		// the exp each rank needs for the next (by rank from 1; the last for every rank after it)
+		public List<int> rankExp = new List<int>();
 		// the price of doubling a fight's reward
 		public Cost doubleReward = new Cost();
 		public List<DailyTaskRow> dailyTasks = new List<DailyTaskRow>();
@@ -172,6 +176,13 @@ namespace GameServer
 		// wear left (items with a durability) and when a timed item runs out (Unix seconds; 0 for good)
 		public int duration;
 		public long desttime;
+
+		// the seed's timed item: the hours it has left from the server's start
+		public int hoursLeft
+		{
+			get { return desttime == 0 ? 0 : (int)((desttime - State.Now) / 3600); }
+			set { desttime = State.Now + value * 3600L; }
+		}
 	}
 
 	public partial class Role
