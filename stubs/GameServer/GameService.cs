@@ -200,8 +200,13 @@ namespace GameServer
 			var r = s.role;
 			var needs = state.shop.rankExp;
 			int rank = r.rank;
-			while (needs.Count > 0 && r.rank > 0 && r.exp >= needs[Math.Min(r.rank, needs.Count) - 1])
-				r.exp -= needs[Math.Min(r.rank++, needs.Count) - 1];
+			while (needs.Count > 0 && r.rank > 0) {
+				int need = needs[Math.Min(r.rank, needs.Count) - 1];
+				if (r.exp < need)
+					break;
+				r.exp -= need;
+				r.rank++;
+			}
 			if (r.rank != rank)
 				s.Send(new ScUserInfo { roleid = r.id, property = PropertyOf(r) });
 		}
