@@ -29,6 +29,8 @@ public class AssetLoader : MonoBehaviour
 
 	/// <summary>Paths this loader loaded; PreLoad groups also list the names of their assets.</summary>
 	private readonly List<string> owned = new List<string>();
+	/// <summary>Paths whose loading runs on this loader's coroutines.</summary>
+	private readonly List<string> loading = new List<string>();
 
 	public static string persistentDataPath
 	{
@@ -86,12 +88,14 @@ public class AssetLoader : MonoBehaviour
 		{
 			item = new BundleItem(path, LastName(path));
 			items[path] = item;
+			loading.Add(path);
 			WWW www = new WWW(BundleUrl(path));
 			yield return www;
 			if (www.error == null)
 				item.bundle = www.assetBundle;
 			www.Dispose();
 			item.loading = false;
+			loading.Remove(path);
 		}
 		else
 		{
@@ -113,6 +117,24 @@ public class AssetLoader : MonoBehaviour
 		{
 			loaded(item);
 		}
+	}
+
+	/// <summary>
+	/// A loader hidden stops its coroutines: what it was still loading is forgotten (its waiters get
+	/// nothing), so that a later call loads it again.
+	/// </summary>
+	void OnDisable()
+	{
+		foreach (string path in loading)
+		{
+			BundleItem item;
+			if (items.TryGetValue(path, out item) && item.loading)
+			{
+				item.loading = false;
+				items.Remove(path);
+			}
+		}
+		loading.Clear();
 	}
 
 	/// <summary>

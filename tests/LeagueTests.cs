@@ -183,6 +183,8 @@ public class LeagueTests
 	static string Row(string list, string name)
 	{
 		int n = 0;
+		if (GameObject.Find(list) == null)
+			return null;
 		foreach (Transform row in GameObject.Find(list).transform)
 			if (row.name == "Item(Clone)" && row.gameObject.activeInHierarchy)
 			{
@@ -236,7 +238,7 @@ public class LeagueTests
 			host.Execute("tap " + form + "Confirm");
 			Assert.Contains(UI + "Callboard/Label: " + TextPool.Get(30040), host.ScreenLines());
 
-			// An empty slot picks an online friend to invite: Bear declines, the others agree and fill the slots.
+			// An empty slot lists the online friends to invite: Bear declines, the others agree and fill the slots.
 			const string pick = UI + "GiftSelectPerson/List";
 			for (int i = 0; i < 4; ++i)
 			{
