@@ -1,4 +1,5 @@
 // Stand-in for the game server: the lobby's requests of a logged-in role.
+using System;
 using System.Linq;
 using com.syvanex.mail;
 using com.syvanex.shop;
@@ -64,6 +65,7 @@ namespace GameServer
 			}
 			case CsAddCashReq m:
 				// billing: the order is opened; no payment ever arrives for it
+				Console.WriteLine("GameServer: " + s.role.name + " opens order " + state.nextOrder + " for cash item " + m.cashitemid + " (unpaid)");
 				s.Send(new ScAddCashOrderInfo { orderid = state.nextOrder++, cashitemid = m.cashitemid });
 				return true;
 			}

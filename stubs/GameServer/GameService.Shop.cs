@@ -286,6 +286,9 @@ namespace GameServer
 			var r = s.role;
 			Today(r);
 			s.Send(new ScVipInfo { viplevel = r.vip, accumulate = r.recharged });
+			s.Send(new ScFirstAddCashSync { status = r.recharged > 0 ? 1 : 0, used = new List<int>() });
+			s.Send(new ScCashGemAll { cashgemall = r.cashGems });
+			s.Send(new ScCashList { cashs = state.shop.cashs });
 			s.Send(new ScCardInfo { cards = r.cards.ToDictionary(x => x.id, x => x.desttime) });
 			s.Send(new ScVipGiftInfo { bought = r.vipGifts.ToList() });
 			s.Send(new ScDailyTaskInfo { progress = state.shop.dailyTasks.ToDictionary(x => x.id, x => r.dailyTasks.Find(t => t.id == x.id)?.value ?? 0) });

@@ -128,6 +128,8 @@ namespace GameServer
 		// the price of doubling a fight's reward
 		public Cost doubleReward = new Cost();
 		public List<DailyTaskRow> dailyTasks = new List<DailyTaskRow>();
+		// the gem offers sold for money (the client's cash list); billing never pays for them
+		public List<com.syvanex.shop.CashItem> cashs = new List<com.syvanex.shop.CashItem>();
 		// the first fight's rewards by CsGetFightReward.Task (room, single, rank); the score reward and the top
 		// rate it needs
 		public List<Prize> fightRewards = new List<Prize>();
@@ -179,6 +181,8 @@ namespace GameServer
 		// the VIP level and the sum recharged (the roulette is open from the first recharge)
 		public int vip;
 		public int recharged;
+		// the gems bought by recharging so far
+		public int cashGems;
 		public List<Owned> actors = new List<Owned>();
 		public List<Owned> cards = new List<Owned>();
 		public List<int> vipGifts = new List<int>();
