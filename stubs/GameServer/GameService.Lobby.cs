@@ -93,7 +93,18 @@ namespace GameServer
 			case 3: r.exp += num; break;
 			case 4: r.gold += num; break;
 			case 6: r.diamond += num; break;
+			case 7: Extend(r.actors, id, num); break;
 			}
+		}
+
+		// a mail into a role's box; an online role is told that his mailbox changed (the lobby's banner)
+		void Deliver(Mail mail)
+		{
+			mail.id = state.mails.Count == 0 ? 1 : state.mails.Max(x => x.id) + 1;
+			state.mails.Add(mail);
+			var session = SessionOf(mail.to);
+			if (session != null)
+				session.Send(new ScSyncMailBoxStatus());
 		}
 	}
 }

@@ -55,15 +55,12 @@ namespace GameServer
 				return true;
 			}
 			case CsGiveItem m: {
-				// an actor (type 1) bought for another role: the giver pays, the other role gets it
+				// an actor (type 1) bought for another role: the giver pays, the present goes to the other's mailbox
 				var offer = m.type == 1 ? shop.actors.Find(x => x.id == m.itemid) : null;
 				var other = state.FindRole(m.roleid);
 				if (offer != null && other != null && other != r && Pay(r, offer.cost)) {
-					var gains = new Gains();
-					Grant(other, new Prize { actor = offer.id, days = offer.days }, gains);
-					var session = SessionOf(other.id);
-					if (session != null)
-						Flush(session, gains);
+					Deliver(new Mail { to = other.id, from = r.name, title = "Present", content = r.name + " sends you a present",
+						attachments = { new Attachment { type = 7, id = offer.id, num = offer.days } } });
 					Console.WriteLine("GameServer: " + r.name + " gives actor " + offer.id + " to " + other.name);
 				}
 				SendAccount(s);

@@ -62,7 +62,8 @@ namespace GameServer
 
 	public class Attachment
 	{
-		// 1 item, 2 money, 3 exp, 4 gold, 5 research points, 6 diamond (the client's icons)
+		// 1 item, 2 money, 3 exp, 4 gold, 5 research points, 6 diamond (the client's icons); 7 an actor for num days
+		// (0: for good), a present (the client shows it as a count)
 		public int type;
 		public int id;
 		public int num;
