@@ -62,6 +62,33 @@ public class RechargeTests
 	}
 
 	[Fact]
+	public void PaidOrderRaisesVipLevel()
+	{
+		Test(r => { }, (server, host) => {
+			var cash = server.state.shop.cashs.First();
+			int gems = UserManager.GetGem();
+			int level = RechargeData.vipLevelCurrent;
+			host.Execute("tap " + UI + "/MainWindow/FirstCharge");
+			StartTests.RunUntil(host, () => GameObject.Find(Win + "/Recharge/List/Item(Clone)/Buy") != null);
+			long order = server.state.nextOrder;
+			host.Execute("tap " + Win + "/Recharge/List/Item(Clone)/Buy");
+			StartTests.RunUntil(host, () => server.state.nextOrder == order + 1);
+
+			// billing never pays: the test's own call pays the order
+			server.game.PayOrder(order);
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "/VipLevelUp") != null);
+			var screen = host.ScreenLines();
+			Assert.Contains(UI + "/VipLevelUp/Before: " + level, screen);
+			Assert.Contains(UI + "/VipLevelUp/After: " + (level + 1), screen);
+			Assert.Contains(UI + "/VipLevelUp/Gold: +" + GameData.instance.GetVip(level + 1).gold + "%", screen);
+			Assert.Contains(UI + "/UserBar/Gem: " + (gems + cash.gold + cash.giftgold), screen);
+
+			host.Execute("tap " + UI + "/VipLevelUp/Check");
+			Assert.Contains(UI + "/CheckVip/Level: " + (level + 1), host.ScreenLines());
+		});
+	}
+
+	[Fact]
 	public void ExchangesHonorThenRefusesWithTooFewGems()
 	{
 		Test(r => r.gold = 15, (server, host) => {

@@ -66,10 +66,40 @@ namespace GameServer
 			case CsAddCashReq m:
 				// billing: the order is opened; no payment ever arrives for it
 				Console.WriteLine("GameServer: " + s.role.name + " opens order " + state.nextOrder + " for cash item " + m.cashitemid + " (unpaid)");
+				state.orders.Add(new Order { id = state.nextOrder, roleid = r.id, cashitemid = m.cashitemid });
 				s.Send(new ScAddCashOrderInfo { orderid = state.nextOrder++, cashitemid = m.cashitemid });
 				return true;
 			}
 			return false;
+		}
+
+		/// <summary>
+		/// The payment of an open order, which billing never sends: only a test calls it. The role gets the
+		/// offer's gems; the sum recharged and the VIP level it reaches grow, and an online role is told.
+		/// </summary>
+		public void PayOrder(long orderid)
+		{
+			lock (state) {
+				var order = state.orders.Find(x => x.id == orderid && !x.paid);
+				var cash = order == null ? null : state.shop.cashs.Find(x => x.itemid == order.cashitemid);
+				if (cash == null)
+					return;
+				order.paid = true;
+				var r = state.FindRole(order.roleid);
+				r.gold += cash.gold + cash.giftgold;
+				r.cashGems += cash.gold;
+				r.recharged += cash.needrmb;
+				while (r.vip + 1 < state.shop.vipRecharge.Count && r.recharged >= state.shop.vipRecharge[r.vip + 1])
+					r.vip++;
+				var s = SessionOf(r.id);
+				if (s == null)
+					return;
+				s.Send(new ScAddCashRes { cashitemid = cash.itemid, orderid = orderid.ToString(), result = cash.needrmb });
+				SendAccount(s);
+				s.Send(new ScVipInfo { viplevel = r.vip, accumulate = r.recharged });
+				s.Send(new ScFirstAddCashSync { status = r.recharged > 0 ? 1 : 0, used = new System.Collections.Generic.List<int>() });
+				s.Send(new ScCashGemAll { cashgemall = r.cashGems });
+			}
 		}
 
 		void SendOnlineReward(Session s)

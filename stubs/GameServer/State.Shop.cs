@@ -130,6 +130,8 @@ namespace GameServer
 		public List<DailyTaskRow> dailyTasks = new List<DailyTaskRow>();
 		// the gem offers sold for money (the client's cash list); billing never pays for them
 		public List<com.syvanex.shop.CashItem> cashs = new List<com.syvanex.shop.CashItem>();
+		// the sum recharged (money, in cents) each VIP level needs, by level
+		public List<int> vipRecharge = new List<int>();
 		// the first fight's rewards by CsGetFightReward.Task (room, single, rank); the score reward and the top
 		// rate it needs
 		public List<Prize> fightRewards = new List<Prize>();
@@ -217,6 +219,15 @@ namespace GameServer
 		public int shares;
 	}
 
+	// a recharge order: the role, the cash item, and whether it was paid (only a test pays one)
+	public class Order
+	{
+		public long id;
+		public int roleid;
+		public int cashitemid;
+		public bool paid;
+	}
+
 	public partial class State
 	{
 		public Shop shop = new Shop();
@@ -225,6 +236,7 @@ namespace GameServer
 		public LotteryHistoryInfo bigPrize;
 		public List<LotteryHistoryInfo> winners = new List<LotteryHistoryInfo>();
 		public List<Report> reports = new List<Report>();
+		public List<Order> orders = new List<Order>();
 
 		public static long Now
 		{
