@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UIButtonMessage: on a click (its trigger by default; the other triggers are not sent here) it sends functionName to target (its own
-// object when none), with the button's object as the argument, as NGUI's SendMessage does.
+// Stand-in for NGUI's UIButtonMessage: on its trigger (a click by default) it sends functionName, with the button's
+// object as the argument, to the target (its own object when none), and to the target's children with includeChildren.
 using UnityEngine;
 
 public class UIButtonMessage : MonoBehaviour
@@ -21,23 +21,28 @@ public class UIButtonMessage : MonoBehaviour
 
 	void OnClick()
 	{
-		if (enabled && trigger == Trigger.OnClick)
-			Send();
+		if (enabled && trigger == Trigger.OnClick) Send();
+	}
+
+	void OnPress(bool isPressed)
+	{
+		if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease))) Send();
 	}
 
 	void Send()
 	{
-		if (string.IsNullOrEmpty(functionName))
-			return;
-		GameObject go = target != null ? target : gameObject;
+		if (string.IsNullOrEmpty(functionName)) return;
+		if (target == null) target = gameObject;
+
 		if (includeChildren)
 		{
-			foreach (Transform t in go.GetComponentsInChildren<Transform>(true))
-				t.gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+			Transform[] transforms = target.GetComponentsInChildren<Transform>();
+			for (int i = 0, imax = transforms.Length; i < imax; ++i)
+				transforms[i].gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 		}
 		else
 		{
-			go.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }
