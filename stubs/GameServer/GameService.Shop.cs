@@ -66,15 +66,12 @@ namespace GameServer
 				return true;
 			}
 			case CsGiveItem m: {
-				// an actor (type 1) bought for another role: the giver pays, the other role gets it
+				// an actor (type 1) bought for another role: the giver pays, the present goes to the other's mailbox
 				var offer = m.type == 1 ? shop.actors.Find(x => x.id == m.itemid) : null;
 				var other = state.FindRole(m.roleid);
 				if (offer != null && other != null && other != r && Pay(r, offer.cost)) {
-					var gains = new Gains();
-					Grant(other, new Prize { actor = offer.id, days = offer.days }, gains);
-					var session = SessionOf(other.id);
-					if (session != null)
-						Flush(session, gains);
+					Deliver(new Mail { to = other.id, from = r.name, title = "Present", content = r.name + " sends you a present",
+						attachments = { new Attachment { type = 7, id = offer.id, num = offer.days } } });
 					Console.WriteLine("GameServer: " + r.name + " gives actor " + offer.id + " to " + other.name);
 				}
 				SendAccount(s);
@@ -297,6 +294,9 @@ namespace GameServer
 			var r = s.role;
 			Today(r);
 			s.Send(new ScVipInfo { viplevel = r.vip, accumulate = r.recharged });
+			s.Send(new ScFirstAddCashSync { status = r.recharged > 0 ? 1 : 0, used = new List<int>() });
+			s.Send(new ScCashGemAll { cashgemall = r.cashGems });
+			s.Send(new ScCashList { cashs = state.shop.cashs });
 			s.Send(new ScCardInfo { cards = r.cards.ToDictionary(x => x.id, x => x.desttime) });
 			s.Send(new ScVipGiftInfo { bought = r.vipGifts.ToList() });
 			s.Send(new ScDailyTaskInfo { progress = state.shop.dailyTasks.ToDictionary(x => x.id, x => r.dailyTasks.Find(t => t.id == x.id)?.value ?? 0) });
