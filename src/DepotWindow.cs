@@ -5,12 +5,18 @@ using UnityEngine;
 /// <summary>
 /// The depot: the items of the current weapon group. Opened for picking (isPickingEquip) it
 /// shows the equip button, and pickEquip goes back to the window that opened it. isShowDecoration
-/// and isShowGift open it on the goods group.
+/// and isShowGift open it on the goods group. The selected row's item shows in the detail panel
+/// of its group, and Filter shows or hides the group's filter toolbar (ControlPanel).
 /// </summary>
 public class DepotWindow : Window
 {
 	public DepotListMgr list;
 	public GameObject equip;
+	public ControlPanel control;
+	public DepotWeaponDetail weaponDetail;
+	public DepotArmorDetail armorDetail;
+	public DepotGrenadeDetail grenadeDetail;
+	public DepotAmmoDetail ammoDetail;
 
 	public bool isPickingEquip;
 	public bool isShowDecoration;
@@ -20,12 +26,21 @@ public class DepotWindow : Window
 	{
 		base.Awake();
 		CurrentDepot.onWeaponTabChanged += OnTabChanged;
+		list.onItemSelected += OnItemSelected;
 	}
 
 	public override void OnDestroy()
 	{
 		base.OnDestroy();
 		CurrentDepot.onWeaponTabChanged -= OnTabChanged;
+	}
+
+	/// <summary>
+	/// Opened, it shows the weapons, filtered again from the depot as it is now.
+	/// </summary>
+	public void OnEnable()
+	{
+		CurrentDepot.InitializeWeaponGroup(1, 0);
 	}
 
 	protected override IEnumerator RenderTask()
@@ -38,6 +53,7 @@ public class DepotWindow : Window
 		}
 		list.SetDataSouce(CurrentDepot.filteredItems);
 		yield return StartCoroutine(list.RenderTask());
+		ShowDetail(list.selectedItem != null ? list.selectedData : null);
 	}
 
 	void OnTabChanged()
@@ -46,6 +62,40 @@ public class DepotWindow : Window
 		{
 			StartCoroutine(Render());
 		}
+	}
+
+	void OnItemSelected(BaseListItem<Item> row)
+	{
+		// A row selected while the list renders is shown when the render ends.
+		if (!list.refreshing)
+		{
+			ShowDetail(row.data);
+		}
+	}
+
+	/// <summary>
+	/// The detail panel of the item's group (1 weapons, 2 armour, 3 grenades, 4 goods) shows it;
+	/// the others are hidden, all of them when no item is selected.
+	/// </summary>
+	void ShowDetail(Item item)
+	{
+		int group = item != null ? item.type : 0;
+		weaponDetail.gameObject.SetActive(group == 1);
+		armorDetail.gameObject.SetActive(group == 2);
+		grenadeDetail.gameObject.SetActive(group == 3);
+		ammoDetail.gameObject.SetActive(group == 4);
+		switch (group)
+		{
+		case 1: weaponDetail.data = item; StartCoroutine(weaponDetail.Render()); break;
+		case 2: armorDetail.data = item; StartCoroutine(armorDetail.Render()); break;
+		case 3: grenadeDetail.data = item; StartCoroutine(grenadeDetail.Render()); break;
+		case 4: ammoDetail.data = item; StartCoroutine(ammoDetail.Render()); break;
+		}
+	}
+
+	public void onFilter()
+	{
+		control.Toggle(CurrentDepot.group);
 	}
 
 	public void pickEquip(Item item)

@@ -74,6 +74,8 @@ public class RoomBattleTests
 		Assert.Contains(reward + "RecordPanel/List/Item(Clone)/Name: Veteran", lines);
 		Assert.Contains(reward + "RecordPanel/List/Item(Clone)/Kills: 2", lines);
 		host.Execute("tap " + reward + "Back");
+		// the veteran's worn rifle is offered for repair (DepotTests); Cancel closes the offer
+		host.Execute("tap /MainUI/UIAnchor/RepairListDialog/Cancel");
 		Assert.Null(DialogMgr.currentDialog);
 		Assert.DoesNotContain(host.ScreenLines(), x => x.StartsWith(reward));
 	}

@@ -83,7 +83,7 @@ namespace GameServer
 			case 1:
 				var item = r.items.Find(i => i.id == id);
 				if (item == null)
-					r.items.Add(new Item { id = id, count = num });
+					r.items.Add(new Item { id = id, count = num, duration = RoomService.Tables.Durability(id) });
 				else
 					item.count += num;
 				break;

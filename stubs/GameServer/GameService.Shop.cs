@@ -70,12 +70,12 @@ namespace GameServer
 				return true;
 			}
 			case CsRepairItem m: {
-				// gold 0: the wear's points in money (the repair dialog's price); else the repair list's price, the
-				// item's repair cost per whole 100 points worn, in money
+				// the price the client shows, from the same Item rows: an armour's (type 2) repair dialog (gold 0) asks the
+				// points worn, every other repair the row's repair cost per whole 100 points worn; in money
 				var item = r.items.Find(x => x.id == m.itemid);
-				var row = shop.items.Find(x => x.id == m.itemid);
+				RoomService.Tables.items.TryGetValue(m.itemid, out var row);
 				int worn = item == null || row == null ? 0 : row.durability - item.duration;
-				int price = worn <= 0 ? 0 : m.gold == 0 ? worn : row.repairCost * (worn / 100);
+				int price = worn <= 0 ? 0 : m.gold == 0 && row.type == 2 ? worn : RoomService.Tables.RepairPrice(item);
 				int result = worn <= 0 ? SHOP_NONE : !Pay(r, new Cost { gold = price }) ? SHOP_MONEY : 0;
 				var gains = new Gains();
 				if (result == 0) {
@@ -87,14 +87,14 @@ namespace GameServer
 				return true;
 			}
 			case CsRepairLastEquips m: {
-				// every item the last fight wore back to full, for the points worn in money
+				// every item the last fight wore back to full, for the fight's repair price (the sum of their prices)
 				var items = r.lastFight == null ? new List<Item>() : r.items.Where(x => r.lastFight.items.Contains(x.id) && Worn(x) > 0).ToList();
-				int price = items.Sum(Worn);
+				int price = items.Sum(RoomService.Tables.RepairPrice);
 				int result = items.Count == 0 ? SHOP_NONE : !Pay(r, new Cost { gold = price }) ? SHOP_MONEY : 0;
 				var gains = new Gains();
 				if (result == 0)
 					foreach (var item in items) {
-						item.duration = shop.items.Find(x => x.id == item.id).durability;
+						item.duration = RoomService.Tables.Durability(item.id);
 						gains.items.Add(item);
 					}
 				Flush(s, gains);
@@ -339,10 +339,8 @@ namespace GameServer
 			if (p.item > 0) {
 				var item = r.items.Find(x => x.id == p.item);
 				held = item != null;
-				if (item == null) {
-					var row = state.shop.items.Find(x => x.id == p.item);
-					r.items.Add(item = new Item { id = p.item, duration = row == null ? 0 : row.durability });
-				}
+				if (item == null)
+					r.items.Add(item = new Item { id = p.item, duration = RoomService.Tables.Durability(p.item) });
 				if (p.days > 0) {
 					// a timed item runs longer; one held for good stays so
 					if (!held || item.desttime > 0)
@@ -382,8 +380,7 @@ namespace GameServer
 
 		int Worn(Item item)
 		{
-			var row = state.shop.items.Find(x => x.id == item.id);
-			return row == null ? 0 : Math.Max(0, row.durability - item.duration);
+			return Math.Max(0, RoomService.Tables.Durability(item.id) - item.duration);
 		}
 
 		// times 0 is a free draw (common: today's frees after the wait; super: after the wait), 1 and 10 are paid

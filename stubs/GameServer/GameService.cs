@@ -133,7 +133,7 @@ namespace GameServer
 				id = state.NextRoleId(), name = name, police = m.police, terrist = m.terrist, icon = m.sex,
 				gold = state.startGold, money = state.startMoney, diamond = state.startDiamond,
 				createtime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
-				items = state.startItems.Select(i => new Item { id = i.id, count = i.count }).ToList(),
+				items = state.startItems.Select(i => new Item { id = i.id, count = i.count, duration = i.duration > 0 ? i.duration : RoomService.Tables.Durability(i.id) }).ToList(),
 				equip = state.startEquip.Select(e => new Slot { pos = e.pos, id = e.id }).ToList()
 			};
 			state.roles.Add(role);

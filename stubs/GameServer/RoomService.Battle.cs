@@ -288,7 +288,7 @@ namespace GameServer
 		/// <summary>
 		/// The fight's result to everyone still in it, and each one's reward: exp (his score and the
 		/// win's or the loss's) and money (his kills and the win's or the loss's), given to his role; the
-		/// items he wore lose the fight's wear (their repair: the points worn, in gold), and the fight is
+		/// items he wore lose the fight's wear (their repair: the row's repair cost per whole 100 points worn), and the fight is
 		/// his last one (for its repair and double reward); a won fight opens the first fight's reward.
 		/// </summary>
 		void Finish(Fight fight, int winside)
@@ -309,13 +309,12 @@ namespace GameServer
 					r.exp += detail.exp;
 					r.money += detail.money;
 					foreach (var item in r.items.Where(x => f.equips.ContainsValue(x.id))) {
-						var row = state.shop.items.Find(x => x.id == item.id);
-						if (row == null)
+						if (Tables.Durability(item.id) <= 0)
 							continue;
 						int loss = Math.Min(item.duration, b.wear);
 						item.duration -= loss;
 						detail.durableloss[item.id] = loss;
-						detail.repaircost[item.id] = Math.Max(0, row.durability - item.duration);
+						detail.repaircost[item.id] = Tables.RepairPrice(item);
 						worn.Add(item);
 					}
 					detail.reparecost = detail.repaircost.Values.Sum();
@@ -671,7 +670,7 @@ namespace GameServer
 		}
 
 		/// <summary>The rows of the game tables the battle reads (Assets/Data), and the spawn points of the maps' scenes.</summary>
-		static class Tables
+		internal static class Tables
 		{
 			public static readonly Dictionary<int, Gun> guns;
 			public static readonly Dictionary<int, Grenade> grenades;
@@ -692,6 +691,21 @@ namespace GameServer
 				items = Read<com.syvanex.data.Item>("Item").ToDictionary(x => x.id);
 				rules = Read<GameRule>("GameRule");
 				maps = Read<Map>("Map");
+			}
+
+			/// <summary>The durability of a new item of that id (its Item row's; 0 for one that doesn't wear).</summary>
+			public static int Durability(int id)
+			{
+				return items.TryGetValue(id, out var row) ? row.durability : 0;
+			}
+
+			/// <summary>
+			/// The repair price of a worn item as the client shows it (RepairItemData.NeedGolds): its row's repair
+			/// cost for each whole 100 points worn.
+			/// </summary>
+			public static int RepairPrice(Item item)
+			{
+				return items.TryGetValue(item.id, out var row) ? row.repairCost * (Math.Max(0, row.durability - item.duration) / 100) : 0;
 			}
 
 			/// <summary>A table's rows, with the fields that hold numbers and strings.</summary>

@@ -47,14 +47,6 @@ namespace GameServer
 		public List<Prize> prizes = new List<Prize>();
 	}
 
-	// an item's wear: durability when new, and the repair price per 100 points for the repair list
-	public class ItemRow
-	{
-		public int id;
-		public int durability;
-		public int repairCost;
-	}
-
 	public class CardRow
 	{
 		public int id;
@@ -94,7 +86,6 @@ namespace GameServer
 
 	public class Shop
 	{
-		public List<ItemRow> items = new List<ItemRow>();
 		public List<Offer> actors = new List<Offer>();
 		public List<Offer> parts = new List<Offer>();
 		public List<Offer> vipGifts = new List<Offer>();

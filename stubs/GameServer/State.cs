@@ -119,7 +119,13 @@ namespace GameServer
 
 		public static State Load(string path)
 		{
-			return JsonMapper.ToObject<State>(File.ReadAllText(path));
+			var state = JsonMapper.ToObject<State>(File.ReadAllText(path));
+			// the seed gives the wear left of its worn items only: the others start at their row's durability
+			foreach (var r in state.roles)
+				foreach (var item in r.items)
+					if (item.duration == 0)
+						item.duration = RoomService.Tables.Durability(item.id);
+			return state;
 		}
 
 		public Account FindAccount(string user)
