@@ -6,13 +6,12 @@ using UnityEngine;
 /// The depot: the items of the current weapon group. Opened for picking (isPickingEquip) it
 /// shows the equip button, and pickEquip goes back to the window that opened it. isShowDecoration
 /// and isShowGift open it on the goods group. The selected row's item shows in the detail panel
-/// of its group, and Filter shows or hides the group's filter toolbar (ControlPanel).
+/// of its group.
 /// </summary>
 public class DepotWindow : Window
 {
 	public DepotListMgr list;
 	public GameObject equip;
-	public ControlPanel control;
 	public DepotWeaponDetail weaponDetail;
 	public DepotArmorDetail armorDetail;
 	public DepotGrenadeDetail grenadeDetail;
@@ -91,11 +90,6 @@ public class DepotWindow : Window
 		case 3: grenadeDetail.data = item; StartCoroutine(grenadeDetail.Render()); break;
 		case 4: ammoDetail.data = item; StartCoroutine(ammoDetail.Render()); break;
 		}
-	}
-
-	public void onFilter()
-	{
-		control.Toggle(CurrentDepot.group);
 	}
 
 	public void pickEquip(Item item)

@@ -1,4 +1,4 @@
-// Tests: the depot by taps (its tabs, a chosen item's detail, the armour filter), a worn rifle repaired from its
+// Tests: the depot by taps (its tabs and a chosen item's detail), a worn rifle repaired from its
 // detail (and refused with too little money), and the repair list after a room fight.
 using System.IO;
 using System.Linq;
@@ -35,8 +35,7 @@ public class DepotTests
 
 	/// <summary>
 	/// A new role's depot: the weapons (the rifle at its row's full durability, its damage and clip),
-	/// the armour (narrowed by the filter to helmets, of which the new role has none, then to vests), the grenades and
-	/// the ammunition, each with the chosen item's detail.
+	/// the armour, the grenades and the ammunition, each with the chosen item's detail.
 	/// </summary>
 	[Fact]
 	public void NewRoleBrowsesEachTabAndItsDetail()
@@ -67,12 +66,7 @@ public class DepotTests
 			Assert.Contains(Depot + "/Weapon/Durable: value 1", screen);
 
 			Tab(host, "Armor", "Vest", "Armor/Armor: 50");
-			host.Execute("tap " + Depot + "/Filter");
-			host.Execute("tap " + Depot + "/Control/Armors/Hemlet");
-			StartTests.RunUntil(host, () => !host.ScreenLines().Any(x => x.StartsWith(Depot + "/List/Item(Clone)/")));
-			Assert.DoesNotContain(host.ScreenLines(), x => x.StartsWith(Depot + "/Armor/"));
-			host.Execute("tap " + Depot + "/Control/Armors/Armor");
-			StartTests.RunUntil(host, () => host.ScreenLines().Contains(Depot + "/Armor/Armor: 50"));
+			Assert.DoesNotContain(Depot + "/List/Item(Clone)/Name: Rifle", host.ScreenLines());
 
 			Tab(host, "Grenade", "Grenade", "Grenade/Damage: 100");
 			Assert.Contains(Depot + "/List/Item(Clone)/Count: 3", host.ScreenLines());
