@@ -66,27 +66,24 @@ namespace GameServer
 				return true;
 			}
 			case CsGiveItem m: {
-				// an actor (type 1) bought for another role: the giver pays, the other role gets it
+				// an actor (type 1) bought for another role: the giver pays, the present goes to the other's mailbox
 				var offer = m.type == 1 ? shop.actors.Find(x => x.id == m.itemid) : null;
 				var other = state.FindRole(m.roleid);
 				if (offer != null && other != null && other != r && Pay(r, offer.cost)) {
-					var gains = new Gains();
-					Grant(other, new Prize { actor = offer.id, days = offer.days }, gains);
-					var session = SessionOf(other.id);
-					if (session != null)
-						Flush(session, gains);
+					Deliver(new Mail { to = other.id, from = r.name, title = "Present", content = r.name + " sends you a present",
+						attachments = { new Attachment { type = 7, id = offer.id, num = offer.days } } });
 					Console.WriteLine("GameServer: " + r.name + " gives actor " + offer.id + " to " + other.name);
 				}
 				SendAccount(s);
 				return true;
 			}
 			case CsRepairItem m: {
-				// gold 0: the wear's points in money (the repair dialog's price); else the repair list's price, the
-				// item's repair cost per whole 100 points worn, in money
+				// the price the client shows, from the same Item rows: an armour's (type 2) repair dialog (gold 0) asks the
+				// points worn, every other repair the row's repair cost per whole 100 points worn; in money
 				var item = r.items.Find(x => x.id == m.itemid);
-				var row = shop.items.Find(x => x.id == m.itemid);
+				RoomService.Tables.items.TryGetValue(m.itemid, out var row);
 				int worn = item == null || row == null ? 0 : row.durability - item.duration;
-				int price = worn <= 0 ? 0 : m.gold == 0 ? worn : row.repairCost * (worn / 100);
+				int price = worn <= 0 ? 0 : m.gold == 0 && row.type == 2 ? worn : RoomService.Tables.RepairPrice(item);
 				int result = worn <= 0 ? SHOP_NONE : !Pay(r, new Cost { gold = price }) ? SHOP_MONEY : 0;
 				var gains = new Gains();
 				if (result == 0) {
@@ -98,14 +95,14 @@ namespace GameServer
 				return true;
 			}
 			case CsRepairLastEquips m: {
-				// every item the last fight wore back to full, for the points worn in money
+				// every item the last fight wore back to full, for the fight's repair price (the sum of their prices)
 				var items = r.lastFight == null ? new List<Item>() : r.items.Where(x => r.lastFight.items.Contains(x.id) && Worn(x) > 0).ToList();
-				int price = items.Sum(Worn);
+				int price = items.Sum(RoomService.Tables.RepairPrice);
 				int result = items.Count == 0 ? SHOP_NONE : !Pay(r, new Cost { gold = price }) ? SHOP_MONEY : 0;
 				var gains = new Gains();
 				if (result == 0)
 					foreach (var item in items) {
-						item.duration = shop.items.Find(x => x.id == item.id).durability;
+						item.duration = RoomService.Tables.Durability(item.id);
 						gains.items.Add(item);
 					}
 				Flush(s, gains);
@@ -297,6 +294,9 @@ namespace GameServer
 			var r = s.role;
 			Today(r);
 			s.Send(new ScVipInfo { viplevel = r.vip, accumulate = r.recharged });
+			s.Send(new ScFirstAddCashSync { status = r.recharged > 0 ? 1 : 0, used = new List<int>() });
+			s.Send(new ScCashGemAll { cashgemall = r.cashGems });
+			s.Send(new ScCashList { cashs = state.shop.cashs });
 			s.Send(new ScCardInfo { cards = r.cards.ToDictionary(x => x.id, x => x.desttime) });
 			s.Send(new ScVipGiftInfo { bought = r.vipGifts.ToList() });
 			s.Send(new ScDailyTaskInfo { progress = state.shop.dailyTasks.ToDictionary(x => x.id, x => r.dailyTasks.Find(t => t.id == x.id)?.value ?? 0) });
@@ -350,10 +350,8 @@ namespace GameServer
 			if (p.item > 0) {
 				var item = r.items.Find(x => x.id == p.item);
 				held = item != null;
-				if (item == null) {
-					var row = state.shop.items.Find(x => x.id == p.item);
-					r.items.Add(item = new Item { id = p.item, duration = row == null ? 0 : row.durability });
-				}
+				if (item == null)
+					r.items.Add(item = new Item { id = p.item, duration = RoomService.Tables.Durability(p.item) });
 				if (p.days > 0) {
 					// a timed item runs longer; one held for good stays so
 					if (!held || item.desttime > 0)
@@ -393,8 +391,7 @@ namespace GameServer
 
 		int Worn(Item item)
 		{
-			var row = state.shop.items.Find(x => x.id == item.id);
-			return row == null ? 0 : Math.Max(0, row.durability - item.duration);
+			return Math.Max(0, RoomService.Tables.Durability(item.id) - item.duration);
 		}
 
 		// times 0 is a free draw (common: today's frees after the wait; super: after the wait), 1 and 10 are paid

@@ -62,7 +62,8 @@ namespace GameServer
 
 	public class Attachment
 	{
-		// 1 item, 2 money, 3 exp, 4 gold, 5 research points, 6 diamond (the client's icons)
+		// 1 item, 2 money, 3 exp, 4 gold, 5 research points, 6 diamond (the client's icons); 7 an actor for num days
+		// (0: for good), a present (the client shows it as a count)
 		public int type;
 		public int id;
 		public int num;
@@ -121,7 +122,13 @@ namespace GameServer
 
 		public static State Load(string path)
 		{
-			return JsonMapper.ToObject<State>(File.ReadAllText(path));
+			var state = JsonMapper.ToObject<State>(File.ReadAllText(path));
+			// the seed gives the wear left of its worn items only: the others start at their row's durability
+			foreach (var r in state.roles)
+				foreach (var item in r.items)
+					if (item.duration == 0)
+						item.duration = RoomService.Tables.Durability(item.id);
+			return state;
 		}
 
 		public Account FindAccount(string user)
