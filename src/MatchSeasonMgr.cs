@@ -12,3 +12,17 @@ public class MatchSeasonItemData
 {
 	public int idx;
 }
+
+/// <summary>
+/// A row of the past seasons: its number.
+/// </summary>
+public class MatchSeasonItem : BaseListItem<MatchSeasonItemData>
+{
+	public UILabel label;
+
+	protected override System.Collections.IEnumerator RenderTask()
+	{
+		label.text = data.idx.ToString();
+		yield break;
+	}
+}
