@@ -30,12 +30,14 @@ public class StatePanel : MonoBehaviour
 	{
 		EventManager.AddListener(BattleEvent.Player_Dead, OnChanged);
 		EventManager.AddListener(BattleEvent.Player_Born, OnChanged);
+		ClientManager.ScoreChanged += OnScoreChanged;
 	}
 
 	public void OnDisable()
 	{
 		EventManager.RemoveListener(BattleEvent.Player_Dead, OnChanged);
 		EventManager.RemoveListener(BattleEvent.Player_Born, OnChanged);
+		ClientManager.ScoreChanged -= OnScoreChanged;
 	}
 
 	public void Show()
@@ -55,6 +57,12 @@ public class StatePanel : MonoBehaviour
 	}
 
 	void OnChanged(GameEvent e)
+	{
+		Render();
+	}
+
+	/// <summary>A kill's scores come after its death: the lines follow each player's score.</summary>
+	void OnScoreChanged(int roleid, int score)
 	{
 		Render();
 	}

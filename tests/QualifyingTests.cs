@@ -41,13 +41,12 @@ public class QualifyingTests
 		}
 	}
 
-	/// <summary>The middle of the warrior's hit boxes (layer 16), else his chest.</summary>
-	static Vector3 Body(Warrior warrior)
+	/// <summary>A point over the warrior at the eye's height: the hero shoots level, as a player does.</summary>
+	static Vector3 Level(Warrior warrior)
 	{
-		foreach (var box in warrior.GetComponentsInChildren<Collider>())
-			if (box.gameObject.layer == 16)
-				return box.bounds.center;
-		return warrior.trans.position + Vector3.up;
+		var point = warrior.trans.position;
+		point.y = Camera.main.transform.position.y;
+		return point;
 	}
 
 	[Fact]
@@ -84,7 +83,7 @@ public class QualifyingTests
 			new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(rival.Connect(admit.ip, admit.port));
 
 			// The fight loads; the matched room has no aim assist: before each burst the hero turns to
-			// the rival with a swipe, and shoots him down until the result.
+			// the rival with a swipe and aims level, and shoots him down until the result.
 			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
 			Assert.Equal(BattleType.Rank, BattleManager.Type);
 			host.Execute("tap /EquipWindow/Enter");
@@ -93,7 +92,7 @@ public class QualifyingTests
 				var me = ClientManager.GetPlayer(UserManager.GetUserId());
 				var foe = ClientManager.GetPlayer(rivalId);
 				if (me != null && me.alive && foe != null && foe.alive)
-					TurnTo(host, Body(foe));
+					TurnTo(host, Level(foe));
 				BattleTests.Fire(host, 1, () => CurrentRoom.fightResult != null);
 			}
 			// The lobby shows the rank fight's results.

@@ -19,6 +19,9 @@ public class RangeTests
 			host.Execute("tap /MainUI/UIAnchor/OfflineWindow/Range");
 			StartTests.RunUntil(host, () => GameObject.Find("Target(Clone)") != null);
 
+			// A target broken: the HUD shows the range's score.
+			BattleTests.Fire(host, 20, () => FireRange.score > 0);
+			Assert.Contains("/GameUI(Clone)/BattlePanel/Score: " + FireRange.score, host.ScreenLines());
 			// Until the ammo is out and the range is over.
 			BattleTests.Fire(host, 20, () => Application.loadedLevelName == "MainUI");
 			const string dialog = "/MainUI/UIAnchor/ScoreDialog";

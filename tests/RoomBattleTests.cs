@@ -99,6 +99,9 @@ public class RoomBattleTests
 			StartTests.RunUntil(host, () => GameObject.Find(ui + "RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
 			host.Execute("tap " + ui + "RoomWindow/AutoAim");
 			StartTests.RunUntil(host, () => CurrentRoom.instance.isAutioAim);
+			// The hero's card shows his medals (the seed's chart row: 2 gold, 3 silver, 5 bronze).
+			var card = host.ScreenLines().FindAll(x => x.Contains("/Member/Card/Medals/"));
+			Assert.Equal(new[] { "Gold: 2", "Silver: 3", "Tong: 5" }, card.ConvertAll(x => x.Substring(x.LastIndexOf('/') + 1)).ToArray());
 
 			// The rival makes his role, joins the room and readies.
 			var game = rival.Connect("127.0.0.1", server.state.gamePort);
@@ -116,9 +119,22 @@ public class RoomBattleTests
 			new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(rival.Connect(admit.ip, admit.port));
 			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
 			host.Execute("tap /EquipWindow/Enter");
+			// The HUD: the round's time, the hero's ammunition.
+			const string hud = "/GameUI(Clone)/BattlePanel/";
+			Func<string, string> line = name => host.ScreenLines().Find(x => x.StartsWith(hud + name + ": "));
+			StartTests.RunUntil(host, () => line("Timer") != null && line("Ammo") != null);
+			string timer = line("Timer"), ammo = line("Ammo");
 
 			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
-			Assert.Contains("/GameUI(Clone)/BattlePanel/Banner: sprite Banner_GameWin", host.ScreenLines());
+			var screen = host.ScreenLines();
+			Assert.Contains(hud + "Banner: sprite Banner_GameWin", screen);
+			// The HUD heard the fight: the time ran, shots used ammunition, both kills and the score
+			// show, and the scoreboard has the deciding kill.
+			Assert.NotEqual(timer, line("Timer"));
+			Assert.NotEqual(ammo, line("Ammo"));
+			Assert.Contains(hud + "Kills: 2", screen);
+			StartTests.RunUntil(host, () => line("Score") == hud + "Score: " + client.DataPool.HeroData.score);
+			Assert.Contains(screen, x => x.StartsWith("/GameUI(Clone)/StatePanel/") && x.EndsWith("/States: 2/0"));
 			AssertWonAndResultsShown(host, rivalId);
 		}
 		finally

@@ -600,7 +600,7 @@ namespace GameServer
 		void SendRankTeam(RankTeam rank)
 		{
 			var info = new ScRankTeamInfo { ranktype = rank.type, ownerid = rank.owner, players = rank.members.Select(state.FindRole).Where(x => x != null)
-				.Select(x => new RankPlayerInfo { roleid = x.id, name = x.name, rank = x.rank, iconid = x.icon, medals = new Dictionary<int, int>() }).ToList() };
+				.Select(x => new RankPlayerInfo { roleid = x.id, name = x.name, rank = x.rank, iconid = x.icon, medals = state.MedalsOf(x.id) }).ToList() };
 			foreach (var id in rank.members)
 				SessionOf(id)?.Send(info);
 		}

@@ -40,7 +40,7 @@ namespace GameServer
 				var row = state.ChartOf(role.id);
 				var society = state.SocietyOf(role.id);
 				s.Send(new ScGetRoleInfo {
-					roleid = role.id, name = role.name, rank = role.rank, iconid = role.icon, medals = new Dictionary<int, int>(),
+					roleid = role.id, name = role.name, rank = role.rank, iconid = role.icon, medals = state.MedalsOf(role.id),
 					teamname = society != null ? society.name : string.Empty,
 					ranknum = row.ranknum, rankwin = row.rankwin, rankpoint = row.rankpoint, killnum = row.killnum, headshots = row.headshots,
 					killrate = row.killnum + row.deaths > 0 ? (float)row.killnum / (row.killnum + row.deaths) : 0f,

@@ -134,6 +134,13 @@ namespace GameServer
 			return chartRows.Find(x => x.roleid == roleid) ?? new ChartRow { roleid = roleid };
 		}
 
+		/// <summary>The role's medals by the Medal table's ids (1 gold, 2 silver, 3 bronze), from his chart row.</summary>
+		public Dictionary<int, int> MedalsOf(int roleid)
+		{
+			var row = ChartOf(roleid);
+			return new Dictionary<int, int> { { 1, row.goldmedal }, { 2, row.silvermedal }, { 3, row.bronzemedal } };
+		}
+
 		public Society SocietyOf(int roleid)
 		{
 			return societies.Find(x => x.members.Contains(roleid));
