@@ -3,8 +3,8 @@ using client.data;
 
 /// <summary>
 /// Connects the battle's buttons (the GameUIFacade hooks) to the hero: entering with the chosen
-/// actor and equipment set, switching weapons, jumping, crouching, throwing, reloading and
-/// quitting. In an offline battle the requests go to the local server through Commander.
+/// actor and equipment set, switching weapons, jumping, crouching, throwing, reloading,
+/// watching another fighter while dead and quitting. In an offline battle the requests go to the local server through Commander.
 /// </summary>
 public static class OperationAgent
 {
@@ -26,6 +26,7 @@ public static class OperationAgent
 		GameUIFacade.onThrowGrenade = OnThrowGrenade;
 		GameUIFacade.onBulletFill = OnBulletFill;
 		GameUIFacade.onQuit = OnQuit;
+		GameUIFacade.onViewPlayer = OnViewPlayer;
 	}
 
 	/// <summary>
@@ -112,6 +113,18 @@ public static class OperationAgent
 		{
 			hero.FillBullet();
 		}
+	}
+
+	/// <summary>
+	/// The level's seeker camera follows the fighter (until the hero is born again).
+	/// </summary>
+	static void OnViewPlayer(int roleid)
+	{
+		Warrior warrior = ClientManager.GetPlayer(roleid);
+		if (warrior == null || Level.Instance == null || Level.Instance.disposed) return;
+		DataPool.viewid = roleid;
+		ASeeker.Target = warrior;
+		Level.Instance.EnableSeeker();
 	}
 
 	static void OnQuit()

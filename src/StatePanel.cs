@@ -1,9 +1,11 @@
 using UnityEngine;
 using client;
+using client.data;
 
 /// <summary>
 /// The scoreboard: each side's kill list and, in its info part, the round's timer and team
-/// scores. Shown while waiting to be reborn and on demand.
+/// scores. Shown while the hero fights and again while he waits to be reborn: his death hides it
+/// with the other fighting panels, and the wait shows it again.
 /// </summary>
 public class StatePanel : MonoBehaviour
 {
@@ -28,14 +30,14 @@ public class StatePanel : MonoBehaviour
 
 	public void OnEnable()
 	{
-		EventManager.AddListener(BattleEvent.Player_Dead, OnChanged);
+		EventManager.AddListener(BattleEvent.Player_Dead, OnDead);
 		EventManager.AddListener(BattleEvent.Player_Born, OnChanged);
 		ClientManager.ScoreChanged += OnScoreChanged;
 	}
 
 	public void OnDisable()
 	{
-		EventManager.RemoveListener(BattleEvent.Player_Dead, OnChanged);
+		EventManager.RemoveListener(BattleEvent.Player_Dead, OnDead);
 		EventManager.RemoveListener(BattleEvent.Player_Born, OnChanged);
 		ClientManager.ScoreChanged -= OnScoreChanged;
 	}
@@ -54,6 +56,17 @@ public class StatePanel : MonoBehaviour
 	public void ShowInfo(bool visible)
 	{
 		NGUITools.SetActive(info, visible);
+	}
+
+	void OnDead(GameEvent e)
+	{
+		PlayerData dead = e.data as PlayerData;
+		if (dead != null && DataPool.IsHero(dead.roleid))
+		{
+			Hide();
+			return;
+		}
+		Render();
 	}
 
 	void OnChanged(GameEvent e)

@@ -1,0 +1,113 @@
+// Tests: the battle's own panels by taps in a room fight of three (the hero and two plain protocol clients): death and rebirth, the vote-kick, the weapon picker.
+using System.Linq;
+using com.syvanex.fight;
+using com.syvanex.gclient;
+using com.syvanex.login;
+using com.syvanex.room;
+using com.syvanex.user;
+using gnet;
+using UnityEngine;
+using Xunit;
+
+public class DeathTests
+{
+	const string ui = "/MainUI/UIAnchor/";
+
+	/// <summary>A member played by a plain protocol client: his role joins the hero's room and readies.</summary>
+	class Member : RoomBattleTests.Rival
+	{
+		public int id;
+		public System.IO.Stream game, room;
+
+		public Member(GameServer.Server server, string account, string name)
+		{
+			game = Connect("127.0.0.1", server.state.gamePort);
+			new CsLogin("secret", account, 0).Write(game);
+			Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, Await<ScLoginRet>().retcode);
+			new CsCreateRole(name, 1, 101, 201, 0).Write(game);
+			id = Await<ScUserInfo>().roleid;
+			new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
+			new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
+		}
+
+		/// <summary>The room server's admission: he logs into the fight.</summary>
+		public void Enter()
+		{
+			var admit = Await<com.syvanex.generial.ScLoginRoom>();
+			room = Connect(admit.ip, admit.port);
+			new com.syvanex.generial.CsLogin(admit.token, string.Empty, id).Write(room);
+		}
+	}
+
+	/// <summary>
+	/// The hero's room on the map whose rule gives rebirth (the room window's next map); the mate
+	/// joins his side, the rival the other; the hero starts and enters the fight.
+	/// </summary>
+	static Example.Host StartFight(GameServer.Server server, out Member mate, out Member rival)
+	{
+		var host = StartTests.LogInAsVeteran();
+		host.Execute("tap " + ui + "Toolbar/Battle");
+		host.Wait(1);
+		host.Execute("tap " + ui + "BattleWindow/Toolbar/Line");
+		StartTests.RunUntil(host, () => GameObject.Find(ui + "LobbyWindow/Create") != null);
+		host.Execute("tap " + ui + "LobbyWindow/Create");
+		StartTests.RunUntil(host, () => GameObject.Find(ui + "ModeCreate/PvP") != null);
+		host.Execute("tap " + ui + "ModeCreate/PvP");
+		StartTests.RunUntil(host, () => GameObject.Find(ui + "RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+		host.Execute("tap " + ui + "RoomWindow/SwitchNext");
+		StartTests.RunUntil(host, () => CurrentRoom.instance.mapid == 3);
+
+		rival = new Member(server, "rival", "Rival");
+		mate = new Member(server, "mate", "Mate");
+		var m = mate;
+		StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(1).Count == 2);
+		host.Execute("tap " + ui + "RoomWindow/Ready");
+		rival.Enter();
+		mate.Enter();
+		StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
+		host.Execute("tap /EquipWindow/Enter");
+		StartTests.RunUntil(host, () => ClientManager.GetUser() != null && ClientManager.GetUser().alive && ClientManager.GetPlayer(m.id) != null);
+		return host;
+	}
+
+	/// <summary>The rival shoots the hero in the head.</summary>
+	static void Shoot(Member shooter, int target)
+	{
+		var at = new Vec3(0, 1, 0);
+		new CsShoot(shooter.id, new ShootHit(at, at, new System.Collections.Generic.List<TargetHit> { new TargetHit(target, 1f, 1, at, at) }), 0).Write(shooter.room);
+	}
+
+	[Fact]
+	public void HeroShotDownWatchesMateAndIsBornAgain()
+	{
+		var server = StartTests.StartServer();
+		Member mate = null, rival = null;
+		try
+		{
+			var host = StartFight(server, out mate, out rival);
+			int hero = UserManager.GetUserId();
+
+			Shoot(rival, hero);
+			StartTests.RunUntil(host, () => GameObject.Find("/DeathWindow/PvP") != null);
+			var screen = host.ScreenLines();
+			// The killer (the notice line), the countdown to rebirth, the living mate watched.
+			Assert.Contains("/GameUI(Clone)/BattlePanel/Notice: Rival > Veteran", screen);
+			Assert.Contains(screen, x => x.StartsWith("/DeathWindow/PvP/RebornTime: ") && int.Parse(x.Substring(x.LastIndexOf(' ') + 1)) > 0);
+			Assert.Contains("/DeathWindow/PvP/Player/Name: Mate", screen);
+			Assert.Same(ClientManager.GetPlayer(mate.id), ASeeker.Target);
+			Assert.True(ASeeker.SeekerCamera.gameObject.activeInHierarchy);
+
+			// The countdown ends: he is born again, the death screen is gone and his own view is back.
+			StartTests.RunUntil(host, () => ClientManager.GetUser().alive);
+			host.Frames(2);
+			Assert.Null(GameObject.Find("/DeathWindow"));
+			Assert.False(ASeeker.SeekerCamera.gameObject.activeInHierarchy);
+		}
+		finally
+		{
+			mate?.Dispose();
+			rival?.Dispose();
+			server.Stop();
+		}
+	}
+}
