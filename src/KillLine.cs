@@ -41,7 +41,7 @@ public class KillLine : MonoBehaviour
 	{
 		PlayerData data = playerData;
 		if (data == null) yield break;
-		RenderBG(data.side);
+		SetBG(data.side);
 		playerName.text = data.name;
 		states.text = string.Format("{0}/{1}", data.killnum, data.deathtimes);
 		score.text = data.score.ToString(CultureInfo.InvariantCulture);
@@ -54,7 +54,16 @@ public class KillLine : MonoBehaviour
 		}
 	}
 
+	/// <summary>An empty line: no player, only its side's background.</summary>
 	public void RenderBG(int side)
+	{
+		playerData = null;
+		playerName.text = states.text = score.text = string.Empty;
+		if (vote != null) vote.SetActive(false);
+		SetBG(side);
+	}
+
+	private void SetBG(int side)
 	{
 		if (bg == null) return;
 		switch (side)

@@ -13,6 +13,7 @@ public class StatePanel : MonoBehaviour
 
 	public SideRecord[] sides;
 	public GameObject info;
+	public GameObject vote;
 
 	private AssetLoader loader;
 
@@ -20,6 +21,7 @@ public class StatePanel : MonoBehaviour
 	{
 		Instance = this;
 		loader = GetComponent<AssetLoader>() ?? gameObject.AddComponent<AssetLoader>();
+		UIEventListener.Get(vote).onClick += OnVote;
 		gameObject.SetActive(false);
 	}
 
@@ -42,10 +44,23 @@ public class StatePanel : MonoBehaviour
 		ClientManager.ScoreChanged -= OnScoreChanged;
 	}
 
+	/// <summary>
+	/// The vote to kick a player is offered online, but in matches, biochem, PvE and hide-and-seek.
+	/// </summary>
 	public void Show()
 	{
 		gameObject.SetActive(true);
+		NGUITools.SetActive(vote, Status.online && !DataPool.IsMatch && !DataPool.IsBiochemMode && !DataPool.IsPvEMode && !DataPool.IsHideSeek);
 		Render();
+	}
+
+	/// <summary>Each line but the hero's offers its vote.</summary>
+	void OnVote(GameObject go)
+	{
+		foreach (SideRecord side in sides)
+		{
+			side.EnableVote();
+		}
 	}
 
 	public void Hide()

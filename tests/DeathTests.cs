@@ -70,6 +70,16 @@ public class DeathTests
 		return host;
 	}
 
+	/// <summary>The hero leaves the fight (the HUD's settings, Quit, confirmed): the lobby shows the fight's results.</summary>
+	static void Leave(Example.Host host)
+	{
+		host.Execute("tap /GameUI(Clone)/Settings/Toggle");
+		host.Execute("tap /GameUI(Clone)/Settings/Panel/Quit");
+		host.Execute("tap /QuitWarning/Confirm");
+		StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && GameObject.Find(ui + "Reward/Back") != null);
+		host.Execute("tap " + ui + "Reward/Back");
+	}
+
 	/// <summary>The rival shoots the hero in the head.</summary>
 	static void Shoot(Member shooter, int target)
 	{
@@ -102,6 +112,49 @@ public class DeathTests
 			host.Frames(2);
 			Assert.Null(GameObject.Find("/DeathWindow"));
 			Assert.False(ASeeker.SeekerCamera.gameObject.activeInHierarchy);
+			Leave(host);
+		}
+		finally
+		{
+			mate?.Dispose();
+			rival?.Dispose();
+			server.Stop();
+		}
+	}
+
+	[Fact]
+	public void MembersVoteRivalOut()
+	{
+		var server = StartTests.StartServer();
+		Member mate = null, rival = null;
+		try
+		{
+			var host = StartFight(server, out mate, out rival);
+			const string board = "/GameUI(Clone)/StatePanel/";
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(board + "Rebel/Line1/Name: Rival"));
+
+			// The hero's vote: the scoreboard's vote, the rival's line, a reason. One of the two
+			// others is not enough.
+			host.Execute("tap " + board + "Vote");
+			host.Execute("tap " + board + "Rebel/Line1/Vote");
+			Assert.Contains("/VoteReason/Reason1/Label: Cheating", host.ScreenLines());
+			host.Execute("tap /VoteReason/Reason1");
+			Assert.Null(GameObject.Find("/VoteReason"));
+			var vote = mate.Await<ScVoteKickout>();
+			Assert.Equal(rival.id, vote.roleid);
+			Assert.Equal(0, vote.result);
+			host.Wait(1);
+			Assert.NotNull(ClientManager.GetPlayer(rival.id));
+
+			// The mate votes too: the rival is out of the fight.
+			new CsVoteKickout(rival.id, 12001).Write(mate.room);
+			StartTests.RunUntil(host, () => ClientManager.GetPlayer(rival.id) == null);
+			var screen = host.ScreenLines();
+			Assert.Contains("/GameUI(Clone)/BattlePanel/Notice: Rival was voted out", screen);
+			Assert.DoesNotContain(board + "Rebel/Line1/Name: Rival", screen);
+			Assert.Equal(0, rival.Await<ScVoteKickout>().result);
+			Assert.Equal(1, rival.Await<ScVoteKickout>().result);
+			Leave(host);
 		}
 		finally
 		{
