@@ -13,7 +13,7 @@ public static class Judger
 	public const int ModePvE = 12;
 
 	// The melee weapon's equip position.
-	public const int MeleePos = 13;
+	public const int MeleePos = 50;
 
 	public static bool IsAlone(int mode)
 	{

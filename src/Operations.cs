@@ -4,8 +4,9 @@ using client;
 using client.data;
 
 /// <summary>
-/// The hero's action buttons: jump, crouch, throw a grenade (with how many are left), reload and
-/// pick up the weapon lying underfoot. Each presses the matching GameUIFacade hook.
+/// The hero's action buttons: jump, crouch, throw a grenade (with how many are left), reload,
+/// pick up the weapon lying underfoot and open the weapon picker (WeaponPanel). Each presses the
+/// matching GameUIFacade hook.
 /// </summary>
 public class Operations : MonoBehaviour
 {
@@ -17,6 +18,7 @@ public class Operations : MonoBehaviour
 	public UILabel grenadeNum;
 	public GameObject reload;
 	public GameObject pick;
+	public GameObject weapon;
 
 	public void Awake()
 	{
@@ -26,6 +28,7 @@ public class Operations : MonoBehaviour
 		UIEventListener.Get(grenade).onClick += OnGrenade;
 		UIEventListener.Get(reload).onClick += OnReload;
 		UIEventListener.Get(pick).onClick += OnPick;
+		UIEventListener.Get(weapon).onClick += OnWeapon;
 		NGUITools.SetActive(pick, false);
 	}
 
@@ -93,5 +96,10 @@ public class Operations : MonoBehaviour
 	void OnPick(GameObject go)
 	{
 		if (GameUIFacade.onPickWeapon != null) GameUIFacade.onPickWeapon(-1);
+	}
+
+	void OnWeapon(GameObject go)
+	{
+		if (WeaponPanel.Instance != null) WeaponPanel.Instance.Show(!WeaponPanel.Instance.IsVisible);
 	}
 }

@@ -163,4 +163,31 @@ public class DeathTests
 			server.Stop();
 		}
 	}
+
+	[Fact]
+	public void WeaponPickerSwitchesHeroToKnife()
+	{
+		var server = StartTests.StartServer();
+		Member mate = null, rival = null;
+		try
+		{
+			var host = StartFight(server, out mate, out rival);
+			Assert.Equal(11, client.DataPool.HeroData.weaponpos);
+
+			// The weapon button opens the picker; the dagger's button takes the knife in hand.
+			host.Execute("tap /OperationWindow/Common/Weapon");
+			Assert.True(WeaponPanel.Instance.IsVisible);
+			host.Execute("tap /GameUI(Clone)/WeaponPanel/Panel/Dagger");
+			Assert.False(WeaponPanel.Instance.IsVisible);
+			StartTests.RunUntil(host, () => client.DataPool.HeroData.weaponpos == 50);
+			Assert.Equal(13001, client.DataPool.HeroData.weaponid);
+			Leave(host);
+		}
+		finally
+		{
+			mate?.Dispose();
+			rival?.Dispose();
+			server.Stop();
+		}
+	}
 }
