@@ -92,7 +92,12 @@ public class QualifyingTests
 				var me = ClientManager.GetPlayer(UserManager.GetUserId());
 				var foe = ClientManager.GetPlayer(rivalId);
 				if (me != null && me.alive && foe != null && foe.alive)
+				{
 					TurnTo(host, Level(foe));
+					// The level line of sight meets his body.
+					var eye = Camera.main.transform;
+					Assert.Contains(Physics.RaycastAll(eye.position, eye.forward, 100f), x => x.collider.transform.IsChildOf(foe.trans));
+				}
 				BattleTests.Fire(host, 1, () => CurrentRoom.fightResult != null);
 			}
 			// The lobby shows the rank fight's results.
