@@ -50,6 +50,9 @@ public class TutorialTests
 			Assert.Equal(2, AGreenGuider.CurrentID);
 			host.Execute("tap /EquipWindow/Enter");
 
+			// The robot shot down: the HUD shows the kill.
+			BattleTests.Fire(host, 20, () => client.DataPool.HeroData != null && client.DataPool.HeroData.killnum > 0);
+			Assert.Contains("/GameUI(Clone)/BattlePanel/Kills: 1", host.ScreenLines());
 			BattleTests.Fire(host, 20, () => Application.loadedLevelName == "MainUI");
 			StartTests.RunUntil(host, () => GameObject.Find("MainWindow") != null);
 
