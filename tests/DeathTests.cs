@@ -1,5 +1,4 @@
 // Tests: the battle's own panels by taps in a room fight of three (the hero and two plain protocol clients): death and rebirth, the vote-kick, the weapon picker.
-using System.Linq;
 using com.syvanex.fight;
 using com.syvanex.gclient;
 using com.syvanex.login;
