@@ -1,9 +1,11 @@
 using UnityEngine;
 using client;
+using client.data;
 
 /// <summary>
 /// The scoreboard: each side's kill list and, in its info part, the round's timer and team
-/// scores. Shown while waiting to be reborn and on demand.
+/// scores. Shown while the hero fights and again while he waits to be reborn: his death hides it
+/// with the other fighting panels, and the wait shows it again.
 /// </summary>
 public class StatePanel : MonoBehaviour
 {
@@ -11,6 +13,7 @@ public class StatePanel : MonoBehaviour
 
 	public SideRecord[] sides;
 	public GameObject info;
+	public GameObject vote;
 
 	private AssetLoader loader;
 
@@ -18,6 +21,7 @@ public class StatePanel : MonoBehaviour
 	{
 		Instance = this;
 		loader = GetComponent<AssetLoader>() ?? gameObject.AddComponent<AssetLoader>();
+		UIEventListener.Get(vote).onClick += OnVote;
 		gameObject.SetActive(false);
 	}
 
@@ -28,20 +32,35 @@ public class StatePanel : MonoBehaviour
 
 	public void OnEnable()
 	{
-		EventManager.AddListener(BattleEvent.Player_Dead, OnChanged);
+		EventManager.AddListener(BattleEvent.Player_Dead, OnDead);
 		EventManager.AddListener(BattleEvent.Player_Born, OnChanged);
+		ClientManager.ScoreChanged += OnScoreChanged;
 	}
 
 	public void OnDisable()
 	{
-		EventManager.RemoveListener(BattleEvent.Player_Dead, OnChanged);
+		EventManager.RemoveListener(BattleEvent.Player_Dead, OnDead);
 		EventManager.RemoveListener(BattleEvent.Player_Born, OnChanged);
+		ClientManager.ScoreChanged -= OnScoreChanged;
 	}
 
+	/// <summary>
+	/// The vote to kick a player is offered online, but in matches, biochem, PvE and hide-and-seek.
+	/// </summary>
 	public void Show()
 	{
 		gameObject.SetActive(true);
+		NGUITools.SetActive(vote, Status.online && !DataPool.IsMatch && !DataPool.IsBiochemMode && !DataPool.IsPvEMode && !DataPool.IsHideSeek);
 		Render();
+	}
+
+	/// <summary>Each line but the hero's offers its vote.</summary>
+	void OnVote(GameObject go)
+	{
+		foreach (SideRecord side in sides)
+		{
+			side.EnableVote();
+		}
 	}
 
 	public void Hide()
@@ -54,7 +73,24 @@ public class StatePanel : MonoBehaviour
 		NGUITools.SetActive(info, visible);
 	}
 
+	void OnDead(GameEvent e)
+	{
+		PlayerData dead = e.data as PlayerData;
+		if (dead != null && DataPool.IsHero(dead.roleid))
+		{
+			Hide();
+			return;
+		}
+		Render();
+	}
+
 	void OnChanged(GameEvent e)
+	{
+		Render();
+	}
+
+	/// <summary>A kill's scores come after its death: the lines follow each player's score.</summary>
+	void OnScoreChanged(int roleid, int score)
 	{
 		Render();
 	}

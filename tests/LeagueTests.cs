@@ -160,7 +160,7 @@ public class LeagueTests
 				var me = ClientManager.GetPlayer(UserManager.GetUserId());
 				var foe = ClientManager.GetPlayer(ids[3]);
 				if (me != null && me.alive && foe != null && foe.alive)
-					QualifyingTests.TurnTo(host, QualifyingTests.Body(foe));
+					QualifyingTests.TurnTo(host, QualifyingTests.Level(foe));
 				BattleTests.Fire(host, 1, () => CurrentRoom.fightResult != null);
 			}
 			const string winner = UI + "MatchResult/Champions/Item(Clone)/Name: ";
