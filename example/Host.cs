@@ -109,9 +109,47 @@ namespace Example
 		GameObject Find(string path)
 		{
 			GameObject go = GameObject.Find(path);
+			if (go == null && path.Contains("["))
+				go = FindNth(path);
 			if (go == null)
 				output.WriteLine("not found: " + path);
 			return go;
+		}
+
+		/// <summary>
+		/// A path whose parts may end in [n]: the n-th (from 1) active child of that name, as the rows of a
+		/// list, which share their name, are told apart on the screen by their place.
+		/// </summary>
+		static GameObject FindNth(string path)
+		{
+			string[] parts = path.Trim('/').Split('/');
+			Transform at = null;
+			foreach (string part in parts)
+			{
+				string name = part;
+				int nth = 1, open = part.LastIndexOf('[');
+				if (open > 0 && part.EndsWith("]") && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out nth))
+					name = part.Substring(0, open);
+				Transform found = null;
+				if (at == null)
+				{
+					GameObject root = GameObject.Find("/" + name);
+					found = nth == 1 && root != null ? root.transform : null;
+				}
+				else
+				{
+					foreach (Transform child in at)
+						if (child.name == name && child.gameObject.activeInHierarchy && --nth == 0)
+						{
+							found = child;
+							break;
+						}
+				}
+				if (found == null)
+					return null;
+				at = found;
+			}
+			return at.gameObject;
 		}
 
 		public static string PathOf(Transform t)

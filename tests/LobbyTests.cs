@@ -175,19 +175,23 @@ public class LobbyTests
 			Assert.Contains(rows + "/Name: " + UserManager.QuickMode.name, host.ScreenLines());
 			Assert.Equal(mode.name, GameObject.Find(rows + "/Name").GetComponent<UILabel>().text);
 
-			// the choice relabels MainWindow and starts the mode at once: a room mode opens the lobby of rooms
+			// the choice relabels MainWindow and starts the mode at once: a room mode opens the lines (the seed
+			// has two) and the line chosen its lobby of rooms
 			host.Execute("tap " + rows);
 			Assert.Equal(mode.id, UserManager.QuickMode.id);
 			Assert.Equal(mode.name, main.quickMode.text);
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "/LineWindow/List/Item(Clone)") != null);
+			host.Execute("tap " + UI + "/LineWindow/List/Item(Clone)");
 			StartTests.RunUntil(host, () => GameObject.Find(UI + "/LobbyWindow/Create") != null);
 			Assert.Null(GameObject.Find(UI + "/QuickMode"));
-			Assert.Contains(UI + "/LobbyWindow/HeadLine/Line: " + TextPool.GetConcept(95), host.ScreenLines());
+			Assert.Contains(UI + "/LobbyWindow/HeadLine/Line: " + server.state.lines[0].id, host.ScreenLines());
 
 			// back (what the game's back buttons call; the scene's toolbar has none to MainWindow): QuickGame starts it again
 			WindowMgr.GoBack(null);
+			WindowMgr.GoBack(null);
 			Assert.Contains(UI + "/MainWindow/QuickGame/Mode: " + mode.name, host.ScreenLines());
 			host.Execute("tap " + UI + "/MainWindow/QuickGame");
-			StartTests.RunUntil(host, () => GameObject.Find(UI + "/LobbyWindow/Create") != null);
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "/LineWindow/List/Item(Clone)") != null);
 			Assert.DoesNotContain(host.ScreenLines(), line => line.StartsWith(UI + "/MainWindow/"));
 		});
 	}

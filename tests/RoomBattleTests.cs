@@ -92,6 +92,8 @@ public class RoomBattleTests
 			host.Execute("tap " + ui + "Toolbar/Battle");
 			host.Wait(1);
 			host.Execute("tap " + ui + "BattleWindow/Toolbar/Line");
+			StartTests.RunUntil(host, () => GameObject.Find(ui + "LineWindow/List/Item(Clone)") != null);
+			host.Execute("tap " + ui + "LineWindow/List/Item(Clone)");
 			StartTests.RunUntil(host, () => GameObject.Find(ui + "LobbyWindow/Create") != null);
 			host.Execute("tap " + ui + "LobbyWindow/Create");
 			StartTests.RunUntil(host, () => GameObject.Find(ui + "ModeCreate/PvP") != null);

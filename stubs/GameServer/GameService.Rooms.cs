@@ -39,7 +39,7 @@ namespace GameServer
 			var r = s.role;
 			switch (p) {
 			case CsGetLineInfo m:
-				s.Send(new ScLineInfo { lines = state.lines.Select(l => new LineItemData { line = l.id, maxnum = l.maxnum, playernum = rooms.Where(x => x.line == l.id).Sum(x => x.sides.Count) }).ToList() });
+				SendLines(s);
 				return true;
 			case CsGetRoomList m:
 				s.Send(new ScRoomList { rooms = rooms.Where(x => x.line == m.line).Select(x => new RoomStatus { roomid = x.roomid, roominfo = x.info, started = x.started ? 1 : 0, membercount = x.sides.Count }).ToList() });
@@ -90,6 +90,15 @@ namespace GameServer
 				SendDetail(room);
 				return true;
 			}
+			case com.syvanex.chat.ChatMessageInTeam m: {
+				// a member's line goes to everyone in his room, himself too
+				var room = RoomOf(r.id);
+				if (room == null || room.roomid != m.roomid)
+					return true;
+				foreach (var member in room.sides.Keys)
+					SessionOf(member)?.Send(new com.syvanex.chat.ChatMessageInTeam(room.roomid, r.id, m.content));
+				return true;
+			}
 			case CsPveBuff m: this.room.PveBuff(RoomOf(r.id), r.id, m.propid, m.add != 0, SessionOf); return true;
 			case CsRoomReady m: {
 				var room = RoomOf(r.id);
@@ -108,6 +117,12 @@ namespace GameServer
 			}
 			}
 			return false;
+		}
+
+		// the lines and how many are in their rooms (at the login too, so the battle menu knows them)
+		void SendLines(Session s)
+		{
+			s.Send(new ScLineInfo { lines = state.lines.Select(l => new LineItemData { line = l.id, maxnum = l.maxnum, playernum = rooms.Where(x => x.line == l.id).Sum(x => x.sides.Count) }).ToList() });
 		}
 
 		Session SessionOf(int roleid)

@@ -160,6 +160,7 @@ namespace GameServer
 			SendOnlineReward(s);
 			SendShop(s);
 			SendFriends(s);
+			SendLines(s);
 		}
 
 		void SendRole(Session s)

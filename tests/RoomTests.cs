@@ -1,0 +1,186 @@
+// Tests: the room screens by taps as the seed's veteran (the lines, a room's mode, map and limit, a robot room's slot, the room's chat).
+using System;
+using System.IO;
+using System.Linq;
+using com.syvanex.chat;
+using com.syvanex.login;
+using com.syvanex.room;
+using com.syvanex.user;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The room screens by taps, as the seed's veteran: a line chosen from the seed's two and its rooms
+/// listed, a room's mode and map changed and a limit its members don't allow refused, a robot added
+/// to a robot room's slot and fought, and a chat line between the room's members. The other player
+/// is a plain protocol client (RoomBattleTests.Rival).
+/// </summary>
+public class RoomTests
+{
+	const string UI = "/MainUI/UIAnchor/";
+
+	static void Test(Action<GameServer.Server, Example.Host, RoomBattleTests.Rival> job)
+	{
+		var server = StartTests.StartServer();
+		var rival = new RoomBattleTests.Rival();
+		try
+		{
+			job(server, StartTests.LogInAsVeteran(), rival);
+		}
+		finally
+		{
+			rival.Dispose();
+			server.Stop();
+		}
+	}
+
+	/// <summary>The rival makes his role on the game server; his id.</summary>
+	static int LogIn(GameServer.Server server, RoomBattleTests.Rival rival, out Stream game)
+	{
+		game = rival.Connect("127.0.0.1", server.state.gamePort);
+		new CsLogin("secret", "rival", 0).Write(game);
+		Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
+		new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
+		return rival.Await<ScUserInfo>().roleid;
+	}
+
+	/// <summary>Battle -> Line -> the line of that row -> its lobby of rooms.</summary>
+	static void OpenLine(Example.Host host, int row)
+	{
+		host.Execute("tap " + UI + "Toolbar/Battle");
+		host.Wait(1);
+		host.Execute("tap " + UI + "BattleWindow/Toolbar/Line");
+		StartTests.RunUntil(host, () => GameObject.Find(UI + "LineWindow/List/Item(Clone)") != null);
+		host.Execute("tap " + UI + "LineWindow/List/Item(Clone)[" + row + "]");
+		StartTests.RunUntil(host, () => GameObject.Find(UI + "LobbyWindow/Create") != null);
+	}
+
+	/// <summary>The hero creates a PvP room on the first line.</summary>
+	static void CreateRoom(Example.Host host)
+	{
+		OpenLine(host, 1);
+		host.Execute("tap " + UI + "LobbyWindow/Create");
+		StartTests.RunUntil(host, () => GameObject.Find(UI + "ModeCreate/PvP") != null);
+		host.Execute("tap " + UI + "ModeCreate/PvP");
+		StartTests.RunUntil(host, () => GameObject.Find(UI + "RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+	}
+
+	[Fact]
+	public void ChoosesLineAndListsItsRooms()
+	{
+		Test((server, host, rival) => {
+			int line = server.state.lines[1].id;
+			Stream game;
+			LogIn(server, rival, out game);
+			new CsCreateRoom(line).Write(game);
+			rival.Await<ScRoomDetail>();
+
+			OpenLine(host, 2);
+			Assert.Equal(line, FightManager.currentLine);
+			const string row = UI + "LobbyWindow/List/Item(Clone)/";
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(row + "Title: Rival"));
+			var screen = host.ScreenLines();
+			Assert.Contains(UI + "LobbyWindow/HeadLine/Line: " + line, screen);
+			Assert.Contains(row + "Mode: Team battle", screen);
+			Assert.Contains(row + "Map: Depot", screen);
+			Assert.Contains(row + "Players: 1/" + server.state.roomPlayers, screen);
+		});
+	}
+
+	[Fact]
+	public void ChangesModeAndMapAndRefusesLimitBelowSides()
+	{
+		Test((server, host, rival) => {
+			CreateRoom(host);
+			const string room = UI + "RoomWindow/";
+			host.Execute("tap " + room + "Mode");
+			// the first family's modes show, then the second family's
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "ModeSelectNew/Modes/Item(Clone)/Name: Team battle"));
+			Assert.Contains(UI + "ModeSelectNew/Families/Item(Clone)/Name: Bomb", host.ScreenLines());
+			host.Execute("tap " + UI + "ModeSelectNew/Families/Item(Clone)[2]");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "ModeSelectNew/Modes/Item(Clone)/Name: Bomb"));
+			host.Execute("tap " + UI + "ModeSelectNew/Modes/Item(Clone)");
+			StartTests.RunUntil(host, () => CurrentRoom.instance.gamemode == GameMode.BombKill);
+			Assert.Contains(room + "Mode/Label: Bomb", host.ScreenLines());
+
+			// the next map that plays the mode
+			host.Execute("tap " + room + "SwitchNext");
+			StartTests.RunUntil(host, () => CurrentRoom.instance.mapid == 3);
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(room + "Preview/Name: Yard"));
+
+			// the rival joins the hero's side: two on a side need a limit of 4 at least
+			Stream game;
+			LogIn(server, rival, out game);
+			new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
+			new CsChangeSide(CurrentRoom.instance.id, 1).Write(game);
+			StartTests.RunUntil(host, () => CurrentRoom.instance.GetPlayers(1).Count == 2);
+			foreach (int limit in new[] { 6, 4 })
+			{
+				host.Execute("tap " + room + "PlayerLimit/Minus");
+				StartTests.RunUntil(host, () => CurrentRoom.instance.playerLimits == limit);
+			}
+			host.Execute("tap " + room + "PlayerLimit/Minus");
+			host.Wait(1);
+			Assert.Equal(4, CurrentRoom.instance.playerLimits);
+			var screen = host.ScreenLines();
+			Assert.Contains(UI + "Callboard/Label: " + TextPool.Get(104), screen);
+			Assert.Contains(room + "PlayerLimit/Label: 4", screen);
+		});
+	}
+
+	[Fact]
+	public void ChatLineShowsOnOtherMember()
+	{
+		Test((server, host, rival) => {
+			CreateRoom(host);
+			Stream game;
+			int rivalId = LogIn(server, rival, out game);
+			new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
+			StartTests.RunUntil(host, () => CurrentRoom.instance.GetPlayers(2).Count == 1);
+
+			// the hero's quick line reaches the rival
+			host.Execute("tap " + UI + "RoomWindow/Chat");
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "QuickChat/Word1") != null);
+			string word = GameObject.Find(UI + "QuickChat/Word1/Label").GetComponent<UILabel>().text;
+			host.Execute("tap " + UI + "QuickChat/Word1");
+			Assert.Null(GameObject.Find(UI + "QuickChat"));
+			var heard = rival.Await<ChatMessageInTeam>();
+			Assert.Equal(UserManager.GetUserId(), heard.roleid);
+			Assert.Equal(word, heard.content);
+
+			// the rival's line shows over his card
+			new ChatMessageInTeam(CurrentRoom.instance.id, rivalId, "Hello").Write(game);
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "RoomWindow/Terrist/Member/Chat/Message: Hello"));
+		});
+	}
+
+	[Fact]
+	public void AddsRobotToSlotAndFightsIt()
+	{
+		Test((server, host, rival) => {
+			BattleTests.OpenOfflineMenu(host);
+			host.Execute("tap " + UI + "OfflineWindow/Robot");
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "BotLevelWindow/Custom") != null);
+			host.Execute("tap " + UI + "BotLevelWindow/Custom");
+			const string slot = UI + "BotRoomWindow/Right/Slot1/";
+			StartTests.RunUntil(host, () => GameObject.Find(slot + "AddRobot") != null);
+			host.Execute("tap " + slot + "AddRobot");
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "AddBot/Level1") != null);
+			host.Execute("tap " + UI + "AddBot/Level1");
+			Assert.Null(GameObject.Find(UI + "AddBot"));
+			var robot = OfflineData.GetRobot(OfflineData.GetRobotTerrists().Single());
+			Assert.Contains(slot + "Card/Robot/Name: " + robot.name, host.ScreenLines());
+
+			host.Execute("tap " + UI + "BotRoomWindow/Start");
+			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
+			host.Execute("tap /EquipWindow/Enter");
+			StartTests.RunUntil(host, () => client.DataPool.GetPlayerData(robot.roleid) != null);
+
+			// the hero shoots it down each round, and the results name it
+			BattleTests.Fire(host, 40, () => Application.loadedLevelName == "MainUI");
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "RewardRobot") != null);
+			Assert.True(RobotLevelData.IsMyWin);
+			Assert.Equal(2, RobotLevelData.Results.Single(r => r.name == robot.name).deads);
+		});
+	}
+}
