@@ -35,12 +35,12 @@ public class RoomTests
 	}
 
 	/// <summary>The rival makes his role on the game server; his id.</summary>
-	static int LogIn(GameServer.Server server, RoomBattleTests.Rival rival, out Stream game)
+	static int LogIn(GameServer.Server server, RoomBattleTests.Rival rival, out Stream game, string name = "Rival")
 	{
 		game = rival.Connect("127.0.0.1", server.state.gamePort);
-		new CsLogin("secret", "rival", 0).Write(game);
+		new CsLogin("secret", name.ToLowerInvariant(), 0).Write(game);
 		Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
-		new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
+		new CsCreateRole(name, 1, 101, 201, 0).Write(game);
 		return rival.Await<ScUserInfo>().roleid;
 	}
 
@@ -181,6 +181,60 @@ public class RoomTests
 			StartTests.RunUntil(host, () => GameObject.Find(UI + "RewardRobot") != null);
 			Assert.True(RobotLevelData.IsMyWin);
 			Assert.Equal(2, RobotLevelData.Results.Single(r => r.name == robot.name).deads);
+		});
+	}
+
+	[Fact]
+	public void WatcherSeesFightOfTwoOthers()
+	{
+		Test((server, host, rival) => {
+			// two others: the first makes a room on the first line, the second joins it and readies
+			var other = new RoomBattleTests.Rival();
+			try
+			{
+				Stream game, game2;
+				int rivalId = LogIn(server, rival, out game);
+				new CsCreateRoom(server.state.lines[0].id).Write(game);
+				int roomid = rival.Await<ScRoomDetail>().roomid;
+				int otherId = LogIn(server, other, out game2, "Other");
+				new CsJoinRoom(roomid, string.Empty).Write(game2);
+				new CsRoomReady(roomid, 1).Write(game2);
+
+				// the hero watches the room from the lobby's Observe and readies to watch
+				OpenLine(host, 1);
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "LobbyWindow/List/Item(Clone)/Title: Rival"));
+				host.Execute("tap " + UI + "LobbyWindow/List/Item(Clone)");
+				host.Execute("tap " + UI + "LobbyWindow/Observe");
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "RoomWindow/Observe/Ready") != null);
+				Assert.True(CurrentRoom.instance.isObserver);
+				host.Execute("tap " + UI + "RoomWindow/Observe/Ready");
+				StartTests.RunUntil(host, () => FightManager.watchReady == 1);
+
+				// the owner starts; the two log into the room server and the first shoots the second down
+				new CsRoomReady(roomid, 1).Write(game);
+				Stream room = null;
+				foreach (var fighter in new[] { Tuple.Create(rival, rivalId), Tuple.Create(other, otherId) })
+				{
+					var admit = fighter.Item1.Await<com.syvanex.generial.ScLoginRoom>();
+					var link = fighter.Item1.Connect(admit.ip, admit.port);
+					new com.syvanex.generial.CsLogin(admit.token, string.Empty, fighter.Item2).Write(link);
+					room = room ?? link;
+				}
+				StartTests.RunUntil(host, () => client.DataPool.GetPlayerData(otherId) != null && client.DataPool.GetPlayerData(rivalId) != null, 60);
+				var zero = new com.syvanex.gclient.Vec3();
+				var hit = new com.syvanex.gclient.TargetHit(otherId, 5f, 1, zero, zero);
+				for (int shot = 0; shot < 10 && client.DataPool.GetPlayerData(rivalId).killnum == 0; ++shot)
+				{
+					new com.syvanex.gclient.CsShoot(rivalId, new com.syvanex.gclient.ShootHit(zero, zero, new System.Collections.Generic.List<com.syvanex.gclient.TargetHit> { hit }), 0).Write(room);
+					host.Wait(0.5f);
+				}
+				Assert.Equal(1, client.DataPool.GetPlayerData(rivalId).killnum);
+				Assert.False(client.DataPool.IsAlive(otherId));
+			}
+			finally
+			{
+				other.Dispose();
+			}
 		});
 	}
 }

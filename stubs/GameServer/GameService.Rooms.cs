@@ -112,6 +112,9 @@ namespace GameServer
 					this.room.StartFight(room, SessionOf, () => SendDetail(room));
 					foreach (var member in room.sides.Keys)
 						SessionOf(member)?.Send(this.room.Admit(member, room.roomid));
+					// and the watchers who are ready
+					foreach (var watcher in Watchers(room).Where(x => x.Value != 0))
+						SessionOf(watcher.Key)?.Send(this.room.Admit(watcher.Key, room.roomid));
 				}
 				return true;
 			}

@@ -63,6 +63,8 @@ namespace GameServer
 		// grenade serial -> its thrower and grenade id, until it explodes
 		public Dictionary<int, KeyValuePair<int, int>> grenades = new Dictionary<int, KeyValuePair<int, int>>();
 		public Dictionary<int, Fighter> fighters = new Dictionary<int, Fighter>();
+		// the watchers logged into the fight: role id -> room connection
+		public Dictionary<int, Session> watchers = new Dictionary<int, Session>();
 		// the game server's side: a member's game connection, and the room's end
 		public Func<int, Session> game;
 		public Action ended;
@@ -131,8 +133,10 @@ namespace GameServer
 		void JoinFight(Session s)
 		{
 			var fight = FightOf(s.role.id);
-			if (fight == null)
+			if (fight == null) {
+				Watch(s);
 				return;
+			}
 			var f = fight.fighters[s.role.id];
 			f.session = s;
 			roomOf[f.roleid] = fight.room.roomid;
@@ -166,9 +170,33 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>
+		/// A watcher the game server let in: he gets the fight as it is (the round, the fighters alive and
+		/// everyone's score) and from then on what everyone in it gets; he plays no part.
+		/// </summary>
+		void Watch(Session s)
+		{
+			if (!roomOf.TryGetValue(s.role.id, out int roomid) || !fights.TryGetValue(roomid, out Fight fight))
+				return;
+			fight.watchers[s.role.id] = s;
+			if (fight.phase != Fight.Phase.Round)
+				return;
+			s.Send(new ScRoundStart { remaintime = Seconds(fight.phaseEnd - Now) });
+			foreach (var other in fight.Present) {
+				s.Send(new ScScore { roleid = other.roleid, killnum = other.kills, deathtimes = other.deaths, score = other.score });
+				if (other.Alive) {
+					other.born.hp = other.hp;
+					s.Send(new ScBorn { born = other.born });
+				}
+			}
+			s.Send(new ScRoundKill { policekill = fight.allianceKills, terristkill = fight.rebelKills });
+		}
+
 		/// <summary>A member left the room server (the leave's hook): the others see him quit.</summary>
 		void QuitFight(int roleid)
 		{
+			foreach (var watched in fights.Values)
+				watched.watchers.Remove(roleid);
 			var fight = FightOf(roleid);
 			if (fight == null || fight.fighters[roleid].session == null)
 				return;
@@ -333,6 +361,8 @@ namespace GameServer
 				}
 				f.session.Send(result);
 			}
+			foreach (var watcher in fight.watchers.Values)
+				watcher.Send(result);
 			Close(fight);
 		}
 
@@ -463,6 +493,8 @@ namespace GameServer
 		{
 			foreach (var f in fight.Present)
 				f.session.Send(p);
+			foreach (var watcher in fight.watchers.Values)
+				watcher.Send(p);
 		}
 
 		static int Seconds(long ms)
