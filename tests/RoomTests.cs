@@ -230,6 +230,18 @@ public class RoomTests
 				}
 				Assert.Equal(1, client.DataPool.GetPlayerData(rivalId).killnum);
 				Assert.False(client.DataPool.IsAlive(otherId));
+
+				// the next round's kill wins the fight: its result reaches the watcher, back in the lobby
+				for (float t = 0; CurrentRoom.fightResult == null; t += 0.5f)
+				{
+					Assert.True(t < 60, "no result");
+					if (client.DataPool.IsAlive(otherId) && client.DataPool.IsAlive(rivalId))
+						new com.syvanex.gclient.CsShoot(rivalId, new com.syvanex.gclient.ShootHit(zero, zero, new System.Collections.Generic.List<com.syvanex.gclient.TargetHit> { hit }), 0).Write(room);
+					host.Wait(0.5f);
+				}
+				Assert.Equal(2, CurrentRoom.fightResult.resulttable[rivalId].killcount);
+				StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && GameObject.Find(UI + "Reward/Back") != null, 60);
+				host.Execute("tap " + UI + "Reward/Back");
 			}
 			finally
 			{
