@@ -163,6 +163,10 @@ public class RoomTests
 			StartTests.RunUntil(host, () => GameObject.Find(UI + "BotLevelWindow/Custom") != null);
 			host.Execute("tap " + UI + "BotLevelWindow/Custom");
 			const string slot = UI + "BotRoomWindow/Right/Slot1/";
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "BotRoomWindow/SwitchTeam") != null);
+			// the custom room keeps the robots of the last robot battle: switching sides twice clears them
+			host.Execute("tap " + UI + "BotRoomWindow/SwitchTeam");
+			host.Execute("tap " + UI + "BotRoomWindow/SwitchTeam");
 			StartTests.RunUntil(host, () => GameObject.Find(slot + "AddRobot") != null);
 			host.Execute("tap " + slot + "AddRobot");
 			StartTests.RunUntil(host, () => GameObject.Find(UI + "AddBot/Level1") != null);
