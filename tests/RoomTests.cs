@@ -136,7 +136,8 @@ public class RoomTests
 			Stream game;
 			int rivalId = LogIn(server, rival, out game);
 			new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
-			StartTests.RunUntil(host, () => CurrentRoom.instance.GetPlayers(2).Count == 1);
+			new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "RoomWindow/Terrist/Member/Card/Ready: sprite Icon_Ready"));
 
 			// the hero's quick line reaches the rival
 			host.Execute("tap " + UI + "RoomWindow/Chat");
