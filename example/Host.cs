@@ -142,25 +142,50 @@ namespace Example
 				alarms.Clear();
 		}
 
-		// A path's last part may end in "#n": the n-th (from 1) active child of that name, as rows of a list are.
 		GameObject Find(string path)
 		{
 			GameObject go = GameObject.Find(path);
-			int mark = path.LastIndexOf('#'), slash = path.LastIndexOf('/'), n;
-			if (go == null && mark > slash && slash > 0 && int.TryParse(path.Substring(mark + 1), out n))
-			{
-				GameObject parent = GameObject.Find(path.Substring(0, slash));
-				string name = path.Substring(slash + 1, mark - slash - 1);
-				for (int i = 0; parent != null && i < parent.transform.childCount && go == null; i++)
-				{
-					Transform child = parent.transform.GetChild(i);
-					if (child.name == name && child.gameObject.activeInHierarchy && --n == 0)
-						go = child.gameObject;
-				}
-			}
+			if (go == null && path.Contains("["))
+				go = FindNth(path);
 			if (go == null)
 				output.WriteLine("not found: " + path);
 			return go;
+		}
+
+		/// <summary>
+		/// A path whose parts may end in [n]: the n-th (from 1) active child of that name, as the rows of a
+		/// list, which share their name, are told apart on the screen by their place.
+		/// </summary>
+		static GameObject FindNth(string path)
+		{
+			string[] parts = path.Trim('/').Split('/');
+			Transform at = null;
+			foreach (string part in parts)
+			{
+				string name = part;
+				int nth = 1, open = part.LastIndexOf('[');
+				if (open > 0 && part.EndsWith("]") && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out nth))
+					name = part.Substring(0, open);
+				Transform found = null;
+				if (at == null)
+				{
+					GameObject root = GameObject.Find("/" + name);
+					found = nth == 1 && root != null ? root.transform : null;
+				}
+				else
+				{
+					foreach (Transform child in at)
+						if (child.name == name && child.gameObject.activeInHierarchy && --nth == 0)
+						{
+							found = child;
+							break;
+						}
+				}
+				if (found == null)
+					return null;
+				at = found;
+			}
+			return at.gameObject;
 		}
 
 		public static string PathOf(Transform t)

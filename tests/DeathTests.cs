@@ -45,16 +45,13 @@ public class DeathTests
 	static Example.Host StartFight(GameServer.Server server, out Member mate, out Member rival)
 	{
 		var host = StartTests.LogInAsVeteran();
-		host.Execute("tap " + ui + "Toolbar/Battle");
-		host.Wait(1);
-		host.Execute("tap " + ui + "BattleWindow/Toolbar/Line");
-		StartTests.RunUntil(host, () => GameObject.Find(ui + "LobbyWindow/Create") != null);
-		host.Execute("tap " + ui + "LobbyWindow/Create");
-		StartTests.RunUntil(host, () => GameObject.Find(ui + "ModeCreate/PvP") != null);
-		host.Execute("tap " + ui + "ModeCreate/PvP");
-		StartTests.RunUntil(host, () => GameObject.Find(ui + "RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
-		host.Execute("tap " + ui + "RoomWindow/SwitchNext");
-		StartTests.RunUntil(host, () => CurrentRoom.instance.mapid == 3);
+		RoomTests.CreateRoom(host);
+		// the next maps of the team battle: Yard, then Depot B (one round, with rebirth)
+		for (int map = 3; map <= 4; ++map)
+		{
+			host.Execute("tap " + ui + "RoomWindow/SwitchNext");
+			StartTests.RunUntil(host, () => CurrentRoom.instance.mapid == map);
+		}
 
 		rival = new Member(server, "rival", "Rival");
 		mate = new Member(server, "mate", "Mate");

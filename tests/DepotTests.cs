@@ -156,14 +156,7 @@ public class DepotTests
 			var row = GameData.instance.getItem(11001);
 			int before = DepotManager.GetDynamic(row.id).duration;
 
-			host.Execute("tap " + UI + "/Toolbar/Battle");
-			host.Wait(1);
-			host.Execute("tap " + UI + "/BattleWindow/Toolbar/Line");
-			StartTests.RunUntil(host, () => GameObject.Find(UI + "/LobbyWindow/Create") != null);
-			host.Execute("tap " + UI + "/LobbyWindow/Create");
-			StartTests.RunUntil(host, () => GameObject.Find(UI + "/ModeCreate/PvP") != null);
-			host.Execute("tap " + UI + "/ModeCreate/PvP");
-			StartTests.RunUntil(host, () => GameObject.Find(UI + "/RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+			RoomTests.CreateRoom(host);
 			host.Execute("tap " + UI + "/RoomWindow/AutoAim");
 			var game = rival.Connect("127.0.0.1", server.state.gamePort);
 			new CsLogin("secret", "rival", 0).Write(game);

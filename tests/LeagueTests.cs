@@ -179,7 +179,7 @@ public class LeagueTests
 		}
 	}
 
-	/// <summary>The row of the list that shows that name: the path a finger taps, "Item(Clone)#n".</summary>
+	/// <summary>The row of the list that shows that name: the path a finger taps, "Item(Clone)[n]".</summary>
 	static string Row(string list, string name)
 	{
 		int n = 0;
@@ -190,7 +190,7 @@ public class LeagueTests
 			{
 				++n;
 				if (row.Find("Name").GetComponent<UILabel>().text == name)
-					return list + "/Item(Clone)#" + n;
+					return list + "/Item(Clone)[" + n + "]";
 			}
 		return null;
 	}

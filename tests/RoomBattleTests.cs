@@ -91,14 +91,7 @@ public class RoomBattleTests
 
 			// Battle -> Line -> the lobby; a PvP room is created and its window opens; auto-aim on.
 			const string ui = "/MainUI/UIAnchor/";
-			host.Execute("tap " + ui + "Toolbar/Battle");
-			host.Wait(1);
-			host.Execute("tap " + ui + "BattleWindow/Toolbar/Line");
-			StartTests.RunUntil(host, () => GameObject.Find(ui + "LobbyWindow/Create") != null);
-			host.Execute("tap " + ui + "LobbyWindow/Create");
-			StartTests.RunUntil(host, () => GameObject.Find(ui + "ModeCreate/PvP") != null);
-			host.Execute("tap " + ui + "ModeCreate/PvP");
-			StartTests.RunUntil(host, () => GameObject.Find(ui + "RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+			RoomTests.CreateRoom(host);
 			host.Execute("tap " + ui + "RoomWindow/AutoAim");
 			StartTests.RunUntil(host, () => CurrentRoom.instance.isAutioAim);
 			// The hero's card shows his medals (the seed's chart row: 2 gold, 3 silver, 5 bronze).

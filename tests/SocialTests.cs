@@ -55,14 +55,7 @@ public class SocialTests
 
 	static void OpenRoom(Example.Host host)
 	{
-		host.Execute("tap " + UI + "/Toolbar/Battle");
-		host.Wait(1);
-		host.Execute("tap " + UI + "/BattleWindow/Toolbar/Line");
-		StartTests.RunUntil(host, () => GameObject.Find(UI + "/LobbyWindow/Create") != null);
-		host.Execute("tap " + UI + "/LobbyWindow/Create");
-		StartTests.RunUntil(host, () => GameObject.Find(UI + "/ModeCreate/PvP") != null);
-		host.Execute("tap " + UI + "/ModeCreate/PvP");
-		StartTests.RunUntil(host, () => GameObject.Find(UI + "/RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+		RoomTests.CreateRoom(host);
 	}
 
 	static void AssertViewing(Example.Host host, GameServer.Role role)

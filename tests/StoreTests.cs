@@ -50,7 +50,7 @@ public class StoreTests
 	{
 		host.Execute("tap " + UI + "/MainWindow/DailyTask");
 		StartTests.RunUntil(host, () => GameObject.Find(UI + "/BarrackWindow/Roles/Item(Clone)") != null);
-		host.Execute("tap " + UI + "/BarrackWindow/Roles/Item(Clone)#2");
+		host.Execute("tap " + UI + "/BarrackWindow/Roles/Item(Clone)[2]");
 		StartTests.RunUntil(host, () => host.ScreenLines().Contains(Purchase + "/Human/Name: Ranger"));
 	}
 
@@ -77,7 +77,7 @@ public class StoreTests
 
 			// the rest is less than the price: the code refuses before asking the server
 			Assert.True(veteran.gold < offer.cost.gem);
-			host.Execute("tap " + UI + "/BarrackWindow/Roles/Item(Clone)#2");
+			host.Execute("tap " + UI + "/BarrackWindow/Roles/Item(Clone)[2]");
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(Purchase + "/Human/Name: Ranger"));
 			host.Execute("tap " + Purchase + "/Buy");
 			host.Wait(1);
@@ -120,10 +120,10 @@ public class StoreTests
 			host.Execute("tap " + UI + "/Toolbar/Shop");
 			StartTests.RunUntil(host, () => GameObject.Find(store) != null && GameObject.Find(store).GetComponent<StoreWindow>().list.selectedData != null);
 
-			host.Execute("tap " + store + "/List/Item(Clone)#2");
+			host.Execute("tap " + store + "/List/Item(Clone)[2]");
 			host.Execute("tap " + store + "/Buy");
 			StartTests.RunUntil(host, () => DepotManager.packageItems.ContainsKey(card.itemId));
-			host.Execute("tap " + store + "/List/Item(Clone)#1");
+			host.Execute("tap " + store + "/List/Item(Clone)[1]");
 			host.Execute("tap " + store + "/Buy");
 			StartTests.RunUntil(host, () => DepotManager.packageItems[supply.itemId].subcount == supplies + 1);
 			StartTests.RunUntil(host, () => UserManager.GetMoney() == money - supply.gold - card.gold);

@@ -166,6 +166,7 @@ namespace GameServer
 			SendLeague(s);
 			SyncFriendStatus(role);
 			SyncSociety(role.id);
+			SendLines(s);
 			s.Send(new openau.ServerIDResponse());
 		}
 
