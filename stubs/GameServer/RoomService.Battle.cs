@@ -46,7 +46,7 @@ namespace GameServer
 		public int Weapon { get { return equips.TryGetValue(weaponpos, out int id) ? id : -1; } }
 	}
 
-	public class Fight
+	public partial class Fight
 	{
 		public enum Phase { Loading, Prepare, Round, Pause }
 
@@ -104,6 +104,7 @@ namespace GameServer
 			fight.roundTime = rule != null && rule.roundTime > 0 ? rule.roundTime : state.battle.roundTime;
 			foreach (var member in room.sides)
 				fight.fighters[member.Key] = new Fighter { roleid = member.Key, role = state.FindRole(member.Key), side = member.Value };
+			StartMode(fight, rule);
 			fight.phase = Fight.Phase.Loading;
 			fight.phaseEnd = Now + state.battle.loadTime * 1000L;
 			fight.keepAliveAt = Now;
@@ -211,7 +212,9 @@ namespace GameServer
 				if (fight.relive)
 					foreach (var f in fight.Present.Where(x => !x.Alive && x.reliveAt <= now).ToList())
 						Born(fight, f);
-				int winside = Judge(fight, now);
+				int winside = TickMode(fight, now);
+				if (winside == 0)
+					winside = Judge(fight, now);
 				if (winside != 0)
 					EndRound(fight, winside);
 				break;
@@ -236,10 +239,12 @@ namespace GameServer
 		void BeginRound(Fight fight)
 		{
 			fight.phase = Fight.Phase.Round;
-			fight.phaseEnd = Now + fight.roundTime * 1000L;
-			Broadcast(fight, new ScRoundStart { remaintime = fight.roundTime });
+			int time = fight.roundTime + LeadIn(fight);
+			fight.phaseEnd = Now + time * 1000L;
+			Broadcast(fight, new ScRoundStart { remaintime = time });
 			foreach (var f in fight.Present.ToList())
 				Born(fight, f);
+			RoundMode(fight);
 		}
 
 		/// <summary>
@@ -248,6 +253,9 @@ namespace GameServer
 		/// </summary>
 		int Judge(Fight fight, long now)
 		{
+			int judged = JudgeMode(fight, now);
+			if (judged >= 0)
+				return judged;
 			var present = fight.Present.ToList();
 			int alliance = present.Count(f => f.side == Sides.ALLIANCE && f.Alive), rebel = present.Count(f => f.side == Sides.REBEL && f.Alive);
 			if (!fight.relive) {
@@ -408,6 +416,8 @@ namespace GameServer
 			foreach (var t in hit.targets ?? new List<TargetHit>()) {
 				if (!fight.fighters.TryGetValue(t.targetid, out Fighter target) || target.session == null || !target.Alive || Util.IsSimilar(shooter.side, target.side))
 					continue;
+				if (Infect(fight, shooter, target))
+					continue;
 				float damage = Damage(shooter.Weapon, t.sd, t.hitpart);
 				if (damage <= 0f)
 					continue;
@@ -425,6 +435,7 @@ namespace GameServer
 		/// </summary>
 		void Kill(Fight fight, Fighter dead, Fighter killer, int weaponid, int killtype)
 		{
+			DropBomb(fight, dead);
 			dead.hp = 0f;
 			dead.deaths++;
 			dead.combo = 0;
@@ -564,6 +575,9 @@ namespace GameServer
 					Broadcast(fight, new ScHideChoose { roleid = f.roleid });
 				}
 				return true;
+			case CsTelesport m:
+				Telesport(fight, f, playing, m);
+				return true;
 			case CsTick m:
 				if (f != null)
 					f.lastTick = Now;
@@ -574,7 +588,6 @@ namespace GameServer
 			case CsFlashExplore _:
 			case CsNuclearExplorePrepare _:
 			case CsShockWave _:
-			case CsTelesport _:
 				// the item mode's skills: the client has no reply for them
 				Console.WriteLine("RoomServer: " + p.GetType().Name + " from " + s.role.id + " recorded");
 				return true;
@@ -678,7 +691,8 @@ namespace GameServer
 			public static readonly Dictionary<int, com.syvanex.data.Item> items;
 			public static readonly List<GameRule> rules;
 			public static readonly List<Map> maps;
-			static readonly string assets;
+			public static readonly List<com.syvanex.data.Prop> props;
+			internal static readonly string assets;
 			static readonly Dictionary<string, List<KeyValuePair<Vector3, Quaternion>>> spawns = new Dictionary<string, List<KeyValuePair<Vector3, Quaternion>>>();
 
 			static Tables()
@@ -692,6 +706,7 @@ namespace GameServer
 				items = Read<com.syvanex.data.Item>("Item").ToDictionary(x => x.id);
 				rules = Read<GameRule>("GameRule");
 				maps = Read<Map>("Map");
+				props = Read<com.syvanex.data.Prop>("Prop");
 			}
 
 			/// <summary>A table's rows, with the fields that hold numbers and strings.</summary>
@@ -751,7 +766,7 @@ namespace GameServer
 				return points;
 			}
 
-			static JsonData Child(JsonData list, string name)
+			internal static JsonData Child(JsonData list, string name)
 			{
 				if (list == null)
 					return null;
@@ -763,7 +778,7 @@ namespace GameServer
 				return null;
 			}
 
-			static Vector3 Position(JsonData o)
+			internal static Vector3 Position(JsonData o)
 			{
 				return o.Keys.Contains("position") ? Vector(o["position"]) : Vector3.zero;
 			}

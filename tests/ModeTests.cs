@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Reflection;
+using com.syvanex.gclient;
+using com.syvanex.login;
+using com.syvanex.protocol;
+using com.syvanex.protocol.MSG;
+using com.syvanex.room;
+using com.syvanex.user;
+using com.syvinex.math;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The room fight's modes as the example plays them: the hero creates a room, sets its mode (the
+/// owner's mode change), the rival (a plain protocol client, on the rebel side) joins and readies,
+/// the hero starts, and the mode plays to the lobby's results dialog.
+/// </summary>
+public class ModeTests
+{
+	const string ui = "/MainUI/UIAnchor/";
+
+	/// <summary>
+	/// The room of the mode from the lobby (Battle -> Line -> Create -> PvP, then the room window's
+	/// mode change), the rival in it, the fight started and entered; the rival's role id.
+	/// </summary>
+	static int EnterFight(Example.Host host, GameServer.Server server, RoomBattleTests.Rival rival, int mode)
+	{
+		host.Execute("tap " + ui + "Toolbar/Battle");
+		host.Wait(1);
+		host.Execute("tap " + ui + "BattleWindow/Toolbar/Line");
+		StartTests.RunUntil(host, () => GameObject.Find(ui + "LobbyWindow/Create") != null);
+		host.Execute("tap " + ui + "LobbyWindow/Create");
+		StartTests.RunUntil(host, () => GameObject.Find(ui + "ModeCreate/PvP") != null);
+		host.Execute("tap " + ui + "ModeCreate/PvP");
+		StartTests.RunUntil(host, () => GameObject.Find(ui + "RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+		host.Execute("tap " + ui + "RoomWindow/AutoAim");
+		StartTests.RunUntil(host, () => CurrentRoom.instance.isAutioAim);
+		var window = GameObject.Find(ui + "RoomWindow").GetComponent<RoomWindow>();
+		typeof(RoomWindow).GetMethod("ModeSelected", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { mode, 0 });
+
+		var game = rival.Connect("127.0.0.1", server.state.gamePort);
+		new CsLogin("secret", "rival", 0).Write(game);
+		Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
+		new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
+		int rivalId = rival.Await<ScUserInfo>().roleid;
+		new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
+		new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
+		StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(2).Count == 1);
+		Assert.Equal(mode, CurrentRoom.instance.gamemode);
+
+		host.Execute("tap " + ui + "RoomWindow/Ready");
+		var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
+		new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(rival.Connect(admit.ip, admit.port));
+		StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
+		host.Execute("tap /EquipWindow/Enter");
+		return rivalId;
+	}
+
+	/// <summary>The rival's place as his client reports it (the room's position sync, UDP).</summary>
+	static void Move(GameServer.Server server, int rivalId, Vector3 pos)
+	{
+		byte[] frame = new CsRoleStatusReport(rivalId, new RoleSyncStatus(new Vec4(0, 0, 0, 1), pos.toBean(), Vector3.zero.toBean()), 0).Encode();
+		using (var udp = new UdpClient())
+			udp.Send(frame, frame.Length, "127.0.0.1", server.state.roomPort);
+	}
+
+	/// <summary>The fight's end: the lobby's results dialog shows the hero's win.</summary>
+	static void AssertWonAndResultsShown(Example.Host host)
+	{
+		StartTests.RunUntil(host, () => CurrentRoom.fightResult != null, 60);
+		Assert.True(CurrentRoom.instance.isMyWin);
+		StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && host.ScreenLines().Contains(ui + "Reward/Result: sprite Icon_Victory"));
+		host.Execute("tap " + ui + "Reward/Back");
+	}
+
+	/// <summary>
+	/// Bomb: the rival carries the bomb; the first round he plants it at the far site and it blows
+	/// up (the rebels' round), the second at the site by the police, where the hero defuses it (the
+	/// police's round); the third the hero shoots him down and wins the fight.
+	/// </summary>
+	[Fact]
+	public void BombIsPlantedExplodesAndIsDefused()
+	{
+		var server = StartTests.StartServer();
+		server.state.battle.prepareTime = 3;
+		var rival = new RoomBattleTests.Rival();
+		try
+		{
+			var host = StartTests.LogInAsVeteran();
+			int rivalId = EnterFight(host, server, rival, GameMode.BombKill);
+			Assert.True(GameObject.Find("/GameElements/Sites/A").activeInHierarchy);
+
+			StartTests.RunUntil(host, () => Status.BombPicker == rivalId);
+			Move(server, rivalId, new Vector3(0f, 0.08f, 8f));
+			StartTests.RunUntil(host, () => Status.BombPlanted);
+			StartTests.RunUntil(host, () => Status.TerristWins == 1, 60);
+			Assert.Equal(0, Status.PoliceWins);
+
+			StartTests.RunUntil(host, () => Status.BombPicker == rivalId, 30);
+			if (GameObject.Find("/EquipWindow/Enter") != null)
+				host.Execute("tap /EquipWindow/Enter");
+			Move(server, rivalId, new Vector3(0f, 0.08f, -10f));
+			StartTests.RunUntil(host, () => Status.BombPlanted);
+			StartTests.RunUntil(host, () => Status.BombOpering && Status.BombOperator == UserManager.GetUserId());
+			StartTests.RunUntil(host, () => Status.PoliceWins == 1);
+			Assert.Equal(1, Status.TerristWins);
+
+			StartTests.RunUntil(host, () => Status.BombPicker == rivalId, 30);
+			if (GameObject.Find("/EquipWindow/Enter") != null)
+				host.Execute("tap /EquipWindow/Enter");
+			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
+			Assert.Equal(1, CurrentRoom.fightResult.winside);
+			AssertWonAndResultsShown(host);
+		}
+		finally
+		{
+			rival.Dispose();
+			server.Stop();
+		}
+	}
+}
