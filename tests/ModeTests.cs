@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net.Sockets;
 using System.Reflection;
+using client;
 using com.syvanex.gclient;
 using com.syvanex.login;
 using com.syvanex.protocol;
@@ -25,7 +26,7 @@ public class ModeTests
 	/// The room of the mode from the lobby (Battle -> Line -> Create -> PvP, then the room window's
 	/// mode change), the rival in it, the fight started and entered; the rival's role id.
 	/// </summary>
-	static int EnterFight(Example.Host host, GameServer.Server server, RoomBattleTests.Rival rival, int mode)
+	static int EnterFight(Example.Host host, GameServer.Server server, RoomBattleTests.Rival rival, int mode, out Stream room)
 	{
 		host.Execute("tap " + ui + "Toolbar/Battle");
 		host.Wait(1);
@@ -52,7 +53,8 @@ public class ModeTests
 
 		host.Execute("tap " + ui + "RoomWindow/Ready");
 		var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
-		new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(rival.Connect(admit.ip, admit.port));
+		room = rival.Connect(admit.ip, admit.port);
+		new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(room);
 		StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
 		host.Execute("tap /EquipWindow/Enter");
 		return rivalId;
@@ -64,6 +66,15 @@ public class ModeTests
 		byte[] frame = new CsRoleStatusReport(rivalId, new RoleSyncStatus(new Vec4(0, 0, 0, 1), pos.toBean(), Vector3.zero.toBean()), 0).Encode();
 		using (var udp = new UdpClient())
 			udp.Send(frame, frame.Length, "127.0.0.1", server.state.roomPort);
+	}
+
+	/// <summary>The server's draws (the first infected, spawn points) take the last of the choices.</summary>
+	class LastChoice : System.Random
+	{
+		public override int Next(int maxValue)
+		{
+			return maxValue - 1;
+		}
 	}
 
 	/// <summary>The fight's end: the lobby's results dialog shows the hero's win.</summary>
@@ -89,7 +100,7 @@ public class ModeTests
 		try
 		{
 			var host = StartTests.LogInAsVeteran();
-			int rivalId = EnterFight(host, server, rival, GameMode.BombKill);
+			int rivalId = EnterFight(host, server, rival, GameMode.BombKill, out Stream room);
 			Assert.True(GameObject.Find("/GameElements/Sites/A").activeInHierarchy);
 
 			StartTests.RunUntil(host, () => Status.BombPicker == rivalId);
@@ -113,6 +124,45 @@ public class ModeTests
 			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
 			Assert.Equal(1, CurrentRoom.fightResult.winside);
 			AssertWonAndResultsShown(host);
+		}
+		finally
+		{
+			rival.Dispose();
+			server.Stop();
+		}
+	}
+
+	/// <summary>
+	/// Biochemistry: both start human; after the lead-in the server infects the rival (the matrix,
+	/// born again a zombie), his hit infects the hero, and with no human left the zombies win.
+	/// </summary>
+	[Fact]
+	public void BiochemRoundInfectsAndZombiesWin()
+	{
+		var server = StartTests.StartServer();
+		server.state.battle.prepareTime = 3;
+		typeof(GameServer.RoomService).GetField("random", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(server.room, new LastChoice());
+		var rival = new RoomBattleTests.Rival();
+		try
+		{
+			var host = StartTests.LogInAsVeteran();
+			int rivalId = EnterFight(host, server, rival, Judger.ModeBiochemistry, out Stream room);
+			int heroId = UserManager.GetUserId();
+			Assert.Equal(1, DataPool.HeroSide);
+
+			StartTests.RunUntil(host, () => DataPool.MatrixRoleid == rivalId && DataPool.IsZombie(rivalId));
+			Assert.False(DataPool.IsZombie(heroId));
+			var hit = new TargetHit(heroId, 3f, 2, Vector3.zero.toBean(), Vector3.zero.toBean());
+			new CsShoot(rivalId, new ShootHit { position = Vector3.zero.toBean(), dir = Vector3.forward.toBean(), targets = new System.Collections.Generic.List<TargetHit> { hit } }, 0).Write(room);
+			StartTests.RunUntil(host, () => DataPool.IsZombie(heroId));
+
+			StartTests.RunUntil(host, () => CurrentRoom.fightResult != null);
+			Assert.Equal(2, CurrentRoom.fightResult.winside);
+			Assert.Equal(1, CurrentRoom.fightResult.resulttable[rivalId].killcount);
+			StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && host.ScreenLines().Contains(ui + "Reward/Mode: Biochemistry"));
+			Assert.NotNull(GameObject.Find(ui + "Reward/WinZombie"));
+			Assert.Null(GameObject.Find(ui + "Reward/WinHuman"));
+			host.Execute("tap " + ui + "Reward/Back");
 		}
 		finally
 		{
