@@ -170,4 +170,46 @@ public class ModeTests
 			server.Stop();
 		}
 	}
+
+	/// <summary>
+	/// Item mode: the props dropped at the round's start; the hero, born by one, picks it up (a
+	/// teleport skill on the HUD), uses it and is moved where he looks; then he shoots the rival
+	/// down each round and wins.
+	/// </summary>
+	[Fact]
+	public void ItemModePropIsPickedUpAndItsSkillUsed()
+	{
+		var server = StartTests.StartServer();
+		server.state.battle.prepareTime = 3;
+		var rival = new RoomBattleTests.Rival();
+		try
+		{
+			var host = StartTests.LogInAsVeteran();
+			int rivalId = EnterFight(host, server, rival, 6, out Stream room);
+
+			const string skill = "/GameUI(Clone)/ItemModePanel/Skill1";
+			StartTests.RunUntil(host, () => GameObject.Find(skill) != null);
+			Assert.Contains(skill + ": sprite Prop_7", host.ScreenLines());
+			var hero = ClientManager.GetUser();
+			Vector3 from = hero.trans.position;
+			host.Execute("tap " + skill);
+			Assert.Null(GameObject.Find(skill));
+			StartTests.RunUntil(host, () => Vector3.Distance(hero.trans.position, from) > 5f);
+
+
+			// the rival comes to stand ahead of him, and he shoots him down each round
+			for (int i = 0; i < 10; i++) {
+				Move(server, rivalId, hero.trans.position + Vector3.forward * 12f);
+				host.Wait(0.2f);
+			}
+			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
+			Assert.Equal(2, CurrentRoom.fightResult.resulttable[rivalId].diecount);
+			AssertWonAndResultsShown(host);
+		}
+		finally
+		{
+			rival.Dispose();
+			server.Stop();
+		}
+	}
 }
