@@ -133,8 +133,9 @@ public class ModeTests
 	}
 
 	/// <summary>
-	/// Biochemistry: both start human; after the lead-in the server infects the rival (the matrix,
-	/// born again a zombie), his hit infects the hero, and with no human left the zombies win.
+	/// Biochemistry: both start human, the hero takes the health box by him; after the lead-in the
+	/// server infects the rival (the matrix, born again a zombie), his hit infects the hero, and with
+	/// no human left the zombies win.
 	/// </summary>
 	[Fact]
 	public void BiochemRoundInfectsAndZombiesWin()
@@ -149,6 +150,10 @@ public class ModeTests
 			int rivalId = EnterFight(host, server, rival, Judger.ModeBiochemistry, out Stream room);
 			int heroId = UserManager.GetUserId();
 			Assert.Equal(1, DataPool.HeroSide);
+			// the health box dropped by his spawn point is his
+			Func<bool> box = () => Array.Exists(UnityEngine.Object.FindObjectsOfType<AItemPicker>(), x => x.type == ItemType.BiochemBox && x.gameObject.activeInHierarchy);
+			StartTests.RunUntil(host, box);
+			StartTests.RunUntil(host, () => !box());
 
 			StartTests.RunUntil(host, () => DataPool.MatrixRoleid == rivalId && DataPool.IsZombie(rivalId));
 			Assert.False(DataPool.IsZombie(heroId));

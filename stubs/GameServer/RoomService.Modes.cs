@@ -8,6 +8,7 @@ using com.syvanex.gclient;
 using LitJson;
 using UnityEngine;
 using GameRule = com.syvanex.data.GameRule;
+using Gun = com.syvanex.data.Gun;
 using Map = com.syvanex.data.Map;
 
 namespace GameServer
@@ -23,8 +24,9 @@ namespace GameServer
 		public int blastTime, blastId;
 		// biochemistry: when the round's first infection comes (0: it came)
 		public long infectAt;
-		// item mode: the props lying (drop id -> prop id and place) and from when they can be picked up
-		// (they land first), and the skill props each one holds
+		// item mode: the props lying (drop id -> prop id and place; in biochemistry the supply boxes,
+		// BIO_BOX or BULLET_BOX) and from when they can be picked up (they land first), and the skill
+		// props each one holds
 		public long pickableAt;
 		public Dictionary<int, KeyValuePair<int, Vector3>> drops = new Dictionary<int, KeyValuePair<int, Vector3>>();
 		public Dictionary<int, List<int>> skills = new Dictionary<int, List<int>>();
@@ -58,6 +60,8 @@ namespace GameServer
 		const int BOMB_PLANT = 1, BOMB_PLANTED = 2, BOMB_DEFUSE = 4, BOMB_DEFUSED = 5, BOMB_DEFUSE_STOP = 6, BOMB_PICKED = 7, BOMB_DROPPED = 8;
 		// the prop types that are skills (ItemModeLogic.TypeTelesport to TypeDirectionalRocket)
 		const int SKILL_FIRST = 7, SKILL_LAST = 11;
+		// the biochemistry's supply boxes among the drops
+		const int BIO_BOX = -1, BULLET_BOX = -2;
 
 		/// <summary>The fight's mode: the rule's blast; in biochemistry everyone starts human (side 1).</summary>
 		void StartMode(Fight fight, GameRule rule)
@@ -93,17 +97,23 @@ namespace GameServer
 				break;
 			}
 			case MODE_BIOCHEMISTRY:
-				fight.infectAt = now + LeadIn(fight) * 1000L;
-				break;
 			case MODE_ITEM: {
+				// the props (item mode), or a health box and an ammo box (biochemistry), at the prop points
+				fight.infectAt = fight.mode == MODE_BIOCHEMISTRY ? now + LeadIn(fight) * 1000L : 0;
 				fight.drops.Clear();
 				fight.skills.Clear();
 				fight.pickableAt = now + 2000L;
 				var points = ScenePoints(fight.map, "PropPoints");
-				for (int i = 0; i < points.Count && i < state.modes.props.Count; i++) {
+				var drops = fight.mode == MODE_ITEM ? state.modes.props : new List<int> { BIO_BOX, BULLET_BOX };
+				for (int i = 0; i < points.Count && i < drops.Count; i++) {
 					int dropid = ++fight.nextSerial;
-					fight.drops[dropid] = new KeyValuePair<int, Vector3>(state.modes.props[i], points[i]);
-					Broadcast(fight, new ScPropDrop { dropid = dropid, propid = state.modes.props[i], pos = points[i].toBean() });
+					fight.drops[dropid] = new KeyValuePair<int, Vector3>(drops[i], points[i]);
+					if (drops[i] == BIO_BOX)
+						Broadcast(fight, new ScBioBoxDrop { dropid = dropid, pos = points[i].toBean() });
+					else if (drops[i] == BULLET_BOX)
+						Broadcast(fight, new ScBioBulletBoxDrop { dropid = dropid, pos = points[i].toBean() });
+					else
+						Broadcast(fight, new ScPropDrop { dropid = dropid, propid = drops[i], pos = points[i].toBean() });
 				}
 				break;
 			}
@@ -128,11 +138,19 @@ namespace GameServer
 						Born(fight, matrix);
 					}
 				}
+				TickDrops(fight, now);
 				break;
 			case MODE_ITEM:
-				if (now < fight.pickableAt)
-					break;
-				// a prop is picked up by the first living fighter within reach of it
+				TickDrops(fight, now);
+				break;
+			}
+			return 0;
+		}
+
+		/// <summary>A prop or box is picked up by the first living fighter within reach of it.</summary>
+		void TickDrops(Fight fight, long now)
+		{
+			if (now >= fight.pickableAt)
 				foreach (var drop in fight.drops.ToList()) {
 					var picker = fight.Present.FirstOrDefault(f => f.Alive && Vector3.Distance(PositionOf(f), drop.Value.Value) <= state.modes.reach);
 					if (picker == null)
@@ -141,9 +159,6 @@ namespace GameServer
 					Pickup(fight, picker, drop.Value.Key);
 					Broadcast(fight, new ScPickupItem { roleid = picker.roleid, dropid = drop.Key });
 				}
-				break;
-			}
-			return 0;
 		}
 
 		/// <summary>
@@ -288,9 +303,15 @@ namespace GameServer
 			return true;
 		}
 
-		/// <summary>A picked prop: a skill is kept for him to use; a refill takes effect at once (ammo, health).</summary>
+		/// <summary>A picked prop: a skill is kept for him to use; a refill or box takes effect at once (ammo, health).</summary>
 		void Pickup(Fight fight, Fighter f, int propid)
 		{
+			if (propid == BIO_BOX)
+				f.hp = (float)state.battle.hp;
+			else if (propid == BULLET_BOX)
+				foreach (var pos in f.equips.Keys)
+					if (Tables.guns.TryGetValue(f.equips[pos], out Gun gun))
+						f.reserves[pos] = Math.Max(0, gun.ammo - gun.clip);
 			var prop = Tables.props.Find(x => x.id == propid);
 			if (prop == null)
 				return;
