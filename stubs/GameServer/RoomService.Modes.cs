@@ -16,9 +16,9 @@ namespace GameServer
 	public partial class Fight
 	{
 		// bomb: its carrier (-1: none, it lies loose or planted), its state (0 carried or loose, 1 being
-		// planted, 2 planted, 4 being defused), the one who plants or defuses it and when he is done,
+		// planted, 2 planted, 4 being defused), the one who plants or defuses it and when he is done, who planted it,
 		// where it lies, when it blows up, and the rule's blast time and blast (a grenade id)
-		public int bombCarrier = -1, bombState, bombOperator = -1;
+		public int bombCarrier = -1, bombState, bombOperator = -1, bombPlanter;
 		public long bombActionEnd, bombBlastAt;
 		public Vector3 bombPos;
 		public int blastTime, blastId;
@@ -190,6 +190,7 @@ namespace GameServer
 				if (now < fight.bombActionEnd)
 					break;
 				fight.bombState = 2;
+				fight.bombPlanter = op.roleid;
 				fight.bombCarrier = fight.bombOperator = -1;
 				fight.bombPos = PositionOf(op);
 				fight.bombBlastAt = now + fight.blastTime * 1000L;
@@ -200,7 +201,7 @@ namespace GameServer
 			case 2:
 			case 4:
 				if (now >= fight.bombBlastAt)
-					return Explode(fight, op);
+					return Explode(fight);
 				if (fight.bombState == 4) {
 					if (op == null || !op.Alive || Vector3.Distance(PositionOf(op), fight.bombPos) > s.reach) {
 						fight.bombState = 2;
@@ -225,7 +226,7 @@ namespace GameServer
 		}
 
 		/// <summary>The bomb blows up: everyone within its range is hurt, less with the distance; the rebels win the round.</summary>
-		int Explode(Fight fight, Fighter defuser)
+		int Explode(Fight fight)
 		{
 			var damages = new List<TargetDamage>();
 			var dead = new List<Fighter>();
@@ -242,9 +243,10 @@ namespace GameServer
 					dead.Add(target);
 			}
 			fight.bombState = 0;
-			Broadcast(fight, new ScBombExplode { roleid = defuser != null ? defuser.roleid : 0, grenadeid = fight.blastId, targets = damages });
+			Broadcast(fight, new ScBombExplode { roleid = fight.bombPlanter, grenadeid = fight.blastId, targets = damages });
+			fight.fighters.TryGetValue(fight.bombPlanter, out Fighter planter);
 			foreach (var target in dead)
-				Kill(fight, target, null, fight.blastId, KILL_NORMAL);
+				Kill(fight, target, planter, fight.blastId, KILL_NORMAL);
 			return Sides.REBEL;
 		}
 
