@@ -106,6 +106,7 @@ public class ModeTests
 			StartTests.RunUntil(host, () => Status.BombPicker == rivalId);
 			Move(server, rivalId, new Vector3(0f, 0.08f, 8f));
 			StartTests.RunUntil(host, () => Status.BombPlanted);
+			StartTests.RunUntil(host, () => Array.Exists(UnityEngine.Object.FindObjectsOfType<AExplosive>(), x => x.planted && x.gameObject.activeInHierarchy && x.transform.position.z > 7f));
 			StartTests.RunUntil(host, () => Status.TerristWins == 1, 60);
 			Assert.Equal(0, Status.PoliceWins);
 
