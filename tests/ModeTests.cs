@@ -1,0 +1,219 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Net.Sockets;
+using client;
+using com.syvanex.gclient;
+using com.syvanex.login;
+using com.syvanex.protocol;
+using com.syvanex.protocol.MSG;
+using com.syvanex.room;
+using com.syvanex.user;
+using com.syvinex.math;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The room fight's modes as the example plays them: the hero creates a room, sets its mode (the
+/// owner's mode change), the rival (a plain protocol client, on the rebel side) joins and readies,
+/// the hero starts, and the mode plays to the lobby's results dialog.
+/// </summary>
+public class ModeTests
+{
+	const string ui = "/MainUI/UIAnchor/";
+
+	/// <summary>
+	/// The room of the mode from the lobby (Battle -> Line -> Create -> PvP, then the room window's
+	/// Mode and the mode's family and row), the rival in it, the fight started and entered; the rival's role id.
+	/// </summary>
+	static int EnterFight(Example.Host host, GameServer.Server server, RoomBattleTests.Rival rival, int mode, out Stream room)
+	{
+		RoomTests.CreateRoom(host);
+		host.Execute("tap " + ui + "RoomWindow/AutoAim");
+		StartTests.RunUntil(host, () => CurrentRoom.instance.isAutioAim);
+		// the room's Mode: the mode's family (2 bomb, 3 biochemistry, 4 item mode), then its mode
+		host.Execute("tap " + ui + "RoomWindow/Mode");
+		StartTests.RunUntil(host, () => GameObject.Find(ui + "ModeSelectNew/Families/Item(Clone)") != null);
+		host.Execute("tap " + ui + "ModeSelectNew/Families/Item(Clone)[" + (mode == 2 ? 2 : mode == 5 ? 3 : 4) + "]");
+		StartTests.RunUntil(host, () => host.ScreenLines().Contains(ui + "ModeSelectNew/Modes/Item(Clone)/Name: " + CsGameRuleMgr.instance.getMode(mode).name));
+		host.Execute("tap " + ui + "ModeSelectNew/Modes/Item(Clone)");
+		StartTests.RunUntil(host, () => CurrentRoom.instance.gamemode == mode);
+
+		var game = rival.Connect("127.0.0.1", server.state.gamePort);
+		new CsLogin("secret", "rival", 0).Write(game);
+		Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
+		new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
+		int rivalId = rival.Await<ScUserInfo>().roleid;
+		new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
+		new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
+		StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(2).Count == 1);
+		Assert.Equal(mode, CurrentRoom.instance.gamemode);
+
+		host.Execute("tap " + ui + "RoomWindow/Ready");
+		var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
+		room = rival.Connect(admit.ip, admit.port);
+		new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(room);
+		StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
+		host.Execute("tap /EquipWindow/Enter");
+		return rivalId;
+	}
+
+	/// <summary>The rival's place as his client reports it (the room's position sync, UDP).</summary>
+	static void Move(GameServer.Server server, int rivalId, Vector3 pos)
+	{
+		byte[] frame = new CsRoleStatusReport(rivalId, new RoleSyncStatus(new Vec4(0, 0, 0, 1), pos.toBean(), Vector3.zero.toBean()), 0).Encode();
+		using (var udp = new UdpClient())
+			udp.Send(frame, frame.Length, "127.0.0.1", server.state.roomPort);
+	}
+
+	/// <summary>The server's draws (the first infected, spawn points) take the last of the choices.</summary>
+	class LastChoice : System.Random
+	{
+		public override int Next(int maxValue)
+		{
+			return maxValue - 1;
+		}
+	}
+
+	/// <summary>The fight's end: the lobby's results dialog shows the hero's win.</summary>
+	static void AssertWonAndResultsShown(Example.Host host)
+	{
+		StartTests.RunUntil(host, () => CurrentRoom.fightResult != null, 60);
+		Assert.True(CurrentRoom.instance.isMyWin);
+		StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && host.ScreenLines().Contains(ui + "Reward/Result: sprite Icon_Victory"));
+		host.Execute("tap " + ui + "Reward/Back");
+	}
+
+	/// <summary>
+	/// Bomb: the rival carries the bomb; the first round he plants it at the far site and it blows
+	/// up (the rebels' round), the second at the site by the police, where the hero defuses it (the
+	/// police's round); the third the hero shoots him down and wins the fight.
+	/// </summary>
+	[Fact]
+	public void BombIsPlantedExplodesAndIsDefused()
+	{
+		var server = StartTests.StartServer();
+		server.state.battle.prepareTime = 3;
+		var rival = new RoomBattleTests.Rival();
+		try
+		{
+			var host = StartTests.LogInAsVeteran();
+			int rivalId = EnterFight(host, server, rival, GameMode.BombKill, out Stream room);
+			Assert.True(GameObject.Find("/GameElements/Sites/A").activeInHierarchy);
+
+			StartTests.RunUntil(host, () => Status.BombPicker == rivalId);
+			Move(server, rivalId, new Vector3(0f, 0.08f, 8f));
+			StartTests.RunUntil(host, () => Status.BombPlanted);
+			StartTests.RunUntil(host, () => Array.Exists(UnityEngine.Object.FindObjectsOfType<AExplosive>(), x => x.planted && x.gameObject.activeInHierarchy && x.transform.position.z > 7f));
+			StartTests.RunUntil(host, () => Status.TerristWins == 1, 60);
+			Assert.Equal(0, Status.PoliceWins);
+
+			StartTests.RunUntil(host, () => Status.BombPicker == rivalId, 30);
+			if (GameObject.Find("/EquipWindow/Enter") != null)
+				host.Execute("tap /EquipWindow/Enter");
+			Move(server, rivalId, new Vector3(0f, 0.08f, -10f));
+			StartTests.RunUntil(host, () => Status.BombPlanted);
+			StartTests.RunUntil(host, () => Status.BombOpering && Status.BombOperator == UserManager.GetUserId());
+			StartTests.RunUntil(host, () => Status.PoliceWins == 1);
+			Assert.Equal(1, Status.TerristWins);
+
+			StartTests.RunUntil(host, () => Status.BombPicker == rivalId, 30);
+			if (GameObject.Find("/EquipWindow/Enter") != null)
+				host.Execute("tap /EquipWindow/Enter");
+			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
+			Assert.Equal(1, CurrentRoom.fightResult.winside);
+			AssertWonAndResultsShown(host);
+		}
+		finally
+		{
+			rival.Dispose();
+			server.Stop();
+		}
+	}
+
+	/// <summary>
+	/// Biochemistry: both start human, the hero takes the health box by him; after the lead-in the
+	/// server infects the rival (the matrix, born again a zombie), his hit infects the hero, and with
+	/// no human left the zombies win.
+	/// </summary>
+	[Fact]
+	public void BiochemRoundInfectsAndZombiesWin()
+	{
+		var server = StartTests.StartServer();
+		server.state.battle.prepareTime = 3;
+		typeof(GameServer.RoomService).GetField("random", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(server.room, new LastChoice());
+		var rival = new RoomBattleTests.Rival();
+		try
+		{
+			var host = StartTests.LogInAsVeteran();
+			int rivalId = EnterFight(host, server, rival, Judger.ModeBiochemistry, out Stream room);
+			int heroId = UserManager.GetUserId();
+			Assert.Equal(1, DataPool.HeroSide);
+			// the health box dropped by his spawn point is his
+			Func<bool> box = () => Array.Exists(UnityEngine.Object.FindObjectsOfType<AItemPicker>(), x => x.type == ItemType.BiochemBox && x.gameObject.activeInHierarchy);
+			StartTests.RunUntil(host, box);
+			StartTests.RunUntil(host, () => !box());
+
+			StartTests.RunUntil(host, () => DataPool.MatrixRoleid == rivalId && DataPool.IsZombie(rivalId));
+			Assert.False(DataPool.IsZombie(heroId));
+			var hit = new TargetHit(heroId, 3f, 2, Vector3.zero.toBean(), Vector3.zero.toBean());
+			new CsShoot(rivalId, new ShootHit { position = Vector3.zero.toBean(), dir = Vector3.forward.toBean(), targets = new System.Collections.Generic.List<TargetHit> { hit } }, 0).Write(room);
+			StartTests.RunUntil(host, () => DataPool.IsZombie(heroId));
+
+			StartTests.RunUntil(host, () => CurrentRoom.fightResult != null);
+			Assert.Equal(2, CurrentRoom.fightResult.winside);
+			Assert.Equal(1, CurrentRoom.fightResult.resulttable[rivalId].killcount);
+			StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && host.ScreenLines().Contains(ui + "Reward/Mode: Biochemistry"));
+			Assert.NotNull(GameObject.Find(ui + "Reward/WinZombie"));
+			Assert.Null(GameObject.Find(ui + "Reward/WinHuman"));
+			host.Execute("tap " + ui + "Reward/Back");
+		}
+		finally
+		{
+			rival.Dispose();
+			server.Stop();
+		}
+	}
+
+	/// <summary>
+	/// Item mode: the props dropped at the round's start; the hero, born by one, picks it up (a
+	/// teleport skill on the HUD), uses it and is moved where he looks; then he shoots the rival
+	/// down each round and wins.
+	/// </summary>
+	[Fact]
+	public void ItemModePropIsPickedUpAndItsSkillUsed()
+	{
+		var server = StartTests.StartServer();
+		server.state.battle.prepareTime = 3;
+		var rival = new RoomBattleTests.Rival();
+		try
+		{
+			var host = StartTests.LogInAsVeteran();
+			int rivalId = EnterFight(host, server, rival, 6, out Stream room);
+
+			const string skill = "/GameUI(Clone)/ItemModePanel/Skill1";
+			StartTests.RunUntil(host, () => GameObject.Find(skill) != null);
+			Assert.Contains(skill + ": sprite Prop_7", host.ScreenLines());
+			var hero = ClientManager.GetUser();
+			Vector3 from = hero.trans.position;
+			host.Execute("tap " + skill);
+			Assert.Null(GameObject.Find(skill));
+			StartTests.RunUntil(host, () => Vector3.Distance(hero.trans.position, from) > 5f);
+
+
+			// the rival comes to stand ahead of him, and he shoots him down each round
+			for (int i = 0; i < 10; i++) {
+				Move(server, rivalId, hero.trans.position + Vector3.forward * 12f);
+				host.Wait(0.2f);
+			}
+			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
+			Assert.Equal(2, CurrentRoom.fightResult.resulttable[rivalId].diecount);
+			AssertWonAndResultsShown(host);
+		}
+		finally
+		{
+			rival.Dispose();
+			server.Stop();
+		}
+	}
+}
