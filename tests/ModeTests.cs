@@ -33,7 +33,7 @@ public class ModeTests
 		StartTests.RunUntil(host, () => CurrentRoom.instance.isAutioAim);
 		// the room's Mode: the mode's family (2 bomb, 3 biochemistry, 4 item mode), then its mode
 		host.Execute("tap " + ui + "RoomWindow/Mode");
-		StartTests.RunUntil(host, () => GameObject.Find(ui + "ModeSelectNew/Families/Item(Clone)") != null);
+		StartTests.RunUntil(host, () => host.ScreenLines().Contains(ui + "ModeSelectNew/Modes/Item(Clone)/Name: Team battle"));
 		host.Execute("tap " + ui + "ModeSelectNew/Families/Item(Clone)[" + (mode == 2 ? 2 : mode == 5 ? 3 : 4) + "]");
 		StartTests.RunUntil(host, () => host.ScreenLines().Contains(ui + "ModeSelectNew/Modes/Item(Clone)/Name: " + CsGameRuleMgr.instance.getMode(mode).name));
 		host.Execute("tap " + ui + "ModeSelectNew/Modes/Item(Clone)");
