@@ -268,4 +268,38 @@ public class SocialTests
 			}
 		});
 	}
+
+	[Fact]
+	public void ConfirmsJoiningRoomWithEquipmentLimit()
+	{
+		var buddy = new RoomBattleTests.Rival();
+		Test((server, host) => {
+			using (buddy)
+			{
+				host.Execute("tap " + UI + "/Toolbar/Battle");
+				host.Wait(1);
+				host.Execute("tap " + UI + "/BattleWindow/Toolbar/Line");
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "/LobbyWindow/Join") != null);
+
+				// Buddy's room on the veteran's line asks for an item the veteran doesn't hold
+				var game = LogInBuddy(server, buddy);
+				new CsCreateRoom(FightManager.currentLine).Write(game);
+				var detail = buddy.Await<ScRoomDetail>();
+				var rule = CsGameRuleMgr.instance.GetSpecialRule(1);
+				Assert.False(DepotManager.Contains(rule.itemid));
+				detail.roominfo.equiplimitid = rule.id;
+				new CsChangeRoom(detail.roomid, detail.roominfo).Write(game);
+				buddy.Await<ScRoomDetail>();
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "/LobbyWindow/List/Item(Clone)") != null);
+				host.Execute("tap " + UI + "/LobbyWindow/List/Item(Clone)");
+				host.Execute("tap " + UI + "/LobbyWindow/Join");
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "/ConfirmJoin/Yes") != null);
+				Assert.Null(CurrentRoom.instance.roomInfo);
+				host.Execute("tap " + UI + "/ConfirmJoin/Yes");
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "/RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+				Assert.Null(GameObject.Find(UI + "/ConfirmJoin"));
+				Assert.Equal(detail.roomid, CurrentRoom.instance.id);
+			}
+		});
+	}
 }
