@@ -302,4 +302,45 @@ public class SocialTests
 			}
 		});
 	}
+
+	[Fact]
+	public void InvitesFriendToQualifyingTeamAndJoinsFriendsTeam()
+	{
+		var buddy = new RoomBattleTests.Rival();
+		Test((server, host) => {
+			using (buddy)
+			{
+				const string window = UI + "/QualifyingWindow";
+				var game = LogInBuddy(server, buddy);
+				int buddyId = server.state.FindRole("Buddy").id, me = UserManager.GetUserId();
+				StartTests.RunUntil(host, () => FriendManager.getFriends().Single(f => f.roleid == buddyId).online);
+				host.Execute("tap " + UI + "/Toolbar/Battle");
+				host.Wait(1);
+				host.Execute("tap " + UI + "/BattleWindow/Toolbar/Qualifying");
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(window + "/Slot1/Card/Name: Veteran"));
+
+				// the team's Invite: the friend gets the invitation and, agreeing, fills the second slot
+				host.Execute("tap " + window + "/Invite");
+				const string pick = UI + "/GiftSelectPerson";
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(pick + "/List/Item(Clone)/Name: Buddy"));
+				host.Execute("tap " + pick + "/List/Item(Clone)");
+				host.Execute("tap " + pick + "/Invite");
+				Assert.Equal(me, buddy.Await<com.syvanex.fight.ScRankInvite>().roleid);
+				host.Execute("tap " + pick + "/Cancel");
+				new com.syvanex.fight.CsRankInviteResp(1, me).Write(game);
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(window + "/Slot2/Card/Name: Buddy"));
+
+				// Buddy's own team invites the veteran, who agrees and is in Buddy's team
+				new com.syvanex.fight.CsRankCreate(0).Write(game);
+				StartTests.RunUntil(host, () => !RankManager.contains(buddyId));
+				new com.syvanex.fight.CsRankInvite(me, 0).Write(game);
+				const string dialog = UI + "/GameInvitation";
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(dialog + "/List/Item(Clone)/Name: Buddy"));
+				host.Wait(1);
+				host.Execute("tap " + dialog + "/Agree");
+				StartTests.RunUntil(host, () => RankManager.IsOwner(buddyId) && RankManager.contains(me));
+				Assert.Null(GameObject.Find(dialog));
+			}
+		});
+	}
 }
