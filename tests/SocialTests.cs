@@ -19,6 +19,8 @@ public class SocialTests
 	static void Test(Action<GameServer.Server, Example.Host> job)
 	{
 		var server = StartTests.StartServer();
+		// a new start has invited no one yet (the dialog's 20 seconds between two invitations of a player)
+		((System.Collections.Generic.Dictionary<int, float>)typeof(GiftPersonDialog).GetField("inviteTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 		try
 		{
 			job(server, StartTests.LogInAsVeteran());
@@ -65,7 +67,7 @@ public class SocialTests
 		StartTests.RunUntil(host, () => GameObject.Find(UI + "/RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
 	}
 
-	static void AssertViewing(Example.Host host, GameServer.Role role)
+	static void AssertViewing(GameServer.Server server, Example.Host host, GameServer.Role role)
 	{
 		const string view = UI + "/ViewModal/Panel";
 		StartTests.RunUntil(host, () => host.ScreenLines().Contains(view + "/Attributes/Name: " + role.name));
@@ -73,10 +75,12 @@ public class SocialTests
 		Assert.Contains(view + "/Attributes/RoleId: " + role.id, screen);
 		Assert.Contains(view + "/Attributes/Level: LV." + role.rank, screen);
 		Assert.Contains(view + "/Attributes/Rank: " + CsRankMgr.instance.getRank(role.rank).rankName, screen);
+		Assert.Contains(view + "/Attributes/Medals/Gold: " + server.state.ChartOf(role.id).goldmedal, screen);
+		Assert.Contains(view + "/Attributes/Medals/Bronze: " + server.state.ChartOf(role.id).bronzemedal, screen);
 	}
 
 	[Fact]
-	public void ShowsLevelAndQualifyingChartsWithOwnPlace()
+	public void ShowsOtherChartsWithOwnPlace()
 	{
 		Test((server, host) => {
 			const string win = UI + "/RankingWindow";
@@ -108,6 +112,12 @@ public class SocialTests
 			StartTests.RunUntil(host, () => GameObject.Find(win + "/ScorePanel/OnlyFriend").GetComponent<UIImageButton>().isPressed
 				&& host.ScreenLines().Contains(win + "/ScorePanel/List/Item(Clone)/Name: Buddy"));
 			Assert.Contains(win + "/ScorePanel/Page: 1/1", host.ScreenLines());
+
+			// medals: gold/silver/bronze, and the role's own count from his medals
+			var row = server.state.ChartOf(me.id);
+			host.Execute("tap " + win + "/Toolbar/Medal");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(win + "/MedalPanel/List/Item(Clone)/Score: " + row.goldmedal + "/" + row.silvermedal + "/" + row.bronzemedal));
+			Assert.Contains(win + "/MedalPanel/Total: " + TextPool.Get(180, row.goldmedal + row.silvermedal + row.bronzemedal), host.ScreenLines());
 		});
 	}
 
@@ -123,14 +133,14 @@ public class SocialTests
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(panel + "/List/Item(Clone)/Name: Buddy"));
 			Tap(host, RowOf(panel + "/List", "Buddy"));
 			host.Execute("tap " + panel + "/CheckEquip");
-			AssertViewing(host, buddy);
+			AssertViewing(server, host, buddy);
 
 			// his equipment cell opens the item's detail
 			host.Execute("tap " + UI + "/ViewModal/Panel/Close");
 			StartTests.RunUntil(host, () => GameObject.Find(UI + "/ViewModal/Panel") == null);
 			Tap(host, RowOf(panel + "/List", "Veteran"));
 			host.Execute("tap " + panel + "/CheckEquip");
-			AssertViewing(host, server.state.FindRole("Veteran"));
+			AssertViewing(server, host, server.state.FindRole("Veteran"));
 			var item = GameData.instance.getItem(server.state.ChartOf(UserManager.GetUserId()).equip.Single(e => e.slot == 11).id);
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/ViewModal/Panel/Equips/Carousel/Page/Main/Name: " + item.name));
 			host.Execute("tap " + UI + "/ViewModal/Panel/Equips/Carousel/Page/Main");
@@ -155,7 +165,7 @@ public class SocialTests
 				StartTests.RunUntil(host, () => GameObject.Find(UI + "/BattleRoomDialog/View") != null);
 				host.Execute("tap " + UI + "/BattleRoomDialog/View");
 				Assert.Null(GameObject.Find(UI + "/BattleRoomDialog"));
-				AssertViewing(host, server.state.FindRole("Buddy"));
+				AssertViewing(server, host, server.state.FindRole("Buddy"));
 			}
 		});
 	}

@@ -40,7 +40,7 @@ namespace GameServer
 				var row = state.ChartOf(role.id);
 				var society = state.SocietyOf(role.id);
 				s.Send(new ScGetRoleInfo {
-					roleid = role.id, name = role.name, rank = role.rank, iconid = role.icon, medals = new Dictionary<int, int>(),
+					roleid = role.id, name = role.name, rank = role.rank, iconid = role.icon, medals = MedalsOf(role.id),
 					teamname = society != null ? society.name : string.Empty,
 					ranknum = row.ranknum, rankwin = row.rankwin, rankpoint = row.rankpoint, killnum = row.killnum, headshots = row.headshots,
 					killrate = row.killnum + row.deaths > 0 ? (float)row.killnum / (row.killnum + row.deaths) : 0f,
@@ -95,6 +95,13 @@ namespace GameServer
 			}
 			}
 			return false;
+		}
+
+		// a role's medals by the ids of the Medal rows: 1 gold, 2 silver, 3 bronze
+		Dictionary<int, int> MedalsOf(int roleid)
+		{
+			var row = state.ChartOf(roleid);
+			return new Dictionary<int, int> { { 1, row.goldmedal }, { 2, row.silvermedal }, { 3, row.bronzemedal } };
 		}
 
 		// the clan a member sees: sent to its online members when one comes online or goes

@@ -192,9 +192,9 @@ namespace GameServer
 				sideactors = new Dictionary<int, int> { { client.data.Sides.ALLIANCE, r.police }, { client.data.Sides.REBEL, r.terrist } } });
 		}
 
-		static Property PropertyOf(Role r)
+		Property PropertyOf(Role r)
 		{
-			return new Property { roleid = r.id, name = r.name, rank = r.rank, iconid = r.icon, createtime = r.createtime };
+			return new Property { roleid = r.id, name = r.name, rank = r.rank, iconid = r.icon, createtime = r.createtime, medals = MedalsOf(r.id) };
 		}
 
 		void SendAccount(Session s)
