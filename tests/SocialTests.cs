@@ -19,6 +19,8 @@ public class SocialTests
 	static void Test(Action<GameServer.Server, Example.Host> job)
 	{
 		var server = StartTests.StartServer();
+		// a new start has invited no one yet (the dialog's 20 seconds between two invitations of a player)
+		((System.Collections.Generic.Dictionary<int, float>)typeof(GiftPersonDialog).GetField("inviteTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
 		try
 		{
 			job(server, StartTests.LogInAsVeteran());
@@ -58,7 +60,7 @@ public class SocialTests
 		RoomTests.CreateRoom(host);
 	}
 
-	static void AssertViewing(Example.Host host, GameServer.Role role)
+	static void AssertViewing(GameServer.Server server, Example.Host host, GameServer.Role role)
 	{
 		const string view = UI + "/ViewModal/Panel";
 		StartTests.RunUntil(host, () => host.ScreenLines().Contains(view + "/Attributes/Name: " + role.name));
@@ -66,10 +68,12 @@ public class SocialTests
 		Assert.Contains(view + "/Attributes/RoleId: " + role.id, screen);
 		Assert.Contains(view + "/Attributes/Level: LV." + role.rank, screen);
 		Assert.Contains(view + "/Attributes/Rank: " + CsRankMgr.instance.getRank(role.rank).rankName, screen);
+		Assert.Contains(view + "/Attributes/Medals/Gold: " + server.state.ChartOf(role.id).goldmedal, screen);
+		Assert.Contains(view + "/Attributes/Medals/Bronze: " + server.state.ChartOf(role.id).bronzemedal, screen);
 	}
 
 	[Fact]
-	public void ShowsLevelAndQualifyingChartsWithOwnPlace()
+	public void ShowsOtherChartsWithOwnPlace()
 	{
 		Test((server, host) => {
 			const string win = UI + "/RankingWindow";
@@ -101,6 +105,12 @@ public class SocialTests
 			StartTests.RunUntil(host, () => GameObject.Find(win + "/ScorePanel/OnlyFriend").GetComponent<UIImageButton>().isPressed
 				&& host.ScreenLines().Contains(win + "/ScorePanel/List/Item(Clone)/Name: Buddy"));
 			Assert.Contains(win + "/ScorePanel/Page: 1/1", host.ScreenLines());
+
+			// medals: gold/silver/bronze, and the role's own count from his medals
+			var row = server.state.ChartOf(me.id);
+			host.Execute("tap " + win + "/Toolbar/Medal");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(win + "/MedalPanel/List/Item(Clone)/Score: " + row.goldmedal + "/" + row.silvermedal + "/" + row.bronzemedal));
+			Assert.Contains(win + "/MedalPanel/Total: " + TextPool.Get(180, row.goldmedal + row.silvermedal + row.bronzemedal), host.ScreenLines());
 		});
 	}
 
@@ -116,14 +126,14 @@ public class SocialTests
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(panel + "/List/Item(Clone)/Name: Buddy"));
 			Tap(host, RowOf(panel + "/List", "Buddy"));
 			host.Execute("tap " + panel + "/CheckEquip");
-			AssertViewing(host, buddy);
+			AssertViewing(server, host, buddy);
 
 			// his equipment cell opens the item's detail
 			host.Execute("tap " + UI + "/ViewModal/Panel/Close");
 			StartTests.RunUntil(host, () => GameObject.Find(UI + "/ViewModal/Panel") == null);
 			Tap(host, RowOf(panel + "/List", "Veteran"));
 			host.Execute("tap " + panel + "/CheckEquip");
-			AssertViewing(host, server.state.FindRole("Veteran"));
+			AssertViewing(server, host, server.state.FindRole("Veteran"));
 			var item = GameData.instance.getItem(server.state.ChartOf(UserManager.GetUserId()).equip.Single(e => e.slot == 11).id);
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/ViewModal/Panel/Equips/Carousel/Page/Main/Name: " + item.name));
 			host.Execute("tap " + UI + "/ViewModal/Panel/Equips/Carousel/Page/Main");
@@ -148,7 +158,7 @@ public class SocialTests
 				StartTests.RunUntil(host, () => GameObject.Find(UI + "/BattleRoomDialog/View") != null);
 				host.Execute("tap " + UI + "/BattleRoomDialog/View");
 				Assert.Null(GameObject.Find(UI + "/BattleRoomDialog"));
-				AssertViewing(host, server.state.FindRole("Buddy"));
+				AssertViewing(server, host, server.state.FindRole("Buddy"));
 			}
 		});
 	}
@@ -258,6 +268,81 @@ public class SocialTests
 				host.Execute("tap " + info + "/Toolbar/Join");
 				StartTests.RunUntil(host, () => GameObject.Find(UI + "/RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
 				Assert.Equal(roomid, CurrentRoom.instance.id);
+			}
+		});
+	}
+
+	[Fact]
+	public void ConfirmsJoiningRoomWithEquipmentLimit()
+	{
+		var buddy = new RoomBattleTests.Rival();
+		Test((server, host) => {
+			using (buddy)
+			{
+				host.Execute("tap " + UI + "/Toolbar/Battle");
+				host.Wait(1);
+				host.Execute("tap " + UI + "/BattleWindow/Toolbar/Line");
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "/LobbyWindow/Join") != null);
+
+				// Buddy's room on the veteran's line asks for an item the veteran doesn't hold
+				var game = LogInBuddy(server, buddy);
+				new CsCreateRoom(FightManager.currentLine).Write(game);
+				var detail = buddy.Await<ScRoomDetail>();
+				var rule = CsGameRuleMgr.instance.GetSpecialRule(1);
+				Assert.False(DepotManager.Contains(rule.itemid));
+				detail.roominfo.equiplimitid = rule.id;
+				new CsChangeRoom(detail.roomid, detail.roominfo).Write(game);
+				buddy.Await<ScRoomDetail>();
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "/LobbyWindow/List/Item(Clone)") != null);
+				host.Execute("tap " + UI + "/LobbyWindow/List/Item(Clone)");
+				host.Execute("tap " + UI + "/LobbyWindow/Join");
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "/ConfirmJoin/Yes") != null);
+				Assert.Null(CurrentRoom.instance.roomInfo);
+				host.Execute("tap " + UI + "/ConfirmJoin/Yes");
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "/RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+				Assert.Null(GameObject.Find(UI + "/ConfirmJoin"));
+				Assert.Equal(detail.roomid, CurrentRoom.instance.id);
+			}
+		});
+	}
+
+	[Fact]
+	public void InvitesFriendToQualifyingTeamAndJoinsFriendsTeam()
+	{
+		var buddy = new RoomBattleTests.Rival();
+		Test((server, host) => {
+			using (buddy)
+			{
+				const string window = UI + "/QualifyingWindow";
+				var game = LogInBuddy(server, buddy);
+				int buddyId = server.state.FindRole("Buddy").id, me = UserManager.GetUserId();
+				StartTests.RunUntil(host, () => FriendManager.getFriends().Single(f => f.roleid == buddyId).online);
+				host.Execute("tap " + UI + "/Toolbar/Battle");
+				host.Wait(1);
+				host.Execute("tap " + UI + "/BattleWindow/Toolbar/Qualifying");
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(window + "/Slot1/Card/Name: Veteran"));
+
+				// the team's Invite: the friend gets the invitation and, agreeing, fills the second slot
+				host.Execute("tap " + window + "/Invite");
+				const string pick = UI + "/GiftSelectPerson";
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(pick + "/List/Item(Clone)/Name: Buddy"));
+				host.Execute("tap " + pick + "/List/Item(Clone)");
+				host.Execute("tap " + pick + "/Invite");
+				Assert.Equal(me, buddy.Await<com.syvanex.fight.ScRankInvite>().roleid);
+				host.Execute("tap " + pick + "/Cancel");
+				new com.syvanex.fight.CsRankInviteResp(1, me).Write(game);
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(window + "/Slot2/Card/Name: Buddy"));
+
+				// Buddy's own team invites the veteran, who agrees and is in Buddy's team
+				new com.syvanex.fight.CsRankCreate(0).Write(game);
+				StartTests.RunUntil(host, () => !RankManager.contains(buddyId));
+				new com.syvanex.fight.CsRankInvite(me, 0).Write(game);
+				const string dialog = UI + "/GameInvitation";
+				StartTests.RunUntil(host, () => host.ScreenLines().Contains(dialog + "/List/Item(Clone)/Name: Buddy"));
+				host.Wait(1);
+				host.Execute("tap " + dialog + "/Agree");
+				StartTests.RunUntil(host, () => RankManager.IsOwner(buddyId) && RankManager.contains(me));
+				Assert.Null(GameObject.Find(dialog));
 			}
 		});
 	}
