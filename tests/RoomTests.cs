@@ -45,7 +45,7 @@ public class RoomTests
 	}
 
 	/// <summary>Battle -> Line -> the line of that row -> its lobby of rooms.</summary>
-	static void OpenLine(Example.Host host, int row)
+	internal static void OpenLine(Example.Host host, int row)
 	{
 		host.Execute("tap " + UI + "Toolbar/Battle");
 		host.Wait(1);

@@ -279,16 +279,13 @@ public class SocialTests
 		Test((server, host) => {
 			using (buddy)
 			{
-				host.Execute("tap " + UI + "/Toolbar/Battle");
-				host.Wait(1);
-				host.Execute("tap " + UI + "/BattleWindow/Toolbar/Line");
-				StartTests.RunUntil(host, () => GameObject.Find(UI + "/LobbyWindow/Join") != null);
+				RoomTests.OpenLine(host, 1);
 
 				// Buddy's room on the veteran's line asks for an item the veteran doesn't hold
 				var game = LogInBuddy(server, buddy);
 				new CsCreateRoom(FightManager.currentLine).Write(game);
 				var detail = buddy.Await<ScRoomDetail>();
-				var rule = CsGameRuleMgr.instance.GetSpecialRule(1);
+				var rule = CsGameRuleMgr.instance.GetSpecialRule(2);
 				Assert.False(DepotManager.Contains(rule.itemid));
 				detail.roominfo.equiplimitid = rule.id;
 				new CsChangeRoom(detail.roomid, detail.roominfo).Write(game);
