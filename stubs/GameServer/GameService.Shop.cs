@@ -451,7 +451,7 @@ namespace GameServer
 
 		LotteryHistoryInfo Spin(Role r, Prize prize, Gains gains, int multiple)
 		{
-			int value = prize.item > 0 ? prize.num : (prize.gem + prize.honor + prize.gold + prize.exp) * multiple;
+			int value = prize.item > 0 ? prize.num : (prize.gem + prize.honor + prize.gold + prize.exp) * multiple + prize.coupon;
 			Grant(r, prize, gains, multiple);
 			if (prize.poolRatio > 0) {
 				long won = state.cashpool * prize.poolRatio / 100;
