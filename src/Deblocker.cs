@@ -10,7 +10,8 @@ public static class Deblocker
 
 	public static int UserLevel
 	{
-		get { return UserManager.userInfo.pro.rank; }
+		// 0 until the role's profile has come (the lobby scene may start before it)
+		get { return UserManager.userInfo.pro != null ? UserManager.userInfo.pro.rank : 0; }
 	}
 
 	/// <summary>

@@ -1,12 +1,26 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
 /// A window showing one of its child panels at a time, found by name among its descendants; a
-/// panel shown is told OnShow.
+/// panel shown is told OnShow. A window of one panel names it as its defaultPanel: shown, and told
+/// OnShow, each time the window renders.
 /// </summary>
 public class SubPanelWindow : Window
 {
+	public string defaultPanel;
+
 	protected GameObject currentPanel;
+
+	protected override IEnumerator RenderTask()
+	{
+		if (string.IsNullOrEmpty(defaultPanel))
+			yield break;
+		if (currentPanel == null)
+			ShowSubPanel(defaultPanel);
+		else
+			currentPanel.SendMessage("OnShow", SendMessageOptions.DontRequireReceiver);
+	}
 
 	public void ShowSubPanel(string panelName)
 	{

@@ -155,6 +155,7 @@ namespace GameServer
 			s.role = role;
 			s.loginTime = DateTime.UtcNow;
 			s.Send(new ScLoginRet { retcode = ERROR_CODE.ERR_SUCCESS, reserved = new Octets() });
+			s.Send(new openau.ServerIDResponse());
 			SendRole(s);
 			s.Send(new ScFreshmanProgress { progress = role.freshman });
 			SendOnlineReward(s);
@@ -187,7 +188,7 @@ namespace GameServer
 				sideactors = new Dictionary<int, int> { { client.data.Sides.ALLIANCE, r.police }, { client.data.Sides.REBEL, r.terrist } } });
 		}
 
-		static Property PropertyOf(Role r)
+		internal static Property PropertyOf(Role r)
 		{
 			return new Property { roleid = r.id, name = r.name, rank = r.rank, iconid = r.icon, createtime = r.createtime };
 		}

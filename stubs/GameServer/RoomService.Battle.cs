@@ -304,9 +304,11 @@ namespace GameServer
 				var detail = new ScSelfFightDetail { score = f.score, exp = f.score + (win ? b.winExp : b.loseExp), money = f.kills * b.killMoney + (win ? b.winMoney : b.loseMoney),
 					durableloss = new Dictionary<int, int>(), repaircost = new Dictionary<int, int>() };
 				var worn = new List<Item>();
+				bool raised = false;
 				if (f.role != null) {
 					var r = f.role;
 					r.exp += detail.exp;
+					raised = state.RaiseRank(r);
 					r.money += detail.money;
 					foreach (var item in r.items.Where(x => f.equips.ContainsValue(x.id))) {
 						var row = state.shop.items.Find(x => x.id == item.id);
@@ -327,6 +329,8 @@ namespace GameServer
 				if (game != null && f.role != null) {
 					game.Send(detail);
 					game.Send(new ScAcountSync { gold = f.role.gold, money = f.role.money, diamond = f.role.diamond });
+					if (raised)
+						game.Send(new ScUserInfo { roleid = f.role.id, property = GameService.PropertyOf(f.role) });
 					if (worn.Count > 0)
 						game.Send(new com.syvanex.item.ScItemChange { code = 0, items = worn.Select(x => new com.syvanex.item.Item { id = x.id, subcount = x.count, duration = x.duration, desttime = x.desttime }).ToList() });
 					game.Send(new ScFightRewardInfo { roomtask = f.role.roomTask, robottask = f.role.robotTask, rangetask = f.role.rangeTask });

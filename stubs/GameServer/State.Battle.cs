@@ -1,4 +1,5 @@
-// Stand-in for the game server's database: the room battle's settings, seeded from GameServer.json ("battle").
+// Stand-in for the game server's database: the room battle's settings, seeded from GameServer.json ("battle"),
+// and the exp of each rank ("rankExp") that a fight's exp raises the role's rank by.
 namespace GameServer
 {
 	public class BattleSettings
@@ -34,5 +35,16 @@ namespace GameServer
 	public partial class State
 	{
 		public BattleSettings battle = new BattleSettings();
+		// the exp each rank starts at (rankExp[n - 1] for rank n)
+		public System.Collections.Generic.List<int> rankExp = new System.Collections.Generic.List<int>();
+
+		// The role's rank raised to what its exp has reached (never lowered); true when it rose.
+		public bool RaiseRank(Role r)
+		{
+			int rank = r.rank;
+			while (r.rank < rankExp.Count && r.exp >= rankExp[r.rank])
+				r.rank++;
+			return r.rank > rank;
+		}
 	}
 }
