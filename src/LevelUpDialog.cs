@@ -9,6 +9,12 @@ public class LevelUpDialog : BaseRewardDialog<int>
 	public UILabel rank;
 	public UITexture icon;
 
+	public override void Awake()
+	{
+		base.Awake();
+		InitLoader();
+	}
+
 	protected override IEnumerator PrepareResources()
 	{
 		yield return loader.Load(CsRankMgr.instance.getRankIconPath(curData), true);

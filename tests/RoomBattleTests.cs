@@ -78,6 +78,44 @@ public class RoomBattleTests
 		Assert.DoesNotContain(host.ScreenLines(), x => x.StartsWith(reward));
 	}
 
+	/// <summary>
+	/// From the lobby: a PvP room created (auto-aim on), the rival joined and ready, the start, and the
+	/// hero in the fight; gives the rival's role id.
+	/// </summary>
+	internal static int StartRoomBattle(GameServer.Server server, Example.Host host, Rival rival)
+	{
+		// Battle -> Line -> the lobby; a PvP room is created and its window opens; auto-aim on.
+		const string ui = "/MainUI/UIAnchor/";
+		host.Execute("tap " + ui + "Toolbar/Battle");
+		host.Wait(1);
+		host.Execute("tap " + ui + "BattleWindow/Toolbar/Line");
+		StartTests.RunUntil(host, () => GameObject.Find(ui + "LobbyWindow/Create") != null);
+		host.Execute("tap " + ui + "LobbyWindow/Create");
+		StartTests.RunUntil(host, () => GameObject.Find(ui + "ModeCreate/PvP") != null);
+		host.Execute("tap " + ui + "ModeCreate/PvP");
+		StartTests.RunUntil(host, () => GameObject.Find(ui + "RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+		host.Execute("tap " + ui + "RoomWindow/AutoAim");
+		StartTests.RunUntil(host, () => CurrentRoom.instance.isAutioAim);
+
+		// The rival makes his role, joins the room and readies.
+		var game = rival.Connect("127.0.0.1", server.state.gamePort);
+		new CsLogin("secret", "rival", 0).Write(game);
+		Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
+		new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
+		int rivalId = rival.Await<ScUserInfo>().roleid;
+		new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
+		new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
+		StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(2).Count == 1);
+
+		// The hero starts: both go to the room server; the rival stands still at his born point.
+		host.Execute("tap " + ui + "RoomWindow/Ready");
+		var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
+		new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(rival.Connect(admit.ip, admit.port));
+		StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
+		host.Execute("tap /EquipWindow/Enter");
+		return rivalId;
+	}
+
 	[Fact]
 	public void HeroShootsRivalDownAndWinsRoomBattle()
 	{
@@ -86,36 +124,7 @@ public class RoomBattleTests
 		try
 		{
 			var host = StartTests.LogInAsVeteran();
-
-			// Battle -> Line -> the lobby; a PvP room is created and its window opens; auto-aim on.
-			const string ui = "/MainUI/UIAnchor/";
-			host.Execute("tap " + ui + "Toolbar/Battle");
-			host.Wait(1);
-			host.Execute("tap " + ui + "BattleWindow/Toolbar/Line");
-			StartTests.RunUntil(host, () => GameObject.Find(ui + "LobbyWindow/Create") != null);
-			host.Execute("tap " + ui + "LobbyWindow/Create");
-			StartTests.RunUntil(host, () => GameObject.Find(ui + "ModeCreate/PvP") != null);
-			host.Execute("tap " + ui + "ModeCreate/PvP");
-			StartTests.RunUntil(host, () => GameObject.Find(ui + "RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
-			host.Execute("tap " + ui + "RoomWindow/AutoAim");
-			StartTests.RunUntil(host, () => CurrentRoom.instance.isAutioAim);
-
-			// The rival makes his role, joins the room and readies.
-			var game = rival.Connect("127.0.0.1", server.state.gamePort);
-			new CsLogin("secret", "rival", 0).Write(game);
-			Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
-			new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
-			int rivalId = rival.Await<ScUserInfo>().roleid;
-			new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
-			new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
-			StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(2).Count == 1);
-
-			// The hero starts: both go to the room server; the rival stands still at his born point.
-			host.Execute("tap " + ui + "RoomWindow/Ready");
-			var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
-			new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(rival.Connect(admit.ip, admit.port));
-			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
-			host.Execute("tap /EquipWindow/Enter");
+			int rivalId = StartRoomBattle(server, host, rival);
 
 			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
 			Assert.Contains("/GameUI(Clone)/BattlePanel/Banner: sprite Banner_GameWin", host.ScreenLines());
