@@ -112,6 +112,44 @@ public class PrizeTests
 	}
 
 	/// <summary>
+	/// The fight's results: Report on the rival's line asks for the reason (Input) and sends it to the
+	/// server with the room; the line's Report is then off.
+	/// </summary>
+	[Fact]
+	public void ReportsRivalFromFightRecord()
+	{
+		var server = StartTests.StartServer();
+		var rival = new RoomBattleTests.Rival();
+		try
+		{
+			var host = StartTests.LogInAsVeteran();
+			int rivalId = RoomBattleTests.StartRoomBattle(server, host, rival);
+			int room = CurrentRoom.instance.id;
+			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "/Reward/RecordPanel/List/Item(Clone)") != null, 60);
+			host.Wait(1);
+			var line = GameObject.Find(UI + "/Reward/RecordPanel/List").GetComponentsInChildren<BattleRecordListItem>()
+				.Single(item => item.playerName.text == "Rival");
+			Assert.True(UICamera.Tap(line.report.gameObject));
+			Assert.Contains(UI + "/Input/Hint: Rival", host.ScreenLines());
+			host.Execute("type " + UI + "/Input/Text wall hack");
+			host.Execute("tap " + UI + "/Input/Confirm");
+			StartTests.RunUntil(host, () => server.state.reports.Count > 0);
+			var report = server.state.reports.Single();
+			Assert.Equal(rivalId, report.criminal);
+			Assert.Equal("wall hack", report.extinfo);
+			Assert.Equal(room, report.roomid);
+			Assert.Null(GameObject.Find(UI + "/Input"));
+			Assert.False(line.report.isEnabled);
+		}
+		finally
+		{
+			rival.Dispose();
+			server.Stop();
+		}
+	}
+
+	/// <summary>
 	/// A robot battle's Settings -> Quit asks first: Cancel stays in the fight, Confirm leaves it and the
 	/// lobby shows the lost battle's results.
 	/// </summary>
