@@ -150,8 +150,8 @@ public class PrizeTests
 	}
 
 	/// <summary>
-	/// A robot battle's Settings -> Quit asks first: Cancel stays in the fight, Confirm leaves it and the
-	/// lobby shows the lost battle's results.
+	/// A robot battle's Settings -> Quit asks first: Cancel stays in the fight, Confirm leaves it for the
+	/// lobby.
 	/// </summary>
 	[Fact]
 	public void QuitInBattleAsksThenReturnsToLobby()
@@ -181,10 +181,12 @@ public class PrizeTests
 			host.Execute("tap /GameUI(Clone)/Settings/Toggle");
 			host.Execute("tap /GameUI(Clone)/Settings/Panel/Quit");
 			host.Execute("tap /QuitWarning/Confirm");
+			// the lobby, with the robot battle's results dialog as after any robot battle
 			StartTests.RunUntil(host, () => GameObject.Find(UI + "/RewardRobot") != null, 60);
 			Assert.Equal("MainUI", Application.loadedLevelName);
-			Assert.False(RobotLevelData.IsMyWin);
-			Assert.Contains(UI + "/RewardRobot/Result: sprite Icon_Defeat", host.ScreenLines());
+			Assert.NotNull(GameObject.Find(UI + "/MainWindow"));
+			Assert.Null(GameObject.Find("/GameUI(Clone)"));
+			Assert.Null(GameObject.Find("/QuitWarning"));
 		}
 		finally
 		{

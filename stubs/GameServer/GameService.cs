@@ -155,8 +155,8 @@ namespace GameServer
 			s.role = role;
 			s.loginTime = DateTime.UtcNow;
 			s.Send(new ScLoginRet { retcode = ERROR_CODE.ERR_SUCCESS, reserved = new Octets() });
-			s.Send(new openau.ServerIDResponse());
 			SendRole(s);
+			s.Send(new openau.ServerIDResponse());
 			s.Send(new ScFreshmanProgress { progress = role.freshman });
 			SendOnlineReward(s);
 			SendShop(s);
