@@ -80,6 +80,40 @@ public class RoomBattleTests
 		Assert.DoesNotContain(host.ScreenLines(), x => x.StartsWith(reward));
 	}
 
+	/// <summary>
+	/// From the lobby: a PvP room created (auto-aim on), the rival joined and ready, the start, and the
+	/// hero in the fight; gives the rival's role id.
+	/// </summary>
+	internal static int StartRoomBattle(GameServer.Server server, Example.Host host, Rival rival)
+	{
+		// Battle -> Line -> the lobby; a PvP room is created and its window opens; auto-aim on.
+		const string ui = "/MainUI/UIAnchor/";
+		RoomTests.CreateRoom(host);
+		host.Execute("tap " + ui + "RoomWindow/AutoAim");
+		StartTests.RunUntil(host, () => CurrentRoom.instance.isAutioAim);
+		// The hero's card shows his medals (the seed's chart row: 2 gold, 3 silver, 5 bronze).
+		var card = host.ScreenLines().FindAll(x => x.Contains("/Member/Card/Medals/"));
+		Assert.Equal(new[] { "Gold: 2", "Silver: 3", "Tong: 5" }, card.ConvertAll(x => x.Substring(x.LastIndexOf('/') + 1)).ToArray());
+
+		// The rival makes his role, joins the room and readies.
+		var game = rival.Connect("127.0.0.1", server.state.gamePort);
+		new CsLogin("secret", "rival", 0).Write(game);
+		Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
+		new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
+		int rivalId = rival.Await<ScUserInfo>().roleid;
+		new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
+		new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
+		StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(2).Count == 1);
+
+		// The hero starts: both go to the room server; the rival stands still at his born point.
+		host.Execute("tap " + ui + "RoomWindow/Ready");
+		var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
+		new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(rival.Connect(admit.ip, admit.port));
+		StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
+		host.Execute("tap /EquipWindow/Enter");
+		return rivalId;
+	}
+
 	[Fact]
 	public void HeroShootsRivalDownAndWinsRoomBattle()
 	{
@@ -88,32 +122,7 @@ public class RoomBattleTests
 		try
 		{
 			var host = StartTests.LogInAsVeteran();
-
-			// Battle -> Line -> the lobby; a PvP room is created and its window opens; auto-aim on.
-			const string ui = "/MainUI/UIAnchor/";
-			RoomTests.CreateRoom(host);
-			host.Execute("tap " + ui + "RoomWindow/AutoAim");
-			StartTests.RunUntil(host, () => CurrentRoom.instance.isAutioAim);
-			// The hero's card shows his medals (the seed's chart row: 2 gold, 3 silver, 5 bronze).
-			var card = host.ScreenLines().FindAll(x => x.Contains("/Member/Card/Medals/"));
-			Assert.Equal(new[] { "Gold: 2", "Silver: 3", "Tong: 5" }, card.ConvertAll(x => x.Substring(x.LastIndexOf('/') + 1)).ToArray());
-
-			// The rival makes his role, joins the room and readies.
-			var game = rival.Connect("127.0.0.1", server.state.gamePort);
-			new CsLogin("secret", "rival", 0).Write(game);
-			Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
-			new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
-			int rivalId = rival.Await<ScUserInfo>().roleid;
-			new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
-			new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
-			StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(2).Count == 1);
-
-			// The hero starts: both go to the room server; the rival stands still at his born point.
-			host.Execute("tap " + ui + "RoomWindow/Ready");
-			var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
-			new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(rival.Connect(admit.ip, admit.port));
-			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
-			host.Execute("tap /EquipWindow/Enter");
+			int rivalId = StartRoomBattle(server, host, rival);
 			// The HUD: the round's time, the hero's ammunition.
 			const string hud = "/GameUI(Clone)/BattlePanel/";
 			Func<string, string> line = name => host.ScreenLines().Find(x => x.StartsWith(hud + name + ": "));

@@ -161,7 +161,7 @@ namespace GameServer
 				int res = team == null ? -1 : state.LeagueTeamOf(r.id) != null ? -2 : team.members.Count >= state.leagueCapacity ? -3 : 0;
 				if (res == 0 && !team.applicants.Contains(r.id)) {
 					team.applicants.Add(r.id);
-					SessionOf(team.members[0])?.Send(new ScLeagueJoinListAdd { roleid = r.id, info = PropertyOf(r) });
+					SessionOf(team.members[0])?.Send(new ScLeagueJoinListAdd { roleid = r.id, info = state.PropertyOf(r) });
 				}
 				s.Send(new ScLeagueJoin { res = res, leaguename = team == null ? string.Empty : team.name });
 				return true;
@@ -395,7 +395,7 @@ namespace GameServer
 				if (game != null)
 					SendDepot(game);
 			}
-			var message = new ScMatchWinners { prize = prize.item, prizetime = prize.days, winners = winners.ToDictionary(x => x.id, PropertyOf) };
+			var message = new ScMatchWinners { prize = prize.item, prizetime = prize.days, winners = winners.ToDictionary(x => x.id, state.PropertyOf) };
 			foreach (var id in room.sides.Keys)
 				SessionOf(id)?.Send(message);
 		}
@@ -717,7 +717,7 @@ namespace GameServer
 			current[roleid] = 0;
 			s.Send(new ScJoinRoom { result = 0, lineid = room.line, roomid = room.roomid, observer = 1 });
 			s.Send(new ScRoomDetail { roomid = room.roomid, roominfo = room.info, ownerid = room.owner,
-				players = room.sides.Select(x => new BattleSidePlayer { roleid = x.Key, playerInfo = new PlayerInfo { prop = PropertyOf(state.FindRole(x.Key)), side = x.Value, flags = room.flags[x.Key] } }).ToList() });
+				players = room.sides.Select(x => new BattleSidePlayer { roleid = x.Key, playerInfo = new PlayerInfo { prop = state.PropertyOf(state.FindRole(x.Key)), side = x.Value, flags = room.flags[x.Key] } }).ToList() });
 			SendWatchInfo(room);
 		}
 

@@ -169,7 +169,7 @@ namespace GameServer
 			var detail = new ScRoomDetail { roomid = room.roomid, roominfo = room.info, ownerid = room.owner,
 				players = room.sides.Select(x => {
 					var role = state.FindRole(x.Key);
-					return new BattleSidePlayer { roleid = x.Key, playerInfo = new PlayerInfo { prop = PropertyOf(role), side = x.Value, flags = room.flags[x.Key] } };
+					return new BattleSidePlayer { roleid = x.Key, playerInfo = new PlayerInfo { prop = state.PropertyOf(role), side = x.Value, flags = room.flags[x.Key] } };
 				}).ToList() };
 			foreach (var member in room.sides.Keys)
 				SessionOf(member)?.Send(detail);

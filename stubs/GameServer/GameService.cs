@@ -159,6 +159,7 @@ namespace GameServer
 			s.loginTime = DateTime.UtcNow;
 			s.Send(new ScLoginRet { retcode = ERROR_CODE.ERR_SUCCESS, reserved = new Octets() });
 			SendRole(s);
+			s.Send(new openau.ServerIDResponse());
 			s.Send(new ScFreshmanProgress { progress = role.freshman });
 			SendOnlineReward(s);
 			SendShop(s);
@@ -173,7 +174,7 @@ namespace GameServer
 		void SendRole(Session s)
 		{
 			var r = s.role;
-			s.Send(new ScUserInfo { roleid = r.id, property = PropertyOf(r) });
+			s.Send(new ScUserInfo { roleid = r.id, property = state.PropertyOf(r) });
 			SendAccount(s);
 			SendDepot(s);
 		}
@@ -195,27 +196,12 @@ namespace GameServer
 				sideactors = new Dictionary<int, int> { { client.data.Sides.ALLIANCE, r.police }, { client.data.Sides.REBEL, r.terrist } } });
 		}
 
-		Property PropertyOf(Role r)
-		{
-			return new Property { roleid = r.id, name = r.name, rank = r.rank, iconid = r.icon, createtime = r.createtime, medals = state.MedalsOf(r.id) };
-		}
-
 		void SendAccount(Session s)
 		{
 			s.Send(new ScAcountSync { gold = s.role.gold, money = s.role.money, diamond = s.role.diamond });
-			// the exp gained raises the rank: each rank's need is paid out of the exp
-			var r = s.role;
-			var needs = state.shop.rankExp;
-			int rank = r.rank;
-			while (needs.Count > 0 && r.rank > 0) {
-				int need = needs[Math.Min(r.rank, needs.Count) - 1];
-				if (r.exp < need)
-					break;
-				r.exp -= need;
-				r.rank++;
-			}
-			if (r.rank != rank)
-				s.Send(new ScUserInfo { roleid = r.id, property = PropertyOf(r) });
+			// the exp gained raises the rank
+			if (state.RaiseRank(s.role))
+				s.Send(new ScUserInfo { roleid = s.role.id, property = state.PropertyOf(s.role) });
 		}
 	}
 }

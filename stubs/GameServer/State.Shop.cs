@@ -118,8 +118,6 @@ namespace GameServer
 		public int pveLotteryTimes;
 		public Cost pveLottery = new Cost();
 		public List<Prize> pveLotteries = new List<Prize>();
-		// the exp each rank needs for the next (by rank from 1; the last for every rank after it)
-		public List<int> rankExp = new List<int>();
 		// the price of doubling a fight's reward
 		public Cost doubleReward = new Cost();
 		public List<DailyTaskRow> dailyTasks = new List<DailyTaskRow>();

@@ -146,6 +146,11 @@ namespace GameServer
 			return new Dictionary<int, int> { { 1, row.goldmedal }, { 2, row.silvermedal }, { 3, row.bronzemedal } };
 		}
 
+		public com.syvanex.user.Property PropertyOf(Role r)
+		{
+			return new com.syvanex.user.Property { roleid = r.id, name = r.name, rank = r.rank, iconid = r.icon, createtime = r.createtime, medals = MedalsOf(r.id) };
+		}
+
 		public Society SocietyOf(int roleid)
 		{
 			return societies.Find(x => x.members.Contains(roleid));
