@@ -159,7 +159,6 @@ namespace GameServer
 			s.loginTime = DateTime.UtcNow;
 			s.Send(new ScLoginRet { retcode = ERROR_CODE.ERR_SUCCESS, reserved = new Octets() });
 			SendRole(s);
-			s.Send(new openau.ServerIDResponse());
 			s.Send(new ScFreshmanProgress { progress = role.freshman });
 			SendOnlineReward(s);
 			SendShop(s);
