@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The "MainUI" scene's root: the lobby's toolbars and the role's name and money bar. The
 /// navigation toolbar opens MainWindow on start; back from a robot, online or rank battle or the
-/// firing range, its results show.
+/// firing range, its results show (a PvE stage's reward, a hide-and-seek fight's results).
 /// </summary>
 public class MainUI : MonoBehaviour
 {
@@ -36,7 +36,15 @@ public class MainUI : MonoBehaviour
 		{
 			case BattleType.Robot: results = "RewardRobot"; break;
 			case BattleType.Online:
-			case BattleType.Rank: results = "Reward"; break;
+			case BattleType.Rank:
+				// a PvE stage's reward (the endless line's own), a hide-and-seek fight's, else the fight's
+				if (CurrentRoom.PVEFightResult != null)
+					results = CurrentRoom.lineid == 513 ? "EndlessReward" : "PVERewardDialog";
+				else if (CurrentRoom.HideFightResult != null)
+					results = "SeekRewardDialog";
+				else
+					results = "Reward";
+				break;
 			case BattleType.Range: results = "ScoreDialog"; break;
 		}
 		if (results != null)

@@ -12,7 +12,7 @@ public class QualifyingTests
 	/// Swipes on the right half of the screen (the view's turning region) until the camera faces
 	/// the point: each swipe's length from the turn the last one made.
 	/// </summary>
-	static void TurnTo(Example.Host host, Vector3 point)
+	internal static void TurnTo(Example.Host host, Vector3 point)
 	{
 		float yawPerPixel = 0.1f, pitchPerPixel = -0.1f;
 		for (int i = 0; i < 12; ++i)
@@ -42,7 +42,7 @@ public class QualifyingTests
 	}
 
 	/// <summary>The middle of the warrior's hit boxes (layer 16), else his chest.</summary>
-	static Vector3 Body(Warrior warrior)
+	internal static Vector3 Body(Warrior warrior)
 	{
 		foreach (var box in warrior.GetComponentsInChildren<Collider>())
 			if (box.gameObject.layer == 16)

@@ -46,7 +46,7 @@ namespace GameServer
 		public int Weapon { get { return equips.TryGetValue(weaponpos, out int id) ? id : -1; } }
 	}
 
-	public class Fight
+	public partial class Fight
 	{
 		public enum Phase { Loading, Prepare, Round, Pause }
 
@@ -104,6 +104,8 @@ namespace GameServer
 			fight.roundTime = rule != null && rule.roundTime > 0 ? rule.roundTime : state.battle.roundTime;
 			foreach (var member in room.sides)
 				fight.fighters[member.Key] = new Fighter { roleid = member.Key, role = state.FindRole(member.Key), side = member.Value };
+			if (fight.mode == MODE_PVE)
+				StartPve(fight);
 			fight.phase = Fight.Phase.Loading;
 			fight.phaseEnd = Now + state.battle.loadTime * 1000L;
 			fight.keepAliveAt = Now;
@@ -211,7 +213,7 @@ namespace GameServer
 				if (fight.relive)
 					foreach (var f in fight.Present.Where(x => !x.Alive && x.reliveAt <= now).ToList())
 						Born(fight, f);
-				int winside = Judge(fight, now);
+				int winside = fight.mode == MODE_PVE ? JudgeStage(fight, now) : Judge(fight, now);
 				if (winside != 0)
 					EndRound(fight, winside);
 				break;
@@ -240,6 +242,8 @@ namespace GameServer
 			Broadcast(fight, new ScRoundStart { remaintime = fight.roundTime });
 			foreach (var f in fight.Present.ToList())
 				Born(fight, f);
+			if (fight.mode == MODE_PVE)
+				BeginStage(fight);
 		}
 
 		/// <summary>
@@ -293,6 +297,10 @@ namespace GameServer
 		/// </summary>
 		void Finish(Fight fight, int winside)
 		{
+			if (fight.mode == MODE_PVE) {
+				FinishPve(fight, winside);
+				return;
+			}
 			var present = fight.Present.ToList();
 			var best = present.OrderByDescending(f => f.score).FirstOrDefault();
 			var result = new ScFightResult { winside = winside, winrole = best != null ? best.roleid : 0,
@@ -406,6 +414,8 @@ namespace GameServer
 		{
 			var damages = new List<TargetDamage>();
 			foreach (var t in hit.targets ?? new List<TargetHit>()) {
+				if (HitMonster(fight, shooter, t, damages))
+					continue;
 				if (!fight.fighters.TryGetValue(t.targetid, out Fighter target) || target.session == null || !target.Alive || Util.IsSimilar(shooter.side, target.side))
 					continue;
 				float damage = Damage(shooter.Weapon, t.sd, t.hitpart);
@@ -455,6 +465,7 @@ namespace GameServer
 
 		void Kills(Fight fight, Fighter killer, List<Fighter> dead, IEnumerable<TargetDamage> damages, int weaponid)
 		{
+			KillMonsters(fight, killer, damages, weaponid);
 			foreach (var target in dead)
 				Kill(fight, target, killer, weaponid, damages.Any(d => d.targetid == target.roleid && d.hitpart == 1) ? KILL_HEADSHOT : KILL_NORMAL);
 		}
@@ -568,8 +579,12 @@ namespace GameServer
 				if (f != null)
 					f.lastTick = Now;
 				return true;
-			case CsMonsterAttack _:
-				// no monster fights in this room's battle: the attack has no one to answer for
+			case CsMonsterAttack m:
+				MonsterAttack(fight, m);
+				return true;
+			case MonsterPosSync m:
+				MonsterMoved(fight, s, m);
+				return true;
 			case CsDirectionalRocket _:
 			case CsFlashExplore _:
 			case CsNuclearExplorePrepare _:

@@ -1,0 +1,91 @@
+// A PvE stage as the example plays it: Battle -> Line -> Create -> PvE, a second hero joins, the
+// stage's waves of monsters are shot down, and the lobby's PvE reward with its cards.
+using System.Linq;
+using com.syvanex.login;
+using com.syvanex.room;
+using com.syvanex.user;
+using gnet;
+using UnityEngine;
+using Xunit;
+
+public class PvETests
+{
+	[Fact]
+	public void HeroesClearStageAndTakeRewardCards()
+	{
+		var server = StartTests.StartServer();
+		var rival = new RoomBattleTests.Rival();
+		try
+		{
+			var host = StartTests.LogInAsVeteran();
+
+			// Battle -> Line -> Create -> PvE: the room turns to the PvE stage.
+			const string ui = "/MainUI/UIAnchor/";
+			host.Execute("tap " + ui + "Toolbar/Battle");
+			host.Wait(1);
+			host.Execute("tap " + ui + "BattleWindow/Toolbar/Line");
+			StartTests.RunUntil(host, () => GameObject.Find(ui + "LobbyWindow/Create") != null);
+			host.Execute("tap " + ui + "LobbyWindow/Create");
+			StartTests.RunUntil(host, () => GameObject.Find(ui + "ModeCreate/PvE") != null);
+			host.Execute("tap " + ui + "ModeCreate/PvE");
+			StartTests.RunUntil(host, () => GameObject.Find(ui + "RoomWindow/Ready") != null && CurrentRoom.instance.IsPvE);
+
+			// The second hero joins and readies; the owner starts.
+			var game = rival.Connect("127.0.0.1", server.state.gamePort);
+			new CsLogin("secret", "rival", 0).Write(game);
+			Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
+			new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
+			int rivalId = rival.Await<ScUserInfo>().roleid;
+			new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
+			new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
+			StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.getUserSize() == 2);
+			host.Execute("tap " + ui + "RoomWindow/Ready");
+			var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
+			new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(rival.Connect(admit.ip, admit.port));
+			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
+			host.Execute("tap /EquipWindow/Enter");
+
+			// The waves: the hero turns to a living monster before each burst, until the stage's result.
+			StartTests.RunUntil(host, () => ClientManager.AliveMonsters.Count > 0, 30);
+			for (int i = 0; i < 80 && CurrentRoom.PVEFightResult == null; ++i)
+			{
+				var me = ClientManager.GetPlayer(UserManager.GetUserId());
+				var monster = ClientManager.AliveMonsters.Select(ClientManager.GetPlayer).FirstOrDefault(x => x != null);
+				if (me != null && me.alive && monster != null)
+					QualifyingTests.TurnTo(host, QualifyingTests.Body(monster));
+				BattleTests.Fire(host, 1, () => CurrentRoom.PVEFightResult != null);
+			}
+			Assert.NotNull(CurrentRoom.PVEFightResult);
+			Assert.Equal(1, CurrentRoom.PVEFightResult.win);
+			Assert.Equal(2, CurrentRoom.PVEFightResult.round);
+
+			// The lobby shows the stage's reward: the waves and score, the heroes' ranks; the won stage
+			// turns two cards, the first free, the second for the price's gems; then none is left.
+			const string dialog = ui + "PVERewardDialog/";
+			StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && host.ScreenLines().Contains(dialog + "Card2/Back: texture Silver_Back"), 60);
+			var lines = host.ScreenLines();
+			Assert.Contains(dialog + "Waves: Waves: 2", lines);
+			Assert.Contains(dialog + "Ranks/Rank1/Name: Veteran", lines);
+			Assert.Contains(dialog + "Ranks/Rank2/Name: Rival", lines);
+			int gems = UserManager.GetGem();
+			host.Execute("tap " + dialog + "Card1");
+			StartTests.RunUntil(host, () => FightManager.PveLotteryRewardTimes == 1);
+			host.Wait(3);
+			Assert.Equal(gems, UserManager.GetGem());
+			host.Execute("tap " + dialog + "Card2");
+			StartTests.RunUntil(host, () => FightManager.PveLotteryRewardTimes == 0);
+			host.Wait(3);
+			Assert.Equal(gems - GameData.instance.PVEPriceLottery.gem, UserManager.GetGem());
+			Assert.Contains(host.ScreenLines(), x => x.StartsWith(dialog + "Card2/Reward/") && !x.Contains("/Icon: ") && !x.EndsWith(": "));
+			host.Execute("tap " + dialog + "Card1");
+			Assert.Contains(ui + "Callboard/Label: " + TextPool.Get(702), host.ScreenLines());
+			host.Execute("tap " + dialog + "Close");
+			Assert.Null(DialogMgr.currentDialog);
+		}
+		finally
+		{
+			rival.Dispose();
+			server.Stop();
+		}
+	}
+}
