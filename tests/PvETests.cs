@@ -45,8 +45,11 @@ public class PvETests
 			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
 			host.Execute("tap /EquipWindow/Enter");
 
-			// The waves: the hero turns to a living monster before each burst, until the stage's result.
+			// The first wave is born; the monster chasing the hero reaches him and hits him.
 			StartTests.RunUntil(host, () => ClientManager.AliveMonsters.Count > 0, 30);
+			StartTests.RunUntil(host, () => client.DataPool.GetPlayerData(UserManager.GetUserId()).hp < 100f, 20);
+
+			// The waves: the hero turns to a living monster before each burst, until the stage's result.
 			for (int i = 0; i < 80 && CurrentRoom.PVEFightResult == null; ++i)
 			{
 				var me = ClientManager.GetPlayer(UserManager.GetUserId());

@@ -208,11 +208,12 @@ namespace client
 		}
 
 		/// <summary>
-		/// Roles this client acts for: the hero, and offline also the robots and monsters it runs.
+		/// Roles this client acts for: the hero, online the monsters chasing him (native: TPSMonsterBehaviour
+		/// sends their attacks), and offline also the robots and monsters it runs.
 		/// </summary>
 		public static bool IsRelated(int roleid)
 		{
-			return IsHero(roleid) || (!Status.online && (IsRobot(roleid) || IsPvEMonster(roleid)));
+			return IsHero(roleid) || (Status.online ? ClientManager.IsNativeMonster(roleid) : IsRobot(roleid) || IsPvEMonster(roleid));
 		}
 
 		public static bool IsUnrelated(int roleid)

@@ -22,9 +22,11 @@ namespace GameServer
 		public double monsterHp;
 		public double monsterDamage;
 		public int monsterScore;
-		// the relives a hero has for free in a stage, and the seconds between two waves
+		// the relives a hero has for free in a stage, the seconds between two waves, and between
+		// two of the monsters' chases (each one told again whom it hunts and where he is)
 		public int freeRelives;
 		public int wavePause;
+		public int chaseEvery;
 		// the stage's reward: exp and money per point of score
 		public double scoreExp;
 		public double scoreMoney;
@@ -46,7 +48,7 @@ namespace GameServer
 	public partial class Fight
 	{
 		public int wave;
-		public long nextWaveAt = long.MaxValue;
+		public long nextWaveAt = long.MaxValue, nextChaseAt;
 		public Dictionary<int, Monster> monsters = new Dictionary<int, Monster>();
 		// role id -> the free relives left
 		public Dictionary<int, int> relives = new Dictionary<int, int>();
@@ -106,7 +108,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The stage's judge, each tick of the round: a hidden monster comes back by a living hero;
+		/// The stage's judge, each tick of the round: a hidden monster comes back by a living hero,
+		/// the monsters chase their heroes anew;
 		/// a wave wiped out is cleared, the next comes after a pause, and the last one wins the
 		/// stage; at the time's end it is lost.
 		/// </summary>
@@ -127,6 +130,11 @@ namespace GameServer
 			}
 			if (now >= fight.nextWaveAt)
 				BeginWave(fight);
+			if (now >= fight.nextChaseAt) {
+				fight.nextChaseAt = now + state.pve.chaseEvery * 1000L;
+				foreach (var m in fight.monsters.Values.Where(x => !x.dead && !x.hidden))
+					Chase(fight, m);
+			}
 			return now < fight.phaseEnd ? 0 : Sides.REBEL;
 		}
 
