@@ -19,6 +19,7 @@ public static class OperationAgent
 	{
 		GameUIFacade.onPickEquip = tab => EquipTab = tab;
 		GameUIFacade.onActor = actorid => ActorID = actorid;
+		GameUIFacade.onSeekEquip = OnSeekEquip;
 		GameUIFacade.onEnter = OnEnter;
 		GameUIFacade.SelectWeapon = OnSelectWeapon;
 		GameUIFacade.onJump = OnJump;
@@ -68,6 +69,12 @@ public static class OperationAgent
 		{
 			Commander.Enter(DataPool.HeroID);
 		}
+	}
+
+	/// <summary>A seeker's weapon group, picked while preparing: the room server arms him with it.</summary>
+	static void OnSeekEquip(int group)
+	{
+		Commander.SeekChoose(group, -1);
 	}
 
 	static void OnSelectWeapon(int weaponpos)

@@ -19,7 +19,7 @@ using Map = com.syvanex.data.Map;
 namespace GameServer
 {
 	// one member of a fight
-	public class Fighter
+	public partial class Fighter
 	{
 		public int roleid;
 		public Role role;
@@ -106,6 +106,8 @@ namespace GameServer
 				fight.fighters[member.Key] = new Fighter { roleid = member.Key, role = state.FindRole(member.Key), side = member.Value };
 			if (fight.mode == MODE_PVE)
 				StartPve(fight);
+			if (fight.mode == MODE_HIDE)
+				StartHide(fight);
 			fight.phase = Fight.Phase.Loading;
 			fight.phaseEnd = Now + state.battle.loadTime * 1000L;
 			fight.keepAliveAt = Now;
@@ -146,12 +148,16 @@ namespace GameServer
 				break;
 			case Fight.Phase.Prepare: {
 				int remain = Seconds(fight.phaseEnd - now);
+				if (fight.mode == MODE_HIDE)
+					JoinHide(fight, f);
 				s.Send(new ScPrepare { remaintime = remain, side = f.side });
 				s.Send(new ScRoundPrepare { remaintime = remain });
 				break;
 			}
 			case Fight.Phase.Round:
 				// late: the round as it is, the others as they are; with rebirth he is born at once
+				if (fight.mode == MODE_HIDE)
+					JoinHide(fight, f);
 				s.Send(new ScPrepare { remaintime = 0, side = f.side });
 				s.Send(new ScRoundStart { remaintime = Seconds(fight.phaseEnd - now) });
 				foreach (var other in fight.Present.Where(x => x != f)) {
@@ -213,7 +219,7 @@ namespace GameServer
 				if (fight.relive)
 					foreach (var f in fight.Present.Where(x => !x.Alive && x.reliveAt <= now).ToList())
 						Born(fight, f);
-				int winside = fight.mode == MODE_PVE ? JudgeStage(fight, now) : Judge(fight, now);
+				int winside = fight.mode == MODE_PVE ? JudgeStage(fight, now) : fight.mode == MODE_HIDE ? JudgeHide(fight, now) : Judge(fight, now);
 				if (winside != 0)
 					EndRound(fight, winside);
 				break;
@@ -229,6 +235,8 @@ namespace GameServer
 				f.hp = 0f;
 				f.reliveAt = long.MaxValue;
 			}
+			if (fight.mode == MODE_HIDE)
+				PrepareHide(fight);
 			foreach (var f in fight.Present) {
 				f.session.Send(new ScPrepare { remaintime = state.battle.prepareTime, side = f.side });
 				f.session.Send(new ScRoundPrepare { remaintime = state.battle.prepareTime });
@@ -299,6 +307,10 @@ namespace GameServer
 		{
 			if (fight.mode == MODE_PVE) {
 				FinishPve(fight, winside);
+				return;
+			}
+			if (fight.mode == MODE_HIDE) {
+				FinishHide(fight, winside);
 				return;
 			}
 			var present = fight.Present.ToList();
@@ -379,6 +391,8 @@ namespace GameServer
 			int actor = f.role == null ? 0 : f.side == Sides.REBEL ? f.role.terrist : f.role.police;
 			f.born = new BornData { roleid = f.roleid, name = f.role != null ? f.role.name : string.Empty, side = f.side, actorid = actor,
 				hp = f.hp, hpmax = f.hp, weaponpos = -1, equips = new Dictionary<int, int>(f.equips), pos = point.Key, quat = point.Value };
+			if (fight.mode == MODE_HIDE)
+				BornHide(fight, f);
 			Broadcast(fight, new ScBorn { born = f.born });
 		}
 
@@ -569,11 +583,12 @@ namespace GameServer
 				return true;
 			case CsHideChoose m:
 				// the hide-and-seek pick is kept; everyone learns he chose
-				if (f != null && f.session == s) {
-					f.choose = m.choose;
-					f.thing = m.thing;
-					Broadcast(fight, new ScHideChoose { roleid = f.roleid });
-				}
+				if (f != null && f.session == s)
+					HideChoose(fight, f, m);
+				return true;
+			case CsTaunt _:
+			case CsAdmire _:
+				Taunt(fight, f, p);
 				return true;
 			case CsTick m:
 				if (f != null)
@@ -686,7 +701,7 @@ namespace GameServer
 		}
 
 		/// <summary>The rows of the game tables the battle reads (Assets/Data), and the spawn points of the maps' scenes.</summary>
-		static class Tables
+		static partial class Tables
 		{
 			public static readonly Dictionary<int, Gun> guns;
 			public static readonly Dictionary<int, Grenade> grenades;
