@@ -70,7 +70,13 @@ public class PvETests
 			Assert.Contains(dialog + "Waves: Waves: 2", lines);
 			Assert.Contains(dialog + "Ranks/Rank1/Name: Veteran", lines);
 			Assert.Contains(dialog + "Ranks/Rank2/Name: Rival", lines);
-			int gems = UserManager.GetGem();
+			// The hero's own score: its terms and grade (the PvEResult modal).
+			host.Execute("tap " + dialog + "MyScore");
+			lines = host.ScreenLines();
+			Assert.Contains(ui + "PvEResult/Terms/Term1: " + TextPool.Get(681, CurrentRoom.PVESelfFightDetail.kill), lines);
+			Assert.Contains(ui + "PvEResult/Total: " + CurrentRoom.PVESelfFightDetail.sumscore, lines);
+			host.Execute("tap " + ui + "PvEResult/Close");
+						int gems = UserManager.GetGem();
 			host.Execute("tap " + dialog + "Card1");
 			StartTests.RunUntil(host, () => FightManager.PveLotteryRewardTimes == 1);
 			host.Wait(3);

@@ -27,7 +27,8 @@ namespace GameServer
 		public int freeRelives;
 		public int wavePause;
 		public int chaseEvery;
-		// the stage's reward: exp and money per point of score
+		// the stage's reward: exp and money per point of score; the score of a cleared stage's medal
+		public int clearScore;
 		public double scoreExp;
 		public double scoreMoney;
 	}
@@ -229,7 +230,7 @@ namespace GameServer
 
 		/// <summary>
 		/// The stage's result to everyone: won or lost, the waves reached and each hero's score;
-		/// each one's reward (exp and money from his score) waits for him in the lobby with the
+		/// each one's terms and reward (exp and money from his score) wait for him in the lobby with the
 		/// cards a won stage lets him turn (the game server's CsGetPveReward and CsPveLottery).
 		/// </summary>
 		void FinishPve(Fight fight, int winside)
@@ -238,8 +239,13 @@ namespace GameServer
 			var present = fight.Present.ToList();
 			var result = new ScPVEFightResult { win = win ? 1 : 0, round = fight.wave, scores = present.ToDictionary(f => f.roleid, f => f.score) };
 			foreach (var f in present) {
+				// its terms (ChallengeScore rows): the monsters he killed, and the stage cleared (a medal)
 				var detail = new ScPVESelfFightDetail { sumscore = f.score, exp = (int)(f.score * state.pve.scoreExp), money = (int)(f.score * state.pve.scoreMoney), kill = f.kills,
-					items = new List<int>(), itemsnum = new List<int>(), scores = new Dictionary<int, int>(), medals = new Dictionary<int, int>() };
+					items = new List<int>(), itemsnum = new List<int>(), scores = new Dictionary<int, int> { { 1, f.score } }, medals = new Dictionary<int, int> { { 1, f.kills } } };
+				if (win) {
+					detail.scores[2] = state.pve.clearScore;
+					detail.medals[2] = fight.wave;
+				}
 				Session game = fight.game(f.roleid);
 				if (f.role != null) {
 					var r = f.role;
