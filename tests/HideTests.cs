@@ -1,5 +1,6 @@
 // Hide-and-seek as the example plays it: the owner turns his room to hide-and-seek, a hider joins
-// and hides as a prop, the hero (the seeker) picks his weapons, finds him and the lobby shows the results.
+// and hides as a prop, the hero (the seeker) picks his weapons and finds him; in the second round
+// the hero hides as the prop he chose and is found; the lobby shows the results.
 using System.Linq;
 using com.syvanex.gclient;
 using com.syvanex.login;
@@ -12,7 +13,7 @@ using Xunit;
 public class HideTests
 {
 	[Fact]
-	public void SeekerFindsHiderAndSeekersWin()
+	public void HeroSeeksThenHidesAndResultsShow()
 	{
 		var server = StartTests.StartServer();
 		var rival = new RoomBattleTests.Rival();
@@ -67,14 +68,44 @@ public class HideTests
 			Assert.Equal(offer[1], client.DataPool.GetPlayerData(rivalId).propid);
 			Assert.Equal(14001, client.DataPool.GetPlayerData(UserManager.GetUserId()).GetEquipID(14));
 			Assert.Equal(money - 200, UserManager.GetMoney());
+			for (int i = 0; i < 40 && client.DataPool.GetPlayerData(rivalId).Alive; ++i)
+			{
+				QualifyingTests.TurnTo(host, hider.GetComponentInChildren<BoxCollider>().bounds.center);
+				BattleTests.Fire(host, 1, () => !client.DataPool.GetPlayerData(rivalId).Alive);
+			}
+			Assert.False(client.DataPool.GetPlayerData(rivalId).Alive);
+
+			// The second round: the sides swap. The hero's prop machine turns the props offered to
+			// him; he stops it and hides as the first.
+			int heroId = UserManager.GetUserId();
+			StartTests.RunUntil(host, () => GameObject.Find("/SeekTigerMachine/Stop") != null, 30);
+			host.Execute("tap /SeekTigerMachine/Stop");
+			host.Wait(2);
+			string chosen = host.ScreenLines().First(x => x.StartsWith("/SeekTigerMachine/Free/Name: ")).Substring("/SeekTigerMachine/Free/Name: ".Length);
+			host.Execute("tap /SeekTigerMachine/Free/Select");
+			ScBorn born;
+			do
+				born = rival.Await<ScBorn>();
+			while (born.born.roleid != heroId || born.born.propid <= 0);
+			Assert.Equal(chosen, GameData.instance.GetSeekProp(born.born.propid).name);
+			Assert.Equal(0, born.born.actorid);
+
+			// Hidden, he earns points (the HUD's stars) and taunts the seeker.
+			StartTests.RunUntil(host, () => HideSeek.Point > 0, 15);
+			Assert.Contains(host.ScreenLines(), x => x.EndsWith("SeekStar/Star1: sprite Star"));
+			string hiderPanel = host.ScreenLines().Select(x => x.Split(':')[0]).First(x => x.EndsWith("/Hider/HP")).Replace("/HP", "/");
+			host.Execute("tap " + hiderPanel + "Laugh");
+			Assert.Equal(heroId, rival.Await<ScTaunt>().roleid);
+
+			// The seeker (the rival) finds him: his shots hit the prop until the fight's result.
 			for (int i = 0; i < 40 && CurrentRoom.HideFightResult == null; ++i)
 			{
-				if (hider.alive)
-					QualifyingTests.TurnTo(host, hider.GetComponentInChildren<BoxCollider>().bounds.center);
-				BattleTests.Fire(host, 1, () => CurrentRoom.HideFightResult != null);
+				new CsShoot(rivalId, new ShootHit { targets = new System.Collections.Generic.List<TargetHit> { new TargetHit(heroId, 10f, 2, new Vec3(), new Vec3()) } }, 0).Write(room);
+				host.Wait(0.5f);
 			}
 			Assert.Equal(1, CurrentRoom.HideFightResult.winside);
-			Assert.Equal(1, CurrentRoom.HideFightResult.resulttable[UserManager.GetUserId()].killcount);
+			Assert.Equal(1, CurrentRoom.HideFightResult.resulttable[heroId].killcount);
+			Assert.Equal(1, CurrentRoom.HideFightResult.resulttable[heroId].diecount);
 
 			// The lobby shows hide-and-seek's results: the seekers won, and the record of each.
 			const string dialog = ui + "SeekRewardDialog/";

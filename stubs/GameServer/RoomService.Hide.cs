@@ -41,9 +41,9 @@ namespace GameServer
 
 	public partial class Fighter
 	{
-		// the props offered to a hider, the prop he hides as, the praise he got
+		// the props offered to a hider, the prop he hides as and the points of his round, the praise he got
 		public List<int> offer = new List<int>();
-		public int prop;
+		public int prop, points;
 		public int admired;
 	}
 
@@ -63,13 +63,19 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Before each prepare: everyone learns who hides, and each hider the three props offered
-		/// to him (his prop machine turns them), so both come before the prepare opens his window.
+		/// Before each prepare: from the second round the sides swap (the seekers hide); everyone
+		/// learns who hides, and each hider the three props offered to him (his prop machine turns
+		/// them), so both come before the prepare opens his window.
 		/// </summary>
 		void PrepareHide(Fight fight)
 		{
+			if (fight.round > 1)
+				foreach (var f in fight.fighters.Values)
+					f.side = f.side == Sides.REBEL ? Sides.ALLIANCE : Sides.REBEL;
+			fight.nextPointAt = long.MaxValue;
 			foreach (var f in fight.fighters.Values.Where(x => x.side == Sides.REBEL)) {
 				f.prop = 0;
+				f.points = 0;
 				Broadcast(fight, new ScHideCampInfo { roleid = f.roleid, randid = random.Next(1000) });
 				Offer(f);
 			}
@@ -170,7 +176,7 @@ namespace GameServer
 				fight.nextPointAt = now + state.hide.pointEvery * 1000L;
 				foreach (var f in fight.Present.Where(x => x.side == Sides.REBEL && x.Alive)) {
 					f.score++;
-					f.session.Send(new ScHideCampPoint { curpoint = f.score });
+					f.session.Send(new ScHideCampPoint { curpoint = ++f.points });
 				}
 			}
 			var present = fight.Present.ToList();
