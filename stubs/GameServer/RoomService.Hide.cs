@@ -65,7 +65,7 @@ namespace GameServer
 		/// <summary>
 		/// Before each prepare: from the second round the sides swap (the seekers hide); everyone
 		/// learns who hides, and each hider the three props offered to him (his prop machine turns
-		/// them), so both come before the prepare opens his window.
+		/// them) and his time to choose, all before the prepare opens his window.
 		/// </summary>
 		void PrepareHide(Fight fight)
 		{
@@ -78,6 +78,7 @@ namespace GameServer
 				f.points = 0;
 				Broadcast(fight, new ScHideCampInfo { roleid = f.roleid, randid = random.Next(1000) });
 				Offer(f);
+				f.session?.Send(new ScReChooseThing { choosetime = state.battle.prepareTime });
 			}
 		}
 
