@@ -116,7 +116,7 @@ public class HideTests
 			Assert.Contains(host.ScreenLines(), x => x.StartsWith(dialog + "Records/List/Item(Clone)") && x.EndsWith("/Name: Rival"));
 			host.Execute("tap " + dialog + "Detail");
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(dialog + "Details/List/Item(Clone)/Name: " + chosen));
-						host.Execute("tap " + dialog + "Close");
+			host.Execute("tap " + dialog + "Close");
 			Assert.Null(DialogMgr.currentDialog);
 		}
 		finally
