@@ -19,7 +19,7 @@ using Map = com.syvanex.data.Map;
 namespace GameServer
 {
 	// one member of a fight
-	public class Fighter
+	public partial class Fighter
 	{
 		public int roleid;
 		public Role role;
@@ -107,6 +107,10 @@ namespace GameServer
 			foreach (var member in room.sides)
 				fight.fighters[member.Key] = new Fighter { roleid = member.Key, role = state.FindRole(member.Key), side = member.Value };
 			StartMode(fight, rule);
+			if (fight.mode == MODE_PVE)
+				StartPve(fight);
+			if (fight.mode == MODE_HIDE)
+				StartHide(fight);
 			fight.phase = Fight.Phase.Loading;
 			fight.phaseEnd = Now + state.battle.loadTime * 1000L;
 			fight.keepAliveAt = Now;
@@ -149,12 +153,16 @@ namespace GameServer
 				break;
 			case Fight.Phase.Prepare: {
 				int remain = Seconds(fight.phaseEnd - now);
+				if (fight.mode == MODE_HIDE)
+					JoinHide(fight, f);
 				s.Send(new ScPrepare { remaintime = remain, side = f.side });
 				s.Send(new ScRoundPrepare { remaintime = remain });
 				break;
 			}
 			case Fight.Phase.Round:
 				// late: the round as it is, the others as they are; with rebirth he is born at once
+				if (fight.mode == MODE_HIDE)
+					JoinHide(fight, f);
 				s.Send(new ScPrepare { remaintime = 0, side = f.side });
 				s.Send(new ScRoundStart { remaintime = Seconds(fight.phaseEnd - now) });
 				foreach (var other in fight.Present.Where(x => x != f)) {
@@ -242,7 +250,7 @@ namespace GameServer
 						Born(fight, f);
 				int winside = TickMode(fight, now);
 				if (winside == 0)
-					winside = Judge(fight, now);
+					winside = fight.mode == MODE_PVE ? JudgeStage(fight, now) : fight.mode == MODE_HIDE ? JudgeHide(fight, now) : Judge(fight, now);
 				if (winside != 0)
 					EndRound(fight, winside);
 				break;
@@ -258,6 +266,8 @@ namespace GameServer
 				f.hp = 0f;
 				f.reliveAt = long.MaxValue;
 			}
+			if (fight.mode == MODE_HIDE)
+				PrepareHide(fight);
 			foreach (var f in fight.Present) {
 				f.session.Send(new ScPrepare { remaintime = state.battle.prepareTime, side = f.side });
 				f.session.Send(new ScRoundPrepare { remaintime = state.battle.prepareTime });
@@ -273,6 +283,8 @@ namespace GameServer
 			foreach (var f in fight.Present.ToList())
 				Born(fight, f);
 			RoundMode(fight);
+			if (fight.mode == MODE_PVE)
+				BeginStage(fight);
 		}
 
 		/// <summary>
@@ -329,6 +341,14 @@ namespace GameServer
 		/// </summary>
 		void Finish(Fight fight, int winside)
 		{
+			if (fight.mode == MODE_PVE) {
+				FinishPve(fight, winside);
+				return;
+			}
+			if (fight.mode == MODE_HIDE) {
+				FinishHide(fight, winside);
+				return;
+			}
 			var present = fight.Present.ToList();
 			var best = present.OrderByDescending(f => f.score).FirstOrDefault();
 			var result = new ScFightResult { winside = winside, winrole = best != null ? best.roleid : 0,
@@ -413,6 +433,8 @@ namespace GameServer
 			int actor = f.role == null ? 0 : f.side == Sides.REBEL ? f.role.terrist : f.role.police;
 			f.born = new BornData { roleid = f.roleid, name = f.role != null ? f.role.name : string.Empty, side = f.side, actorid = actor,
 				hp = f.hp, hpmax = f.hp, weaponpos = -1, equips = new Dictionary<int, int>(f.equips), pos = point.Key, quat = point.Value };
+			if (fight.mode == MODE_HIDE)
+				BornHide(fight, f);
 			Broadcast(fight, new ScBorn { born = f.born });
 		}
 
@@ -448,6 +470,8 @@ namespace GameServer
 		{
 			var damages = new List<TargetDamage>();
 			foreach (var t in hit.targets ?? new List<TargetHit>()) {
+				if (HitMonster(fight, shooter, t, damages))
+					continue;
 				if (!fight.fighters.TryGetValue(t.targetid, out Fighter target) || target.session == null || !target.Alive || Util.IsSimilar(shooter.side, target.side))
 					continue;
 				if (Infect(fight, shooter, target))
@@ -500,6 +524,7 @@ namespace GameServer
 
 		void Kills(Fight fight, Fighter killer, List<Fighter> dead, IEnumerable<TargetDamage> damages, int weaponid)
 		{
+			KillMonsters(fight, killer, damages, weaponid);
 			foreach (var target in dead)
 				Kill(fight, target, killer, weaponid, damages.Any(d => d.targetid == target.roleid && d.hitpart == 1) ? KILL_HEADSHOT : KILL_NORMAL);
 		}
@@ -605,11 +630,12 @@ namespace GameServer
 				return true;
 			case CsHideChoose m:
 				// the hide-and-seek pick is kept; everyone learns he chose
-				if (f != null && f.session == s) {
-					f.choose = m.choose;
-					f.thing = m.thing;
-					Broadcast(fight, new ScHideChoose { roleid = f.roleid });
-				}
+				if (f != null && f.session == s)
+					HideChoose(fight, f, m);
+				return true;
+			case CsTaunt _:
+			case CsAdmire _:
+				Taunt(fight, f, p);
 				return true;
 			case CsTelesport m:
 				Telesport(fight, f, playing, m);
@@ -618,8 +644,12 @@ namespace GameServer
 				if (f != null)
 					f.lastTick = Now;
 				return true;
-			case CsMonsterAttack _:
-				// no monster fights in this room's battle: the attack has no one to answer for
+			case CsMonsterAttack m:
+				MonsterAttack(fight, m);
+				return true;
+			case MonsterPosSync m:
+				MonsterMoved(fight, s, m);
+				return true;
 			case CsDirectionalRocket _:
 			case CsFlashExplore _:
 			case CsNuclearExplorePrepare _:
@@ -720,7 +750,7 @@ namespace GameServer
 		}
 
 		/// <summary>The rows of the game tables the battle reads (Assets/Data), and the spawn points of the maps' scenes.</summary>
-		internal static class Tables
+		internal static partial class Tables
 		{
 			public static readonly Dictionary<int, Gun> guns;
 			public static readonly Dictionary<int, Grenade> grenades;
