@@ -60,7 +60,7 @@ public class HideTests
 			StartTests.RunUntil(host, () => ClientManager.GetPlayer(rivalId) != null, 30);
 			var hider = ClientManager.GetPlayer(rivalId);
 			Assert.Equal(offer[1], client.DataPool.GetPlayerData(rivalId).propid);
-			Assert.Equal(14001, client.DataPool.GetPlayerData(UserManager.GetUserId()).GetEquipID(14));
+			Assert.Equal(14001, client.DataPool.GetPlayerData(UserManager.GetUserId()).GetEquipID(41));
 			Assert.Equal(money - 200, UserManager.GetMoney());
 			for (int i = 0; i < 40 && client.DataPool.GetPlayerData(rivalId).Alive; ++i)
 			{

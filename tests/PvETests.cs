@@ -10,6 +10,15 @@ using Xunit;
 
 public class PvETests
 {
+	/// <summary>The middle of the monster's hit boxes (layer 16), else its chest.</summary>
+	static Vector3 Body(Warrior warrior)
+	{
+		foreach (var box in warrior.GetComponentsInChildren<Collider>())
+			if (box.gameObject.layer == 16)
+				return box.bounds.center;
+		return warrior.trans.position + Vector3.up;
+	}
+
 	[Fact]
 	public void HeroesClearStageAndTakeRewardCards()
 	{
@@ -52,7 +61,7 @@ public class PvETests
 				var me = ClientManager.GetPlayer(UserManager.GetUserId());
 				var monster = ClientManager.AliveMonsters.Select(ClientManager.GetPlayer).FirstOrDefault(x => x != null);
 				if (me != null && me.alive && monster != null)
-					QualifyingTests.TurnTo(host, QualifyingTests.Level(monster));
+					QualifyingTests.TurnTo(host, Body(monster));
 				BattleTests.Fire(host, 1, () => CurrentRoom.PVEFightResult != null);
 			}
 			Assert.NotNull(CurrentRoom.PVEFightResult);
@@ -86,6 +95,9 @@ public class PvETests
 			host.Execute("tap " + dialog + "Card1");
 			Assert.Contains(ui + "Callboard/Label: " + TextPool.Get(702), host.ScreenLines());
 			host.Execute("tap " + dialog + "Close");
+			// the fight wore the veteran's equipment: its repair list follows (RewardDialog.TryRepair)
+			Assert.IsType<RepairListDialog>(DialogMgr.currentDialog);
+			host.Execute("tap " + ui + "RepairListDialog/Cancel");
 			Assert.Null(DialogMgr.currentDialog);
 		}
 		finally
