@@ -18,13 +18,9 @@ public class DeathTests
 		public int id;
 		public System.IO.Stream game, room;
 
-		public Member(GameServer.Server server, string account, string name)
+		public Member(GameServer.Server server, string name)
 		{
-			game = Connect("127.0.0.1", server.state.gamePort);
-			new CsLogin("secret", account, 0).Write(game);
-			Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, Await<ScLoginRet>().retcode);
-			new CsCreateRole(name, 1, 101, 201, 0).Write(game);
-			id = Await<ScUserInfo>().roleid;
+			id = MakeRole(server, name, out game);
 			new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
 			new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
 		}
@@ -53,8 +49,8 @@ public class DeathTests
 			StartTests.RunUntil(host, () => CurrentRoom.instance.mapid == map);
 		}
 
-		rival = new Member(server, "rival", "Rival");
-		mate = new Member(server, "mate", "Mate");
+		rival = new Member(server, "Rival");
+		mate = new Member(server, "Mate");
 		var m = mate;
 		StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(1).Count == 2);
 		host.Execute("tap " + ui + "RoomWindow/Ready");

@@ -156,21 +156,7 @@ public class DepotTests
 			var row = GameData.instance.getItem(11001);
 			int before = DepotManager.GetDynamic(row.id).duration;
 
-			RoomTests.CreateRoom(host);
-			host.Execute("tap " + UI + "/RoomWindow/AutoAim");
-			var game = rival.Connect("127.0.0.1", server.state.gamePort);
-			new CsLogin("secret", "rival", 0).Write(game);
-			rival.Await<ScLoginRet>();
-			new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
-			int rivalId = rival.Await<ScUserInfo>().roleid;
-			new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
-			new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
-			StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(2).Count == 1);
-			host.Execute("tap " + UI + "/RoomWindow/Ready");
-			var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
-			new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(rival.Connect(admit.ip, admit.port));
-			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
-			host.Execute("tap /EquipWindow/Enter");
+			RoomBattleTests.StartRoomBattle(server, host, rival);
 			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
 			StartTests.RunUntil(host, () => GameObject.Find(UI + "/Reward/Back") != null);
 

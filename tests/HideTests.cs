@@ -32,18 +32,8 @@ public class HideTests
 			StartTests.RunUntil(host, () => CurrentRoom.instance.IsHideSeek);
 
 			// The hider (the rebels' side) joins and readies; the owner starts.
-			var game = rival.Connect("127.0.0.1", server.state.gamePort);
-			new CsLogin("secret", "rival", 0).Write(game);
-			Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
-			new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
-			int rivalId = rival.Await<ScUserInfo>().roleid;
-			new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
-			new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
-			StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(2).Count == 1);
-			host.Execute("tap " + ui + "RoomWindow/Ready");
-			var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
-			var room = rival.Connect(admit.ip, admit.port);
-			new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(room);
+			int rivalId = rival.MakeRole(server, "Rival", out var game);
+			var room = RoomBattleTests.JoinAndStart(host, rival, rivalId, game);
 
 			// The hider is offered three props and hides as the second.
 			var offer = rival.Await<ScRoundWinProp>().props;

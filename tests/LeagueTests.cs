@@ -15,16 +15,6 @@ public class LeagueTests
 	const string UI = "/MainUI/UIAnchor/";
 	const string Window = UI + "MatchWindow/";
 
-	/// <summary>A plain protocol client that makes a role of that name and returns its id.</summary>
-	internal static int MakeRole(RoomBattleTests.Rival client, GameServer.Server server, string name, out Stream game)
-	{
-		game = client.Connect("127.0.0.1", server.state.gamePort);
-		new CsLogin("secret", name.ToLower(), 0).Write(game);
-		Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, client.Await<ScLoginRet>().retcode);
-		new CsCreateRole(name, 1, 101, 201, 0).Write(game);
-		return client.Await<ScUserInfo>().roleid;
-	}
-
 	static void OpenLeague(Example.Host host)
 	{
 		host.Execute("tap " + UI + "MainWindow/Match");
@@ -101,7 +91,7 @@ public class LeagueTests
 			Assert.NotNull(GameObject.Find(Window + "HomePanel/Qualify/Apply"));
 
 			// A player asks to join; the captain accepts him in the dialog that shows it.
-			int id = MakeRole(applicant, server, "Lynx", out var game);
+			int id = applicant.MakeRole(server, "Lynx", out var game);
 			new CsLeagueJoin(9).Write(game);
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "NewMemberLeague/Name: Lynx"));
 			host.Execute("tap " + UI + "NewMemberLeague/Accept");
@@ -132,7 +122,7 @@ public class LeagueTests
 		{
 			// The veteran's signed team and its three members online; a rival's signed team of one.
 			var games = new Stream[4];
-			var ids = new[] { "Owl", "Crow", "Lynx", "Rival" }.Select((name, i) => MakeRole(players[i], server, name, out games[i])).ToArray();
+			var ids = new[] { "Owl", "Crow", "Lynx", "Rival" }.Select((name, i) => players[i].MakeRole(server, name, out games[i])).ToArray();
 			var state = server.state;
 			state.leagueTeams.Add(new GameServer.LeagueTeam { id = 9, name = "Eagles", issign = 0, leftfightnum = 3, members = { 10001, ids[0], ids[1], ids[2] } });
 			state.leagueTeams.Add(new GameServer.LeagueTeam { id = 10, name = "Wolves", issign = 0, leftfightnum = 3, members = { ids[3] } });
@@ -205,7 +195,7 @@ public class LeagueTests
 			// Four online friends of the veteran.
 			var names = new[] { "Owl", "Crow", "Lynx", "Bear" };
 			var games = new Stream[4];
-			var ids = names.Select((name, i) => MakeRole(friends[i], server, name, out games[i])).ToArray();
+			var ids = names.Select((name, i) => friends[i].MakeRole(server, name, out games[i])).ToArray();
 			var veteran = server.state.FindRole(10001);
 			foreach (int id in ids)
 			{

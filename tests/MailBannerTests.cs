@@ -30,11 +30,7 @@ public class MailBannerTests
 			Assert.DoesNotContain(UI + "/TopRecommender/Notice: " + TextPool.Get(737), host.ScreenLines());
 			Assert.False(MailManager.UnReads);
 
-			var game = giver.Connect("127.0.0.1", server.state.gamePort);
-			new CsLogin("secret", "giver", 0).Write(game);
-			Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, giver.Await<ScLoginRet>().retcode);
-			new CsCreateRole("Giver", 1, 101, 201, 0).Write(game);
-			giver.Await<ScUserInfo>();
+			giver.MakeRole(server, "Giver", out var game);
 			new CsGiveItem(1, offer.id, veteran.id).Write(game);
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/TopRecommender/Notice: " + TextPool.Get(737)));
 			Assert.True(MailManager.UnReads);

@@ -39,20 +39,9 @@ public class ModeTests
 		host.Execute("tap " + ui + "ModeSelectNew/Modes/Item(Clone)");
 		StartTests.RunUntil(host, () => CurrentRoom.instance.gamemode == mode);
 
-		var game = rival.Connect("127.0.0.1", server.state.gamePort);
-		new CsLogin("secret", "rival", 0).Write(game);
-		Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
-		new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
-		int rivalId = rival.Await<ScUserInfo>().roleid;
-		new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
-		new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
-		StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(2).Count == 1);
+		int rivalId = rival.MakeRole(server, "Rival", out var game);
+		room = RoomBattleTests.JoinAndStart(host, rival, rivalId, game);
 		Assert.Equal(mode, CurrentRoom.instance.gamemode);
-
-		host.Execute("tap " + ui + "RoomWindow/Ready");
-		var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
-		room = rival.Connect(admit.ip, admit.port);
-		new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(room);
 		StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
 		host.Execute("tap /EquipWindow/Enter");
 		return rivalId;

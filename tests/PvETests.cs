@@ -37,17 +37,8 @@ public class PvETests
 			StartTests.RunUntil(host, () => GameObject.Find(ui + "RoomWindow/Ready") != null && CurrentRoom.instance.IsPvE);
 
 			// The second hero joins and readies; the owner starts.
-			var game = rival.Connect("127.0.0.1", server.state.gamePort);
-			new CsLogin("secret", "rival", 0).Write(game);
-			Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
-			new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
-			int rivalId = rival.Await<ScUserInfo>().roleid;
-			new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
-			new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
-			StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.getUserSize() == 2);
-			host.Execute("tap " + ui + "RoomWindow/Ready");
-			var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
-			new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(rival.Connect(admit.ip, admit.port));
+			int rivalId = rival.MakeRole(server, "Rival", out var game);
+			RoomBattleTests.JoinAndStart(host, rival, rivalId, game);
 			StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
 			host.Execute("tap /EquipWindow/Enter");
 

@@ -71,11 +71,7 @@ public class QualifyingTests
 			Assert.Contains(ui + "RankMatch/Title: Qualifying match", host.ScreenLines());
 
 			// The rival makes his role and his own team and readies: the server matches the two teams.
-			var game = rival.Connect("127.0.0.1", server.state.gamePort);
-			new CsLogin("secret", "rival", 0).Write(game);
-			Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
-			new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
-			int rivalId = rival.Await<ScUserInfo>().roleid;
+			int rivalId = rival.MakeRole(server, "Rival", out var game);
 			new CsRankCreate(0).Write(game);
 			rival.Await<ScRankTeamInfo>();
 			new CsRankReady(0, 0).Write(game);

@@ -39,6 +39,16 @@ public class RoomBattleTests
 			return stream;
 		}
 
+		/// <summary>Logs a new account of that name in and makes its role: the role's id, and the game link.</summary>
+		public int MakeRole(GameServer.Server server, string name, out Stream game)
+		{
+			game = Connect("127.0.0.1", server.state.gamePort);
+			new CsLogin("secret", name.ToLowerInvariant(), 0).Write(game);
+			Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, Await<ScLoginRet>().retcode);
+			new CsCreateRole(name, 1, 101, 201, 0).Write(game);
+			return Await<ScUserInfo>().roleid;
+		}
+
 		/// <summary>The next message of type T (the others are passed over).</summary>
 		public T Await<T>() where T : Protocol
 		{
@@ -95,23 +105,28 @@ public class RoomBattleTests
 		var card = host.ScreenLines().FindAll(x => x.Contains("/Member/Card/Medals/"));
 		Assert.Equal(new[] { "Gold: 2", "Silver: 3", "Tong: 5" }, card.ConvertAll(x => x.Substring(x.LastIndexOf('/') + 1)).ToArray());
 
-		// The rival makes his role, joins the room and readies.
-		var game = rival.Connect("127.0.0.1", server.state.gamePort);
-		new CsLogin("secret", "rival", 0).Write(game);
-		Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
-		new CsCreateRole("Rival", 1, 101, 201, 0).Write(game);
-		int rivalId = rival.Await<ScUserInfo>().roleid;
-		new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
-		new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
-		StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(2).Count == 1);
-
-		// The hero starts: both go to the room server; the rival stands still at his born point.
-		host.Execute("tap " + ui + "RoomWindow/Ready");
-		var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
-		new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(rival.Connect(admit.ip, admit.port));
+		// The rival makes his role, joins the room and readies; the hero starts; the rival stands still at his born point.
+		int rivalId = rival.MakeRole(server, "Rival", out var game);
+		JoinAndStart(host, rival, rivalId, game);
 		StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
 		host.Execute("tap /EquipWindow/Enter");
 		return rivalId;
+	}
+
+	/// <summary>
+	/// The rival joins the hero's room and readies; the hero starts it, and both go to the room server:
+	/// the rival's link there.
+	/// </summary>
+	internal static Stream JoinAndStart(Example.Host host, Rival rival, int rivalId, Stream game)
+	{
+		new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
+		new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
+		StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.getUserSize() == 2);
+		host.Execute("tap /MainUI/UIAnchor/RoomWindow/Ready");
+		var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
+		var room = rival.Connect(admit.ip, admit.port);
+		new com.syvanex.generial.CsLogin(admit.token, string.Empty, rivalId).Write(room);
+		return room;
 	}
 
 	[Fact]

@@ -37,11 +37,7 @@ public class RoomTests
 	/// <summary>The rival makes his role on the game server; his id.</summary>
 	static int LogIn(GameServer.Server server, RoomBattleTests.Rival rival, out Stream game, string name = "Rival")
 	{
-		game = rival.Connect("127.0.0.1", server.state.gamePort);
-		new CsLogin("secret", name.ToLowerInvariant(), 0).Write(game);
-		Assert.Equal(ERROR_CODE.ERR_RECONNEXIST, rival.Await<ScLoginRet>().retcode);
-		new CsCreateRole(name, 1, 101, 201, 0).Write(game);
-		return rival.Await<ScUserInfo>().roleid;
+		return rival.MakeRole(server, name, out game);
 	}
 
 	/// <summary>Battle -> Line -> the line of that row -> its lobby of rooms.</summary>
