@@ -163,6 +163,9 @@ public class StoreTests
 			host.Execute("tap " + UI + "/MainWindow/DailyTask");
 			StartTests.RunUntil(host, () => GameObject.Find(UI + "/BarrackWindow/Tasks/List/Item(Clone)/Obtain") != null);
 			host.Execute("tap " + UI + "/BarrackWindow/Tasks/List/Item(Clone)/Obtain");
+			// the level-up notice first, then the goods that unlock at the new rank
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/LevelUp/Rank: " + (rank + 1)));
+			host.Execute("tap " + UI + "/LevelUp/Confirm");
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/UnlockItem/Name: Night scope"));
 			Assert.Equal(rank + 1, UserManager.userInfo.pro.rank);
 			Assert.Equal(rank + 1, buddy.rank);
