@@ -41,6 +41,8 @@ public class StartTests
 	/// </summary>
 	internal static GameServer.Server StartServer()
 	{
+		// the last test's client leaves its server: no retry of its connection reaches into this test
+		GsServer.Instance.Close();
 		string data = Path.Combine(Path.GetTempPath(), "program-start-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("PROGRAM_DATA", data);
 		int basePort = 20000 + new System.Random().Next(10000);
