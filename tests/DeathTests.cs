@@ -72,6 +72,28 @@ public class DeathTests
 		host.Execute("tap " + ui + "Reward/Back");
 	}
 
+	/// <summary>
+	/// A test's fight: the server, the fight started, the job, then the hero leaves and the members
+	/// and the server stop.
+	/// </summary>
+	static void Fight(System.Action<Example.Host, Member, Member> job)
+	{
+		var server = StartTests.StartServer();
+		Member mate = null, rival = null;
+		try
+		{
+			var host = StartFight(server, out mate, out rival);
+			job(host, mate, rival);
+			Leave(host);
+		}
+		finally
+		{
+			mate?.Dispose();
+			rival?.Dispose();
+			server.Stop();
+		}
+	}
+
 	/// <summary>The rival shoots the hero in the head.</summary>
 	static void Shoot(Member shooter, int target)
 	{
@@ -82,11 +104,7 @@ public class DeathTests
 	[Fact]
 	public void HeroShotDownWatchesMateAndIsBornAgain()
 	{
-		var server = StartTests.StartServer();
-		Member mate = null, rival = null;
-		try
-		{
-			var host = StartFight(server, out mate, out rival);
+		Fight((host, mate, rival) => {
 			int hero = UserManager.GetUserId();
 
 			Shoot(rival, hero);
@@ -104,24 +122,13 @@ public class DeathTests
 			host.Frames(2);
 			Assert.Null(GameObject.Find("/DeathWindow"));
 			Assert.False(ASeeker.SeekerCamera.gameObject.activeInHierarchy);
-			Leave(host);
-		}
-		finally
-		{
-			mate?.Dispose();
-			rival?.Dispose();
-			server.Stop();
-		}
+		});
 	}
 
 	[Fact]
 	public void MembersVoteRivalOut()
 	{
-		var server = StartTests.StartServer();
-		Member mate = null, rival = null;
-		try
-		{
-			var host = StartFight(server, out mate, out rival);
+		Fight((host, mate, rival) => {
 			const string board = "/GameUI(Clone)/StatePanel/";
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(board + "Rebel/Line1/Name: Rival"));
 
@@ -146,24 +153,13 @@ public class DeathTests
 			Assert.DoesNotContain(board + "Rebel/Line1/Name: Rival", screen);
 			Assert.Equal(0, rival.Await<ScVoteKickout>().result);
 			Assert.Equal(1, rival.Await<ScVoteKickout>().result);
-			Leave(host);
-		}
-		finally
-		{
-			mate?.Dispose();
-			rival?.Dispose();
-			server.Stop();
-		}
+		});
 	}
 
 	[Fact]
 	public void WeaponPickerSwitchesHeroToKnife()
 	{
-		var server = StartTests.StartServer();
-		Member mate = null, rival = null;
-		try
-		{
-			var host = StartFight(server, out mate, out rival);
+		Fight((host, mate, rival) => {
 			Assert.Equal(11, client.DataPool.HeroData.weaponpos);
 
 			// The weapon button opens the picker; the dagger's button takes the knife in hand.
@@ -173,13 +169,6 @@ public class DeathTests
 			Assert.False(WeaponPanel.Instance.IsVisible);
 			StartTests.RunUntil(host, () => client.DataPool.HeroData.weaponpos == 50);
 			Assert.Equal(13001, client.DataPool.HeroData.weaponid);
-			Leave(host);
-		}
-		finally
-		{
-			mate?.Dispose();
-			rival?.Dispose();
-			server.Stop();
-		}
+		});
 	}
 }

@@ -1,6 +1,5 @@
 // Tests: the depot by taps (its tabs and a chosen item's detail), a worn rifle repaired from its
 // detail (and refused with too little money), and the repair list after a room fight.
-using System.IO;
 using System.Linq;
 using com.syvanex.login;
 using com.syvanex.room;
@@ -43,19 +42,7 @@ public class DepotTests
 		var server = StartTests.StartServer();
 		try
 		{
-			var host = new Example.Host(new StringWriter());
-			host.Start("Start");
-			const string initUI = "/Initialize/UIAnchor/InitUI(Clone)";
-			StartTests.RunUntil(host, () => GameObject.Find(initUI + "/Enter") != null);
-			host.Execute("tap " + initUI + "/Enter");
-			StartTests.RunUntil(host, () => GameObject.Find("/Login/Login") != null);
-			host.Execute("type /Login/Account keeper");
-			host.Execute("type /Login/Password secret");
-			host.Execute("tap /Login/Login");
-			StartTests.RunUntil(host, () => GameObject.Find("/CreateCharacter/Creater/Confirm") != null);
-			host.Execute("type /CreateCharacter/Creater/Name Keeper");
-			host.Execute("tap /CreateCharacter/Creater/Confirm");
-			StartTests.RunUntil(host, () => GameObject.Find(UI + "/GuideBoardReward/Close") != null);
+			var host = StartTests.LogInAsNewRole("keeper", "Keeper");
 			host.Execute("tap " + UI + "/GuideBoardReward/Close");
 
 			OpenDepot(host);

@@ -22,14 +22,9 @@ public class HideTests
 			var host = StartTests.LogInAsVeteran();
 
 			// Battle -> Line -> Create; the room's Mode: the hide-and-seek family (the fifth) and its mode.
-			const string ui = "/MainUI/UIAnchor/";
 			RoomTests.CreateRoom(host);
-			host.Execute("tap " + ui + "RoomWindow/Mode");
-			StartTests.RunUntil(host, () => host.ScreenLines().Contains(ui + "ModeSelectNew/Modes/Item(Clone)/Name: Team battle"));
-			host.Execute("tap " + ui + "ModeSelectNew/Families/Item(Clone)[5]");
-			StartTests.RunUntil(host, () => host.ScreenLines().Contains(ui + "ModeSelectNew/Modes/Item(Clone)/Name: Hide and seek"));
-			host.Execute("tap " + ui + "ModeSelectNew/Modes/Item(Clone)");
-			StartTests.RunUntil(host, () => CurrentRoom.instance.IsHideSeek);
+			ModeTests.ChooseMode(host, 5, 8);
+			Assert.True(CurrentRoom.instance.IsHideSeek);
 
 			// The hider (the rebels' side) joins and readies; the owner starts.
 			int rivalId = rival.MakeRole(server, "Rival", out var game);
@@ -92,7 +87,7 @@ public class HideTests
 			Assert.Equal(1, CurrentRoom.HideFightResult.resulttable[heroId].diecount);
 
 			// The lobby shows hide-and-seek's results: the seekers won, and the record of each.
-			const string dialog = ui + "SeekRewardDialog/";
+			const string dialog = "/MainUI/UIAnchor/SeekRewardDialog/";
 			StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && GameObject.Find(dialog + "Record") != null, 60);
 			Assert.Contains(dialog + "Result: " + TextPool.Get(792), host.ScreenLines());
 			host.Execute("tap " + dialog + "Record");

@@ -31,13 +31,7 @@ public class ModeTests
 		RoomTests.CreateRoom(host);
 		host.Execute("tap " + ui + "RoomWindow/AutoAim");
 		StartTests.RunUntil(host, () => CurrentRoom.instance.isAutioAim);
-		// the room's Mode: the mode's family (2 bomb, 3 biochemistry, 4 item mode), then its mode
-		host.Execute("tap " + ui + "RoomWindow/Mode");
-		StartTests.RunUntil(host, () => host.ScreenLines().Contains(ui + "ModeSelectNew/Modes/Item(Clone)/Name: Team battle"));
-		host.Execute("tap " + ui + "ModeSelectNew/Families/Item(Clone)[" + (mode == 2 ? 2 : mode == 5 ? 3 : 4) + "]");
-		StartTests.RunUntil(host, () => host.ScreenLines().Contains(ui + "ModeSelectNew/Modes/Item(Clone)/Name: " + CsGameRuleMgr.instance.getMode(mode).name));
-		host.Execute("tap " + ui + "ModeSelectNew/Modes/Item(Clone)");
-		StartTests.RunUntil(host, () => CurrentRoom.instance.gamemode == mode);
+		ChooseMode(host, mode == 2 ? 2 : mode == 5 ? 3 : 4, mode);
 
 		int rivalId = rival.MakeRole(server, "Rival", out var game);
 		room = RoomBattleTests.JoinAndStart(host, rival, rivalId, game);
@@ -45,6 +39,20 @@ public class ModeTests
 		StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
 		host.Execute("tap /EquipWindow/Enter");
 		return rivalId;
+	}
+
+	/// <summary>
+	/// The room's Mode: the mode's family (2 bomb, 3 biochemistry, 4 item mode, 5 hide-and-seek), then
+	/// its mode, which the room then plays.
+	/// </summary>
+	internal static void ChooseMode(Example.Host host, int family, int mode)
+	{
+		host.Execute("tap " + ui + "RoomWindow/Mode");
+		StartTests.RunUntil(host, () => host.ScreenLines().Contains(ui + "ModeSelectNew/Modes/Item(Clone)/Name: Team battle"));
+		host.Execute("tap " + ui + "ModeSelectNew/Families/Item(Clone)[" + family + "]");
+		StartTests.RunUntil(host, () => host.ScreenLines().Contains(ui + "ModeSelectNew/Modes/Item(Clone)/Name: " + CsGameRuleMgr.instance.getMode(mode).name));
+		host.Execute("tap " + ui + "ModeSelectNew/Modes/Item(Clone)");
+		StartTests.RunUntil(host, () => CurrentRoom.instance.gamemode == mode);
 	}
 
 	/// <summary>The rival's place as his client reports it (the room's position sync, UDP).</summary>

@@ -60,17 +60,35 @@ public class StartTests
 	/// </summary>
 	internal static Example.Host LogInAsVeteran()
 	{
+		var host = LogIn("veteran");
+		RunUntil(host, () => GameObject.Find("MainWindow") != null && GameObject.Find("/MainUI/UIAnchor/Annoncement") != null);
+		host.Execute("tap /MainUI/UIAnchor/Annoncement/Close");
+		return host;
+	}
+
+	/// <summary>The start, the default server entered, and the login of an account, up to the tap on Login.</summary>
+	internal static Example.Host LogIn(string account)
+	{
 		var host = new Example.Host(new StringWriter());
 		host.Start("Start");
 		const string initUI = "/Initialize/UIAnchor/InitUI(Clone)";
 		RunUntil(host, () => GameObject.Find(initUI + "/Enter") != null);
 		host.Execute("tap " + initUI + "/Enter");
 		RunUntil(host, () => GameObject.Find("/Login/Login") != null);
-		host.Execute("type /Login/Account veteran");
+		host.Execute("type /Login/Account " + account);
 		host.Execute("type /Login/Password secret");
 		host.Execute("tap /Login/Login");
-		RunUntil(host, () => GameObject.Find("MainWindow") != null && GameObject.Find("/MainUI/UIAnchor/Annoncement") != null);
-		host.Execute("tap /MainUI/UIAnchor/Annoncement/Close");
+		return host;
+	}
+
+	/// <summary>A new account's login and its new role, to the lobby, where the tutorial's guide board shows.</summary>
+	internal static Example.Host LogInAsNewRole(string account, string name)
+	{
+		var host = LogIn(account);
+		RunUntil(host, () => GameObject.Find("/CreateCharacter/Creater/Confirm") != null);
+		host.Execute("type /CreateCharacter/Creater/Name " + name);
+		host.Execute("tap /CreateCharacter/Creater/Confirm");
+		RunUntil(host, () => GameObject.Find("/MainUI/UIAnchor/GuideBoardReward/Close") != null);
 		return host;
 	}
 

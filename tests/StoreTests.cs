@@ -1,6 +1,5 @@
 // Tests: the store's jobs by taps (a role bought in the barrack, its preview, goods bought in the store, a level-up's unlocked goods, the expiring items' notice).
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -33,15 +32,7 @@ public class StoreTests
 	static Example.Host LogInAsBuddy()
 	{
 		PlayerPrefs.DeleteAll();
-		var host = new Example.Host(new StringWriter());
-		host.Start("Start");
-		const string initUI = "/Initialize/UIAnchor/InitUI(Clone)";
-		StartTests.RunUntil(host, () => GameObject.Find(initUI + "/Enter") != null);
-		host.Execute("tap " + initUI + "/Enter");
-		StartTests.RunUntil(host, () => GameObject.Find("/Login/Login") != null);
-		host.Execute("type /Login/Account buddy");
-		host.Execute("type /Login/Password secret");
-		host.Execute("tap /Login/Login");
+		var host = StartTests.LogIn("buddy");
 		StartTests.RunUntil(host, () => GameObject.Find("MainWindow") != null && GameObject.Find(UI + "/TimeLimitItem/List/Item(Clone)") != null);
 		return host;
 	}

@@ -1,5 +1,4 @@
 // Tests: the tutorial fight by taps, from the battle menu's tutorial button to its end, as a new role.
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -17,20 +16,8 @@ public class TutorialTests
 		var server = StartTests.StartServer();
 		try
 		{
-			var host = new Example.Host(new StringWriter());
-			host.Start("Start");
-			const string initUI = "/Initialize/UIAnchor/InitUI(Clone)";
-			StartTests.RunUntil(host, () => GameObject.Find(initUI + "/Enter") != null);
-			host.Execute("tap " + initUI + "/Enter");
-			StartTests.RunUntil(host, () => GameObject.Find("/Login/Login") != null);
-			host.Execute("type /Login/Account trainee");
-			host.Execute("type /Login/Password secret");
-			host.Execute("tap /Login/Login");
-			StartTests.RunUntil(host, () => GameObject.Find("/CreateCharacter/Creater/Confirm") != null);
-			host.Execute("type /CreateCharacter/Creater/Name Trainee");
-			host.Execute("tap /CreateCharacter/Creater/Confirm");
+			var host = StartTests.LogInAsNewRole("trainee", "Trainee");
 			const string ui = "/MainUI/UIAnchor";
-			StartTests.RunUntil(host, () => GameObject.Find(ui + "/GuideBoardReward") != null);
 			Assert.False(UserManager.isGreenFightFinished);
 			host.Execute("tap " + ui + "/GuideBoardReward/Close");
 
