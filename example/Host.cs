@@ -36,6 +36,8 @@ namespace Example
 		// sends GoInitializer to SdkHandler, which loads "Initialize".
 		public void Start(string firstScene)
 		{
+			// a launch starts with none of an earlier launch's objects in this process
+			EngineHost.DestroyAll();
 			// The player loads the game's scripts, where the views' component types are found.
 			System.Reflection.Assembly.Load("Assembly-CSharp");
 			EngineHost.SetScreen(ScreenWidth, ScreenHeight);

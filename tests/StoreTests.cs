@@ -28,10 +28,9 @@ public class StoreTests
 	}
 
 	// the login as the seed's buddy, to the lobby, where the expiring items' notice shows first (once a
-	// day on a device: the device's settings are new, as its storage is)
+	// day on a device: each test's device is new)
 	static Example.Host LogInAsBuddy()
 	{
-		PlayerPrefs.DeleteAll();
 		var host = StartTests.LogIn("buddy");
 		StartTests.RunUntil(host, () => GameObject.Find("MainWindow") != null && GameObject.Find(UI + "/TimeLimitItem/List/Item(Clone)") != null);
 		return host;

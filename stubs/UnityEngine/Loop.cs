@@ -12,6 +12,7 @@
 //   EngineHost.SetScreen(w,h), SetMouse(x,y,down), SetTouch(...), ClearTouches()  feed Screen and Input.
 //   EngineHost.Pause(bool)     OnApplicationPause to every behaviour.  EngineHost.QuitRequested: Application.Quit.
 //   EngineHost.Away(seconds)   while paused, the device's clock (Time.realtimeSinceStartup) moves on without frames.
+//   EngineHost.DestroyAll()    the app ends: every object goes, also those kept by DontDestroyOnLoad.
 //   EngineHost.JavaCalled      the device's side of AndroidJavaObject's static calls (class, method, args).
 // View and message component types are looked up by name in the loaded assemblies, after loading every assembly
 // beside UnityEngine.dll (as the player loads its Managed folder).
@@ -55,6 +56,7 @@ namespace UnityEngine
 		public static void ClearTouches() { Input.m_Touches.Clear(); }
 		public static void Pause(bool paused) { Engine.Broadcast("OnApplicationPause", paused); }
 		public static void Away(float seconds) { Time.m_Away += seconds; }
+		public static void DestroyAll() { Engine.DestroyAll(); }
 		public static Action<string, string, object[]> JavaCalled;
 	}
 
@@ -396,6 +398,14 @@ namespace UnityEngine
 			Input.EndFrame();
 			foreach (Kill k in s_Destroys.ToArray())
 				if (Time.time >= k.at) { s_Destroys.Remove(k); DestroyNow(k.o); }
+		}
+		// the player's app ends: every root goes, also those kept by DontDestroyOnLoad
+		internal static void DestroyAll()
+		{
+			s_PendingLevel = null; s_PendingOp = null;
+			foreach (GameObject go in Objects())
+				if (go.transform.m_Parent == null) DestroyNow(go);
+			s_Destroys.Clear();
 		}
 		static void LoadPendingLevel()
 		{
