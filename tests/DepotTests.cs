@@ -135,11 +135,7 @@ public class DepotTests
 	[Fact]
 	public void RepairListAfterRoomFightRepairs()
 	{
-		var server = StartTests.StartServer();
-		var rival = new RoomBattleTests.Rival();
-		try
-		{
-			var host = StartTests.LogInAsVeteran();
+		RoomTests.Test((server, host, rival) => {
 			var row = GameData.instance.getItem(11001);
 			int before = DepotManager.GetDynamic(row.id).duration;
 
@@ -167,11 +163,6 @@ public class DepotTests
 			Assert.Null(GameObject.Find(list + "/List/Item(Clone)"));
 			host.Execute("tap " + list + "/Close");
 			Assert.Null(DialogMgr.currentDialog);
-		}
-		finally
-		{
-			rival.Dispose();
-			server.Stop();
-		}
+		});
 	}
 }

@@ -15,12 +15,7 @@ public class HideTests
 	[Fact]
 	public void HeroSeeksThenHidesAndResultsShow()
 	{
-		var server = StartTests.StartServer();
-		var rival = new RoomBattleTests.Rival();
-		try
-		{
-			var host = StartTests.LogInAsVeteran();
-
+		RoomTests.Test((server, host, rival) => {
 			// Battle -> Line -> Create; the room's Mode: the hide-and-seek family (the fifth) and its mode.
 			RoomTests.CreateRoom(host);
 			ModeTests.ChooseMode(host, 5, 8);
@@ -97,11 +92,6 @@ public class HideTests
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(dialog + "Details/List/Item(Clone)/Name: " + chosen));
 			host.Execute("tap " + dialog + "Close");
 			Assert.Null(DialogMgr.currentDialog);
-		}
-		finally
-		{
-			rival.Dispose();
-			server.Stop();
-		}
+		});
 	}
 }

@@ -89,12 +89,8 @@ public class ModeTests
 	[Fact]
 	public void BombIsPlantedExplodesAndIsDefused()
 	{
-		var server = StartTests.StartServer();
-		server.state.battle.prepareTime = 3;
-		var rival = new RoomBattleTests.Rival();
-		try
-		{
-			var host = StartTests.LogInAsVeteran();
+		RoomTests.Test((server, host, rival) => {
+			server.state.battle.prepareTime = 3;
 			int rivalId = EnterFight(host, server, rival, GameMode.BombKill, out Stream room);
 			Assert.True(GameObject.Find("/GameElements/Sites/A").activeInHierarchy);
 
@@ -120,12 +116,7 @@ public class ModeTests
 			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
 			Assert.Equal(1, CurrentRoom.fightResult.winside);
 			AssertWonAndResultsShown(host);
-		}
-		finally
-		{
-			rival.Dispose();
-			server.Stop();
-		}
+		});
 	}
 
 	/// <summary>
@@ -136,13 +127,9 @@ public class ModeTests
 	[Fact]
 	public void BiochemRoundInfectsAndZombiesWin()
 	{
-		var server = StartTests.StartServer();
-		server.state.battle.prepareTime = 3;
-		typeof(GameServer.RoomService).GetField("random", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(server.room, new LastChoice());
-		var rival = new RoomBattleTests.Rival();
-		try
-		{
-			var host = StartTests.LogInAsVeteran();
+		RoomTests.Test((server, host, rival) => {
+			server.state.battle.prepareTime = 3;
+			typeof(GameServer.RoomService).GetField("random", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(server.room, new LastChoice());
 			int rivalId = EnterFight(host, server, rival, Judger.ModeBiochemistry, out Stream room);
 			int heroId = UserManager.GetUserId();
 			Assert.Equal(1, DataPool.HeroSide);
@@ -164,12 +151,7 @@ public class ModeTests
 			Assert.NotNull(GameObject.Find(ui + "Reward/WinZombie"));
 			Assert.Null(GameObject.Find(ui + "Reward/WinHuman"));
 			host.Execute("tap " + ui + "Reward/Back");
-		}
-		finally
-		{
-			rival.Dispose();
-			server.Stop();
-		}
+		});
 	}
 
 	/// <summary>
@@ -180,12 +162,8 @@ public class ModeTests
 	[Fact]
 	public void ItemModePropIsPickedUpAndItsSkillUsed()
 	{
-		var server = StartTests.StartServer();
-		server.state.battle.prepareTime = 3;
-		var rival = new RoomBattleTests.Rival();
-		try
-		{
-			var host = StartTests.LogInAsVeteran();
+		RoomTests.Test((server, host, rival) => {
+			server.state.battle.prepareTime = 3;
 			int rivalId = EnterFight(host, server, rival, 6, out Stream room);
 
 			const string skill = "/GameUI(Clone)/ItemModePanel/Skill1";
@@ -206,11 +184,6 @@ public class ModeTests
 			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
 			Assert.Equal(2, CurrentRoom.fightResult.resulttable[rivalId].diecount);
 			AssertWonAndResultsShown(host);
-		}
-		finally
-		{
-			rival.Dispose();
-			server.Stop();
-		}
+		});
 	}
 }

@@ -118,11 +118,7 @@ public class PrizeTests
 	[Fact]
 	public void ReportsRivalFromFightRecord()
 	{
-		var server = StartTests.StartServer();
-		var rival = new RoomBattleTests.Rival();
-		try
-		{
-			var host = StartTests.LogInAsVeteran();
+		RoomTests.Test((server, host, rival) => {
 			int rivalId = RoomBattleTests.StartRoomBattle(server, host, rival);
 			int room = CurrentRoom.instance.id;
 			BattleTests.Fire(host, 40, () => CurrentRoom.fightResult != null);
@@ -141,12 +137,7 @@ public class PrizeTests
 			Assert.Equal(room, report.roomid);
 			Assert.Null(GameObject.Find(UI + "/Input"));
 			Assert.False(line.report.isEnabled);
-		}
-		finally
-		{
-			rival.Dispose();
-			server.Stop();
-		}
+		});
 	}
 
 	/// <summary>

@@ -22,12 +22,7 @@ public class PvETests
 	[Fact]
 	public void HeroesClearStageAndTakeRewardCards()
 	{
-		var server = StartTests.StartServer();
-		var rival = new RoomBattleTests.Rival();
-		try
-		{
-			var host = StartTests.LogInAsVeteran();
-
+		RoomTests.Test((server, host, rival) => {
 			// Battle -> Line -> Create -> PvE: the room turns to the PvE stage.
 			const string ui = "/MainUI/UIAnchor/";
 			RoomTests.OpenLine(host, 1);
@@ -90,11 +85,6 @@ public class PvETests
 			Assert.IsType<RepairListDialog>(DialogMgr.currentDialog);
 			host.Execute("tap " + ui + "RepairListDialog/Cancel");
 			Assert.Null(DialogMgr.currentDialog);
-		}
-		finally
-		{
-			rival.Dispose();
-			server.Stop();
-		}
+		});
 	}
 }

@@ -52,12 +52,7 @@ public class QualifyingTests
 	[Fact]
 	public void HeroIsMatchedWithRivalAndWinsQualifying()
 	{
-		var server = StartTests.StartServer();
-		var rival = new RoomBattleTests.Rival();
-		try
-		{
-			var host = StartTests.LogInAsVeteran();
-
+		RoomTests.Test((server, host, rival) => {
 			// Battle -> Qualifying: the window shows the hero's own team, and Ready starts the matching.
 			const string ui = "/MainUI/UIAnchor/";
 			const string window = ui + "QualifyingWindow/";
@@ -98,11 +93,6 @@ public class QualifyingTests
 			}
 			// The lobby shows the rank fight's results.
 			RoomBattleTests.AssertWonAndResultsShown(host, rivalId);
-		}
-		finally
-		{
-			rival.Dispose();
-			server.Stop();
-		}
+		});
 	}
 }

@@ -19,7 +19,8 @@ public class RoomTests
 {
 	const string UI = "/MainUI/UIAnchor/";
 
-	static void Test(Action<GameServer.Server, Example.Host, RoomBattleTests.Rival> job)
+	/// <summary>A test's server, the veteran logged in and a plain protocol client as the rival, for the job.</summary>
+	internal static void Test(Action<GameServer.Server, Example.Host, RoomBattleTests.Rival> job)
 	{
 		var server = StartTests.StartServer();
 		var rival = new RoomBattleTests.Rival();
