@@ -281,13 +281,9 @@ public class AssetLoader : MonoBehaviour
 		return (fps ? "model/fpsrole/" : "model/tps/") + role.tp;
 	}
 
-	/// <summary>
-	/// The role's model and the body it leaves when it dies (the level looks it up after this).
-	/// </summary>
 	public IEnumerator LoadRole(bool fps, Role role)
 	{
 		yield return Load(RolePath(fps, role));
-		yield return Load(CsRoleMgr.DeadSource(role));
 	}
 
 	public static GameObject getRoleResource(Role role, bool fps)

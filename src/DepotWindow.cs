@@ -79,16 +79,15 @@ public class DepotWindow : Window
 	void ShowDetail(Item item)
 	{
 		int group = item != null ? item.type : 0;
-		weaponDetail.gameObject.SetActive(group == 1);
-		armorDetail.gameObject.SetActive(group == 2);
-		grenadeDetail.gameObject.SetActive(group == 3);
-		ammoDetail.gameObject.SetActive(group == 4);
-		switch (group)
+		DetailComponent<Item>[] details = { weaponDetail, armorDetail, grenadeDetail, ammoDetail };
+		for (int i = 0; i < details.Length; ++i)
 		{
-		case 1: weaponDetail.data = item; StartCoroutine(weaponDetail.Render()); break;
-		case 2: armorDetail.data = item; StartCoroutine(armorDetail.Render()); break;
-		case 3: grenadeDetail.data = item; StartCoroutine(grenadeDetail.Render()); break;
-		case 4: ammoDetail.data = item; StartCoroutine(ammoDetail.Render()); break;
+			details[i].gameObject.SetActive(group == i + 1);
+			if (group == i + 1)
+			{
+				details[i].data = item;
+				StartCoroutine(details[i].Render());
+			}
 		}
 	}
 

@@ -694,6 +694,7 @@ public class Level : MonoBehaviour {
 				
 				var roleGameObj = global::AssetLoader.getRoleResource(rd, bornInfo.fps);
 				var deadName = CsRoleMgr.DeadSource(rd);
+				yield return AssetLoader.Load(deadName);
 				var deadprefab = ACache.GetPrototype(deadName);
 				if (null != deadprefab) {
 					int count;

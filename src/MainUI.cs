@@ -39,7 +39,7 @@ public class MainUI : MonoBehaviour
 			case BattleType.Rank:
 				// a PvE stage's reward (the endless line's own), a hide-and-seek fight's, else the fight's
 				if (CurrentRoom.PVEFightResult != null)
-					results = CurrentRoom.lineid == 513 ? "EndlessReward" : "PVERewardDialog";
+					results = CurrentRoom.lineid == FightManager.EndlessLine ? "EndlessReward" : "PVERewardDialog";
 				else if (CurrentRoom.HideFightResult != null)
 					results = "SeekRewardDialog";
 				else

@@ -36,8 +36,9 @@ public class RechargeItem : BaseListItem<RechargeInfo>
 
 	void OnBuy(GameObject go)
 	{
-		if (IsGem)
-			RechargeManager.Recharge(Array.IndexOf(RechargeManager.rechargeGems, data));
+		int gem = Array.IndexOf(RechargeManager.rechargeGems, data);
+		if (gem >= 0)
+			RechargeManager.Recharge(gem);
 		else
 			RechargeManager.ExchangeHonor(Array.IndexOf(RechargeManager.rechargeHonor, data));
 	}

@@ -53,7 +53,7 @@ public class ScorePanel : MonoBehaviour {
 		quitButton.isEnabled = false;
 		// Kick voting is offered only online and never in match, biochem, PvE or hide-and-seek
 		// modes.
-		vote.gameObject.SetActive(Status.online && !DataPool.IsMatch && !DataPool.IsBiochemMode && !DataPool.IsPvEMode && !DataPool.IsHideSeek);
+		vote.gameObject.SetActive(DataPool.CanVoteKick);
 		voice.gameObject.SetActive(Status.online && !DataPool.IsPvEMode);
 
 		if (DataPool.IsPvEMode) {

@@ -44,13 +44,10 @@ public class StatePanel : MonoBehaviour
 		ClientManager.ScoreChanged -= OnScoreChanged;
 	}
 
-	/// <summary>
-	/// The vote to kick a player is offered online, but in matches, biochem, PvE and hide-and-seek.
-	/// </summary>
 	public void Show()
 	{
 		gameObject.SetActive(true);
-		NGUITools.SetActive(vote, Status.online && !DataPool.IsMatch && !DataPool.IsBiochemMode && !DataPool.IsPvEMode && !DataPool.IsHideSeek);
+		NGUITools.SetActive(vote, DataPool.CanVoteKick);
 		Render();
 	}
 

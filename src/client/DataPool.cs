@@ -339,6 +339,12 @@ namespace client
 			get { return Status.online && CurrentRoom.lineid == 514; }
 		}
 
+		/// <summary>The vote to kick a player is offered online, but in matches, biochem, PvE and hide-and-seek.</summary>
+		public static bool CanVoteKick
+		{
+			get { return Status.online && !IsMatch && !IsBiochemMode && !IsPvEMode && !IsHideSeek; }
+		}
+
 		public static bool IsDarkMode
 		{
 			get { return Status.online && CurrentRoom.instance.isBlackMode; }
