@@ -96,9 +96,7 @@ namespace GameServer
 					return;
 				s.Send(new ScAddCashRes { cashitemid = cash.itemid, orderid = orderid.ToString(), result = cash.needrmb });
 				SendAccount(s);
-				s.Send(new ScVipInfo { viplevel = r.vip, accumulate = r.recharged });
-				s.Send(new ScFirstAddCashSync { status = r.recharged > 0 ? 1 : 0, used = new System.Collections.Generic.List<int>() });
-				s.Send(new ScCashGemAll { cashgemall = r.cashGems });
+				SendRecharged(s);
 			}
 		}
 

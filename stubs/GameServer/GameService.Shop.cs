@@ -287,15 +287,22 @@ namespace GameServer
 			return false;
 		}
 
+		// What the role's recharges made: his VIP level, the first recharge, the gems recharged.
+		void SendRecharged(Session s)
+		{
+			var r = s.role;
+			s.Send(new ScVipInfo { viplevel = r.vip, accumulate = r.recharged });
+			s.Send(new ScFirstAddCashSync { status = r.recharged > 0 ? 1 : 0, used = new List<int>() });
+			s.Send(new ScCashGemAll { cashgemall = r.cashGems });
+		}
+
 		// The role's shop state after the login: VIP, cards, gifts, daily tasks, free draws, PvE rewards and the
 		// first fights' and score rewards.
 		void SendShop(Session s)
 		{
 			var r = s.role;
 			Today(r);
-			s.Send(new ScVipInfo { viplevel = r.vip, accumulate = r.recharged });
-			s.Send(new ScFirstAddCashSync { status = r.recharged > 0 ? 1 : 0, used = new List<int>() });
-			s.Send(new ScCashGemAll { cashgemall = r.cashGems });
+			SendRecharged(s);
 			s.Send(new ScCashList { cashs = state.shop.cashs });
 			s.Send(new ScCardInfo { cards = r.cards.ToDictionary(x => x.id, x => x.desttime) });
 			s.Send(new ScVipGiftInfo { bought = r.vipGifts.ToList() });
@@ -320,7 +327,7 @@ namespace GameServer
 			r.pveRefreshTimes = state.shop.pveRefreshTimes;
 		}
 
-		static bool Pay(Role r, Cost c)
+		internal static bool Pay(Role r, Cost c)
 		{
 			if (c == null || r.gold < c.gem || r.diamond < c.bloodGem || r.money < c.gold)
 				return false;

@@ -250,7 +250,7 @@ namespace GameServer
 						Born(fight, f);
 				int winside = TickMode(fight, now);
 				if (winside == 0)
-					winside = fight.mode == MODE_PVE ? JudgeStage(fight, now) : fight.mode == MODE_HIDE ? JudgeHide(fight, now) : Judge(fight, now);
+					winside = Judge(fight, now);
 				if (winside != 0)
 					EndRound(fight, winside);
 				break;
@@ -421,13 +421,7 @@ namespace GameServer
 			if (f.role != null)
 				foreach (var slot in f.role.equip)
 					f.equips[slot.pos] = slot.id;
-			foreach (var pos in f.equips.Keys) {
-				Tables.guns.TryGetValue(f.equips[pos], out Gun gun);
-				int clip = gun != null ? gun.clip : 1;
-				f.clips[pos] = clip;
-				f.reserves[pos] = Math.Max(0, (gun != null ? gun.ammo : clip) - clip);
-			}
-			f.weaponpos = FirstWeapons.Where(f.equips.ContainsKey).DefaultIfEmpty(-1).First();
+			Arm(f);
 			var points = Tables.SpawnPoints(fight.map, f.side);
 			var point = points.Count > 0 ? points[random.Next(points.Count)] : new KeyValuePair<Vector3, Quaternion>(Vector3.zero, Quaternion.identity);
 			int actor = f.role == null ? 0 : f.side == Sides.REBEL ? f.role.terrist : f.role.police;
@@ -436,6 +430,18 @@ namespace GameServer
 			if (fight.mode == MODE_HIDE)
 				BornHide(fight, f);
 			Broadcast(fight, new ScBorn { born = f.born });
+		}
+
+		/// <summary>His guns loaded (a clip each, the rest in reserve), and the first weapon in his hand.</summary>
+		static void Arm(Fighter f)
+		{
+			foreach (var pos in f.equips.Keys) {
+				Tables.guns.TryGetValue(f.equips[pos], out Gun gun);
+				int clip = gun != null ? gun.clip : 1;
+				f.clips[pos] = clip;
+				f.reserves[pos] = Math.Max(0, (gun != null ? gun.ammo : clip) - clip);
+			}
+			f.weaponpos = FirstWeapons.Where(f.equips.ContainsKey).DefaultIfEmpty(-1).First();
 		}
 
 		/// <summary>Where he is: his last position sync since his birth, else his spawn point.</summary>
@@ -634,8 +640,7 @@ namespace GameServer
 					HideChoose(fight, f, m);
 				return true;
 			case CsTaunt _:
-			case CsAdmire _:
-				Taunt(fight, f, p);
+				Taunt(fight, f);
 				return true;
 			case CsTelesport m:
 				Telesport(fight, f, playing, m);
@@ -758,8 +763,11 @@ namespace GameServer
 			public static readonly List<GameRule> rules;
 			public static readonly List<Map> maps;
 			public static readonly List<com.syvanex.data.Prop> props;
+			// the seekers' weapon groups, their prices
+			public static readonly List<com.syvanex.data.SeekWeaponGroup> seekGroups;
 			internal static readonly string assets;
 			static readonly Dictionary<string, List<KeyValuePair<Vector3, Quaternion>>> spawns = new Dictionary<string, List<KeyValuePair<Vector3, Quaternion>>>();
+			static readonly Dictionary<string, List<Vector3>> scenePoints = new Dictionary<string, List<Vector3>>();
 
 			static Tables()
 			{
@@ -773,6 +781,7 @@ namespace GameServer
 				rules = Read<GameRule>("GameRule");
 				maps = Read<Map>("Map");
 				props = Read<com.syvanex.data.Prop>("Prop");
+				seekGroups = Read<com.syvanex.data.SeekWeaponGroup>("SeekWeaponGroup");
 			}
 
 			/// <summary>The durability of a new item of that id (its Item row's; 0 for one that doesn't wear).</summary>
@@ -844,6 +853,30 @@ namespace GameServer
 						}
 					points.Add(new KeyValuePair<Vector3, Quaternion>(offset + Position(children[i]), turn));
 				}
+				return points;
+			}
+
+			/// <summary>The places of the children of a scene object of the map (the bomb sites, the prop points).</summary>
+			public static List<Vector3> ScenePoints(Map map, params string[] path)
+			{
+				string key = (map != null ? map.scene : string.Empty) + "/" + string.Join("/", path);
+				if (scenePoints.TryGetValue(key, out var points))
+					return points;
+				scenePoints[key] = points = new List<Vector3>();
+				string file = map == null || assets == null ? null : Path.Combine(assets, "Scenes", map.scene + ".json");
+				if (file == null || !File.Exists(file))
+					return points;
+				JsonData group = JsonMapper.ToObject(File.ReadAllText(file));
+				Vector3 offset = Vector3.zero;
+				foreach (string name in path) {
+					group = Child(group, name);
+					if (group == null || !group.Keys.Contains("children"))
+						return points;
+					offset += Position(group);
+					group = group["children"];
+				}
+				for (int i = 0; i < group.Count; i++)
+					points.Add(offset + Position(group[i]));
 				return points;
 			}
 

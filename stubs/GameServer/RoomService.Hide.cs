@@ -1,5 +1,5 @@
 // Stand-in for the room server's hide-and-seek (mode 8): the rebels hide as props, the alliance
-// seeks them; the props offered and chosen, the seekers' weapon groups, taunts and admirations,
+// seeks them; the props offered and chosen, the seekers' weapon groups, taunts,
 // the hiders' points and the fight's result.
 using System;
 using System.Collections.Generic;
@@ -41,10 +41,9 @@ namespace GameServer
 
 	public partial class Fighter
 	{
-		// the props offered to a hider, the prop he hides as and the points of his round, the praise he got
+		// the props offered to a hider, the prop he hides as and the points of his round
 		public List<int> offer = new List<int>();
 		public int prop, points;
-		public int admired;
 	}
 
 	public partial class Fight
@@ -107,9 +106,8 @@ namespace GameServer
 			f.choose = m.choose;
 			f.thing = m.thing;
 			if (f.side == Sides.REBEL && m.thing == -2) {
-				if (f.role == null || f.role.gold < state.hide.refreshGem)
+				if (f.role == null || !GameService.Pay(f.role, new Cost { gem = state.hide.refreshGem }))
 					return;
-				f.role.gold -= state.hide.refreshGem;
 				fight.game(f.roleid)?.Send(new ScAcountSync { gold = f.role.gold, money = f.role.money, diamond = f.role.diamond });
 				Offer(f);
 				return;
@@ -138,12 +136,9 @@ namespace GameServer
 				return;
 			}
 			var group = state.hide.groups.Find(x => x.id == f.choose);
-			var row = group == null ? null : Tables.SeekGroups.Find(x => x.id == group.id);
+			var row = group == null ? null : Tables.seekGroups.Find(x => x.id == group.id);
 			var r = f.role;
-			if (row != null && r != null && r.gold >= row.diamondPrice && r.diamond >= row.honorPrice && r.money >= row.goldPrice) {
-				r.gold -= row.diamondPrice;
-				r.diamond -= row.honorPrice;
-				r.money -= row.goldPrice;
+			if (row != null && r != null && GameService.Pay(r, new Cost { gem = row.diamondPrice, bloodGem = row.honorPrice, gold = row.goldPrice })) {
 				if (row.diamondPrice + row.honorPrice + row.goldPrice > 0)
 					fight.game(f.roleid)?.Send(new ScAcountSync { gold = r.gold, money = r.money, diamond = r.diamond });
 			} else {
@@ -155,13 +150,7 @@ namespace GameServer
 			foreach (int id in group.weapons)
 				if (Tables.items.TryGetValue(id, out com.syvanex.data.Item item))
 					f.equips[item.equipPos] = id;
-			foreach (var pos in f.equips.Keys) {
-				Tables.guns.TryGetValue(f.equips[pos], out com.syvanex.data.Gun gun);
-				int clip = gun != null ? gun.clip : 1;
-				f.clips[pos] = clip;
-				f.reserves[pos] = Math.Max(0, (gun != null ? gun.ammo : clip) - clip);
-			}
-			f.weaponpos = FirstWeapons.Where(f.equips.ContainsKey).DefaultIfEmpty(-1).First();
+			Arm(f);
 			f.born.equips = new Dictionary<int, int>(f.equips);
 		}
 
@@ -189,15 +178,11 @@ namespace GameServer
 			return now < fight.phaseEnd ? 0 : Sides.REBEL;
 		}
 
-		/// <summary>A hider's taunt (everyone hears it), or a praise of a player (everyone learns his count).</summary>
-		void Taunt(Fight fight, Fighter f, Protocol p)
+		/// <summary>A hider's taunt: everyone hears it.</summary>
+		void Taunt(Fight fight, Fighter f)
 		{
-			if (fight == null || f == null)
-				return;
-			if (p is CsTaunt && f.Alive && f.side == Sides.REBEL)
+			if (fight != null && f != null && f.Alive && f.side == Sides.REBEL)
 				Broadcast(fight, new ScTaunt { roleid = f.roleid });
-			else if (p is CsAdmire a && a.admireroleid == f.roleid && a.beadmireroleid != f.roleid && fight.fighters.TryGetValue(a.beadmireroleid, out Fighter to))
-				Broadcast(fight, new ScAdmire { admireroleid = f.roleid, beadmireroleid = to.roleid, beadmirenum = ++to.admired });
 		}
 
 		/// <summary>
@@ -228,17 +213,6 @@ namespace GameServer
 				f.session.Send(result);
 			}
 			Close(fight);
-		}
-	
-		static partial class Tables
-		{
-			static List<com.syvanex.data.SeekWeaponGroup> seekGroups;
-
-			/// <summary>The seekers' weapon groups (Assets/Data/SeekWeaponGroup.json), their prices.</summary>
-			public static List<com.syvanex.data.SeekWeaponGroup> SeekGroups
-			{
-				get { return seekGroups ?? (seekGroups = Read<com.syvanex.data.SeekWeaponGroup>("SeekWeaponGroup")); }
-			}
 		}
 	}
 }

@@ -5,7 +5,6 @@ using System.Linq;
 using client.data;
 using com.syvanex.fight;
 using com.syvanex.gclient;
-using LitJson;
 using UnityEngine;
 using GameRule = com.syvanex.data.GameRule;
 using Gun = com.syvanex.data.Gun;
@@ -103,7 +102,7 @@ namespace GameServer
 				fight.drops.Clear();
 				fight.skills.Clear();
 				fight.pickableAt = now + 2000L;
-				var points = ScenePoints(fight.map, "PropPoints");
+				var points = Tables.ScenePoints(fight.map, "PropPoints");
 				var drops = fight.mode == MODE_ITEM ? state.modes.props : new List<int> { BIO_BOX, BULLET_BOX };
 				for (int i = 0; i < points.Count && i < drops.Count; i++) {
 					int dropid = ++fight.nextSerial;
@@ -179,7 +178,7 @@ namespace GameServer
 						fight.bombCarrier = picker.roleid;
 						Broadcast(fight, new ScBombOper { roleid = picker.roleid, operate = BOMB_PICKED });
 					}
-				} else if (carrier.Alive && ScenePoints(fight.map, "GameElements", "Sites").Any(site => Vector3.Distance(PositionOf(carrier), site) <= s.reach)) {
+				} else if (carrier.Alive && Tables.ScenePoints(fight.map, "GameElements", "Sites").Any(site => Vector3.Distance(PositionOf(carrier), site) <= s.reach)) {
 					fight.bombState = 1;
 					fight.bombOperator = carrier.roleid;
 					fight.bombActionEnd = now + s.plantTime * 1000L;
@@ -266,10 +265,14 @@ namespace GameServer
 		/// The round's judge in the modes, -1 where the fight's own applies. Bomb: a planted bomb
 		/// holds the round (it blows up or is defused) unless the police are wiped out; at the time's
 		/// end without it the police win. Biochemistry: no human left, the zombies win; at the time's
-		/// end with a human left, the humans.
+		/// end with a human left, the humans. PvE and hide-and-seek have their own judges.
 		/// </summary>
 		int JudgeMode(Fight fight, long now)
 		{
+			if (fight.mode == MODE_PVE)
+				return JudgeStage(fight, now);
+			if (fight.mode == MODE_HIDE)
+				return JudgeHide(fight, now);
 			var present = fight.Present.ToList();
 			if (fight.mode == MODE_BOMB) {
 				bool police = present.Any(f => f.side == Sides.ALLIANCE && f.Alive);
@@ -332,27 +335,6 @@ namespace GameServer
 			if (!playing || !fight.skills.TryGetValue(f.roleid, out var held) || !held.Remove(m.propid))
 				return;
 			Broadcast(fight, new ScTelesport { roleid = f.roleid, pos = m.pos, servertime = Now });
-		}
-
-		/// <summary>The places of the children of a scene object of the map (the bomb sites, the prop points).</summary>
-		static List<Vector3> ScenePoints(Map map, params string[] path)
-		{
-			var points = new List<Vector3>();
-			string file = map == null || Tables.assets == null ? null : System.IO.Path.Combine(Tables.assets, "Scenes", map.scene + ".json");
-			if (file == null || !System.IO.File.Exists(file))
-				return points;
-			JsonData group = JsonMapper.ToObject(System.IO.File.ReadAllText(file));
-			Vector3 offset = Vector3.zero;
-			foreach (string name in path) {
-				group = Tables.Child(group, name);
-				if (group == null || !group.Keys.Contains("children"))
-					return points;
-				offset += Tables.Position(group);
-				group = group["children"];
-			}
-			for (int i = 0; i < group.Count; i++)
-				points.Add(offset + Tables.Position(group[i]));
-			return points;
 		}
 	}
 }

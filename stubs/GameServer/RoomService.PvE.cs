@@ -64,7 +64,6 @@ namespace GameServer
 		/// <summary>The stage starts: every hero on one side, each with the free relives.</summary>
 		void StartPve(Fight fight)
 		{
-			fight.relive = true;
 			foreach (var f in fight.fighters.Values) {
 				f.side = Sides.ALLIANCE;
 				fight.relives[f.roleid] = state.pve.freeRelives;

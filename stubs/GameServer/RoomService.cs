@@ -77,8 +77,6 @@ namespace GameServer
 				break;
 			case Protocol _ when HandleBattle(s, p):
 				break;
-			case Protocol _ when HandlePlayers(s, p):
-				break;
 			default:
 				Console.WriteLine("RoomServer: no answer for " + p.GetType().FullName);
 				break;
