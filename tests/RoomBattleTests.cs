@@ -132,11 +132,7 @@ public class RoomBattleTests
 	[Fact]
 	public void HeroShootsRivalDownAndWinsRoomBattle()
 	{
-		var server = StartTests.StartServer();
-		var rival = new Rival();
-		try
-		{
-			var host = StartTests.LogInAsVeteran();
+		RoomTests.Test((server, host, rival) => {
 			int rivalId = StartRoomBattle(server, host, rival);
 			// The HUD: the round's time, the hero's ammunition.
 			const string hud = "/GameUI(Clone)/BattlePanel/";
@@ -155,11 +151,6 @@ public class RoomBattleTests
 			StartTests.RunUntil(host, () => line("Score") == hud + "Score: " + client.DataPool.HeroData.score);
 			Assert.Contains(screen, x => x.StartsWith("/GameUI(Clone)/StatePanel/") && x.EndsWith("/States: 2/0"));
 			AssertWonAndResultsShown(host, rivalId);
-		}
-		finally
-		{
-			rival.Dispose();
-			server.Stop();
-		}
+		});
 	}
 }
