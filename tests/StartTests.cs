@@ -41,8 +41,10 @@ public class StartTests
 	/// </summary>
 	internal static GameServer.Server StartServer()
 	{
-		// the last test's client leaves its server: no retry of its connection reaches into this test
+		// the last test's client leaves its server: no retry of its connection reaches into this test,
+		// and none of the notices it left queued shows in it
 		GsServer.Instance.Close();
+		Callboard.Clear();
 		string data = Path.Combine(Path.GetTempPath(), "program-start-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("PROGRAM_DATA", data);
 		int basePort = 20000 + new System.Random().Next(10000);
