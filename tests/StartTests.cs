@@ -42,9 +42,11 @@ public class StartTests
 	internal static GameServer.Server StartServer()
 	{
 		// the last test's client leaves its server: no retry of its connection reaches into this test,
-		// and none of the notices it left queued shows in it
+		// and none of the notices, dialogs and modals it left open or queued stands in its way
 		GsServer.Instance.Close();
 		Callboard.Clear();
+		DialogMgr.Release();
+		ModalMgr.Release();
 		string data = Path.Combine(Path.GetTempPath(), "program-start-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("PROGRAM_DATA", data);
 		int basePort = 20000 + new System.Random().Next(10000);
