@@ -42,8 +42,11 @@ public class StartTests
 	internal static GameServer.Server StartServer()
 	{
 		// the last test's client leaves its server: no retry of its connection reaches into this test,
-		// and none of the notices, dialogs and modals it left open or queued stands in its way
+		// and none of the notices, dialogs and modals it left open or queued stands in its way; the frame
+		// loop's queue of received messages starts empty and running, as in a new process
 		GsServer.Instance.Close();
+		ThreadSyncher.Pause = false;
+		ThreadSyncher.Clear();
 		Callboard.Clear();
 		DialogMgr.Release();
 		ModalMgr.Release();

@@ -35,8 +35,10 @@ public class UpdateTests
 		}
 	}
 
+	// The good update first: its start loads the game's data, which the stopped start reads when it
+	// quits at the next launch in this process (SdkHandler.OnDestroy resets RechargeManager).
 	[Fact]
-	public void UpdatesThenLogsIn()
+	public void UpdatesThenLogsInAndBrokenZipStopsTheStart()
 	{
 		Test(zip => {
 			using (var z = new ZipFile())
@@ -51,11 +53,6 @@ public class UpdateTests
 			host.Execute("tap " + InitUI + "/Enter");
 			StartTests.RunUntil(host, () => GameObject.Find("/Login/Login") != null);
 		});
-	}
-
-	[Fact]
-	public void BrokenZipStopsTheStart()
-	{
 		Test(zip => File.WriteAllText(zip, "not a zip"), (host, data) => {
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(InitUI + "/Status: Resource extraction failed"));
 			host.Wait(1);
