@@ -11,6 +11,7 @@ using UnityEngine;
 public class DepotWindow : Window
 {
 	public DepotListMgr list;
+	public DepotToolbar toolbar;
 	public GameObject equip;
 	public DepotWeaponDetail weaponDetail;
 	public DepotArmorDetail armorDetail;
@@ -20,6 +21,9 @@ public class DepotWindow : Window
 	public bool isPickingEquip;
 	public bool isShowDecoration;
 	public bool isShowGift;
+
+	/// <summary>The toolbar's tabs by group (1 weapons, 2 armour, 3 grenades, 4 goods).</summary>
+	static readonly string[] tabs = { "Weapon", "Armor", "Grenade", "Ammo" };
 
 	public override void Awake()
 	{
@@ -50,6 +54,8 @@ public class DepotWindow : Window
 			CurrentDepot.ChangeWeaponGroup(4);
 			isShowDecoration = isShowGift = false;
 		}
+		// The toolbar shows the listed group's tab, also when the window opens again.
+		toolbar.Select(tabs[CurrentDepot.group - 1]);
 		list.SetDataSouce(CurrentDepot.filteredItems);
 		yield return StartCoroutine(list.RenderTask());
 		ShowDetail(list.selectedItem != null ? list.selectedData : null);

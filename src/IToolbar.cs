@@ -41,14 +41,24 @@ public class IToolbar : MonoBehaviour
 	/// </summary>
 	public void SetDefault(string buttonName)
 	{
+		UIImageButton button = Select(buttonName);
+		if (button != null)
+			OnAction(button.gameObject);
+	}
+
+	/// <summary>
+	/// Selects the button of that name alone, without its action.
+	/// </summary>
+	public UIImageButton Select(string buttonName)
+	{
 		UIImageButton button = GetButton(buttonName);
 		if (button == null)
-			return;
+			return null;
 		if (lastSelected != null && lastSelected != button)
 			SetSelectedState(lastSelected, false);
 		lastSelected = button;
 		SetSelectedState(button, true);
-		OnAction(button.gameObject);
+		return button;
 	}
 
 	protected UIImageButton GetButton(string buttonName)

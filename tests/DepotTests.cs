@@ -33,8 +33,9 @@ public class DepotTests
 	}
 
 	/// <summary>
-	/// A new role's depot: the weapons (the rifle at its row's full durability, its damage and clip),
-	/// the armour, the grenades and the ammunition, each with the chosen item's detail.
+	/// A new role's depot: the weapons (the rifle at its row's full durability, its damage and clip; the
+	/// knife's own), the armour, the grenades and the ammunition, each with the chosen item's detail;
+	/// opened again, its tabs still list their groups.
 	/// </summary>
 	[Fact]
 	public void NewRoleBrowsesEachTabAndItsDetail()
@@ -51,6 +52,10 @@ public class DepotTests
 			Assert.Contains(Depot + "/Weapon/Damage: 30", screen);
 			Assert.Contains(Depot + "/Weapon/Clip: 30/90", screen);
 			Assert.Contains(Depot + "/Weapon/Durable: value 1", screen);
+			// the knife, the second row, shows its own values
+			host.Execute("tap " + Depot + "/List/Item(Clone)[2]");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(Depot + "/Weapon/Info: A combat knife"));
+			Assert.Contains(Depot + "/Weapon/Damage: " + GameData.instance.GetGun(13001).damageBar, host.ScreenLines());
 
 			Tab(host, "Armor", "Vest", "Armor/Armor: 50");
 			Assert.DoesNotContain(Depot + "/List/Item(Clone)/Name: Rifle", host.ScreenLines());
@@ -60,6 +65,12 @@ public class DepotTests
 
 			Tab(host, "Ammo", "Rifle ammo", "Ammo/Name: Rifle ammo");
 			Assert.Contains(Depot + "/Ammo/DamagePlus: 5", host.ScreenLines());
+
+			// opened again on the weapons, its Ammo tab lists the ammunition again
+			host.Execute("tap " + UI + "/Toolbar/Main");
+			OpenDepot(host);
+			Tab(host, "Ammo", "Rifle ammo", "Ammo/Name: Rifle ammo");
+			Assert.DoesNotContain(Depot + "/List/Item(Clone)/Name: Rifle", host.ScreenLines());
 		}
 		finally
 		{
@@ -93,6 +104,11 @@ public class DepotTests
 			Assert.Equal(money - price, server.state.FindRole("Veteran").money);
 			Assert.Equal(row.durability, DepotManager.GetDynamic(row.id).duration);
 			Assert.Contains(UI + "/Callboard/Label: " + TextPool.Get(318), host.ScreenLines());
+
+			// the supply pack, the goods' second row, shows its own detail
+			host.Execute("tap " + Depot + "/Toolbar/Ammo");
+			host.Execute("tap " + Depot + "/List/Item(Clone)[2]");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(Depot + "/Ammo/Name: Supply pack"));
 		}
 		finally
 		{

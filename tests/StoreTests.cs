@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// The store's jobs by taps: the seed's veteran buys a role (once more with too little money),
-/// previews it and buys two goods; the seed's buddy, poor and holding an item about to expire, is
+/// previews it and buys goods, which the depot lists; the seed's buddy, poor and holding an item about to expire, is
 /// told of it after the login, is refused in the store and reaches a rank that unlocks goods.
 /// </summary>
 public class StoreTests
@@ -98,12 +98,13 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void BuysTwoGoodsIntoDepot()
+	public void BuysGoodsIntoDepot()
 	{
 		Test((server, host) => {
 			const string store = UI + "/ShopWindow";
 			var supply = GameData.instance.getShop(1);
 			var card = GameData.instance.getShop(2);
+			var scope = GameData.instance.getShop(3);
 			int money = UserManager.GetMoney();
 			int supplies = DepotManager.packageItems[supply.itemId].subcount;
 			Assert.False(DepotManager.packageItems.ContainsKey(card.itemId));
@@ -119,6 +120,17 @@ public class StoreTests
 			StartTests.RunUntil(host, () => UserManager.GetMoney() == money - supply.gold - card.gold);
 			Assert.Contains(UI + "/UserBar/Money: " + (money - supply.gold - card.gold), host.ScreenLines());
 			Assert.True(DepotManager.packageItems[card.itemId].desttime > 0);
+
+			// each under the depot's goods tab
+			host.Execute("tap " + store + "/List/Item(Clone)[3]");
+			host.Execute("tap " + store + "/Buy");
+			StartTests.RunUntil(host, () => DepotManager.packageItems.ContainsKey(scope.itemId));
+			host.Execute("tap " + UI + "/Toolbar/Depot");
+			host.Execute("tap " + UI + "/DepotWindow/Toolbar/Ammo");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/DepotWindow/List/Item(Clone)/Name: Night scope"));
+			var screen = host.ScreenLines();
+			foreach (var good in new[] { supply, card, scope })
+				Assert.Contains(UI + "/DepotWindow/List/Item(Clone)/Name: " + GameData.instance.getItem(good.itemId).name, screen);
 		});
 	}
 
