@@ -50,6 +50,8 @@ public static partial class ActivityManager
 		GachaCommonTotal = info.commontotal;
 		commonNextFree = info.commonnext;
 		superNextFree = info.supernext;
+		GameData.TopMonthGachaId = info.topmonth;
+		GameData.TopDailyGachaId = info.topdaily;
 		if (common && GachaFreeCommonChanged != null) GachaFreeCommonChanged();
 		if (super && GachaFreeSuperChanged != null) GachaFreeSuperChanged();
 	}

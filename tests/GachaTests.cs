@@ -1,4 +1,4 @@
-// Tests: the gacha's prize dialog (every prize of a ten-draw, gold included) and the draw that can't be paid.
+// Tests: the gacha's prize dialog (a super draw's prize, every prize of a ten-draw, gold included) and the draw that can't be paid.
 using System;
 using System.Linq;
 using com.syvanex.data;
@@ -17,7 +17,8 @@ public class GachaTests
 
 	internal static string PrizeName(GemGacha g)
 	{
-		return g.gold > 0 ? TextPool.GetConcept((int)ConceptID.CONCEPT_MONEY) + " x" + g.gold : GameData.instance.getItem(g.itemId).name;
+		return g.gold > 0 ? TextPool.GetConcept((int)ConceptID.CONCEPT_MONEY) + " x" + g.gold
+			: g.itemId != 0 ? GameData.instance.getItem(g.itemId).name : CsRoleMgr.instance.GetRoleById(g.roleId).name;
 	}
 
 	static void Test(Action<Example.Host> job)
@@ -48,6 +49,15 @@ public class GachaTests
 	public void TenDrawListsEveryPrize()
 	{
 		Test(host => {
+			// the window shows the big draw's top prizes; the free super draw lists its prize
+			var window = GameObject.Find(UI + "/GachaWindow").GetComponent<GachaWindow>();
+			StartTests.RunUntil(host, () => window.topDaily.mainTexture != null);
+			Assert.NotNull(window.topMonth.mainTexture);
+			host.Execute("tap " + UI + "/GachaWindow/Super/Draw");
+			StartTests.RunUntil(host, () => GameObject.Find(Prize) != null);
+			Assert.Contains(Prize + "/Prizes: " + PrizeName(GameData.instance.GetGacha(ActivityManager.GachaPrizes.Single())), host.ScreenLines());
+			host.Execute("tap " + Prize + "/Close");
+
 			int money = UserManager.GetMoney();
 			string[] prizes = DrawTen(host);
 			Assert.Equal(10, prizes.Length);

@@ -434,11 +434,14 @@ namespace GameServer
 			s.Send(result);
 		}
 
+		// with the big draw's top prizes, the month's and the day's, each in turn through its pool
 		void SendGachaFree(Session s)
 		{
 			var r = s.role;
+			var big = state.shop.gachas.Find(x => x.type == (int)GachaType.High).prizes;
 			s.Send(new ScGachaFreeInfo { commonfrees = Math.Max(0, state.shop.commonFrees - r.commonFreesUsed), commontotal = state.shop.commonFrees,
-				commonnext = (int)r.commonNext, supernext = (int)r.superNext });
+				commonnext = (int)r.commonNext, supernext = (int)r.superNext,
+				topmonth = big[DateTime.UtcNow.Month % big.Count].id, topdaily = big[(int)(State.Now / 86400 % big.Count)].id });
 		}
 
 		// The roulette (plate 1 normal, 2 silver, 3 golden: a spin costs 1, 10, 100 times the normal one and its

@@ -6,6 +6,9 @@ namespace com.syvanex.shop
 		public int commontotal;
 		public int commonnext;
 		public int supernext;
+		/// <summary>The big draw's top prizes (gacha ids): the month's and the day's.</summary>
+		public int topmonth;
+		public int topdaily;
 
 		public override void Process()
 		{
