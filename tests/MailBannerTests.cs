@@ -12,8 +12,8 @@ public class MailBannerTests
 
 	/// <summary>
 	/// With no new mail the banner shows nothing; a present sent by another client (a plain protocol
-	/// client) shows it, and its tap opens the mailbox, which lists the present's mail; the veteran
-	/// opens it and takes the present.
+	/// client: one example client per test process) shows it, and its tap opens the mailbox, which lists
+	/// the present's mail with its expiry; the veteran opens it (the role it gives) and takes the present.
 	/// </summary>
 	[Fact]
 	public void PresentShowsBannerAndMailIsTaken()
@@ -41,9 +41,11 @@ public class MailBannerTests
 			var screen = host.ScreenLines();
 			Assert.Contains(box + "/List/Item(Clone)/Title: Present", screen);
 			Assert.Contains(box + "/List/Item(Clone)/Sender: Giver", screen);
+			Assert.Contains(box + "/List/Item(Clone)/Date: " + TextPool.Get(729, "29d 23h"), screen);
 
+			// the attachment shows the role it gives
 			host.Execute("tap " + box + "/List/Item(Clone)");
-			StartTests.RunUntil(host, () => GameObject.Find(UI + "/MailDetail/With") != null);
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "/MailDetail/With/Attachments/Page/Cell1/Item: texture Hunter"));
 			host.Execute("tap " + UI + "/MailDetail/Confirm");
 			StartTests.RunUntil(host, () => MailManager.maillist.Count == 0 && GameObject.Find(box + "/List/Item(Clone)") == null);
 			Assert.Contains(veteran.actors, a => a.id == offer.id);

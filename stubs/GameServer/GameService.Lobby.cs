@@ -15,14 +15,14 @@ namespace GameServer
 			var r = s.role;
 			switch (p) {
 			case CsGetMailList m:
-				s.Send(new ScGetMailList { maillist = state.mails.Where(x => x.to == r.id).Select(x => new MailSummuryInfo { mailid = x.id, mailtype = x.attachments.Count > 0 ? 2 : 1, title = x.title, sender = x.from, attachnum = x.attachments.Count }).ToList() });
+				s.Send(new ScGetMailList { maillist = state.mails.Where(x => x.to == r.id).Select(x => new MailSummuryInfo { mailid = x.id, mailtype = x.attachments.Count > 0 ? 2 : 1, title = x.title, sender = x.from, endtime = x.endtime, attachnum = x.attachments.Count }).ToList() });
 				return true;
 			case CsGetMailDetail m: {
 				var mail = state.mails.Find(x => x.id == m.mailid && x.to == r.id);
 				if (mail == null)
 					return false;
 				mail.read = true;
-				s.Send(new ScGetMailDetail { mailid = mail.id, content = mail.content, attachlist = mail.attachments.Select(a => new MailAttachInfo { attachtype = a.type, attachid = a.id, num = a.num }).ToList() });
+				s.Send(new ScGetMailDetail { mailid = mail.id, content = mail.content, attachlist = mail.attachments.Select(a => new MailAttachInfo { attachtype = a.type == 7 ? 1 : a.type, attachid = a.id, num = a.num }).ToList() });
 				return true;
 			}
 			case CsGetMailAttach m: {

@@ -63,7 +63,7 @@ namespace GameServer
 	public class Attachment
 	{
 		// 1 item, 2 money, 3 exp, 4 gold, 5 research points, 6 diamond (the client's icons); 7 an actor for num days
-		// (0: for good), a present (the client shows it as a count)
+		// (0: for good), a present (the client shows it as the item of the actor's id: its Item row stands for the role)
 		public int type;
 		public int id;
 		public int num;
@@ -87,6 +87,8 @@ namespace GameServer
 		public string content;
 		public List<Attachment> attachments = new List<Attachment>();
 		public bool read;
+		// kept 30 days from its arrival (the seed's from the server's start)
+		public long endtime = State.Now + 30 * 86400L;
 	}
 
 	public partial class State
