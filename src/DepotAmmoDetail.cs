@@ -38,7 +38,7 @@ public class DepotAmmoDetail : DetailComponent<com.syvanex.data.Item> {
 	public override IEnumerator Render ()
 	{
 		Ammo ammo = GameData.instance.GetAmmo(data.id);
-		// An unknown ammo id leaves the fields as OnDisable cleared them.
+		// An item with no Ammo row leaves the fields as they were (each good the depot lists has one).
 		if (ammo == null) {
 			yield break;
 		}
