@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// A window showing one of its child panels at a time, found by name among its descendants; a
-/// panel shown is told OnShow. A window of one panel names it as its defaultPanel: shown, and told
-/// OnShow, each time the window renders.
+/// panel shown is told OnShow. A window with a defaultPanel shows it at its first render, and tells
+/// the current panel OnShow each time the window renders.
 /// </summary>
 public class SubPanelWindow : Window
 {

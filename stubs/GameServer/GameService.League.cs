@@ -197,6 +197,8 @@ namespace GameServer
 				if (res == 0) {
 					team.issign = 0;
 					team.leftfightnum = state.leagueFights;
+					// the team's detail first: the sign-up's answer shows its fights left
+					SendToTeam(team, TeamDetail(team));
 				}
 				s.Send(new ScLeagueSign { res = res });
 				return true;
@@ -627,8 +629,20 @@ namespace GameServer
 		{
 			var info = new ScRankTeamInfo { ranktype = rank.type, ownerid = rank.owner, players = rank.members.Select(state.FindRole).Where(x => x != null)
 				.Select(x => new RankPlayerInfo { roleid = x.id, name = x.name, rank = x.rank, iconid = x.icon, medals = state.MedalsOf(x.id) }).ToList() };
-			foreach (var id in rank.members)
+			var league = rank.type == 2 ? state.leagueTeams.Find(x => x.id == rank.league) : null;
+			foreach (var id in rank.members) {
+				SessionOf(id)?.Send(MatchStatOf(league, id));
 				SessionOf(id)?.Send(info);
+			}
+		}
+
+		// what the matching windows show: a league team's fights left, points and winning streak, else the role's rank points and wins
+		ScMatchStat MatchStatOf(LeagueTeam league, int roleid)
+		{
+			if (league != null)
+				return new ScMatchStat { remain = league.leftfightnum, point = league.point, wins = league.streak };
+			var row = state.ChartOf(roleid);
+			return new ScMatchStat { point = row.rankpoint, wins = row.rankwin };
 		}
 
 		// out of his matching team: the others get the team as it is now, the role (told) an empty team
@@ -670,6 +684,7 @@ namespace GameServer
 				if (team.type == 2 && league != null) {
 					league.leftfightnum = Math.Max(0, league.leftfightnum - 1);
 					SendToTeam(league, new ScLeagueRankInfoChange { leftfightnum = league.leftfightnum, point = league.point });
+					SendToTeam(league, MatchStatOf(league, 0));
 				}
 			}
 			rooms.Add(room);
