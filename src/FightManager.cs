@@ -396,9 +396,10 @@ public static class FightManager
 		if (onSelfFightDetail != null) onSelfFightDetail();
 	}
 
+	/// <summary>The player's own terms of a PvE stage; the endless line's are kept apart for EndlessReward (they may come after the lobby has loaded).</summary>
 	public static void Response(ScPVESelfFightDetail detail)
 	{
-		if (DataPool.IsEndless) CurrentRoom.PVEEndlessSelfDetail = detail;
+		if (CurrentRoom.lineid == EndlessLine) CurrentRoom.PVEEndlessSelfDetail = detail;
 		else CurrentRoom.PVESelfFightDetail = detail;
 		if (onSelfFightDetail != null) onSelfFightDetail();
 	}
