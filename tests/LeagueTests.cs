@@ -34,6 +34,13 @@ public class LeagueTests
 			Assert.Contains(Window + "HomePanel/Qualify/TimeTip: " + TextPool.Get(30062), screen);
 			Assert.NotNull(GameObject.Find(Window + "HomePanel/NonTeam/Create"));
 			Assert.Null(GameObject.Find(Window + "HomePanel/OwnTeam"));
+			// The team rule's and the qualifier's help.
+			foreach (var help in new[] { "NonTeam/TeamRule MatchTeamRuleHelp", "Qualify/Rule MatchQualifyHelp" })
+			{
+				host.Execute("tap " + Window + "HomePanel/" + help.Split(' ')[0]);
+				Assert.NotNull(GameObject.Find(UI + help.Split(' ')[1] + "/Close"));
+				host.Execute("tap " + UI + help.Split(' ')[1] + "/Close");
+			}
 
 			// The chart lists the teams by points; a search picks the team of that name, and none for a name that isn't there.
 			host.Execute("tap " + Window + "Tabs/Rank");
@@ -105,6 +112,21 @@ public class LeagueTests
 			Assert.NotNull(GameObject.Find(Window + "HomePanel/Qualify/Play"));
 			Assert.Null(GameObject.Find(Window + "HomePanel/Qualify/Apply"));
 			Assert.Equal(0, state.LeagueTeamOf(10001).issign);
+			// At once the team shows signed, with the season's fights, and Play can be tapped.
+			var screen = host.ScreenLines();
+			Assert.Contains(Window + "HomePanel/OwnTeam/TeamState: " + TextPool.Get(30057, state.leagueFights), screen);
+			Assert.Contains(Window + "HomePanel/Qualify/Play/Label: " + TextPool.Get(30044), screen);
+			Assert.True(GameObject.Find(Window + "HomePanel/Qualify/Play").GetComponent<UIButton>().isEnabled);
+
+			// The substitutes not sent yet, Candidate shows first; once they are sent, Invite, also when the window opens again.
+			host.Execute("tap " + Window + "HomePanel/OwnTeam/Candidate");
+			host.Execute("tap " + UI + "MatchCandidate/Send");
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "Callboard/Label: " + TextPool.Get(790)));
+			Assert.NotNull(GameObject.Find(Window + "HomePanel/OwnTeam/Invite"));
+			host.Execute("tap " + UI + "Toolbar/Main");
+			OpenLeague(host);
+			Assert.NotNull(GameObject.Find(Window + "HomePanel/OwnTeam/Invite"));
+			Assert.Null(GameObject.Find(Window + "HomePanel/OwnTeam/Candidate"));
 		}
 		finally
 		{
@@ -133,6 +155,8 @@ public class LeagueTests
 			StartTests.RunUntil(host, () => GameObject.Find(Window + "HomePanel/Qualify/Play") != null);
 			host.Execute("tap " + Window + "HomePanel/Qualify/Play");
 			StartTests.RunUntil(host, () => GameObject.Find(UI + "QualifyingWindow/Ready") != null && RankManager.rankplayers.Count == 4);
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(UI + "QualifyingWindow/LeagueScore: " + TextPool.Get(30061, 0)));
+			Assert.Contains(UI + "QualifyingWindow/Remain: " + TextPool.Get(561, 3), host.ScreenLines());
 			host.Execute("tap " + UI + "QualifyingWindow/Ready");
 			new CsLeagueRank().Write(games[3]);
 			new com.syvanex.fight.CsRankReady(0, 2).Write(games[3]);
@@ -159,7 +183,9 @@ public class LeagueTests
 			foreach (var name in new[] { "Veteran", "Owl", "Crow", "Lynx" })
 				Assert.Contains(winner + name, screen);
 			Assert.Contains(UI + "MatchResult/Prize/Name: " + GameData.instance.getItem(1001).name, screen);
-			host.Execute("tap " + UI + "MatchResult/Confirm");
+			host.Execute("tap " + UI + "MatchResult/Check");
+			Assert.NotNull(GameObject.Find(UI + "FriendshipHelp/Close"));
+			host.Execute("tap " + UI + "FriendshipHelp/Close");
 			RoomBattleTests.AssertWonAndResultsShown(host, ids[3]);
 		}
 		finally
