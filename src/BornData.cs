@@ -10,6 +10,7 @@ public class BornData
 {
 	public int roleid;
 	public string name = string.Empty;
+	public int rank;
 	public int side;
 	public int actorid;
 	public int monsterid = -1;

@@ -425,7 +425,7 @@ namespace GameServer
 			var points = Tables.SpawnPoints(fight.map, f.side);
 			var point = points.Count > 0 ? points[random.Next(points.Count)] : new KeyValuePair<Vector3, Quaternion>(Vector3.zero, Quaternion.identity);
 			int actor = f.role == null ? 0 : f.side == Sides.REBEL ? f.role.terrist : f.role.police;
-			f.born = new BornData { roleid = f.roleid, name = f.role != null ? f.role.name : string.Empty, side = f.side, actorid = actor,
+			f.born = new BornData { roleid = f.roleid, name = f.role != null ? f.role.name : string.Empty, rank = f.role != null ? f.role.rank : 0, side = f.side, actorid = actor,
 				hp = f.hp, hpmax = f.hp, weaponpos = -1, equips = new Dictionary<int, int>(f.equips), pos = point.Key, quat = point.Value };
 			if (fight.mode == MODE_HIDE)
 				BornHide(fight, f);

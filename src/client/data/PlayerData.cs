@@ -65,6 +65,7 @@ namespace client.data
 		public void Born(BornData born)
 		{
 			if (!string.IsNullOrEmpty(born.name)) name = born.name;
+			rank = born.rank;
 			side = born.side;
 			actorid = born.actorid;
 			propid = born.propid;
