@@ -58,6 +58,10 @@ namespace GameServer
 					foreach (var member in members)
 						member.Send(new ScRoleQuit { roleid = m.roleid });
 					Leave(m.roleid);
+					// and his room connection ends, its rejoin refused: his client closes the fight (the room login's failure)
+					foreach (var token in tokens.Where(x => x.Value == m.roleid).Select(x => x.Key).ToList())
+						tokens.Remove(token);
+					members.Find(x => x.role.id == m.roleid)?.client.Client.Shutdown(System.Net.Sockets.SocketShutdown.Both);
 				}
 				return true;
 			}
