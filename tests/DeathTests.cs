@@ -53,6 +53,10 @@ public class DeathTests
 		mate = new Member(server, "Mate");
 		var m = mate;
 		StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.GetPlayers(1).Count == 2);
+		// each member's card in the room window, the mate's beside the hero's
+		StartTests.RunUntil(host, () => host.ScreenLines().Contains(ui + "RoomWindow/Police/Member2/Card/Name: Mate"));
+		Assert.Contains(ui + "RoomWindow/Police/Member/Card/Name: Veteran", host.ScreenLines());
+		Assert.Contains(ui + "RoomWindow/Terrist/Member/Card/Name: Rival", host.ScreenLines());
 		host.Execute("tap " + ui + "RoomWindow/Ready");
 		rival.Enter();
 		mate.Enter();
@@ -62,12 +66,15 @@ public class DeathTests
 		return host;
 	}
 
-	/// <summary>The hero leaves the fight (the HUD's settings, Quit, confirmed): the lobby shows the fight's results.</summary>
+	/// <summary>The hero leaves the fight (the HUD's settings, Quit, confirmed), unless he is out already: the lobby shows the fight's results.</summary>
 	static void Leave(Example.Host host)
 	{
-		host.Execute("tap /GameUI(Clone)/Settings/Toggle");
-		host.Execute("tap /GameUI(Clone)/Settings/Panel/Quit");
-		host.Execute("tap /QuitWarning/Confirm");
+		if (Application.loadedLevelName != "MainUI")
+		{
+			host.Execute("tap /GameUI(Clone)/Settings/Toggle");
+			host.Execute("tap /GameUI(Clone)/Settings/Panel/Quit");
+			host.Execute("tap /QuitWarning/Confirm");
+		}
 		StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && GameObject.Find(ui + "Reward/Back") != null);
 		host.Execute("tap " + ui + "Reward/Back");
 	}
@@ -114,6 +121,7 @@ public class DeathTests
 			Assert.Contains("/GameUI(Clone)/BattlePanel/Notice: Rival > Veteran", screen);
 			Assert.Contains(screen, x => x.StartsWith("/DeathWindow/PvP/RebornTime: ") && int.Parse(x.Substring(x.LastIndexOf(' ') + 1)) > 0);
 			Assert.Contains("/DeathWindow/PvP/Player/Name: Mate", screen);
+			Assert.Contains("/DeathWindow/PvP/Player/Level: LV.1", screen);
 			Assert.Same(ClientManager.GetPlayer(mate.id), ASeeker.Target);
 			Assert.True(ASeeker.SeekerCamera.gameObject.activeInHierarchy);
 
@@ -126,7 +134,7 @@ public class DeathTests
 	}
 
 	[Fact]
-	public void MembersVoteRivalOut()
+	public void MembersVoteRivalAndHeroOut()
 	{
 		Fight((host, mate, rival) => {
 			const string board = "/GameUI(Clone)/StatePanel/";
@@ -153,6 +161,12 @@ public class DeathTests
 			Assert.DoesNotContain(board + "Rebel/Line1/Name: Rival", screen);
 			Assert.Equal(0, rival.Await<ScVoteKickout>().result);
 			Assert.Equal(1, rival.Await<ScVoteKickout>().result);
+
+			// The mate, the only other left, votes the hero out: the room server ends the hero's room
+			// connection and refuses its rejoin, so his client closes the fight: he is back in the lobby.
+			new CsVoteKickout(UserManager.GetUserId(), 12001).Write(mate.room);
+			StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && GameObject.Find(ui + "Reward/Back") != null);
+			Assert.False(Status.InBattle);
 		});
 	}
 

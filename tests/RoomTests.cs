@@ -166,6 +166,20 @@ public class RoomTests
 			host.Execute("tap " + UI + "BotRoomWindow/SwitchTeam");
 			host.Execute("tap " + UI + "BotRoomWindow/SwitchTeam");
 			StartTests.RunUntil(host, () => GameObject.Find(slot + "AddRobot") != null);
+			// each level AddBot offers, on either side: a robot of that level and the side's camp, taken out again by a tap on its card
+			foreach (var side in new[] { "Left/Slot2/", "Right/Slot2/" })
+				for (int level = 1; level <= 4; level++)
+				{
+					host.Execute("tap " + UI + "BotRoomWindow/" + side + "AddRobot");
+					StartTests.RunUntil(host, () => GameObject.Find(UI + "AddBot/Level" + level) != null);
+					host.Execute("tap " + UI + "AddBot/Level" + level);
+					var added = OfflineData.Robots.Single();
+					Assert.Equal(level, added.level);
+					Assert.Equal(side.StartsWith("Left") ? 1 : 2, added.robotDesc.camp);
+					Assert.Contains(UI + "BotRoomWindow/" + side + "Card/Robot/Name: " + added.robotDesc.name, host.ScreenLines());
+					host.Execute("tap " + UI + "BotRoomWindow/" + side + "Card");
+					Assert.Empty(OfflineData.Robots);
+				}
 			host.Execute("tap " + slot + "AddRobot");
 			StartTests.RunUntil(host, () => GameObject.Find(UI + "AddBot/Level1") != null);
 			host.Execute("tap " + UI + "AddBot/Level1");
