@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The hero's aim assist. Detecting looks for the nearest living enemy inside a narrow cone
-/// around the view with nothing in between; TouchRotator then turns the view toward its body
+/// The hero's aim assist. Detecting looks for the nearest living enemy within a narrow angle of
+/// the view's heading (whatever his height: one beside the hero is far below the eye) with nothing
+/// in between; TouchRotator then turns the view toward its body
 /// (HitPoint) at FocusSpeed until it is Aimed.
 /// </summary>
 public class DetectAssistor : MonoBehaviour
@@ -47,7 +48,9 @@ public class DetectAssistor : MonoBehaviour
 			Vector3 offset = w.BodyPosition - view.position;
 			float distance = offset.magnitude;
 			if (distance > DetectRange || distance >= best) continue;
-			if (Vector3.Angle(view.forward, offset) > DetectAngle) continue;
+			Vector3 heading = view.forward, level = offset;
+			heading.y = level.y = 0f;
+			if (Vector3.Angle(heading, level) > DetectAngle) continue;
 			if (!Visible(view.position, w)) continue;
 			best = distance;
 			target = w;
