@@ -169,6 +169,8 @@ public class DeathTests
 			Assert.False(WeaponPanel.Instance.IsVisible);
 			StartTests.RunUntil(host, () => client.DataPool.HeroData.weaponpos == 50);
 			Assert.Equal(13001, client.DataPool.HeroData.weaponid);
+			// He holds the knife's model.
+			StartTests.RunUntil(host, () => ClientManager.GetUser().weapon is AMelee);
 		});
 	}
 }

@@ -148,7 +148,7 @@ public class ModeTests
 			Assert.Equal(2, CurrentRoom.fightResult.winside);
 			Assert.Equal(1, CurrentRoom.fightResult.resulttable[rivalId].killcount);
 			StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && host.ScreenLines().Contains(ui + "Reward/Mode: Biochemistry"));
-			Assert.NotNull(GameObject.Find(ui + "Reward/WinZombie"));
+			Assert.Contains(ui + "Reward/WinZombie: sprite Icon_WinZombie", host.ScreenLines());
 			Assert.Null(GameObject.Find(ui + "Reward/WinHuman"));
 			host.Execute("tap " + ui + "Reward/Back");
 		});
