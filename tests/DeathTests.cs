@@ -76,14 +76,14 @@ public class DeathTests
 	/// A test's fight: the server, the fight started, the job, then the hero leaves and the members
 	/// and the server stop.
 	/// </summary>
-	static void Fight(System.Action<Example.Host, Member, Member> job)
+	static void Fight(System.Action<GameServer.Server, Example.Host, Member, Member> job)
 	{
 		var server = StartTests.StartServer();
 		Member mate = null, rival = null;
 		try
 		{
 			var host = StartFight(server, out mate, out rival);
-			job(host, mate, rival);
+			job(server, host, mate, rival);
 			Leave(host);
 		}
 		finally
@@ -104,7 +104,7 @@ public class DeathTests
 	[Fact]
 	public void HeroShotDownWatchesMateAndIsBornAgain()
 	{
-		Fight((host, mate, rival) => {
+		Fight((server, host, mate, rival) => {
 			int hero = UserManager.GetUserId();
 
 			Shoot(rival, hero);
@@ -128,7 +128,7 @@ public class DeathTests
 	[Fact]
 	public void MembersVoteRivalOut()
 	{
-		Fight((host, mate, rival) => {
+		Fight((server, host, mate, rival) => {
 			const string board = "/GameUI(Clone)/StatePanel/";
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(board + "Rebel/Line1/Name: Rival"));
 
@@ -159,7 +159,7 @@ public class DeathTests
 	[Fact]
 	public void WeaponPickerSwitchesHeroToKnife()
 	{
-		Fight((host, mate, rival) => {
+		Fight((server, host, mate, rival) => {
 			Assert.Equal(11, client.DataPool.HeroData.weaponpos);
 
 			// The weapon button opens the picker; the dagger's button takes the knife in hand.
@@ -171,6 +171,13 @@ public class DeathTests
 			Assert.Equal(13001, client.DataPool.HeroData.weaponid);
 			// He holds the knife's model.
 			StartTests.RunUntil(host, () => ClientManager.GetUser().weapon is AMelee);
+
+			// The rival comes beside him: the knife's stabs (the fire button) kill him.
+			var hero = ClientManager.GetUser();
+			ModeTests.Move(server, rival.id, hero.trans.position + hero.trans.forward);
+			StartTests.RunUntil(host, () => Vector3.Distance(ClientManager.GetPlayer(rival.id).trans.position, hero.trans.position) < 1.5f);
+			BattleTests.Fire(host, 3, () => !client.DataPool.GetPlayerData(rival.id).Alive);
+			Assert.False(client.DataPool.GetPlayerData(rival.id).Alive);
 		});
 	}
 }

@@ -56,7 +56,7 @@ public class ModeTests
 	}
 
 	/// <summary>The rival's place as his client reports it (the room's position sync, UDP).</summary>
-	static void Move(GameServer.Server server, int rivalId, Vector3 pos)
+	internal static void Move(GameServer.Server server, int rivalId, Vector3 pos)
 	{
 		byte[] frame = new CsRoleStatusReport(rivalId, new RoleSyncStatus(new Vec4(0, 0, 0, 1), pos.toBean(), Vector3.zero.toBean()), 0).Encode();
 		using (var udp = new UdpClient())
