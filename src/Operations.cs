@@ -67,7 +67,7 @@ public class Operations : MonoBehaviour
 		int count = 0;
 		if (data != null)
 		{
-			count = data.GetAmmoNum(41) + data.GetAmmoNum(42);
+			count = data.GetAmmoInClip(41) + data.GetAmmoNum(41) + data.GetAmmoInClip(42) + data.GetAmmoNum(42);
 		}
 		grenadeNum.text = count.ToString(CultureInfo.InvariantCulture);
 		NGUITools.SetActive(grenade, count > 0);
