@@ -56,7 +56,7 @@ public class ModeTests
 	}
 
 	/// <summary>The rival's place as his client reports it (the room's position sync, UDP).</summary>
-	static void Move(GameServer.Server server, int rivalId, Vector3 pos)
+	internal static void Move(GameServer.Server server, int rivalId, Vector3 pos)
 	{
 		byte[] frame = new CsRoleStatusReport(rivalId, new RoleSyncStatus(new Vec4(0, 0, 0, 1), pos.toBean(), Vector3.zero.toBean()), 0).Encode();
 		using (var udp = new UdpClient())
@@ -148,7 +148,7 @@ public class ModeTests
 			Assert.Equal(2, CurrentRoom.fightResult.winside);
 			Assert.Equal(1, CurrentRoom.fightResult.resulttable[rivalId].killcount);
 			StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && host.ScreenLines().Contains(ui + "Reward/Mode: Biochemistry"));
-			Assert.NotNull(GameObject.Find(ui + "Reward/WinZombie"));
+			Assert.Contains(ui + "Reward/WinZombie: sprite Icon_WinZombie", host.ScreenLines());
 			Assert.Null(GameObject.Find(ui + "Reward/WinHuman"));
 			host.Execute("tap " + ui + "Reward/Back");
 		});
