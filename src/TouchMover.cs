@@ -54,7 +54,8 @@ public class TouchMover : TouchRecorder
 	protected override void _OnTouchEnd(TouchInfo touchInfo)
 	{
 		warrior.Speed = Vector3.zero;
-		RockerPanel.Instance.Drop();
+		if (RockerPanel.Instance != null)
+			RockerPanel.Instance.Drop();
 		LeftVirtualTouch.Press (false, currentTouchPos);
 	}
 	
@@ -62,7 +63,9 @@ public class TouchMover : TouchRecorder
 	{
 		// The stick offset is measured from where the touch started, not from the last frame.
 		var deltaMove = currentTouchPos - firstTouchPos;
-		RockerPanel.Instance.Drag(deltaMove.x, deltaMove.y);
+		// The fight's end destroys the HUD (and its stick) before the lobby's scene replaces this one.
+		if (RockerPanel.Instance != null)
+			RockerPanel.Instance.Drag(deltaMove.x, deltaMove.y);
 		SetVelocity(deltaMove);
 	}
 
