@@ -13,7 +13,7 @@ public class DeathTests
 	const string ui = "/MainUI/UIAnchor/";
 
 	/// <summary>A member played by a plain protocol client: his role joins the hero's room and readies.</summary>
-	class Member : RoomBattleTests.Rival
+	internal class Member : RoomBattleTests.Rival
 	{
 		public int id;
 		public System.IO.Stream game, room;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Net.Sockets;
 using client;
@@ -26,15 +27,18 @@ public class ModeTests
 	/// The room of the mode from the lobby (Battle -> Line -> Create -> PvP, then the room window's
 	/// Mode and the mode's family and row), the rival in it, the fight started and entered; the rival's role id.
 	/// </summary>
-	static int EnterFight(Example.Host host, GameServer.Server server, RoomBattleTests.Rival rival, int mode, out Stream room)
+	static int EnterFight(Example.Host host, GameServer.Server server, RoomBattleTests.Rival rival, int mode, out Stream room, params string[] others)
 	{
 		RoomTests.CreateRoom(host);
 		host.Execute("tap " + ui + "RoomWindow/AutoAim");
 		StartTests.RunUntil(host, () => CurrentRoom.instance.isAutioAim);
 		ChooseMode(host, mode == 2 ? 2 : mode == 5 ? 3 : 4, mode);
 
+		// the other members, who join and ready before the rival
+		var members = others.Select(name => new DeathTests.Member(server, name)).ToList();
 		int rivalId = rival.MakeRole(server, "Rival", out var game);
-		room = RoomBattleTests.JoinAndStart(host, rival, rivalId, game);
+		room = RoomBattleTests.JoinAndStart(host, rival, rivalId, game, 2 + members.Count);
+		members.ForEach(m => m.Enter());
 		Assert.Equal(mode, CurrentRoom.instance.gamemode);
 		StartTests.RunUntil(host, () => GameObject.Find("/EquipWindow/Enter") != null, 60);
 		host.Execute("tap /EquipWindow/Enter");
@@ -120,9 +124,9 @@ public class ModeTests
 	}
 
 	/// <summary>
-	/// Biochemistry: both start human, the hero takes the health box by him; after the lead-in the
-	/// server infects the rival (the matrix, born again a zombie), his hit infects the hero, and with
-	/// no human left the zombies win.
+	/// Biochemistry in a room of seven: all start human, each on the scoreboard's side, the hero takes
+	/// the health box by him; after the lead-in the server infects the rival (the matrix, born again a
+	/// zombie), his hit infects the hero and the others, and with no human left the zombies win.
 	/// </summary>
 	[Fact]
 	public void BiochemRoundInfectsAndZombiesWin()
@@ -130,9 +134,11 @@ public class ModeTests
 		RoomTests.Test((server, host, rival) => {
 			server.state.battle.prepareTime = 3;
 			typeof(GameServer.RoomService).GetField("random", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(server.room, new LastChoice());
-			int rivalId = EnterFight(host, server, rival, Judger.ModeBiochemistry, out Stream room);
+			int rivalId = EnterFight(host, server, rival, Judger.ModeBiochemistry, out Stream room, "Amy", "Bob", "Cid", "Dan", "Eve");
 			int heroId = UserManager.GetUserId();
 			Assert.Equal(1, DataPool.HeroSide);
+			StartTests.RunUntil(host, () => DataPool.GetPlayerDatas(1).Count == 7);
+			StartTests.RunUntil(host, () => host.ScreenLines().Count(x => x.StartsWith("/GameUI(Clone)/StatePanel/Alliance/Line") && x.Contains("/Name: ") && !x.EndsWith(": ")) == 7);
 			// the health box dropped by his spawn point is his
 			Func<bool> box = () => Array.Exists(UnityEngine.Object.FindObjectsOfType<AItemPicker>(), x => x.type == ItemType.BiochemBox && x.gameObject.activeInHierarchy);
 			StartTests.RunUntil(host, box);
@@ -140,13 +146,13 @@ public class ModeTests
 
 			StartTests.RunUntil(host, () => DataPool.MatrixRoleid == rivalId && DataPool.IsZombie(rivalId));
 			Assert.False(DataPool.IsZombie(heroId));
-			var hit = new TargetHit(heroId, 3f, 2, Vector3.zero.toBean(), Vector3.zero.toBean());
-			new CsShoot(rivalId, new ShootHit { position = Vector3.zero.toBean(), dir = Vector3.forward.toBean(), targets = new System.Collections.Generic.List<TargetHit> { hit } }, 0).Write(room);
+			var hits = DataPool.GetPlayerDatas(1).Select(x => new TargetHit(x.roleid, 3f, 2, Vector3.zero.toBean(), Vector3.zero.toBean())).ToList();
+			new CsShoot(rivalId, new ShootHit { position = Vector3.zero.toBean(), dir = Vector3.forward.toBean(), targets = hits }, 0).Write(room);
 			StartTests.RunUntil(host, () => DataPool.IsZombie(heroId));
 
 			StartTests.RunUntil(host, () => CurrentRoom.fightResult != null);
 			Assert.Equal(2, CurrentRoom.fightResult.winside);
-			Assert.Equal(1, CurrentRoom.fightResult.resulttable[rivalId].killcount);
+			Assert.Equal(6, CurrentRoom.fightResult.resulttable[rivalId].killcount);
 			StartTests.RunUntil(host, () => Application.loadedLevelName == "MainUI" && host.ScreenLines().Contains(ui + "Reward/Mode: Biochemistry"));
 			Assert.Contains(ui + "Reward/WinZombie: sprite Icon_WinZombie", host.ScreenLines());
 			Assert.Null(GameObject.Find(ui + "Reward/WinHuman"));

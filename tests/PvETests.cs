@@ -41,9 +41,12 @@ public class PvETests
 			StartTests.RunUntil(host, () => ClientManager.AliveMonsters.Count > 0, 30);
 			StartTests.RunUntil(host, () => client.DataPool.GetPlayerData(UserManager.GetUserId()).hp < 100f, 20);
 
-			// The waves: the hero turns to a living monster before each burst, until the stage's result.
+			// The waves: the hero turns to a living monster before each burst, until the stage's result;
+			// a monster shot down leaves its body (model/death/MutantDeath).
+			bool body = false;
 			for (int i = 0; i < 80 && CurrentRoom.PVEFightResult == null; ++i)
 			{
+				body |= Object.FindObjectsOfType<LieDown>().Any(x => x.gameObject.activeInHierarchy && x.name.StartsWith("MutantDeath"));
 				var me = ClientManager.GetPlayer(UserManager.GetUserId());
 				var monster = ClientManager.AliveMonsters.Select(ClientManager.GetPlayer).FirstOrDefault(x => x != null);
 				if (me != null && me.alive && monster != null)
@@ -51,6 +54,7 @@ public class PvETests
 				BattleTests.Fire(host, 1, () => CurrentRoom.PVEFightResult != null);
 			}
 			Assert.NotNull(CurrentRoom.PVEFightResult);
+			Assert.True(body);
 			Assert.Equal(1, CurrentRoom.PVEFightResult.win);
 			Assert.Equal(2, CurrentRoom.PVEFightResult.round);
 

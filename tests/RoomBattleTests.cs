@@ -117,11 +117,11 @@ public class RoomBattleTests
 	/// The rival joins the hero's room and readies; the hero starts it, and both go to the room server:
 	/// the rival's link there.
 	/// </summary>
-	internal static Stream JoinAndStart(Example.Host host, Rival rival, int rivalId, Stream game)
+	internal static Stream JoinAndStart(Example.Host host, Rival rival, int rivalId, Stream game, int members = 2)
 	{
 		new CsJoinRoom(CurrentRoom.instance.id, string.Empty).Write(game);
 		new CsRoomReady(CurrentRoom.instance.id, 1).Write(game);
-		StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.getUserSize() == 2);
+		StartTests.RunUntil(host, () => CurrentRoom.instance.IsReadyExcept(UserManager.GetUserId()) && CurrentRoom.instance.getUserSize() == members);
 		host.Execute("tap /MainUI/UIAnchor/RoomWindow/Ready");
 		var admit = rival.Await<com.syvanex.generial.ScLoginRoom>();
 		var room = rival.Connect(admit.ip, admit.port);
