@@ -25,7 +25,8 @@ public class ModeTests
 
 	/// <summary>
 	/// The room of the mode from the lobby (Battle -> Line -> Create -> PvP, then the room window's
-	/// Mode and the mode's family and row), the rival in it, the fight started and entered; the rival's role id.
+	/// Mode and the mode's family and row), the other members and the rival in it, the fight started and entered;
+	/// the rival's role id.
 	/// </summary>
 	static int EnterFight(Example.Host host, GameServer.Server server, RoomBattleTests.Rival rival, int mode, out Stream room, params string[] others)
 	{
@@ -124,8 +125,8 @@ public class ModeTests
 	}
 
 	/// <summary>
-	/// Biochemistry in a room of seven: all start human, each on the scoreboard's side, the hero takes
-	/// the health box by him; after the lead-in the server infects the rival (the matrix, born again a
+	/// Biochemistry in a room of seven: all start human, the seven on the scoreboard's alliance lines, the health box
+	/// by their spawn point is taken; after the lead-in the server infects the rival (the matrix, born again a
 	/// zombie), his hit infects the hero and the others, and with no human left the zombies win.
 	/// </summary>
 	[Fact]
@@ -139,7 +140,7 @@ public class ModeTests
 			Assert.Equal(1, DataPool.HeroSide);
 			StartTests.RunUntil(host, () => DataPool.GetPlayerDatas(1).Count == 7);
 			StartTests.RunUntil(host, () => host.ScreenLines().Count(x => x.StartsWith("/GameUI(Clone)/StatePanel/Alliance/Line") && x.Contains("/Name: ") && !x.EndsWith(": ")) == 7);
-			// the health box dropped by his spawn point is his
+			// the health box dropped by the spawn point is taken
 			Func<bool> box = () => Array.Exists(UnityEngine.Object.FindObjectsOfType<AItemPicker>(), x => x.type == ItemType.BiochemBox && x.gameObject.activeInHierarchy);
 			StartTests.RunUntil(host, box);
 			StartTests.RunUntil(host, () => !box());
