@@ -35,12 +35,8 @@ public class LeagueTests
 			Assert.NotNull(GameObject.Find(Window + "HomePanel/NonTeam/Create"));
 			Assert.Null(GameObject.Find(Window + "HomePanel/OwnTeam"));
 			// The team rule's and the qualifier's help.
-			foreach (var help in new[] { "NonTeam/TeamRule MatchTeamRuleHelp", "Qualify/Rule MatchQualifyHelp" })
-			{
-				host.Execute("tap " + Window + "HomePanel/" + help.Split(' ')[0]);
-				Assert.NotNull(GameObject.Find(UI + help.Split(' ')[1] + "/Close"));
-				host.Execute("tap " + UI + help.Split(' ')[1] + "/Close");
-			}
+			StartTests.OpenAndCloseHelp(host, Window + "HomePanel/NonTeam/TeamRule", UI + "MatchTeamRuleHelp");
+			StartTests.OpenAndCloseHelp(host, Window + "HomePanel/Qualify/Rule", UI + "MatchQualifyHelp");
 
 			// The chart lists the teams by points; a search picks the team of that name, and none for a name that isn't there.
 			host.Execute("tap " + Window + "Tabs/Rank");
@@ -183,9 +179,7 @@ public class LeagueTests
 			foreach (var name in new[] { "Veteran", "Owl", "Crow", "Lynx" })
 				Assert.Contains(winner + name, screen);
 			Assert.Contains(UI + "MatchResult/Prize/Name: " + GameData.instance.getItem(1001).name, screen);
-			host.Execute("tap " + UI + "MatchResult/Check");
-			Assert.NotNull(GameObject.Find(UI + "FriendshipHelp/Close"));
-			host.Execute("tap " + UI + "FriendshipHelp/Close");
+			StartTests.OpenAndCloseHelp(host, UI + "MatchResult/Check", UI + "FriendshipHelp");
 			RoomBattleTests.AssertWonAndResultsShown(host, ids[3]);
 		}
 		finally

@@ -61,9 +61,7 @@ public class QualifyingTests
 			host.Execute("tap " + ui + "BattleWindow/Toolbar/Qualifying");
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(window + "Slot1/Card/Name: Veteran") && GameObject.Find(window + "Ready") != null);
 			Assert.Contains(window + "Title: Qualifying", host.ScreenLines());
-			host.Execute("tap " + window + "Rule");
-			Assert.NotNull(GameObject.Find(ui + "QualifyingHelp/Close"));
-			host.Execute("tap " + ui + "QualifyingHelp/Close");
+			StartTests.OpenAndCloseHelp(host, window + "Rule", ui + "QualifyingHelp");
 			host.Execute("tap " + window + "Ready");
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(ui + "RankMatch/Waiting: Waiting: 1"));
 			Assert.Contains(ui + "RankMatch/Title: Qualifying match", host.ScreenLines());

@@ -82,13 +82,9 @@ public class SocialTests
 			host.Execute("tap " + UI + "/MainWindow/Ranking");
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(win + "/KillPanel/List/Item(Clone)/Name: Buddy"));
 			// the kill chart's help, and the team chart's (the friendship's)
-			host.Execute("tap " + win + "/KillPanel/Help");
-			Assert.NotNull(GameObject.Find(UI + "/RankRewardHelp/Close"));
-			host.Execute("tap " + UI + "/RankRewardHelp/Close");
+			StartTests.OpenAndCloseHelp(host, win + "/KillPanel/Help", UI + "/RankRewardHelp");
 			host.Execute("tap " + win + "/Toolbar/Team");
-			host.Execute("tap " + win + "/TeamPanel/Help");
-			Assert.NotNull(GameObject.Find(UI + "/FriendshipHelp/Close"));
-			host.Execute("tap " + UI + "/FriendshipHelp/Close");
+			StartTests.OpenAndCloseHelp(host, win + "/TeamPanel/Help", UI + "/FriendshipHelp");
 
 			host.Execute("tap " + win + "/Toolbar/Level");
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(win + "/LevelPanel/List/Item(Clone)/Name: Buddy"));

@@ -36,6 +36,14 @@ public class StartTests
 		}
 	}
 
+	/// <summary>The button's tap opens the help dialog at that path, and its Close closes it.</summary>
+	internal static void OpenAndCloseHelp(Example.Host host, string button, string help)
+	{
+		host.Execute("tap " + button);
+		Assert.NotNull(GameObject.Find(help + "/Close"));
+		host.Execute("tap " + help + "/Close");
+	}
+
 	/// <summary>
 	/// The server stand-in on free ports, the settings pointing the client at it, and a fresh device.
 	/// </summary>
