@@ -156,16 +156,21 @@ public class RoomTests
 	public void AddsRobotToSlotAndFightsIt()
 	{
 		Test((server, host, rival) => {
-			BattleTests.OpenOfflineMenu(host);
-			host.Execute("tap " + UI + "OfflineWindow/Robot");
-			StartTests.RunUntil(host, () => GameObject.Find(UI + "BotLevelWindow/Custom") != null);
-			host.Execute("tap " + UI + "BotLevelWindow/Custom");
 			const string slot = UI + "BotRoomWindow/Right/Slot1/";
-			StartTests.RunUntil(host, () => GameObject.Find(UI + "BotRoomWindow/SwitchTeam") != null);
-			// the custom room keeps the robots of the last robot battle: switching sides twice clears them
-			host.Execute("tap " + UI + "BotRoomWindow/SwitchTeam");
-			host.Execute("tap " + UI + "BotRoomWindow/SwitchTeam");
+			// the custom room keeps the last offline fight's robots and map (the firing range's, which
+			// plays no team battle): leaving the room for the lobby resets them, and it opens again
+			for (int open = 0; open < 2; open++)
+			{
+				if (open > 0)
+					host.Execute("tap " + UI + "Toolbar/Main");
+				BattleTests.OpenOfflineMenu(host);
+				host.Execute("tap " + UI + "OfflineWindow/Robot");
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "BotLevelWindow/Custom") != null);
+				host.Execute("tap " + UI + "BotLevelWindow/Custom");
+				StartTests.RunUntil(host, () => GameObject.Find(UI + "BotRoomWindow/SwitchTeam") != null);
+			}
 			StartTests.RunUntil(host, () => GameObject.Find(slot + "AddRobot") != null);
+			Assert.Equal(CsGameRuleMgr.instance.GetNextMapid(-1), OfflineData.MapID);
 			// each level AddBot offers, on either side: a robot of that level and the side's camp, taken out again by a tap on its card
 			foreach (var side in new[] { "Left/Slot2/", "Right/Slot2/" })
 				for (int level = 1; level <= 4; level++)
