@@ -115,9 +115,9 @@ public class AArsenal : MonoBehaviour {
                 WeaponID = weapon.id;
             string weaponName = weapon.name;
             // The previous FPS prefab is released only when the new gun differs by name prefix.
-            if (warrior.isUser && !weaponName.StartsWith(gunName))
+            if (warrior.isUser && !weaponName.StartsWith(gunName) && !string.IsNullOrEmpty(mGunName))
             {
-                loader.ReleaseFpsPrefab(gunName, lastGunTexId, gender, true);
+                loader.ReleaseFpsPrefab(mGunName, lastGunTexId, gender, true);
             }
             Destroy(weapon.gameObject);
             mGunName = null;
