@@ -488,7 +488,7 @@ public class ALauncher : AWeapon
                 // camera.
                 Vector3 target = cachedCameraTrans.position + cachedCameraTrans.forward * 15f;
                 RaycastHit hit;
-                if (Physics.Raycast(cachedCameraTrans.position, cachedTrans.forward, out hit, 15f, 1048577))
+                if (Physics.Raycast(cachedCameraTrans.position, cachedCameraTrans.forward, out hit, 15f, 1048577))
                 {
                     target = hit.point;
                 }
