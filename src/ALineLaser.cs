@@ -82,7 +82,7 @@ public class ALineLaser : MonoBehaviour
                 break;
         }
         RaycastHit hitInfo;
-        if (Physics.Raycast(origin.position, ori, out hitInfo, 1048577f))
+        if (Physics.Raycast(origin.position, ori, out hitInfo, distance, 1048577))
         {
             // The beam runs 0.2 past the hit point. When nothing is hit, it stops at distance.
             end = hitInfo.point + ori*0.2f;
