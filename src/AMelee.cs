@@ -96,7 +96,7 @@ public class AMelee : AWeapon
 		// which sets the attack rate.
 		StartCoroutine(OneShot());
 
-        float remainTime = realTime + speed - Time.time;
+        float remainTime = realTime + (heavyHit ? heavySpeed : speed) - Time.time;
         if (remainTime > 0f)
         {
             yield return new WaitForSeconds(remainTime);
@@ -187,14 +187,14 @@ public class AMelee : AWeapon
 		
 		// An enemy inside the fan takes priority. The wall sound plays only when none is found and
 		// the ray hits something in range.
-		com.syvanex.gclient.TargetHit targetHit = ClientManager.IsAlarmEnemy(warrior, ray.direction, maxRange, fanAngle);
+		com.syvanex.gclient.TargetHit targetHit = ClientManager.IsAlarmEnemy(warrior, ray.direction, maxRange, heavyHit ? heavyFanAngle : fanAngle);
 		if (targetHit != null)
 		{
 			cachedTargetHits.Add(targetHit);
 		}
         else if (Physics.Raycast(ray, maxRange, 1048577))
         {
-            PlayAudio(wallAudio, false);
+            PlayAudio(heavyHit ? heavyWallAudio : wallAudio, false);
         }
 
 		return cachedTargetHits;
