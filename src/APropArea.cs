@@ -46,7 +46,7 @@ public class APropArea : ATransparentArea
                     }
             }
         }
-        base.OnTriggerExit(c);
+        base.OnTriggerStay(c);
     }
     /// <summary>
     /// Hides the panel when the local player leaves; a dead player is not an activator, so no hide
