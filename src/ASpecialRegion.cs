@@ -33,9 +33,10 @@ public class ASpecialRegion : ATransparentArea
         int n;
         if (!audioRegions.TryGetValue(roleid, out n))
         {
-            // A role seen for the first time starts at 1; later entries do not increase the count.
-            audioRegions[roleid] = n = 1;
+            // A role seen for the first time starts at 0; every entry increases the count by one.
+            n = 0;
         }
+        audioRegions[roleid] = ++n;
         return n;
     }
 
@@ -46,8 +47,8 @@ public class ASpecialRegion : ATransparentArea
         {
             n--;
             if (n < 0) n = 0;
-            // Stores 0 whatever n was, so the returned n and the stored value can differ.
-            audioRegions[roleid] = 0;
+            // Stores the decreased count, so the returned n and the stored value match.
+            audioRegions[roleid] = n;
         }
         return n;
     }
@@ -65,12 +66,13 @@ public class ASpecialRegion : ATransparentArea
 
     public override void OnTriggerExit(Collider c)
     {
-        var user = GetActivator(c, false);
+        // A dead warrior's exit counts too: his colliders are turned off when he dies.
+        var user = NGUITools.FindInParents<Warrior>(c.gameObject);
         if (user != null && type == Type.Audio)
         {
             var n = Exit(user.roleid);
             // Map default step sound is restored only when the count drops to zero or below.
-            if (n <= 0)
+            if (n <= 0 && user.alive)
             {
                 StepAudio(user, client.DataPool.CurrentMap.stepAudio);
             }
