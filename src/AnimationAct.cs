@@ -387,8 +387,11 @@ public class AnimationAct : MonoBehaviour
 		this.anim = base.transform.GetChild(0).GetComponent<Animation>();
 		this.spine = null;
 		AnimationState animationState = this.anim["TakeIn"];
-		animationState.layer = AnimationAct.Layer_2;
-        animationState.wrapMode = WrapMode.Once;
+		if (animationState != null)
+		{
+			animationState.layer = AnimationAct.Layer_2;
+			animationState.wrapMode = WrapMode.Once;
+		}
 		AnimationState animationState2 = this.anim["Fire"];
 		if (animationState2 != null)
 		{
