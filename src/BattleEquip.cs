@@ -103,6 +103,11 @@ public class BattleEquip : Window
 			item.itemSlot[1].tab = tab * 2 + 1;
 			item.itemSlot[1].gameObject.SetActive(true);
 		}
+		else
+		{
+			item.itemSlot[1].tab = -1;
+			item.itemSlot[1].gameObject.SetActive(false);
+		}
 	}
 	
 	void onRoleTabChanged(GameObject previous, GameObject selectedItem, int position)
