@@ -82,11 +82,11 @@ public class BattleEquipItemSlot : MonoBehaviour
 
         if(isactive)
         {
-            if(null != gHighlight)
+            if(null != gHighlight && gHighlight != highlight)
             {
                 gHighlight.SetActive(false);
             }
-            if(null != gPattern)
+            if(null != gPattern && gPattern != pattern)
             {
                 gPattern.color = Color.white;
             }
