@@ -180,12 +180,13 @@ public class BattleRecordListItem : BaseListItem<BattleRecordItemData>
             }
         }
 
-        // The MVP sprite is shown on every item that has one, whatever data.ismvp says.
+        // The MVP sprite is shown only on items whose data.ismvp is set.
         if ( mvp != null ) {
-            mvp.gameObject.SetActive(true);
+            mvp.gameObject.SetActive(data.ismvp);
             // Scales from three times the stored size down to that size over half a second, a
             // pop-in effect.
-            TweenScale.Begin(mvp.gameObject, 0.5f, mvpScale * 3f, mvpScale);
+            if ( data.ismvp )
+                TweenScale.Begin(mvp.gameObject, 0.5f, mvpScale * 3f, mvpScale);
         }
 
         if ( mark != null) {
