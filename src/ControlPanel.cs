@@ -40,6 +40,7 @@ public class ControlPanel : MonoBehaviour {
 		}
 
 		oldbar = toolbar;
+		tweenTransform.onFinished -= _Hide;
 		tweenTransform.Play(true);
 	}
 
@@ -52,7 +53,7 @@ public class ControlPanel : MonoBehaviour {
 		isVisible = false;
 		tweenTransform.Play(false);
 		// The toolbar is deactivated and cleared only after the hide tween finishes. _Hide
-		// unsubscribes itself, so it runs once per Hide.
+		// unsubscribes itself, and a Show before the tween finishes cancels it.
 		tweenTransform.onFinished += _Hide;
 	}
 
