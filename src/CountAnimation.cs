@@ -26,8 +26,12 @@ public class CountAnimation : MonoBehaviour
                 {
                     for(int i = 0; i<animations.size ; i++)
                     {
-						if(animations[i] != null)
-							animations[i].valueToChange = animations[i].mValueToChange;
+						CountAnimation a = animations[i];
+						if(a != null && !a.rolling && a.enabled && a.gameObject.activeInHierarchy)
+						{
+							a.rolling = true;
+							a.StartCoroutine(a.doRolling());
+						}
                     }
                 }
             }
@@ -106,6 +110,12 @@ public class CountAnimation : MonoBehaviour
     {
         if (animations.Contains(this)) 
             animations.Remove(this);
+        if (rolling)
+        {
+            rolling = false;
+            if (mLabel != null)
+                mLabel.text = mValueToChange.ToString();
+        }
     }
 
 	IEnumerator doRolling()
