@@ -45,7 +45,7 @@ public static class Formatter
 	
 	public static readonly Regex WhiteRegex = new Regex("[ ]{2,}", RegexOptions.None);
 	public static string[] CodeSeps = { "_|_" };
-	public static readonly Regex EndCode = new Regex("[[\\-]]{1,}", RegexOptions.None);
+	public static readonly Regex EndCode = new Regex("\\[-\\]", RegexOptions.None);
 	public static readonly Regex BeginCode = new Regex("\\[[a-fA-F\\d]{6}\\]", RegexOptions.None);
 	public static LinkedList<Regex> CodeRegex;
 
