@@ -535,6 +535,7 @@ public class GachaWindow : Window
         if (prizes == null || prizes.Count <  1)
         {
             Enable(true);
+            ShowDimmer(false);
             return;
         }
         StartCoroutine(Renderer(prizes));
