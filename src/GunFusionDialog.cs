@@ -75,13 +75,14 @@ public class GunFusionDialog : BaseModal
         trans.localScale = Vector3.zero;
         yield return 0;
         yield return StartCoroutine(PrepareResources());
+        if (item == null) yield break;
         Draw();
     }
 
     IEnumerator PrepareResources()
     {
-        // Leaving early here still lets Draw run; with no item loaded it would read a null or
-        // stale item.
+        // Leaving early here leaves the item null, so Render skips Draw.
+        item = null;
         if (loader == null) yield break;
 
         item = GameData.instance.getItem(itemIds.First.Value);
