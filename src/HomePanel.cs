@@ -152,12 +152,12 @@ public class HomePanel : MonoBehaviour {
         int idx = 0;
 
         if (MatchManager.Detail != null) {
-            // When the member count reaches the slot count, this returns early. That skips
-            // clearing and skips OnSignChanged.
+            // When the member count reaches the slot count, this stops rendering early. No
+            // slot is left to clear, and OnSignChanged still runs.
             foreach (var member in MatchManager.Detail.members) {
                 members.members[idx++].Render(member);
                 if (idx > members.members.Length - 1)
-                    return;
+                    break;
             }
         }
 
