@@ -98,7 +98,7 @@ internal class CrouchState : MoveState
                 else
                 {
                     this.animWeights[2] = num3;
-                    this.animStates[2].speed = speedF / CrouchState.SPEED_WALK;
+                    this.animStates[2].speed = num / CrouchState.SPEED_WALK;
                 }
             }
             else
@@ -113,7 +113,7 @@ internal class CrouchState : MoveState
                 else
                 {
                     this.animWeights[3] = num4;
-                    this.animStates[3].speed = speedH / CrouchState.SPEED_WALK;
+                    this.animStates[3].speed = num2 / CrouchState.SPEED_WALK;
                 }
             }
         }
@@ -327,8 +327,13 @@ internal class WalkRunState : MoveState
             this.currentWeights[j] = Mathf.Lerp(this.currentWeights[j], this.animWeights[j], 0.2f);
             if (this.animStates[j] != null)
             {
-                this.animStates[j].weight = this.currentWeights[j];
-                bool enabled = this.currentWeights[j] > 0.01f;
+                float w = this.currentWeights[j];
+                if (j == 4 && this.animStates[4] == this.animStates[3])
+                {
+                    w += this.currentWeights[3];
+                }
+                this.animStates[j].weight = w;
+                bool enabled = w > 0.01f;
                 this.animStates[j].enabled = enabled;
             }
         }
