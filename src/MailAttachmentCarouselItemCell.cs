@@ -40,6 +40,7 @@ public class MailAttachmentCarouselItemCell : MonoBehaviour
                 break;
 		}
         value.text = string.Format("x{0}", data.num);
+        item.mainTexture = null;
         money.gameObject.SetActive(true);
 	}
 
@@ -71,6 +72,7 @@ public class MailAttachmentCarouselItemCell : MonoBehaviour
         value.text = string.Empty;
         money.gameObject.SetActive(false);
         bg.spriteName = "BG_Attachment";
+        item.mainTexture = null;
     }
 
     /// <summary>
