@@ -41,6 +41,7 @@ public class MatchCreateTeam : CloseForm
         nameChange.Changed += OnNameChanged;
         qqChange.Changed += OnQQChanged;
         phoneChange.Changed += OnPhoneChanged;
+        inputWC.gameObject.AddComponent<UIInputChange>().Changed += OnWCChanged;
     }
 
     public override void OnEnable()
@@ -102,6 +103,11 @@ public class MatchCreateTeam : CloseForm
         if (MatchManager.CreateDetail.phone.Equals(src))
             return;
         MatchManager.CreateDetail.phone = src;
+    }
+
+    void OnWCChanged(string src)
+    {
+        MatchManager.CreateDetail.wechat = src;
     }
 
     void OnConfirm(GameObject go)

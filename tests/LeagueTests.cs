@@ -238,13 +238,14 @@ public class LeagueTests
 			StartTests.RunUntil(host, () => GameObject.Find("MainWindow") != null);
 			OpenLeague(host);
 
-			// The veteran founds his own: the form's name, QQ and phone; the captain alone is too few.
+			// The veteran founds his own: the form's name, QQ, phone and WeChat; the captain alone is too few.
 			const string form = UI + "CreateMatchTeam/";
 			host.Execute("tap " + Window + "HomePanel/NonTeam/Create");
 			StartTests.RunUntil(host, () => GameObject.Find(form + "Confirm") != null);
 			host.Execute("type " + form + "Name Eagles");
 			host.Execute("type " + form + "QQ 12345");
 			host.Execute("type " + form + "Phone 5550100");
+			host.Execute("type " + form + "WeChat eagles_wx");
 			host.Execute("tap " + form + "Confirm");
 			Assert.Contains(UI + "Callboard/Label: " + TextPool.Get(30040), host.ScreenLines());
 
@@ -269,7 +270,9 @@ public class LeagueTests
 			host.Execute("tap " + form + "Confirm");
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(Window + "HomePanel/OwnTeam/Members/Member4/Name: Lynx"));
 			Assert.Contains(Window + "HomePanel/OwnTeam/TeamName: " + TextPool.GetConcept(135) + ": Eagles", host.ScreenLines());
-			Assert.Equal(new[] { 10001, ids[0], ids[1], ids[2] }, server.state.leagueTeams.Single(x => x.name == "Eagles").members);
+			var team = server.state.leagueTeams.Single(x => x.name == "Eagles");
+			Assert.Equal(new[] { 10001, ids[0], ids[1], ids[2] }, team.members);
+			Assert.Equal("eagles_wx", team.wechat);
 		}
 		finally
 		{
