@@ -91,13 +91,13 @@ public class MatchHallPanel : MonoBehaviour
         if (nextNode != null)
         {
             // Entries from the third record on get rank 2, 3, 4 and so on, matching the 0 and 1
-            // used by OnFirst and OnSecond. season is not set on them.
+            // used by OnFirst and OnSecond. season is set to the shown season.
             int idx = 2;
             while (nextNode.Next != null)
             {
                 nextNode = nextNode.Next;
                 LeagueRecordInfo unit = nextNode.Value;
-                source.Add(new MatchEnterItemData() { rank = idx, name = unit.name });
+                source.Add(new MatchEnterItemData() { rank = idx, name = unit.name, season = famer.seasonnum });
                 idx++;
             }
 
