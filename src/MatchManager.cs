@@ -295,7 +295,7 @@ public static class MatchManager
         // Only clears members left from team creation; an existing team keeps its roster.
         if (Detail == null)
         {
-            Members.Clear();
+            CreateMember.Clear();
         }
     }
 
