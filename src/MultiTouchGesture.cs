@@ -44,9 +44,9 @@ public class MultiTouchGesture : TouchRecorder {
 		yield return new WaitForSeconds(0.05f);
 		// 出循环是两个手指之一放开了
 		while (isTouching && isPressed(secondFingerId)) {
-			// Input.touches is indexed by fingerId here, which assumes the finger id matches its
+			// Input.touches is searched by fingerId here, since the finger id need not match its
 			// array position.
-			IdentifyGesture(Input.touches[secondFingerId].position);
+			IdentifyGesture(touchPosition(secondFingerId));
 			yield return 0;
 		}
 		OnFinished();
@@ -57,8 +57,22 @@ public class MultiTouchGesture : TouchRecorder {
 
 	static bool isPressed(int fingleId)
 	{
-		var touch = Input.touches[fingleId];
-		return touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary;
+		foreach (var touch in Input.touches) {
+			if (touch.fingerId == fingleId) {
+				return touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary;
+			}
+		}
+		return false;
+	}
+
+	static Vector2 touchPosition(int fingleId)
+	{
+		foreach (var touch in Input.touches) {
+			if (touch.fingerId == fingleId) {
+				return touch.position;
+			}
+		}
+		return Vector2.zero;
 	}
 
 	virtual protected void StartTrack()
