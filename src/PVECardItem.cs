@@ -33,13 +33,12 @@ public class PVECardItem : MonoBehaviour
         // width collapses.
         One = back.transform.localScale;
         Zero = new Vector3(0, One.y, One.z);
+        RewardOne = reward.transform.localScale;
+        RewardZero = new Vector3(0, RewardOne.y, RewardOne.z);
         RST();
 
         back.gameObject.SetActive(true);
         front.gameObject.SetActive(true);
-
-        RewardOne = reward.transform.localScale;
-        RewardZero = new Vector3(0, RewardOne.y, RewardOne.z);
     }
 
     /// <summary>
@@ -164,5 +163,6 @@ public class PVECardItem : MonoBehaviour
     {
         back.transform.localScale = One;
         front.transform.localScale = Zero;
+        reward.transform.localScale = RewardZero;
     }
 }
