@@ -52,6 +52,7 @@ public class PVERewardDialog : Dialog
     private PVECardItem clickedCard;
     private FlopController clickedflop;
     private ParticleSystem gradeFX;
+    private Coroutine overTime;
 
     /// <summary>
     /// -1 means no lottery result has arrived; grade -1 means it is not computed yet and blocks
@@ -186,7 +187,11 @@ public class PVERewardDialog : Dialog
             if (FightManager.RequestLotteryReward(3))
             {
                 clickedCard = component;
-                StartCoroutine(OverTime());
+                if (overTime != null)
+                {
+                    StopCoroutine(overTime);
+                }
+                overTime = StartCoroutine(OverTime());
             }
         }
     }
@@ -230,7 +235,11 @@ public class PVERewardDialog : Dialog
             if (FightManager.RequestLotteryReward(1))
             {
                 clickedCard = component;
-                StartCoroutine(OverTime());
+                if (overTime != null)
+                {
+                    StopCoroutine(overTime);
+                }
+                overTime = StartCoroutine(OverTime());
             }
         }
     }
@@ -357,6 +366,11 @@ public class PVERewardDialog : Dialog
     /// </summary>
     private void OnPveLotteryRewarded(int ret)
     {
+        if (clickedCard == null)
+        {
+            return;
+        }
+
         clickRet = ret;
         if (FightManager.PveLotteryRequestType == 3)
         {
