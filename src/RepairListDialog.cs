@@ -62,6 +62,8 @@ public class RepairListDialog : Dialog
         base.OnEnable();
         // Close stays hidden until nothing is left, so the dialog ends through Repair or Cancel.
         close.gameObject.SetActive(false);
+        repair.gameObject.SetActive(true);
+        cancel.gameObject.SetActive(true);
         // Subscribed only while visible, so a closed dialog never reacts to repairs.
         EquipManager.onEquipItemRepaired += OnEquipItemRepaired;
     }
