@@ -92,9 +92,8 @@ public class RobotRoomWindow : Window
             }
             
             List<int> polices = OfflineData.GetRobotPolices();
-            // The loop limit checks only the array length, not the hero's extra slot, so a full
-            // team can index past the end.
-            for(int i = 0; i< polices.Count && i < robotLeft.Length; ++i)
+            // The loop limit counts the hero's extra slot, so a full team stops at the array end.
+            for(int i = 0; i< polices.Count && policestart + i < robotLeft.Length; ++i)
             {
                 RobotData data = OfflineData.GetRobot(polices[i]);
                 if(data != null)
@@ -103,7 +102,7 @@ public class RobotRoomWindow : Window
                 }
             }
             List<int> terrists = OfflineData.GetRobotTerrists();
-            for(int i = 0; i< terrists.Count && i < robotRight.Length; ++i)
+            for(int i = 0; i< terrists.Count && terriststart + i < robotRight.Length; ++i)
             {
                 RobotData data = OfflineData.GetRobot(terrists[i]);
                 if(data != null)
@@ -322,7 +321,7 @@ public class RobotRoomWindow : Window
         {
             if(!CsGameRuleMgr.instance.isGameRuleSurpported(OfflineData.MapID, mode))
             {
-                int mapid = CsGameRuleMgr.instance.GetNextMapId(CurrentRoom.instance.mapid, mode);
+                int mapid = CsGameRuleMgr.instance.GetNextMapId(OfflineData.MapID, mode);
                 if(mapid == -1)
                 {
                     Callboard.Show(103);
