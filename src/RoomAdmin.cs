@@ -220,7 +220,7 @@ public class RoomAdmin : MonoBehaviour
 				Callboard.Show(146); // 每一方要有玩家才能开始
 				return;
 			}
-			else if(readys != police+terrist-1) {
+			else if(readys != police+terrist) {
 				Callboard.Show(147); // 所有玩家已经准备，可以开始游戏
 				return;
 			}
