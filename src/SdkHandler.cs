@@ -31,6 +31,7 @@ public class SdkHandler : MonoBehaviour {
             Destroy(instance.gameObject);
         }
 		instance = this;
+        GsServer.Instance.LoginSuccess -= OnGsLogin;
         GsServer.Instance.LoginSuccess += OnGsLogin;
         DontDestroyOnLoad(gameObject);
 
