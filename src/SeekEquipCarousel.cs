@@ -14,8 +14,8 @@ public class SeekEquipCarousel : MonoBehaviour {
 
     public IEnumerator Render()
     {
-        // Each carousel page shows NumOfEquip groups; for example 9 groups give (9+1)/4 = 2 pages.
-        carousel.SetItemCount((GameData.instance.SeekWeaponGroupCount + 1) / SeekEquipSlot.NumOfEquip);
+        // Each carousel page shows NumOfEquip groups; for example 9 groups give (9+3)/4 = 3 pages.
+        carousel.SetItemCount((GameData.instance.SeekWeaponGroupCount + SeekEquipSlot.NumOfEquip - 1) / SeekEquipSlot.NumOfEquip);
         carousel.SetActivePosition(0, true);
         yield break;
     }
