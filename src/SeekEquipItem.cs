@@ -85,6 +85,10 @@ public class SeekEquipItem : MonoBehaviour
 		{
 			Focus();
 		}
+		else
+		{
+			hightlight.SetActive(false);
+		}
     }
 
     public void Clear()
@@ -96,5 +100,6 @@ public class SeekEquipItem : MonoBehaviour
         this.priceCount.text = string.Empty;
         Texture.mainTexture = null;
         priceIcon.gameObject.SetActive(false);
+        hightlight.SetActive(false);
     }
 }
