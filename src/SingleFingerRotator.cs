@@ -16,6 +16,7 @@ public class SingleFingerRotator : TouchRecorder
 	{
 		// A new touch stops any coast still running from the previous swipe.
 		StopCoroutine("DampRotate");
+		angleSpeed = Vector2.zero;
 		startTime = Time.time;
 		handleMove = false;
 	}
