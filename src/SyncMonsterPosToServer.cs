@@ -36,10 +36,9 @@ public class SyncMonsterPosToServer : MonoBehaviour
 	
 	public void OnEnable()
 	{
-		// Subscribed in OnEnable and removed in OnDisable so the handlers never stack up across
+		// Subscribed in OnEnable and removed in OnDisable so the handler never stacks up across
 		// repeated enables.
 		RoomServer.Instance.ConnectionLost += Disable;
-		RoomServer.Instance.LoginSuccess += Enable;
 		
 		StartCoroutine(PositionSyncTask());
 	}
@@ -47,17 +46,24 @@ public class SyncMonsterPosToServer : MonoBehaviour
 	public void OnDisable()
 	{
 		RoomServer.Instance.ConnectionLost -= Disable;
-		RoomServer.Instance.LoginSuccess -= Enable;
 		StopAllCoroutines();
+	}
+	
+	public void OnDestroy()
+	{
+		RoomServer.Instance.LoginSuccess -= Enable;
 	}
 	
 	void Enable(int code)
 	{
+		RoomServer.Instance.LoginSuccess -= Enable;
 		enabled = true;
 	}
 	
 	void Disable(bool isServerClose, ConnectionServer.State state)
 	{
+		// What the lost connection stops, the next login starts again.
+		RoomServer.Instance.LoginSuccess += Enable;
 		enabled = false;
 	}
 
