@@ -315,7 +315,8 @@ public class TouchRotator : TouchRecorder
     {
 		bool draging = false;
         pressing = true;
-        fading = shooting = false;
+        fading = true;
+        shooting = false;
 		float factor = 1f;
         while (enabled)
         {
