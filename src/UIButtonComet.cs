@@ -91,7 +91,7 @@ public class UIButtonComet : WaitForAnimator
 
     System.Collections.IEnumerator Begin(float trailTime)
     {
-        // isRunning is never reset, so OnEnable starts auto-play only once.
+        // isRunning is reset in OnDisable, so OnEnable starts auto-play once per enable.
         isRunning = true;
 
         yield return new UnityEngine.WaitForSeconds(0.5f); // until UIScaleButton action completes
@@ -140,6 +140,8 @@ public class UIButtonComet : WaitForAnimator
     /// </summary>
     public void OnDisable()
     {
+        StopAllCoroutines();
         trailRenderer.time = 0;
+        isRunning = false;
     }
 }
