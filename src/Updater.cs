@@ -171,7 +171,7 @@ public class Updater : MonoBehaviour
                 continue;
             }
 
-            if (versionIds[curVersionIdx] % 2 == 0)
+            if (versionIds[curIdx] % 2 == 0)
                 forceRestart = true;
 
 			using (WWW downloader = new WWW(infoServer + "/" + versionMd5s[curIdx] + ".zip"))

@@ -14,14 +14,14 @@ public class UpdateTests
 {
 	const string InitUI = "/Initialize/UIAnchor/InitUI(Clone)";
 
-	static void Test(Action<string> writeZip, Action<Example.Host, string> job)
+	static void Test(Action<string> writeZip, Action<Example.Host, string> job, string versions = "base:1\nupd3:3\n")
 	{
 		var server = StartTests.StartServer();
 		string updates = Path.Combine(Path.GetTempPath(), "program-updates-" + Guid.NewGuid().ToString("N"));
 		try
 		{
 			Directory.CreateDirectory(updates);
-			File.WriteAllText(Path.Combine(updates, "versionInfo"), "base:1\nupd3:3\n");
+			File.WriteAllText(Path.Combine(updates, "versionInfo"), versions);
 			writeZip(Path.Combine(updates, "upd3.zip"));
 			server.state.updates = updates;
 			var host = new Example.Host(new StringWriter());
@@ -40,13 +40,7 @@ public class UpdateTests
 	[Fact]
 	public void UpdatesThenLogsInAndBrokenZipStopsTheStart()
 	{
-		Test(zip => {
-			using (var z = new ZipFile())
-			{
-				z.AddEntry("patch/notes.txt", "version 3");
-				z.Save(zip);
-			}
-		}, (host, data) => {
+		Test(zip => WriteZip(zip, "version 3"), (host, data) => {
 			StartTests.RunUntil(host, () => GameObject.Find(InitUI + "/Servers/Local") != null);
 			Assert.Equal("3", File.ReadAllText(Path.Combine(data, "localVersion")));
 			Assert.Equal("version 3", File.ReadAllText(Path.Combine(data, "patch/notes.txt")));
@@ -59,5 +53,24 @@ public class UpdateTests
 			Assert.Equal("1", File.ReadAllText(Path.Combine(data, "localVersion")));
 			Assert.Null(GameObject.Find(InitUI + "/Servers/Local"));
 		});
+		// Two versions, the later one even: both are unpacked, and the start asks for a restart in
+		// place of the server list.
+		Test(zip => {
+			WriteZip(zip, "version 3");
+			WriteZip(Path.Combine(Path.GetDirectoryName(zip), "upd4.zip"), "version 4");
+		}, (host, data) => {
+			StartTests.RunUntil(host, () => File.Exists(Path.Combine(data, "localVersion")) && File.ReadAllText(Path.Combine(data, "localVersion")) == "4");
+			host.Wait(3);
+			Assert.Null(GameObject.Find(InitUI + "/Servers/Local"));
+		}, "base:1\nupd3:3\nupd4:4\n");
+	}
+
+	static void WriteZip(string zip, string notes)
+	{
+		using (var z = new ZipFile())
+		{
+			z.AddEntry("patch/notes.txt", notes);
+			z.Save(zip);
+		}
 	}
 }
