@@ -1395,8 +1395,8 @@ public class Warrior : Antiknock {
 	/// </summary>
 	private float BodyHeightFrom { get { return crouching ? BodyHeight : 1.14f; } }
 	private float BodyHeightTo { get { return crouching ? 1.14f : BodyHeight; } }
-	private float ViewHeightFrom { get { return crouching ? ViewHeight : -1.4f; } }
-	private float ViewHeightTo { get { return crouching ? -1.4f : ViewHeight; } }
+	private float ViewHeightFrom { get { return crouching ? ViewHeight : ViewHeight * 1.14f / BodyHeight; } }
+	private float ViewHeightTo { get { return crouching ? ViewHeight * 1.14f / BodyHeight : ViewHeight; } }
 	private float NameHeightFrom { get { return crouching ? NameHeight : 1.25f; } }
 	private float NameHeightTo { get { return crouching ? 1.25f : NameHeight; } }
 	
@@ -1654,7 +1654,7 @@ public class Warrior : Antiknock {
 			// Gender 0 takes the smaller heights. Camp 4 monsters take their height from the
 			// capsule instead.
 			bodyHeight = BodyHeight = gender == 0 ? 1.65f : 1.7f;
-			viewHeight = ViewHeight = gender == 0 ? 1.5125f : 2.2854f;
+			viewHeight = ViewHeight = gender == 0 ? 1.5125f : 1.5236f;
 			nameHeight = NameHeight = gender == 0 ? 1.75f : 1.8f;
 			if(_role.camp == 4 && capsuleCollider != null) {
 				bodyHeight = capsuleCollider.height;
