@@ -18,7 +18,7 @@ namespace client
 		/// </summary>
 		public static PrivateKillNotice FromMyKill(int killtype, int combokill, int score, int comboscore)
 		{
-			PrivateKillNotice result = new PrivateKillNotice(combokill, score, combokill);
+			PrivateKillNotice result = new PrivateKillNotice(combokill, score, comboscore);
 			if (combokill > 7)
 			{
 				result.killtype = PrivateKillNotice.Type.SuperGod;
