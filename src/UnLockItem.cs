@@ -49,9 +49,12 @@ public class UnLockItem : BaseRewardDialog<int>
 
     protected override void Draw()
     {
+        Item item = GameData.instance.getItem(curData);
+        // An unknown id (PrepareResources left early) has nothing to draw.
+        if (item == null)
+            return;
         Texture2D texture = AssetLoader.getResource<Texture2D>(itemPath);
         this.itemTexture.mainTexture = texture;
-        Item item = GameData.instance.getItem(curData);
         Judger.SetLevelTag(levelTag, item.levelTag);
     }
 
