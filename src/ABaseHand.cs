@@ -1,107 +1,132 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
+using client;
 using com.syvanex.data;
-using client.data;
+using com.syvanex.gclient;
+using System.Collections.Generic;
 
 /// <summary>
-/// Billboard marker that faces the camera and grows with distance.
+/// Melee weapon. One swing plays a random of two fire animations. On clients related to the owner
+/// it resolves a fan-shaped hit check a quarter of the way into the swing.
 /// </summary>
-public class ABaseMark : MonoBehaviour {
-    protected Transform cachedTrans;
-    protected float time;
-    protected ParticleSystem particle;
-    protected float startsize = 0.5f;
-
-    public virtual void Awake()
+public abstract class ABaseHand : AWeapon
+{
+    public float speed;
+    public float range;
+    public float fanAngle = 90f;
+    protected AudioArg takeAudio;
+    protected AudioArg fireAudio;
+    protected AudioArg bodyAudio;
+    protected AudioArg wallAudio;
+    public float fireDuration;
+    protected bool all_world;
+    public override float ShootFreq
     {
-        cachedTrans = transform;
-    }
-    public void FixedUpdate()
-    {
-        if (Lod.LodCamera != null)
+        get
         {
-            cachedTrans.rotation = Lod.cacheCameraTrans.rotation;
-            var camera_dis = Vector3.Distance(cachedTrans.position, Lod.cacheCameraTrans.position);
-
-            // Distance is clamped to 0.1 to 30, so the scale stays between about 1.0 and 1.48; at
-            // 20 units it is 1.4.
-            camera_dis = Mathf.Clamp(camera_dis, 0.1f, 30);
-            var scale = 1 + 0.8f * camera_dis / (camera_dis + 20);
-            particle.startSize = startsize * scale;
+            // Example: speed 0.5 gives a shot frequency of 0.6.
+            return this.speed + 0.1f;
         }
     }
-}
-
-public class ABiochemHand : ABaseHand
-{
-    private const float ZoomTime = 0.5f;
-
-    public override int PrepareType
+    public override float HitGap
     {
-        get { return (int)PreparationType.BIOHAND; }
+        get
+        {
+            return this.fireTime * 0.65f;
+        }
     }
-    /// <summary>
-    /// Attack stats and sounds come from the biochem property; an unknown id keeps the base values.
-    /// </summary>
+    public override float Range
+    {
+        get
+        {
+            return this.range;
+        }
+    }
+    
+    public override float FanAngle
+    {
+        get { return fanAngle; }
+    }
     protected override void Synch(int id)
     {
         base.Synch(id);
-        var bioprop = GameData.instance.GetBioProperty(id);
-        if (bioprop != null)
-        {
-            speed = bioprop.atkRate;
-            range = bioprop.range;
-            fanAngle = bioprop.fanAngle;
-            fireDuration = bioprop.atkSpeed;
-            takeAudio = AudioTools.FromAudio(bioprop.takeAudio);
-            bodyAudio = AudioTools.FromAudio(bioprop.bodyAudio);
-            wallAudio = AudioTools.FromAudio(bioprop.wallAudio);
-            fireAudio = AudioTools.FromAudio(bioprop.fireAudio);
-        }
+        this.actType = 9;
+        this.shootType = 1;
+        this.fireIndex = 1;
     }
-
-    /// <summary>
-    /// The acc argument is ignored; the FOV zoom plays only while the rage speed bonus is active.
-    /// </summary>
-    public override void Prepare(bool enable, bool acc = false/*ignored*/)
+    public override IEnumerator FireTask()
     {
-        if (PrepareEnabled != enable)
+        Firing = true;
+        var realTime = Time.time;
+        StartCoroutine(OneShot());
+        // Firing stays true for speed + fireDuration measured from the start of the swing. Time
+        // spent inside StartCoroutine is subtracted.
+        var time = realTime + speed + fireDuration - Time.time;
+        if (time > 0)
+            yield return new WaitForSeconds(time);
+        Firing = false;
+    }
+    protected override IEnumerator OneShot()
+    {
+        if (warrior.alive)
         {
-            PrepareEnabled = enable;
-            if (warrior.skillInfo != null && warrior.skillInfo.rageSpeedPlus > 0)
+            // Random.Range with int bounds excludes the upper one, so the result is 1 or 2.
+            fireIndex = Random.Range(1, 3);
+			WeaponAnimator.Fire(fireIndex, fireDuration);
+        }
+        PlayAudio(fireAudio, true, 1f);
+        // Hits are only computed on clients where DataPool.IsRelated holds for the owner.
+        if (DataPool.IsRelated(warrior.roleid))
+        {
+            yield return new WaitForSeconds(fireDuration*0.25f);
+            var ray = GetAimRay();
+            var targetHits = CaptureHit(ray, range, true);
+            warrior.Shoot(ray.origin, ray.direction, targetHits);
+            if (targetHits.Count > 0)
             {
-                StartCoroutine(FovTask(enable));
+                yield return new WaitForSeconds(fireTime*0.65f);
+                PlayAudio(bodyAudio, false, 1f);
             }
         }
+        yield return 0;
     }
-    protected int fovIndex;
-    protected IEnumerator FovTask(bool sight)
+
+    protected override IEnumerator TakeIn()
     {
-        // A newer call bumps fovIndex and ends any zoom still running.
-        int tmpIndex = ++fovIndex;
-        // Target FOV is 95 when aiming and 45 otherwise.
-        float fovdest = 45f + (sight ? 50f : 0);
-        // Half a second per 50 degrees of change; going from 45 to 95 takes 0.5 s.
-        float duration = Mathf.Abs((Camera.main.fieldOfView - fovdest) * 0.5f / 50f);
-        float surplusTime = duration;
-        while (tmpIndex == fovIndex && surplusTime > 0)
+        TakeIning = true;
+		WeaponAnimator.TakeIn();
+		PlayAudio(takeAudio, true, 1f);
+        yield return new WaitForSeconds(takeTime);
+        TakeIning = false;
+    }
+
+    protected virtual List<TargetHit> CaptureHit(Ray ray, float maxRange, bool hitAudio=false)
+    {
+        // cachedTargetHits is reused. The returned list is overwritten on the next call.
+        Util.ReleaseToPool(cachedTargetHits);
+        // Tries a target in the fan first. The wall sound plays only when no target is found and
+        // the ray hits something within range.
+        var target = ClientManager.IsAlarmEnemy(warrior, ray.direction, maxRange, fanAngle, this.all_world);
+        if (target != null)
         {
-            // Lerps from the current FOV each frame, so the change eases out rather than moving at
-            // a steady rate.
-            float fov = Mathf.Lerp(Camera.main.fieldOfView, fovdest, 1 - surplusTime / duration);
-            Camera.main.fieldOfView = fov;
-            if (Warrior.FriendMarkCamera != null)
-                Warrior.FriendMarkCamera.fieldOfView = fov;
-            yield return 0;
-            surplusTime -= Time.deltaTime;
+                cachedTargetHits.Add(target);
         }
-        // Snaps to the exact target unless a newer zoom took over.
-        if (tmpIndex == fovIndex)
+        else if (Physics.Raycast(ray, maxRange))
         {
-            Camera.main.fieldOfView = fovdest;
-            if (Warrior.FriendMarkCamera != null)
-                Warrior.FriendMarkCamera.fieldOfView = fovdest;
+            PlayAudio(wallAudio, false, 1f);
         }
+
+        return cachedTargetHits;
+    }
+
+    protected virtual Ray GetAimRay()
+    {
+        // Robot-driven weapons aim from the robot's view. Otherwise aim goes through the screen
+        // centre.
+        var robot = attackParams as Robot;
+        if (robot != null)
+            return new Ray(robot.ViewPosition, robot.GetShootDirection(0));
+        else
+            return Consts.ScreenCenterRay;
     }
 }

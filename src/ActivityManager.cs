@@ -7,7 +7,7 @@ using com.syvanex.user;
 /// <summary>
 /// The lobby's activities as the server keeps them: the draws (gacha) with their free draws, the
 /// gem roulette and its advanced plate, the week and month cards, the VIP gifts and the daily
-/// tasks (requests and replies in ActivityManager.2.cs: each reply updates the state here and raises
+/// tasks (requests and replies in ActivityManager.Requests.cs: each reply updates the state here and raises
 /// the event its screens listen to). Also formats the times left that these screens show.
 /// </summary>
 public static partial class ActivityManager
