@@ -1,22 +1,21 @@
-/// <summary>
-/// The help of each part of the game is a dialog of its own named after it, like the roulette's
-/// "RouletteHelp": Help(Type.Match) opens "MatchHelp".
-/// </summary>
-public partial class HelpDialog
-{
-	public enum Type
-	{
-		ClanCraft,
-		Friendship,
-		Match,
-		MatchQualify,
-		MatchTeamRule,
-		Qualifying,
-		RankReward,
-	}
+using UnityEngine;
 
-	public static void Help(Type type)
-	{
-		DialogMgr.Load(type + "Help");
-	}
+/// <summary>
+/// Dialog with a single close button that hides it through DialogMgr.
+/// </summary>
+public partial class HelpDialog : Dialog
+{
+    public GameObject close;
+
+    public override void Awake()
+    {
+        UIEventListener.Get(close).onClick += OnClose;
+    }
+
+
+    void OnClose(GameObject go)
+    {
+        DialogMgr.Hide(this);
+    }
+
 }
