@@ -2574,25 +2574,25 @@ public static class ClientManager
 
 	private static void RandomBorn(BornData bornData, int posid)
 	{
-        Transform student;
+        Transform spawnPoint;
         // Before the tutorial is done, spawn points come from the tutorial setup by index.
         if (AGreenGuider.IsDone)
         {
             if (posid == -1)
             {
-				student = Level.Instance.RandomSpawnPoint(bornData.side);
+				spawnPoint = Level.Instance.RandomSpawnPoint(bornData.side);
             }
             else
             {
-				student = Level.Instance.GetSpawnPoint(bornData.side, posid);
+				spawnPoint = Level.Instance.GetSpawnPoint(bornData.side, posid);
             }
         }
         else
         {
-            student = AGreenArgs.Instance.GetTransform(posid);
+            spawnPoint = AGreenArgs.Instance.GetTransform(posid);
         }
 
-        bornData.Transform(student);
+        bornData.Transform(spawnPoint);
 		
         Born(bornData);
 	}

@@ -145,7 +145,7 @@ public static class EquipManager
 	}
 
 	/// <summary>Repairs paying the gold asked.</summary>
-	public static void RepairItem2(int itemid, int gold)
+	public static void RepairItem(int itemid, int gold)
 	{
 		GsServer.Instance.Send(new CsRepairItem(itemid, gold));
 	}

@@ -10,7 +10,7 @@ using com.syvanex.gclient;
 /// </summary>
 public class FPSOfflineBehaviour : FPSBehaviour {
 
-    public override void Shoot(Vector3 from, Vector3 dir, List<TargetHit> targets, int specialAtkTypecialatktype = 0) {
+    public override void Shoot(Vector3 from, Vector3 dir, List<TargetHit> targets, int specialAtkType = 0) {
 		if(Status.mode == OfflineEvents.RangeMode) {
 			RangeCommander.Shoot(this.warrior.roleid, from, dir, targets);
 		} else {

@@ -507,18 +507,18 @@ public class ItemModeLogic
         var cs = new CsShockWave{ skillid = propId, shockerpos = tailPos.toBean()};
         foreach (Collider collider in enemies)
         {
-            Transform trenche = collider.transform;
+            Transform enemy = collider.transform;
             // Assumes every collider on this layer has a Warrior at its root.
-            var pve = NGUITools.GetRoot(trenche).GetComponent<Warrior>();
+            var pve = NGUITools.GetRoot(enemy).GetComponent<Warrior>();
             RaycastHit hit;
-            Vector3 tDir = trenche.position - tailPos;
+            Vector3 tDir = enemy.position - tailPos;
             tDir.y = 0;
             float angle = Vector3.Dot(Lod.cacheCameraTrans.forward, tDir.normalized);
             if (angle <= 0.7f)
                 continue;
-            if (Physics.Linecast(tailPos, trenche.position+offset, 1048577))
+            if (Physics.Linecast(tailPos, enemy.position+offset, 1048577))
                 continue;
-            var ray = new Ray(trenche.position, tDir);
+            var ray = new Ray(enemy.position, tDir);
             Vector3 newpos;
             if (Physics.SphereCast(ray, 0.5f, out hit, 7f, 1048577))
                 newpos = hit.point - ray.direction * 0.5f;

@@ -149,18 +149,18 @@ public class Level : MonoBehaviour {
 			FarPoints[kk] = farPoints.GetChild(kk);
 		}
 		
-		var roaminInner = GameObject.Find("PanelBox").transform;
-		BoxInners = new Transform[roaminInner.childCount];
+		var panelBox = GameObject.Find("PanelBox").transform;
+		BoxInners = new Transform[panelBox.childCount];
 		kk = 0;
-		for (; kk < roaminInner.childCount; kk++) {
-			BoxInners[kk] = roaminInner.GetChild(kk);
+		for (; kk < panelBox.childCount; kk++) {
+			BoxInners[kk] = panelBox.GetChild(kk);
 		}
 		
-		var roaminOuter = GameObject.Find("PanelBoxOuter").transform;
-		BoxOuters = new Transform[roaminOuter.childCount];
+		var panelBoxOuter = GameObject.Find("PanelBoxOuter").transform;
+		BoxOuters = new Transform[panelBoxOuter.childCount];
 		kk = 0;
-		for (; kk < roaminOuter.childCount; kk++) {
-			BoxOuters[kk] = roaminOuter.GetChild(kk);
+		for (; kk < panelBoxOuter.childCount; kk++) {
+			BoxOuters[kk] = panelBoxOuter.GetChild(kk);
 		}
 	}
 
@@ -633,7 +633,7 @@ public class Level : MonoBehaviour {
 	private IEnumerator Born() {
 		// Counts how many spawned roles share each death prefab. After the queue drains, those
 		// prefabs are pre-pooled.
-		var honeymoonTP = new Dictionary<UnityEngine.Object, int>();
+		var deadPrefabCounts = new Dictionary<UnityEngine.Object, int>();
 
 		while (bornInfos.Count > 0) {
             var bornInfo = bornInfos.First.Value;
@@ -698,11 +698,11 @@ public class Level : MonoBehaviour {
 				var deadprefab = ACache.GetPrototype(deadName);
 				if (null != deadprefab) {
 					int count;
-					if (honeymoonTP.TryGetValue(deadprefab, out count)) {
-						honeymoonTP[deadprefab] = ++count;
+					if (deadPrefabCounts.TryGetValue(deadprefab, out count)) {
+						deadPrefabCounts[deadprefab] = ++count;
 					}
 					else {
-						honeymoonTP.Add(deadprefab, 1);
+						deadPrefabCounts.Add(deadprefab, 1);
 					}
 				}
 				else {
@@ -723,8 +723,8 @@ public class Level : MonoBehaviour {
 
 				// A player already registered under this role id is removed first, so the role
 				// never has two live objects.
-				var waste = ClientManager.GetPlayer(bornInfo.data.roleid);
-				if (null != waste) {
+				var existing = ClientManager.GetPlayer(bornInfo.data.roleid);
+				if (null != existing) {
 					ClientManager.Remove(bornInfo.data.roleid);
 				}
 				
@@ -825,10 +825,10 @@ public class Level : MonoBehaviour {
 		}
 		
 		if (!disposed) {
-			foreach (var bornTp in honeymoonTP) {
+			foreach (var prefabCount in deadPrefabCounts) {
 				// At most 3 copies are reserved per death prefab. For example, 5 roles sharing one
 				// prefab reserve 3.
-				Spawner.Reserve(bornTp.Key, bornTp.Value > 3 ? 3 : bornTp.Value, true);
+				Spawner.Reserve(prefabCount.Key, prefabCount.Value > 3 ? 3 : prefabCount.Value, true);
 			}
 		}
 	}
@@ -1174,10 +1174,10 @@ public class Level : MonoBehaviour {
 
 	private static void RemoveCacheObj(Transform obj, string objName) {
 		if (null != obj) {
-			var seeNo = obj.FindChild(objName);
-			if (null != seeNo) {
-				seeNo.parent = null;
-				Spawner.Destroy(seeNo.gameObject);
+			var cached = obj.FindChild(objName);
+			if (null != cached) {
+				cached.parent = null;
+				Spawner.Destroy(cached.gameObject);
 			}
 		}
 	}

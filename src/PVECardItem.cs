@@ -35,7 +35,7 @@ public class PVECardItem : MonoBehaviour
         Zero = new Vector3(0, One.y, One.z);
         RewardOne = reward.transform.localScale;
         RewardZero = new Vector3(0, RewardOne.y, RewardOne.z);
-        RST();
+        ResetScales();
 
         back.gameObject.SetActive(true);
         front.gameObject.SetActive(true);
@@ -156,10 +156,10 @@ public class PVECardItem : MonoBehaviour
             reward.Clear();
         }
 
-        RST();
+        ResetScales();
     }
 
-    protected void RST()
+    protected void ResetScales()
     {
         back.transform.localScale = One;
         front.transform.localScale = Zero;

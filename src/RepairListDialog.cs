@@ -86,7 +86,7 @@ public class RepairListDialog : Dialog
     {
         if (repairs.selectedItem != null && repairs.selectedData != null)
         {
-            EquipManager.RepairItem2(repairs.selectedData.item.id, repairs.selectedData.NeedGold);
+            EquipManager.RepairItem(repairs.selectedData.item.id, repairs.selectedData.NeedGold);
         }
     }
 

@@ -4,15 +4,13 @@ using System.Text;
 using com.syvanex.io;
 using UnityEngine;
 
-using DefaultDelegateType = DefaultDelegate;
-
 
 public class AndroidDelegate : ThirdPartyDelegate
 {
 	#if UNITY_ANDROID
 	
 	const string JAVA_CLASS = "com.welrador.dorsalio.SDKInterface";
-	const string UNTIFY_CLASS = "com.unity3d.player.UnityPlayer";
+	const string UNITY_CLASS = "com.unity3d.player.UnityPlayer";
 	internal static AndroidJavaClass agent;
 	static AndroidJavaClass unityClass;
 	
@@ -99,7 +97,7 @@ public class AndroidDelegate : ThirdPartyDelegate
 	
 	public override void Awake() {
 		base.Awake();
-		unityClass = new AndroidJavaClass(UNTIFY_CLASS);
+		unityClass = new AndroidJavaClass(UNITY_CLASS);
 		agent = new AndroidJavaClass(JAVA_CLASS);
 		platformSurfix = agent.CallStatic<string>("getPlatform");
 	}
