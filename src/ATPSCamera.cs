@@ -23,7 +23,7 @@ public class ATPSCamera : TouchRecorder
         cachedTrans=this.transform;
         cacheCamera = this.camera;
         // No mouse messages are sent from this camera.
-        cacheCamera.eventMask = (int)0;
+        cacheCamera.eventMask = 0;
         cameraTrans=cacheCamera.transform;
     }
     public void Start()

@@ -152,8 +152,7 @@ public class AnimationAct : MonoBehaviour
             }
             else
             {
-                string result = name + "_C4";
-                return result;
+                return name + "_C4";
             }
         }
         return name;

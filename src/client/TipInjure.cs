@@ -59,8 +59,7 @@ namespace client
 			}
 			else
 			{
-				int hitFX = TipInjure.GetHitFX(data, hitpart);
-				return hitFX;
+				return TipInjure.GetHitFX(data, hitpart);
 			}
 		}
 
