@@ -216,147 +216,147 @@ public class AnimationAct : MonoBehaviour
 			this.clavicleL = base.transform.Find(AnimationAct.ClavicleLRoute);
 			this.clavicleR = base.transform.Find(AnimationAct.ClavicleRRoute);
 			this.dummy01 = Util.FindChildrenRecursive(base.transform, AnimationAct.SubDummy01, false);
-			AnimationState animationState = this.anim["Plant_C4"];
-            if (animationState != null)
+			AnimationState plantC4State = this.anim["Plant_C4"];
+            if (plantC4State != null)
             {
-                animationState.layer = AnimationAct.Layer_2;
-                animationState.wrapMode = WrapMode.Loop;
+                plantC4State.layer = AnimationAct.Layer_2;
+                plantC4State.wrapMode = WrapMode.Loop;
                 if (this.spine != null)
                 {
-                    animationState.AddMixingTransform(this.spine, true);
+                    plantC4State.AddMixingTransform(this.spine, true);
                 }
             }
-            AnimationState animationState2 = this.anim["Put_C4"];
-            if (animationState2 != null)
+            AnimationState putC4State = this.anim["Put_C4"];
+            if (putC4State != null)
             {
-                animationState2.layer = AnimationAct.Layer_2;
-                animationState2.wrapMode = WrapMode.Once;
+                putC4State.layer = AnimationAct.Layer_2;
+                putC4State.wrapMode = WrapMode.Once;
                 if (this.spine != null)
                 {
-                    animationState2.AddMixingTransform(this.spine, true);
+                    putC4State.AddMixingTransform(this.spine, true);
                 }
             }
 		}
 		else
 		{
-			AnimationState animationState3 = this.anim["TakeIn"];
-			if (animationState3 != null)
+			AnimationState takeInState = this.anim["TakeIn"];
+			if (takeInState != null)
 			{
-				animationState3.layer = AnimationAct.Layer_2;
-                animationState3.wrapMode = WrapMode.Once;
+				takeInState.layer = AnimationAct.Layer_2;
+                takeInState.wrapMode = WrapMode.Once;
                 if (this.spine != null)
                 {
-                    animationState3.AddMixingTransform(this.spine, true);
+                    takeInState.AddMixingTransform(this.spine, true);
                 }
 			}
-			AnimationState animationState4 = this.anim["Fire"];
-			if (animationState4 != null)
+			AnimationState fireState = this.anim["Fire"];
+			if (fireState != null)
 			{
-				animationState4.layer = AnimationAct.Layer_2;
-                animationState4.wrapMode = WrapMode.Once;
+				fireState.layer = AnimationAct.Layer_2;
+                fireState.wrapMode = WrapMode.Once;
                 // Only with mix_fire are fire clips limited to the spine and blended additively.
                 // Otherwise they replace the pose on layer 2.
                 if (this.mix_fire)
                 {
                     if (this.spine != null)
                     {
-                        animationState4.AddMixingTransform(this.spine, true);
+                        fireState.AddMixingTransform(this.spine, true);
                     }
-                    animationState4.blendMode = AnimationBlendMode.Additive;
+                    fireState.blendMode = AnimationBlendMode.Additive;
                 }
 			}
-			AnimationState animationState5 = this.anim["Reload"];
-			if (animationState5 != null)
+			AnimationState reloadState = this.anim["Reload"];
+			if (reloadState != null)
 			{
-				animationState5.layer = AnimationAct.Layer_2;
-                animationState5.wrapMode = WrapMode.Loop;
+				reloadState.layer = AnimationAct.Layer_2;
+                reloadState.wrapMode = WrapMode.Loop;
                 if (this.spine != null)
                 {
-                    animationState5.AddMixingTransform(this.spine, true);
+                    reloadState.AddMixingTransform(this.spine, true);
                 }
 			}
-			AnimationState animationState6 = this.anim["Hit"];
-			if (animationState6 != null)
+			AnimationState hitState = this.anim["Hit"];
+			if (hitState != null)
 			{
                 if (this.spine != null)
                 {
-                    animationState6.AddMixingTransform(this.spine, true);
+                    hitState.AddMixingTransform(this.spine, true);
                 }
 				// Layer 3 sits above the fire and reload layer, so a hit overrides them for the
 				// bones it drives.
-				animationState6.layer = AnimationAct.Layer_3;
+				hitState.layer = AnimationAct.Layer_3;
 			}
-			AnimationState animationState7 = this.anim["Fire02"];
-			if (animationState7 != null)
+			AnimationState fire02State = this.anim["Fire02"];
+			if (fire02State != null)
 			{
 				this.hasFire02 = true;
-				animationState7.layer = AnimationAct.Layer_2;
-                animationState7.wrapMode = WrapMode.Once;
+				fire02State.layer = AnimationAct.Layer_2;
+                fire02State.wrapMode = WrapMode.Once;
                 if (this.mix_fire)
                 {
                     if (this.spine != null)
                     {
-                        animationState7.AddMixingTransform(this.spine, true);
+                        fire02State.AddMixingTransform(this.spine, true);
                     }
-                    animationState7.blendMode = AnimationBlendMode.Additive;
+                    fire02State.blendMode = AnimationBlendMode.Additive;
                 }
 			}
             this.Blend("Fire_1_Ready", AnimationAct.Layer_2, WrapMode.Once, AnimationBlendMode.Additive);
             this.Blend("Fire_1", AnimationAct.Layer_2, WrapMode.Once, AnimationBlendMode.Additive);
             this.Blend("Fire_2_Ready", AnimationAct.Layer_2, WrapMode.Once, AnimationBlendMode.Additive);
             this.Blend("Fire_2", AnimationAct.Layer_2, WrapMode.Once, AnimationBlendMode.Additive);
-            AnimationState animationState8 = this.anim["JumpUp"];
-            if (animationState8 != null)
+            AnimationState jumpUpState = this.anim["JumpUp"];
+            if (jumpUpState != null)
             {
-                animationState8.layer = AnimationAct.Layer_1;
-                animationState8.wrapMode = WrapMode.ClampForever;
+                jumpUpState.layer = AnimationAct.Layer_1;
+                jumpUpState.wrapMode = WrapMode.ClampForever;
             }
-            AnimationState animationState9 = this.anim["JumpDown"];
-            if (animationState9 != null)
+            AnimationState jumpDownState = this.anim["JumpDown"];
+            if (jumpDownState != null)
             {
-                animationState9.layer = AnimationAct.Layer_1;
-                animationState9.wrapMode = WrapMode.Once;
+                jumpDownState.layer = AnimationAct.Layer_1;
+                jumpDownState.wrapMode = WrapMode.Once;
             }
-			animationState6 = this.anim["HitBR"];
-			if (animationState6 != null)
+			hitState = this.anim["HitBR"];
+			if (hitState != null)
 			{
                 if (this.spine != null)
                 {
-                    animationState6.AddMixingTransform(this.spine, true);
+                    hitState.AddMixingTransform(this.spine, true);
                 }
-				animationState6.layer = AnimationAct.Layer_3;
+				hitState.layer = AnimationAct.Layer_3;
 			}
-			animationState6 = this.anim["HitFL"];
-			if (animationState6 != null)
+			hitState = this.anim["HitFL"];
+			if (hitState != null)
 			{
                 if (this.spine != null)
                 {
-                    animationState6.AddMixingTransform(this.spine, true);
+                    hitState.AddMixingTransform(this.spine, true);
                 }
-				animationState6.layer = AnimationAct.Layer_3;
+				hitState.layer = AnimationAct.Layer_3;
 			}
 			if (this.dummy01 != null)
 			{
 				// This clip is started here and loops on its own layer. Nothing else in this class
 				// stops it.
-				AnimationState animationState10 = this.anim["Decade"];
-                if (animationState10 != null)
+				AnimationState decadeState = this.anim["Decade"];
+                if (decadeState != null)
                 {
-                    animationState10.AddMixingTransform(this.dummy01, true);
+                    decadeState.AddMixingTransform(this.dummy01, true);
                     // Layer 4 is the highest one used, above the hit layer.
-                    animationState10.layer = AnimationAct.Layer_2 + 2;
-                    animationState10.wrapMode = WrapMode.Loop;
+                    decadeState.layer = AnimationAct.Layer_2 + 2;
+                    decadeState.wrapMode = WrapMode.Loop;
                     this.anim.Play("Decade");
                 }
 			}
-			AnimationState animationState11 = this.anim["ShieldOff"];
-			if (animationState11 != null)
+			AnimationState shieldOffState = this.anim["ShieldOff"];
+			if (shieldOffState != null)
 			{
                 if (this.spine != null)
                 {
-                    animationState11.AddMixingTransform(this.spine, true);
+                    shieldOffState.AddMixingTransform(this.spine, true);
                 }
-				animationState11.layer = AnimationAct.Layer_2 + 2;
+				shieldOffState.layer = AnimationAct.Layer_2 + 2;
 			}
 		}
 	}
@@ -385,89 +385,89 @@ public class AnimationAct : MonoBehaviour
 		// cleared, so no first-person state is restricted to bones.
 		this.anim = base.transform.GetChild(0).GetComponent<Animation>();
 		this.spine = null;
-		AnimationState animationState = this.anim["TakeIn"];
-		if (animationState != null)
+		AnimationState takeInState = this.anim["TakeIn"];
+		if (takeInState != null)
 		{
-			animationState.layer = AnimationAct.Layer_2;
-			animationState.wrapMode = WrapMode.Once;
+			takeInState.layer = AnimationAct.Layer_2;
+			takeInState.wrapMode = WrapMode.Once;
 		}
-		AnimationState animationState2 = this.anim["Fire"];
-		if (animationState2 != null)
+		AnimationState fireState = this.anim["Fire"];
+		if (fireState != null)
 		{
-			animationState2.layer = AnimationAct.Layer_2;
-			animationState2.wrapMode = WrapMode.Once;
+			fireState.layer = AnimationAct.Layer_2;
+			fireState.wrapMode = WrapMode.Once;
 		}
-		AnimationState animationState3 = this.anim["Reload"];
-		if (animationState3 != null)
+		AnimationState reloadState = this.anim["Reload"];
+		if (reloadState != null)
 		{
-			animationState3.layer = AnimationAct.Layer_2;
-			animationState3.wrapMode = WrapMode.Once;
+			reloadState.layer = AnimationAct.Layer_2;
+			reloadState.wrapMode = WrapMode.Once;
 		}
-		AnimationState animationState4 = this.anim["Fire02"];
-		if (animationState4 != null)
+		AnimationState fire02State = this.anim["Fire02"];
+		if (fire02State != null)
 		{
 			this.hasFire02 = true;
-			animationState4.layer = AnimationAct.Layer_2;
-			animationState4.wrapMode = WrapMode.Once;
+			fire02State.layer = AnimationAct.Layer_2;
+			fire02State.wrapMode = WrapMode.Once;
 		}
-		AnimationState animationState5 = this.anim["Wait"];
-		if (animationState5 != null)
+		AnimationState waitState = this.anim["Wait"];
+		if (waitState != null)
 		{
-			animationState5.layer = AnimationAct.Layer_2;
-			animationState5.wrapMode = WrapMode.ClampForever;
+			waitState.layer = AnimationAct.Layer_2;
+			waitState.wrapMode = WrapMode.ClampForever;
 		}
-		AnimationState animationState6 = this.anim["Idle"];
-		if (animationState6 != null)
+		AnimationState idleState = this.anim["Idle"];
+		if (idleState != null)
 		{
-			animationState6.wrapMode = WrapMode.Loop;
+			idleState.wrapMode = WrapMode.Loop;
 		}
-		AnimationState animationState7 = this.anim["Plant"];
-		if (animationState7 != null)
+		AnimationState plantState = this.anim["Plant"];
+		if (plantState != null)
 		{
-			animationState7.layer = AnimationAct.Layer_2;
-			animationState7.wrapMode = WrapMode.Loop;
+			plantState.layer = AnimationAct.Layer_2;
+			plantState.wrapMode = WrapMode.Loop;
 		}
-		AnimationState animationState8 = this.anim["Put"];
-		if (animationState8 != null)
+		AnimationState putState = this.anim["Put"];
+		if (putState != null)
 		{
-			animationState8.layer = AnimationAct.Layer_2;
-			animationState8.wrapMode = WrapMode.Once;
+			putState.layer = AnimationAct.Layer_2;
+			putState.wrapMode = WrapMode.Once;
 		}
-		AnimationState animationState9 = this.anim["Reload1"];
-		if (animationState9 != null)
+		AnimationState reload1State = this.anim["Reload1"];
+		if (reload1State != null)
 		{
-			animationState9.layer = AnimationAct.Layer_2;
-			animationState9.wrapMode = WrapMode.ClampForever;
+			reload1State.layer = AnimationAct.Layer_2;
+			reload1State.wrapMode = WrapMode.ClampForever;
 		}
-		AnimationState animationState10 = this.anim["Reload2"];
-		if (animationState10 != null)
+		AnimationState reload2State = this.anim["Reload2"];
+		if (reload2State != null)
 		{
-			animationState10.layer = AnimationAct.Layer_2;
-			animationState10.wrapMode = WrapMode.ClampForever;
+			reload2State.layer = AnimationAct.Layer_2;
+			reload2State.wrapMode = WrapMode.ClampForever;
 		}
-		AnimationState animationState11 = this.anim["Reload3"];
-		if (animationState11 != null)
+		AnimationState reload3State = this.anim["Reload3"];
+		if (reload3State != null)
 		{
-			animationState11.layer = AnimationAct.Layer_2;
-			animationState11.wrapMode = WrapMode.Once;
+			reload3State.layer = AnimationAct.Layer_2;
+			reload3State.wrapMode = WrapMode.Once;
 		}
-		AnimationState animationState12 = this.anim["Fire_B"];
-		if (animationState12 != null)
+		AnimationState fireBState = this.anim["Fire_B"];
+		if (fireBState != null)
 		{
-			animationState12.layer = AnimationAct.Layer_2;
-			animationState12.wrapMode = WrapMode.Once;
+			fireBState.layer = AnimationAct.Layer_2;
+			fireBState.wrapMode = WrapMode.Once;
 		}
-		AnimationState animationState13 = this.anim["Fire_E"];
-		if (animationState13 != null)
+		AnimationState fireEState = this.anim["Fire_E"];
+		if (fireEState != null)
 		{
-			animationState13.layer = AnimationAct.Layer_2;
-			animationState13.wrapMode = WrapMode.Once;
+			fireEState.layer = AnimationAct.Layer_2;
+			fireEState.wrapMode = WrapMode.Once;
 		}
-		AnimationState animationState14 = this.anim["Skill"];
-		if (animationState14 != null)
+		AnimationState skillState = this.anim["Skill"];
+		if (skillState != null)
 		{
-			animationState14.layer = AnimationAct.Layer_2;
-			animationState14.wrapMode = WrapMode.Once;
+			skillState.layer = AnimationAct.Layer_2;
+			skillState.wrapMode = WrapMode.Once;
 		}
 	}
 	

@@ -53,11 +53,11 @@ internal class CrouchState : MoveState
 
     internal override void Initialize(Animation anim)
     {
-        this.animStates[0] = anim["CrouchIdle"];
-        this.animStates[1] = anim[MoveState.Format("CrouchWalk_Front", this.loc.move_state)];
-        this.animStates[2] = anim[MoveState.Format("CrouchWalk_Back", this.loc.move_state)];
-        this.animStates[3] = anim[MoveState.Format("CrouchWalk_Left", this.loc.move_state)];
-        this.animStates[4] = anim[MoveState.Format("CrouchWalk_Right", this.loc.move_state)];
+        this.animStates[IDLE] = anim["CrouchIdle"];
+        this.animStates[FRONT] = anim[MoveState.Format("CrouchWalk_Front", this.loc.move_state)];
+        this.animStates[BACK] = anim[MoveState.Format("CrouchWalk_Back", this.loc.move_state)];
+        this.animStates[LEFT] = anim[MoveState.Format("CrouchWalk_Left", this.loc.move_state)];
+        this.animStates[RIGHT] = anim[MoveState.Format("CrouchWalk_Right", this.loc.move_state)];
         AnimationState[] array = this.animStates;
         for (int i = 0; i < array.Length; i++)
         {
@@ -71,49 +71,49 @@ internal class CrouchState : MoveState
 
     internal override void Update(float speedF, float speedH)
     {
-        float num = Mathf.Abs(speedF);
-        float num2 = Mathf.Abs(speedH);
+        float absF = Mathf.Abs(speedF);
+        float absH = Mathf.Abs(speedH);
         for (int i = 0; i < this.animWeights.Length; i++)
         {
             this.animWeights[i] = 0f;
         }
         // No movement gives full idle weight.
-        if (num < 1E-05f && num2 < 1E-05f)
+        if (absF < 1E-05f && absH < 1E-05f)
         {
-            this.animWeights[0] = 1f;
+            this.animWeights[IDLE] = 1f;
         }
         else
         {
             // Only the dominant axis drives the blend. The idle weight is the remainder of the
             // curve value.
-            if (num > num2)
+            if (absF > absH)
             {
-                float num3 = this.loc.crouchWalkCurve.Evaluate(num);
-                this.animWeights[0] = 1f - num3;
+                float weightF = this.loc.crouchWalkCurve.Evaluate(absF);
+                this.animWeights[IDLE] = 1f - weightF;
                 if (speedF > 0f)
                 {
-                    this.animWeights[1] = num3;
-                    this.animStates[1].speed = speedF / CrouchState.SPEED_WALK;
+                    this.animWeights[FRONT] = weightF;
+                    this.animStates[FRONT].speed = speedF / CrouchState.SPEED_WALK;
                 }
                 else
                 {
-                    this.animWeights[2] = num3;
-                    this.animStates[2].speed = num / CrouchState.SPEED_WALK;
+                    this.animWeights[BACK] = weightF;
+                    this.animStates[BACK].speed = absF / CrouchState.SPEED_WALK;
                 }
             }
             else
             {
-                float num4 = this.loc.crouchWalkCurve.Evaluate(num2);
-                this.animWeights[0] = 1f - num4;
+                float weightH = this.loc.crouchWalkCurve.Evaluate(absH);
+                this.animWeights[IDLE] = 1f - weightH;
                 if (speedH > 0f)
                 {
-                    this.animWeights[4] = num4;
-                    this.animStates[4].speed = speedH / CrouchState.SPEED_WALK;
+                    this.animWeights[RIGHT] = weightH;
+                    this.animStates[RIGHT].speed = speedH / CrouchState.SPEED_WALK;
                 }
                 else
                 {
-                    this.animWeights[3] = num4;
-                    this.animStates[3].speed = num2 / CrouchState.SPEED_WALK;
+                    this.animWeights[LEFT] = weightH;
+                    this.animStates[LEFT].speed = absH / CrouchState.SPEED_WALK;
                 }
             }
         }
@@ -181,19 +181,19 @@ internal class WalkRunState : MoveState
 
     internal override void Initialize(Animation anim)
     {
-        this.animStates[0] = anim["Idle"];
-        this.animStates[1] = anim[MoveState.Format("Walk_Front", this.loc.move_state)];
-        this.animStates[2] = anim[MoveState.Format("Run_Front", this.loc.move_state)];
-        this.animStates[3] = anim[MoveState.Format("Walk_Back", this.loc.move_state)];
-        this.animStates[4] = anim[MoveState.Format("Run_Back", this.loc.move_state)];
-        this.animStates[5] = anim[MoveState.Format("Walk_Left", this.loc.move_state)];
-        this.animStates[6] = anim[MoveState.Format("Run_Left", this.loc.move_state)];
-        this.animStates[7] = anim[MoveState.Format("Walk_Right", this.loc.move_state)];
-        this.animStates[8] = anim[MoveState.Format("Run_Right", this.loc.move_state)];
+        this.animStates[IDLE] = anim["Idle"];
+        this.animStates[WALK_FRONT] = anim[MoveState.Format("Walk_Front", this.loc.move_state)];
+        this.animStates[RUN_FRONT] = anim[MoveState.Format("Run_Front", this.loc.move_state)];
+        this.animStates[WALK_BACK] = anim[MoveState.Format("Walk_Back", this.loc.move_state)];
+        this.animStates[RUN_BACK] = anim[MoveState.Format("Run_Back", this.loc.move_state)];
+        this.animStates[WALK_LEFT] = anim[MoveState.Format("Walk_Left", this.loc.move_state)];
+        this.animStates[RUN_LEFT] = anim[MoveState.Format("Run_Left", this.loc.move_state)];
+        this.animStates[WALK_RIGHT] = anim[MoveState.Format("Walk_Right", this.loc.move_state)];
+        this.animStates[RUN_RIGHT] = anim[MoveState.Format("Run_Right", this.loc.move_state)];
         // Without a run-back clip, the walk-back clip is used for both back slots.
-        if (this.animStates[4] == null)
+        if (this.animStates[RUN_BACK] == null)
         {
-            this.animStates[4] = this.animStates[3];
+            this.animStates[RUN_BACK] = this.animStates[WALK_BACK];
         }
         AnimationState[] array = this.animStates;
         for (int i = 0; i < array.Length; i++)
@@ -208,79 +208,79 @@ internal class WalkRunState : MoveState
 
     internal override void Update(float speedF, float speedH)
     {
-        float num = Mathf.Abs(speedF);
-        float num2 = Mathf.Abs(speedH);
+        float absF = Mathf.Abs(speedF);
+        float absH = Mathf.Abs(speedH);
         for (int i = 0; i < this.animWeights.Length; i++)
         {
             this.animWeights[i] = 0f;
         }
         if (this.loc.dir == Locomation.Direction.FreeDirection)
         {
-            if (num > num2)
+            if (absF > absH)
             {
-                float num3 = this.loc.walkCurve.Evaluate(num);
-                float num4 = this.loc.runSpeedCurve.Evaluate(num);
-                // Normlize may overwrite num, so the clip speeds below use the speed it forces.
+                float walkWeight = this.loc.walkCurve.Evaluate(absF);
+                float runWeight = this.loc.runSpeedCurve.Evaluate(absF);
+                // Normlize may overwrite absF, so the clip speeds below use the speed it forces.
                 // Example: in Walk mode the speed becomes 2.5, giving a walk clip speed of 1.
-                float num5 = this.Normlize(ref num3, ref num4, ref num, ref num2);
+                float idleWeight = this.Normlize(ref walkWeight, ref runWeight, ref absF, ref absH);
                 if (speedF > 0f)
                 {
-                    this.animWeights[1] = num3;
-                    this.animWeights[2] = num4;
-                    this.animWeights[0] = num5;
-                    if (this.animStates[1] != null)
+                    this.animWeights[WALK_FRONT] = walkWeight;
+                    this.animWeights[RUN_FRONT] = runWeight;
+                    this.animWeights[IDLE] = idleWeight;
+                    if (this.animStates[WALK_FRONT] != null)
                     {
-                        this.animStates[1].speed = num / WalkRunState.SPEED_WALK;
+                        this.animStates[WALK_FRONT].speed = absF / WalkRunState.SPEED_WALK;
                     }
-                    if (this.animStates[2] != null)
+                    if (this.animStates[RUN_FRONT] != null)
                     {
-                        this.animStates[2].speed = num / WalkRunState.SPEED_RUN;
+                        this.animStates[RUN_FRONT].speed = absF / WalkRunState.SPEED_RUN;
                     }
                 }
                 else
                 {
-                    this.animWeights[3] = num3;
-                    this.animWeights[4] = num4;
-                    this.animWeights[0] = num5;
-                    if (this.animStates[3] != null)
+                    this.animWeights[WALK_BACK] = walkWeight;
+                    this.animWeights[RUN_BACK] = runWeight;
+                    this.animWeights[IDLE] = idleWeight;
+                    if (this.animStates[WALK_BACK] != null)
                     {
-                        this.animStates[3].speed = num / WalkRunState.SPEED_WALK;
+                        this.animStates[WALK_BACK].speed = absF / WalkRunState.SPEED_WALK;
                     }
-                    if (this.animStates[4] != null)
+                    if (this.animStates[RUN_BACK] != null)
                     {
-                        this.animStates[4].speed = num / WalkRunState.SPEED_RUN;
+                        this.animStates[RUN_BACK].speed = absF / WalkRunState.SPEED_RUN;
                     }
                 }
             }
             else
             {
-                float num6 = this.loc.walkCurve.Evaluate(num2);
-                float num7 = this.loc.runSpeedCurve.Evaluate(num2);
-                this.animWeights[0] = this.Normlize(ref num6, ref num7, ref num, ref num2);
+                float sideWalkWeight = this.loc.walkCurve.Evaluate(absH);
+                float sideRunWeight = this.loc.runSpeedCurve.Evaluate(absH);
+                this.animWeights[IDLE] = this.Normlize(ref sideWalkWeight, ref sideRunWeight, ref absF, ref absH);
                 if (speedH > 0f)
                 {
-                    this.animWeights[7] = num6;
-                    this.animWeights[8] = num7;
-                    if (this.animStates[7] != null)
+                    this.animWeights[WALK_RIGHT] = sideWalkWeight;
+                    this.animWeights[RUN_RIGHT] = sideRunWeight;
+                    if (this.animStates[WALK_RIGHT] != null)
                     {
-                        this.animStates[7].speed = num2 / WalkRunState.SPEED_WALK;
+                        this.animStates[WALK_RIGHT].speed = absH / WalkRunState.SPEED_WALK;
                     }
-                    if (this.animStates[8] != null)
+                    if (this.animStates[RUN_RIGHT] != null)
                     {
-                        this.animStates[8].speed = num2 / WalkRunState.SPEED_RUN;
+                        this.animStates[RUN_RIGHT].speed = absH / WalkRunState.SPEED_RUN;
                     }
                 }
                 else
                 {
-                    this.animWeights[5] = num6;
-                    this.animWeights[6] = num7;
-                    if (this.animStates[5] != null)
+                    this.animWeights[WALK_LEFT] = sideWalkWeight;
+                    this.animWeights[RUN_LEFT] = sideRunWeight;
+                    if (this.animStates[WALK_LEFT] != null)
                     {
-                        this.animStates[5].speed = num2 / WalkRunState.SPEED_WALK;
+                        this.animStates[WALK_LEFT].speed = absH / WalkRunState.SPEED_WALK;
                     }
-                    if (this.animStates[6] != null)
+                    if (this.animStates[RUN_LEFT] != null)
                     {
-                        this.animStates[6].speed = num2 / WalkRunState.SPEED_RUN;
+                        this.animStates[RUN_LEFT].speed = absH / WalkRunState.SPEED_RUN;
                     }
                 }
             }
@@ -289,36 +289,36 @@ internal class WalkRunState : MoveState
         {
             // In locked-direction mode the larger axis drives the blend, and it is always shown as
             // front or back.
-            float num8 = (num <= num2) ? num2 : num;
-            float num9 = this.loc.walkCurve.Evaluate(num8);
-            float num10 = this.loc.runSpeedCurve.Evaluate(num8);
-            float num11 = this.Normlize(ref num9, ref num10, ref num8, ref num8);
+            float absMax = (absF <= absH) ? absH : absF;
+            float lockedWalkWeight = this.loc.walkCurve.Evaluate(absMax);
+            float lockedRunWeight = this.loc.runSpeedCurve.Evaluate(absMax);
+            float lockedIdleWeight = this.Normlize(ref lockedWalkWeight, ref lockedRunWeight, ref absMax, ref absMax);
             if (speedF > 0f)
             {
-                this.animWeights[1] = num9;
-                this.animWeights[2] = num10;
-                this.animWeights[0] = num11;
-                if (this.animStates[1] != null)
+                this.animWeights[WALK_FRONT] = lockedWalkWeight;
+                this.animWeights[RUN_FRONT] = lockedRunWeight;
+                this.animWeights[IDLE] = lockedIdleWeight;
+                if (this.animStates[WALK_FRONT] != null)
                 {
-                    this.animStates[1].speed = num8 / WalkRunState.SPEED_WALK;
+                    this.animStates[WALK_FRONT].speed = absMax / WalkRunState.SPEED_WALK;
                 }
-                if (this.animStates[2] != null)
+                if (this.animStates[RUN_FRONT] != null)
                 {
-                    this.animStates[2].speed = num8 / WalkRunState.SPEED_RUN;
+                    this.animStates[RUN_FRONT].speed = absMax / WalkRunState.SPEED_RUN;
                 }
             }
             else
             {
-                this.animWeights[3] = num9;
-                this.animWeights[4] = num10;
-                this.animWeights[0] = num11;
-                if (this.animStates[3] != null)
+                this.animWeights[WALK_BACK] = lockedWalkWeight;
+                this.animWeights[RUN_BACK] = lockedRunWeight;
+                this.animWeights[IDLE] = lockedIdleWeight;
+                if (this.animStates[WALK_BACK] != null)
                 {
-                    this.animStates[3].speed = num8 / WalkRunState.SPEED_WALK;
+                    this.animStates[WALK_BACK].speed = absMax / WalkRunState.SPEED_WALK;
                 }
-                if (this.animStates[4] != null)
+                if (this.animStates[RUN_BACK] != null)
                 {
-                    this.animStates[4].speed = num8 / WalkRunState.SPEED_RUN;
+                    this.animStates[RUN_BACK].speed = absMax / WalkRunState.SPEED_RUN;
                 }
             }
         }
@@ -328,9 +328,9 @@ internal class WalkRunState : MoveState
             if (this.animStates[j] != null)
             {
                 float w = this.currentWeights[j];
-                if (j == 4 && this.animStates[4] == this.animStates[3])
+                if (j == RUN_BACK && this.animStates[RUN_BACK] == this.animStates[WALK_BACK])
                 {
-                    w += this.currentWeights[3];
+                    w += this.currentWeights[WALK_BACK];
                 }
                 this.animStates[j].weight = w;
                 bool enabled = w > 0.01f;
@@ -345,7 +345,7 @@ internal class WalkRunState : MoveState
     /// </summary>
     private float Normlize(ref float walkWeight, ref float runWeight, ref float absF, ref float absH)
     {
-        float num = 0f;
+        float idleWeight = 0f;
         Locomation.MoveType moveType = this.loc.moveType;
         if (moveType != Locomation.MoveType.Walk)
         {
@@ -384,12 +384,12 @@ internal class WalkRunState : MoveState
         {
             runWeight = 0f;
         }
-        num = 1f - walkWeight - runWeight;
-        if (num < 0f)
+        idleWeight = 1f - walkWeight - runWeight;
+        if (idleWeight < 0f)
         {
-            num = 0f;
+            idleWeight = 0f;
         }
-        return num;
+        return idleWeight;
     }
 
     internal override void Stop()
