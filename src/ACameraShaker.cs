@@ -109,7 +109,7 @@ public class ACameraShaker : MonoBehaviour
         // Makes ceil(duration/0.4) full swings, with amplitude fading linearly to 0 at the end.
         // For example, duration 0.6 gives 2 swings, and at time 0.075 the sine is 1, so the offset
         // is 0.525*range.
-        int num = Mathf.CeilToInt(duration / period);
-        return (duration - time) * range * Mathf.Sin((time / duration) * num * 2 * Mathf.PI);
+        int swings = Mathf.CeilToInt(duration / period);
+        return (duration - time) * range * Mathf.Sin((time / duration) * swings * 2 * Mathf.PI);
     }
 }

@@ -62,34 +62,34 @@ public static class AimAssistor
 
 	public static float getBasicDamage(int gunid, int ammoid)
 	{
-		float num = 0f;
+		float damage = 0f;
 		Gun gun = GameData.instance.GetGun(gunid);
 		if (gun != null)
 		{
-			num += gun.basicDamage;
+			damage += gun.basicDamage;
 		}
 		Ammo ammo = GameData.instance.GetAmmo(ammoid);
 		if (ammo != null)
 		{
-			num += ammo.basicDamagePlus;
+			damage += ammo.basicDamagePlus;
 		}
-		return num;
+		return damage;
 	}
 
 	public static float getMinDamage(int gunid, int ammoid)
 	{
-		float num = 0f;
+		float damage = 0f;
 		Gun gun = GameData.instance.GetGun(gunid);
 		if (gun != null)
 		{
-			num += gun.minDamage;
+			damage += gun.minDamage;
 		}
 		Ammo ammo = GameData.instance.GetAmmo(ammoid);
 		if (ammo != null)
 		{
-			num += ammo.minDamagePlus;
+			damage += ammo.minDamagePlus;
 		}
-		return num;
+		return damage;
 	}
 
 	/// <summary>

@@ -636,15 +636,15 @@ public class AnimationAct : MonoBehaviour
 	
 	public virtual void Fire (WrapMode mode, float time = -1f)
 	{
-		string text = this.AFire;
-		AnimationState animationState = this.anim[text];
+		string fireClip = this.AFire;
+		AnimationState animationState = this.anim[fireClip];
 		if (animationState == null)
 		{
 			return;
 		}
 		// The wrap mode set here persists on the state for later plays.
 		animationState.wrapMode = mode;
-		this.Play(text, time, true);
+		this.Play(fireClip, time, true);
 	}
 	
 	public virtual void CrouchDown (float time = -1f)
@@ -737,33 +737,33 @@ public class AnimationAct : MonoBehaviour
     {
         private get
         {
-            float num = this.pitch;
+            float signedPitch = this.pitch;
             // Maps 0–360 to signed degrees. Example: 350 becomes -10.
-            if (num >= 180f)
+            if (signedPitch >= 180f)
             {
-                num -= 360f;
+                signedPitch -= 360f;
             }
             // While crouching, only the upper limit of 10 applies. Standing, the range is -60 to
             // 45.
-            if (this.player.crouching && num > 10f)
+            if (this.player.crouching && signedPitch > 10f)
             {
-                num = 10f;
+                signedPitch = 10f;
             }
             else
             {
-                if (num > 45f)
+                if (signedPitch > 45f)
                 {
-                    num = 45f;
+                    signedPitch = 45f;
                 }
                 else
                 {
-                    if (num < -60f)
+                    if (signedPitch < -60f)
                     {
-                        num = -60f;
+                        signedPitch = -60f;
                     }
                 }
             }
-            return num;
+            return signedPitch;
         }
         set
         {

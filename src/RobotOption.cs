@@ -50,14 +50,14 @@ public class RobotOption : MonoBehaviour {
     }
     void AddAll(GameObject go) {
         // Fills both teams up to four. With 2 allies and 4 rebels this adds 2 bots to the alliance
-        // and none to the rebels; a count already above four gives a negative num and adds
+        // and none to the rebels; a count already above four gives a negative allianceMissing and adds
         // nothing.
-        int num = 4 - VirtualServer.allianceRecords.Count;
-        for (int i = 0; i < num; i++) {
+        int allianceMissing = 4 - VirtualServer.allianceRecords.Count;
+        for (int i = 0; i < allianceMissing; i++) {
             AddRobot(Sides.ALLIANCE);
         }
-        int num2 = 4 - VirtualServer.rebelRecords.Count;
-        for (int j = 0; j < num2; j++) {
+        int rebelMissing = 4 - VirtualServer.rebelRecords.Count;
+        for (int j = 0; j < rebelMissing; j++) {
             AddRobot(Sides.REBEL);
         }
     }
