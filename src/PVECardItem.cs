@@ -33,13 +33,12 @@ public class PVECardItem : MonoBehaviour
         // width collapses.
         One = back.transform.localScale;
         Zero = new Vector3(0, One.y, One.z);
-        RST();
+        RewardOne = reward.transform.localScale;
+        RewardZero = new Vector3(0, RewardOne.y, RewardOne.z);
+        ResetScales();
 
         back.gameObject.SetActive(true);
         front.gameObject.SetActive(true);
-
-        RewardOne = reward.transform.localScale;
-        RewardZero = new Vector3(0, RewardOne.y, RewardOne.z);
     }
 
     /// <summary>
@@ -157,12 +156,13 @@ public class PVECardItem : MonoBehaviour
             reward.Clear();
         }
 
-        RST();
+        ResetScales();
     }
 
-    protected void RST()
+    protected void ResetScales()
     {
         back.transform.localScale = One;
         front.transform.localScale = Zero;
+        reward.transform.localScale = RewardZero;
     }
 }

@@ -62,6 +62,8 @@ public class RepairListDialog : Dialog
         base.OnEnable();
         // Close stays hidden until nothing is left, so the dialog ends through Repair or Cancel.
         close.gameObject.SetActive(false);
+        repair.gameObject.SetActive(true);
+        cancel.gameObject.SetActive(true);
         // Subscribed only while visible, so a closed dialog never reacts to repairs.
         EquipManager.onEquipItemRepaired += OnEquipItemRepaired;
     }
@@ -84,7 +86,7 @@ public class RepairListDialog : Dialog
     {
         if (repairs.selectedItem != null && repairs.selectedData != null)
         {
-            EquipManager.RepairItem2(repairs.selectedData.item.id, repairs.selectedData.NeedGold);
+            EquipManager.RepairItem(repairs.selectedData.item.id, repairs.selectedData.NeedGold);
         }
     }
 
