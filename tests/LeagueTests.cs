@@ -132,6 +132,31 @@ public class LeagueTests
 	}
 
 	[Fact]
+	public void FullTeamShowsItsAction()
+	{
+		var server = StartTests.StartServer();
+		try
+		{
+			// The veteran's team fills all five member slots; its substitutes not sent, Candidate shows.
+			var state = server.state;
+			var names = new[] { "Owl", "Crow", "Lynx", "Bear" };
+			foreach (var name in names)
+				state.roles.Add(new GameServer.Role { id = state.roles.Max(x => x.id) + 1, name = name });
+			var team = new GameServer.LeagueTeam { id = 9, name = "Eagles", members = { 10001 } };
+			team.members.AddRange(names.Select(x => state.FindRole(x).id));
+			state.leagueTeams.Add(team);
+			var host = StartTests.LogInAsVeteran();
+			OpenLeague(host);
+			StartTests.RunUntil(host, () => host.ScreenLines().Contains(Window + "HomePanel/OwnTeam/Members/Member5/Name: Bear"));
+			Assert.NotNull(GameObject.Find(Window + "HomePanel/OwnTeam/Candidate"));
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+
+	[Fact]
 	public void LeagueFightEndsWithDayWinners()
 	{
 		var server = StartTests.StartServer();
