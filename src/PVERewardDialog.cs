@@ -187,11 +187,7 @@ public class PVERewardDialog : Dialog
             if (FightManager.RequestLotteryReward(3))
             {
                 clickedCard = component;
-                if (overTime != null)
-                {
-                    StopCoroutine(overTime);
-                }
-                overTime = StartCoroutine(OverTime());
+                RestartOverTime();
             }
         }
     }
@@ -235,11 +231,7 @@ public class PVERewardDialog : Dialog
             if (FightManager.RequestLotteryReward(1))
             {
                 clickedCard = component;
-                if (overTime != null)
-                {
-                    StopCoroutine(overTime);
-                }
-                overTime = StartCoroutine(OverTime());
+                RestartOverTime();
             }
         }
     }
@@ -248,6 +240,16 @@ public class PVERewardDialog : Dialog
     {
         clickedCard = null;
         clickRet = -1;
+    }
+
+    private void RestartOverTime()
+    {
+        // An earlier click's timer would release this click's card.
+        if (overTime != null)
+        {
+            StopCoroutine(overTime);
+        }
+        overTime = StartCoroutine(OverTime());
     }
 
     /// <summary>
