@@ -1,13 +1,4 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using com.syvanex.user;
-using com.syvanex.equip;
-using com.syvanex.data;
-using com.syvanex.chart;
-using LitJson;
-using com.syvanex.society;
 
 public class SocialWindow : Window {
 	public FlagHolder friend;

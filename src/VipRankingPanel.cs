@@ -1,14 +1,3 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-using com.syvanex.user;
-using com.syvanex.equip;
-using com.syvanex.data;
-using com.syvanex.chart;
-using LitJson;
-using com.syvanex.society;
-
 public class VipRankingPanel : BaseRankingPanel {
 	public UILabel Name;
 	public UILabel Rank;
