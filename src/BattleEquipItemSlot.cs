@@ -44,12 +44,16 @@ public class BattleEquipItemSlot : MonoBehaviour
                 Item item = GameData.instance.getItem(itemId);
                 if(null == item)
                 {
-                    // Items missing from the game data are skipped, leaving that picker with
-                    // whatever it showed before.
+                    // Items missing from the game data are skipped, leaving that picker empty.
+                    equipPickers[i].OnDisable();
                     continue;
                 }
                 equipPickers[i].SetDataSource(item);
                 yield return StartCoroutine(equipPickers[i].Render());
+			}
+			else
+			{
+				equipPickers[i].OnDisable();
 			}
 		}
 

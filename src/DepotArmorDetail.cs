@@ -108,10 +108,8 @@ public class DepotArmorDetail :DetailComponent<com.syvanex.data.Item> {
             return;
         }
 
-        // The repair request is sent before the missing durability is read. Example: durability
-        // 100 with duration 60 gives a price of 40, and 0 shows message 128 instead.
-        EquipManager.RepairItem(data.id);
-
+        // The price is the missing durability: durability 100 with duration 60 gives 40, and 0
+        // shows message 128 instead. The dialog's Confirm sends the repair.
         com.syvanex.item.Item currentItem = DepotManager.GetDynamic(data.id);
         com.syvanex.data.Item item = GameData.instance.getItem(data.id);
         int needRepairDuration = item.durability - currentItem.duration;

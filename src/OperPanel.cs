@@ -89,6 +89,7 @@ public class OperPanel : MonoBehaviour
 		FightManager.PveRewardTimeChanged -= OnPveRewardTimeChanged;
 		DepotManager.onPackageChanged -= onItemAdded;
 		inBattle.SetActive(false);
+		readyIndex = 0;
 	}
 
 	private void OnPveRewardTimeChanged(int times) 
@@ -110,7 +111,7 @@ public class OperPanel : MonoBehaviour
 		foreach (com.syvanex.item.Item item in items)
 		{
 			// Only the count of item 1004 is shown, the same item Render reads for the coin label.
-			if (item.id == 1004)
+			if (item.id == 1004 && coins != null)
 			{
 				coins.text = string.Format("x{0}", item.subcount);
 				break;
@@ -252,8 +253,8 @@ public class OperPanel : MonoBehaviour
 		if (IsOwner)
 		{
 			int m = mapid;
-			// Steps through maps until one has status 1; if no map for this mode qualifies, the
-			// loop never ends.
+			// Steps through maps until one has status 1; back at the room's map (or with no map
+			// for this mode) none qualifies, and the map stays.
 			while (true)
 			{
 				m = CsGameRuleMgr.instance.GetPrevMapId(m, CurrentRoom.instance.gamemode);
@@ -261,6 +262,10 @@ public class OperPanel : MonoBehaviour
 				if (map != null && map.status == 1)
 				{
 					break;
+				}
+				if (m == mapid || m == -1)
+				{
+					return;
 				}
 			}
 			ChangeMap(m);
@@ -279,6 +284,10 @@ public class OperPanel : MonoBehaviour
 				if (map != null && map.status == 1)
 				{
 					break;
+				}
+				if (m == mapid || m == -1)
+				{
+					return;
 				}
 			}
 			ChangeMap(m);
@@ -461,9 +470,11 @@ public class OperPanel : MonoBehaviour
 			yield return new WaitForSeconds(1);
 			--cd;
 		}
-		// Resets the index even when a newer countdown replaced this one, which also stops the
-		// newer one.
-		readyIndex = 0;
+		// A newer countdown keeps its index.
+		if (tmpIndex == readyIndex)
+		{
+			readyIndex = 0;
+		}
     }
 		
 	protected static bool IsOwner

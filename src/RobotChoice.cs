@@ -28,16 +28,13 @@ public class RobotChoice : MonoBehaviour
 
         this.roleid = id;
 
-        // The profile fields below are read before the null check, so a null user throws here and
-        // the else branch is never reached.
         playerCard.playerName.color = client.DataPool.IsHero(roleid) ? Colors.Hero : Color.white;
         com.syvanex.user.Property user = UserManager.userInfo.pro;
-        playerCard.monthCard.SetActive(user.monthcard > 0);
-
-        medalGroup.SetCount(UserManager.GetMetalCount(user.medals));
+        playerCard.monthCard.SetActive(user != null && user.monthcard > 0);
 
         if (user != null)
         {
+            medalGroup.SetCount(UserManager.GetMetalCount(user.medals));
             playerCard.playerName.text = user.name;
             playerCard.level.text = string.Format("LV.{0}", user.rank);
             playerCard.vipLevel.SetLevel(user.vipstatus);

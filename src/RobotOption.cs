@@ -66,7 +66,7 @@ public class RobotOption : MonoBehaviour {
     /// to work with. The callboard text id depends on the side.
     /// </summary>
     void AddRobot(int side) {
-        int prototype = OfflineAssist.RandomPrototype(side);
+        int prototype = OfflineAssist.RandomPrototype(client.Converter.Side2Camp(side));
         RobotData robot = OfflineData.AddRobot(prototype, side);
         FightServer.Instance.BornAnyTime(robot);
         switch (side) {

@@ -214,8 +214,8 @@ public class RobotRoomWindow : Window
     private void OnLevelNext(GameObject go)
     {        
         int mapid = OfflineData.MapID;
-        // Steps until it finds an existing map with status 1; if none qualifies the loop never
-        // ends.
+        // Steps until it finds an existing map with status 1; back at the chosen map (or with no
+        // map for the mode) none qualifies, and the choice stays.
         while(true)
         {
             mapid = CsGameRuleMgr.instance.GetNextMapId(mapid , OfflineData.GameMode);
@@ -223,6 +223,10 @@ public class RobotRoomWindow : Window
             if(map != null && map.status == 1)
             {
                 break;
+            }
+            if(mapid == OfflineData.MapID || mapid == -1)
+            {
+                return;
             }
         }
 
@@ -239,6 +243,10 @@ public class RobotRoomWindow : Window
             if (map != null && map.status == 1)
             {
                 break;
+            }
+            if (mapid == OfflineData.MapID || mapid == -1)
+            {
+                return;
             }
         }
         this.levelChoice.MapID = OfflineData.MapID = mapid;

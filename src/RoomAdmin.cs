@@ -245,8 +245,8 @@ public class RoomAdmin : MonoBehaviour
 		LinkedListNode<int> curMap = CsGameRuleMgr.instance.GetNodeMap(selectedmapid);
 		CurrentRoom curRoom = CurrentRoom.instance;
 		LinkedListNode<int> nextMap = null;
-		// The loop walks the map list until it reaches a map with status 1. If no map has status
-		// 1, it never ends.
+		// The loop walks the map list until it reaches a map with status 1; back at the room's map
+		// none is open, and the map stays.
 		while(true)
 		{
 			nextMap = CsGameRuleMgr.instance.GetNextMap(curMap);
@@ -255,6 +255,8 @@ public class RoomAdmin : MonoBehaviour
 			if(null != map && 1 == map.status) {
 				break;
 			}
+			if(selectedmapid == curRoom.mapid)
+				return;
 			curMap = nextMap;
 		}
 		selectedmapid = nextMap.Value;
@@ -280,6 +282,8 @@ public class RoomAdmin : MonoBehaviour
 			if(null != map && 1 == map.status) {
 				break;
 			}
+			if(selectedmapid == curRoom.mapid)
+				return;
 			curMap = nextMap;
 		}
 		selectedmapid = nextMap.Value;

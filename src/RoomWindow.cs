@@ -347,8 +347,8 @@ public class RoomWindow : Window
 		}
 
 		int next = mapid;
-		// Steps through maps for the current mode until one has status 1. If none do, the loop
-		// never ends.
+		// Steps through maps for the current mode until one has status 1; back at the room's map
+		// (or with no map for the mode) none is open, and the map stays.
 		while(true)
 		{
 			next = CsGameRuleMgr.instance.GetPrevMapId(next, CurrentRoom.instance.gamemode);
@@ -356,6 +356,8 @@ public class RoomWindow : Window
 			if(null != map && 1 == map.status) {
 				break;
 			}
+			if(next == mapid || next == -1)
+				return;
 		}
 		ChangeMap(next);
 	}
@@ -375,6 +377,8 @@ public class RoomWindow : Window
 			if(null != map && 1 == map.status) {
 				break;
 			}
+			if(next == mapid || next == -1)
+				return;
 		}
 		ChangeMap(next);
 	}
@@ -518,7 +522,7 @@ public class RoomWindow : Window
 		string format = new StringBuilder(TextPool.Get(textid)).Append("({0})").ToString();
 
 		// Each countdown takes a new token. Starting another one, or any code resetting
-		// readyIndex, makes older loops stop at their next tick.
+		// readyIndex, makes older loops stop at their next tick; only the newest clears it.
 		int tmpIndex = readyIndex += 1;
 
 		while(tmpIndex == readyIndex && !IsReady) {
@@ -532,8 +536,8 @@ public class RoomWindow : Window
 			yield return new WaitForSeconds(1);
 			cd--;
 		}
-		// The token is cleared whenever the loop ends, even if a newer countdown is still running.
-		readyIndex = 0;
+		if(tmpIndex == readyIndex)
+			readyIndex = 0;
 	}
 	 
 	private void OnCountDown()

@@ -105,6 +105,16 @@ public class DepotTests
 			Assert.Equal(row.durability, DepotManager.GetDynamic(row.id).duration);
 			Assert.Contains(UI + "/Callboard/Label: " + TextPool.Get(318), host.ScreenLines());
 
+			// the worn vest's Repair only asks its price (the points worn); Cancel leaves it worn
+			var vest = server.state.FindRole("Veteran").items.Single(x => x.id == 32001);
+			Tab(host, "Armor", "Vest", "Armor/Armor: 50");
+			host.Execute("tap " + Depot + "/Armor/Repair");
+			Assert.Contains(UI + "/Repair/Gold: 300", host.ScreenLines());
+			host.Execute("tap " + UI + "/Repair/Cancel");
+			host.Wait(1);
+			Assert.Equal(700, vest.duration);
+			Assert.Equal(money - price, UserManager.GetMoney());
+
 			// the supply pack, the goods' second row, shows its own detail
 			host.Execute("tap " + Depot + "/Toolbar/Ammo");
 			host.Execute("tap " + Depot + "/List/Item(Clone)[2]");

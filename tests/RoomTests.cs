@@ -62,6 +62,21 @@ public class RoomTests
 		StartTests.RunUntil(host, () => GameObject.Find(UI + "RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
 	}
 
+	/// <summary>Taps the button with every map closed: the tap returns, and no other map is chosen.</summary>
+	internal static void TapWithMapsClosed(Example.Host host, string button)
+	{
+		var open = Config.getCfgData<com.syvanex.data.MapMgr>().Map.Select(m => CsGameRuleMgr.instance.getMap(m.id)).Where(m => m.status == 1).ToList();
+		open.ForEach(m => m.status = 0);
+		try
+		{
+			Assert.True(System.Threading.Tasks.Task.Run(() => host.Execute("tap " + button)).Wait(5000), button + " never returned");
+		}
+		finally
+		{
+			open.ForEach(m => m.status = 1);
+		}
+	}
+
 	[Fact]
 	public void ChoosesLineAndListsItsRooms()
 	{
@@ -104,6 +119,11 @@ public class RoomTests
 			host.Execute("tap " + room + "SwitchNext");
 			StartTests.RunUntil(host, () => CurrentRoom.instance.mapid == 3);
 			StartTests.RunUntil(host, () => host.ScreenLines().Contains(room + "Preview/Name: Yard"));
+			// with every map closed, each map button (the owner's panel's too) keeps the map
+			foreach (var button in new[] { "SwitchPrev", "SwitchNext", "Admin/Prev", "Admin/Next" })
+				TapWithMapsClosed(host, room + button);
+			host.Wait(1);
+			Assert.Equal(3, CurrentRoom.instance.mapid);
 
 			// the rival joins the hero's side: two on a side need a limit of 4 at least
 			Stream game;
@@ -152,6 +172,31 @@ public class RoomTests
 		});
 	}
 
+	/// <summary>
+	/// A guest's ready countdown (5 seconds) readies him; restarted while it runs (the room's countdown
+	/// message, as the fight's results close), the newer countdown still readies him.
+	/// </summary>
+	[Fact]
+	public void GuestCountdownReadiesWhenRestarted()
+	{
+		Test((server, host, rival) => {
+			Stream game;
+			LogIn(server, rival, out game);
+			new CsCreateRoom(server.state.lines[0].id).Write(game);
+			rival.Await<ScRoomDetail>();
+			OpenLine(host, 1);
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "LobbyWindow/List/Item(Clone)") != null);
+			host.Execute("tap " + UI + "LobbyWindow/List/Item(Clone)");
+			host.Execute("tap " + UI + "LobbyWindow/Join");
+			StartTests.RunUntil(host, () => GameObject.Find(UI + "RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
+			host.Wait(2);
+			new ScRoomCountDown().Process();
+			host.Wait(2);
+			Assert.False(CurrentRoom.instance.isReady(UserManager.GetUserId()));
+			StartTests.RunUntil(host, () => CurrentRoom.instance.isReady(UserManager.GetUserId()), 8);
+		});
+	}
+
 	[Fact]
 	public void AddsRobotToSlotAndFightsIt()
 	{
@@ -170,6 +215,9 @@ public class RoomTests
 				StartTests.RunUntil(host, () => GameObject.Find(UI + "BotRoomWindow/SwitchTeam") != null);
 			}
 			StartTests.RunUntil(host, () => GameObject.Find(slot + "AddRobot") != null);
+			Assert.Equal(CsGameRuleMgr.instance.GetNextMapid(-1), OfflineData.MapID);
+			TapWithMapsClosed(host, UI + "BotRoomWindow/LevelNext");
+			TapWithMapsClosed(host, UI + "BotRoomWindow/LevelPrev");
 			Assert.Equal(CsGameRuleMgr.instance.GetNextMapid(-1), OfflineData.MapID);
 			// each level AddBot offers, on either side: a robot of that level and the side's camp, taken out again by a tap on its card
 			foreach (var side in new[] { "Left/Slot2/", "Right/Slot2/" })
