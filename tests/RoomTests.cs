@@ -62,7 +62,7 @@ public class RoomTests
 		StartTests.RunUntil(host, () => GameObject.Find(UI + "RoomWindow/Ready") != null && CurrentRoom.instance.roomInfo != null);
 	}
 
-	/// <summary>Taps the button with every map closed: the tap returns, and no other map is chosen.</summary>
+	/// <summary>Taps the button with every map closed, and asserts that the tap returns (the caller checks the map).</summary>
 	internal static void TapWithMapsClosed(Example.Host host, string button)
 	{
 		var open = Config.getCfgData<com.syvanex.data.MapMgr>().Map.Select(m => CsGameRuleMgr.instance.getMap(m.id)).Where(m => m.status == 1).ToList();
